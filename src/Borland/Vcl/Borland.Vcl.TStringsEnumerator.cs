@@ -1,0 +1,104 @@
+using Borland.Delphi;
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace Borland.Vcl
+{
+	[Borland.Delphi.TUnitName("Borland.Vcl.Classes")]
+	public class TStringsEnumerator
+	{
+		internal int FIndex;
+		internal TStrings FStrings;
+		/// <summary>
+		/// Forces the unit's static initialization before any enumerator is used.
+		/// </summary>
+		static TStringsEnumerator() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Classes).TypeHandle);
+
+		[CLSCompliant(false), ComVisible(false)]
+		public class jd : Borland.Delphi.d
+		{
+			public static jd arg;
+			static jd()
+			{
+				arg = new jd();
+				// Runs the outer type's static constructor, which in turn runs the unit's, before
+				// the shared instance is used.
+				RuntimeHelpers.RunClassConstructor(typeof(TStringsEnumerator).TypeHandle);
+			}
+			public jd() : base() => FInstanceTypeHandle = typeof(TStringsEnumerator).TypeHandle;
+
+			/// <summary>
+			/// Creates a fresh enumerator per call; each starts at -1 independently.
+			/// </summary>
+			public virtual object anv(TStrings AStrings) => new TStringsEnumerator(AStrings);
+		}
+
+		public TStringsEnumerator(TStrings AStrings)
+		{
+			// Starts before the first item, so the first MoveNext moves to index 0; reading
+			// Current before that indexes -1.
+			FIndex = -1;
+			FStrings = AStrings;
+		}
+
+		/// <summary>
+		/// Reads the list live on each call, so items removed after MoveNext can leave FIndex out
+		/// of range.
+		/// </summary>
+		public string GetCurrent() => FStrings[FIndex];
+
+		public bool MoveNext()
+		{
+		 bool MoveNext_result = default(bool);
+		 bool f;
+		 // Advances only while another item exists; on an empty list Count - 1 is -1, so MoveNext
+		 // returns false at once and FIndex stays -1.
+		 f = FIndex < FStrings.Count - 1;
+		 if (f) ++FIndex;
+		 MoveNext_result = f;
+		 return MoveNext_result;
+		}
+
+		[Browsable(false)]
+		public string Current
+		{
+			get => GetCurrent();
+		}
+		public void Free()
+		{
+		 Borland.Delphi.TObjectHelper.Free(this);
+		}
+
+		[return: TAliasType(typeof(Borland.Delphi.d))]
+		public Borland.Delphi.d ClassType() => Borland.Delphi.TObjectHelper.ClassType(this);
+
+		[TMethod(4)]
+		public static string ClassName(jd Self) => Borland.Delphi.TObjectHelper.ClassName(Self);
+
+		[TMethod(4)]
+		public static bool ClassNameIs(jd Self, [In] string Name) => Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
+
+		[TMethod(4)]
+		[return: TAliasType(typeof(Borland.Delphi.d))]
+		public static Borland.Delphi.d ClassParent(jd Self) => Borland.Delphi.TObjectHelper.ClassParent(Self);
+
+		[TMethod(4)]
+		public static Type ClassInfo(jd Self) => Borland.Delphi.TObjectHelper.ClassInfo(Self);
+
+		[TMethod(4)]
+		public static bool InheritsFrom(jd Self, Borland.Delphi.d AClass) => Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
+
+		[TMethod(4)]
+		public static MemberInfo MethodAddress(jd Self, [In] string AName) => Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
+
+		[TMethod(4)]
+		public static string MethodName(jd Self, MemberInfo ACode) => Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
+
+		public object FieldAddress([In] string AName) => Borland.Delphi.TObjectHelper.FieldAddress(this, AName);
+
+		public void Dispatch(ref object Message) => Borland.Delphi.TObjectHelper.Dispatch(this, ref Message);
+	}
+}

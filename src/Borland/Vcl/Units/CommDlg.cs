@@ -1,0 +1,8 @@
+namespace Borland.Vcl.Units {
+    /// <summary>
+    /// Holds no members of its own.
+    /// </summary>
+    internal sealed class CommDlg 
+    {
+    }
+}

@@ -1,0 +1,55 @@
+#pragma warning disable
+namespace TntLXRegistry.Units
+{
+    using VeldeTec.Units;
+    using TntSysUtils.Units;
+    using Borland.Vcl.Units;
+    using System.Runtime.InteropServices;
+
+    public sealed class TntLXRegistry
+    {
+        static TntLXRegistry()
+        {
+            Initialize();
+        }
+
+        /// <summary>
+        /// Returns the path with the path delimiter prefixed when the input is null, empty or lacks
+        /// a leading delimiter.
+        /// </summary>
+        internal static string RegAbsolutePath(string RegPath)
+        {
+            string path = RegPath;
+            // A null or empty path fails the length test first, so path[0] is never read on it.
+            if ((path?.Length ?? 0) == 0 || path[0] != Borland.Vcl.Units.SysUtils.PathDelim)
+                path = System.String.Concat(Borland.Delphi.Units.System.bey(Borland.Vcl.Units.SysUtils.PathDelim), path);
+            if (Borland.Delphi.Units.System.bek(path, Borland.Delphi.Units.System.bey(Borland.Vcl.Units.SysUtils.PathDelim)) != 0)
+                path = Borland.Vcl.Units.SysUtils.ExcludeTrailingPathDelimiter(path);
+            return path;
+        }
+
+        public static string GetExpandedPathFromReg([In] string RawPath)
+        {
+            // The expanded result has to fit this 261-character buffer, whose capacity is passed
+            // as the size limit.
+            System.Text.StringBuilder buffer = new System.Text.StringBuilder(261);
+            string source = RawPath;
+            System.Text.StringBuilder target = buffer;
+            int size = buffer.Capacity;
+            if (size < 0) throw (System.Exception)Borland.Delphi.Units.System.bdr();
+            // Environment variable references in the raw registry path are replaced by their
+            // current values.
+            Borland.Vcl.Units.Windows.ExpandEnvironmentStrings(source, target, (uint)size);
+            return buffer.ToString();
+        }
+
+        public static void Initialize()
+        {
+        }
+
+        private static class TypeReferences
+        {
+            private static TTntRegistryLX TTntRegistryLX;
+        }
+    }
+}
