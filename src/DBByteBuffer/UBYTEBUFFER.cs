@@ -153,7 +153,7 @@ namespace DBByteBuffer
         }
         
         [return: TAliasType(typeof(Borland.Delphi.TClass))]
-        public Borland.Delphi.TClass ClassType()
+        public Borland.Delphi.ClassReference ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
@@ -172,7 +172,7 @@ namespace DBByteBuffer
         
         [TMethodAttribute(4u)]
         [return: TAliasType(typeof(Borland.Delphi.TClass))]
-        public static Borland.Delphi.TClass ClassParent(MetaTDBByteBuffer Self)
+        public static Borland.Delphi.ClassReference ClassParent(MetaTDBByteBuffer Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
@@ -184,7 +184,7 @@ namespace DBByteBuffer
         }
         
         [TMethodAttribute(4u)]
-        public static bool InheritsFrom(MetaTDBByteBuffer Self, Borland.Delphi.TClass AClass)
+        public static bool InheritsFrom(MetaTDBByteBuffer Self, Borland.Delphi.ClassReference AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -219,7 +219,7 @@ namespace DBByteBuffer
 
         #region MetaTDBByteBuffer
         [CLSCompliant(false), ComVisible(false)]
-        public class MetaTDBByteBuffer : Borland.Delphi.TClass
+        public class MetaTDBByteBuffer : Borland.Delphi.ClassReference
         {
             // Fields
             public static MetaTDBByteBuffer Instance;

@@ -75,7 +75,7 @@ public class TTntCSVTable : TTntVarArrayDataSet
             record = FRecords[checked(info.Row - 1)];
             if ((record == null) || (info.Col < 0) || (info.Col >= record.Length))
             {
-                throw (System.Exception)Borland.Delphi.Units.System.bdr();
+                throw (System.Exception)Borland.Delphi.Units.System.CreateRangeError();
             }
             record[info.Col] = Borland.Vcl.VariantHelper.op_Implicit(info.Cell);
             // Fills in records for rows that produced no cells, so every slot up to this row holds
@@ -110,9 +110,9 @@ public class TTntCSVTable : TTntVarArrayDataSet
     /// </summary>
     internal void ParseCSV()
     {
-        if (Borland.Delphi.Units.System.bek(FRawText, "") == 0)
+        if (Borland.Delphi.Units.System.CompareStrings(FRawText, "") == 0)
         {
-            Borland.Delphi.Units.System.bde("Internal Error: No CSV text to process.", "C:\\dev\\source\\TntMPD\\lib\\TntLX.NET\\LormeDor.pas", 357);
+            Borland.Delphi.Units.System.RaiseAssertionFailed("Internal Error: No CSV text to process.", "C:\\dev\\source\\TntMPD\\lib\\TntLX.NET\\LormeDor.pas", 357);
         }
         FFieldNames.Clear();
         FLastRow = 0;
@@ -147,7 +147,7 @@ public class TTntCSVTable : TTntVarArrayDataSet
                     case '\0':
                         break;
                     default:
-                        if (VeldeTec.Units.VeldeTec.CountWord(Borland.Delphi.Units.System.bey(listSeparator), firstLine) > delimiterCount)
+                        if (VeldeTec.Units.VeldeTec.CountWord(Borland.Delphi.Units.System.CharToString(listSeparator), firstLine) > delimiterCount)
                         {
                             delimiter = listSeparator;
                         }
@@ -169,14 +169,14 @@ public class TTntCSVTable : TTntVarArrayDataSet
             System.Object[] record = FRecords[i];
             if (((record != null) ? record.Length : 0) != FFieldNames.Count)
             {
-                Borland.Delphi.Units.System.bde("Assertion failure", "C:\\dev\\source\\TntMPD\\lib\\TntLX.NET\\LormeDor.pas", 399);
+                Borland.Delphi.Units.System.RaiseAssertionFailed("Assertion failure", "C:\\dev\\source\\TntMPD\\lib\\TntLX.NET\\LormeDor.pas", 399);
             }
             bool isBlank = true;
             for (int col = 0; col <= checked(FFieldNames.Count - 1); col++)
             {
                 if ((record == null) || (col >= record.Length))
                 {
-                    throw (System.Exception)Borland.Delphi.Units.System.bdr();
+                    throw (System.Exception)Borland.Delphi.Units.System.CreateRangeError();
                 }
                 // Cells that were never written become empty strings, so every field reads back as
                 // a string.
@@ -186,7 +186,7 @@ public class TTntCSVTable : TTntVarArrayDataSet
                 }
                 if (isBlank)
                 {
-                    if (Borland.Delphi.Units.System.bek(Borland.Vcl.Units.SysUtils.Trim(Borland.Vcl.VariantHelper.op_Implicit(record[col])), "") != 0)
+                    if (Borland.Delphi.Units.System.CompareStrings(Borland.Vcl.Units.SysUtils.Trim(Borland.Vcl.VariantHelper.op_Implicit(record[col])), "") != 0)
                     {
                         isBlank = false;
                     }
@@ -383,7 +383,7 @@ public class TTntCSVTable : TTntVarArrayDataSet
     )
     {
         int fieldNumber = checked(info.Col + 1);
-        while ((Borland.Delphi.Units.System.bek(FieldName, "") == 0) || (Self.FFieldNames.IndexOf(FieldName) != -1))
+        while ((Borland.Delphi.Units.System.CompareStrings(FieldName, "") == 0) || (Self.FFieldNames.IndexOf(FieldName) != -1))
         {
             FieldName = "Field" + System.Convert.ToString(fieldNumber);
             fieldNumber = checked(fieldNumber + 1);
@@ -421,7 +421,7 @@ public class TTntCSVTable : TTntVarArrayDataSet
             System.Object[] record = Self.FRecords[i];
             if ((record == null) || (info.Col < 0) || (info.Col >= record.Length))
             {
-                throw (System.Exception)Borland.Delphi.Units.System.bdr();
+                throw (System.Exception)Borland.Delphi.Units.System.CreateRangeError();
             }
             record[info.Col] = Borland.Vcl.Units.Variants.Unassigned();
         }

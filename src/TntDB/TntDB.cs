@@ -16,7 +16,7 @@ namespace TntDB
 		/// </summary>
 		protected internal override void SetAsString([In] string Value)
 		{
-			if (Borland.Delphi.Units.System.bek(Value, "") == 0)
+			if (Borland.Delphi.Units.System.CompareStrings(Value, "") == 0)
 				base.SetAsString(Value); else SetAsDateTime(TntSysUtils.Units.TntSysUtils.TntStrToDateTime(Value));
 		}
 		
@@ -67,7 +67,7 @@ namespace TntDB
 		/// </summary>
 		protected internal override void SetAsString([In] string Value)
 		{
-			if (Borland.Delphi.Units.System.bek(Value, "") == 0)
+			if (Borland.Delphi.Units.System.CompareStrings(Value, "") == 0)
 				base.SetAsString(Value); else SetAsDateTime(TntSysUtils.Units.TntSysUtils.TntStrToDate(Value));
 		}
 		
@@ -114,7 +114,7 @@ namespace TntDB
 		/// </summary>
 		protected internal override void SetAsString([In] string Value)
 		{
-			if (Borland.Delphi.Units.System.bek(Value, "") == 0)
+			if (Borland.Delphi.Units.System.CompareStrings(Value, "") == 0)
 				base.SetAsString(Value); else SetAsDateTime(TntSysUtils.Units.TntSysUtils.TntStrToTime(Value));
 		}
 		

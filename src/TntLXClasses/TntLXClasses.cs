@@ -285,7 +285,7 @@ namespace TntLXClasses
 			if (Index1 != Index2)
 			{
 				if (Index2 < 0 || Index2 >= Count)
-					throw Borland.Vcl.EListError.CreateFmt(Borland.Vcl.EListError.EListErrorClass.EListErrorPrototype, Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), new object[] { Index2 });
+					throw Borland.Vcl.EListError.CreateFmt(Borland.Vcl.EListError.EListErrorClass.EListErrorPrototype, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), new object[] { Index2 });
 				tempItem = FList[Index1];
 				FList.RemoveAt(Index1);
 				FList.Insert(Index2, tempItem);

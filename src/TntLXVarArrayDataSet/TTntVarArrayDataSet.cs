@@ -101,7 +101,7 @@ public class TTntVarArrayDataSet : TTntDataSet
         {
             if ((record == null) || (FieldIndex < 0) || (FieldIndex >= record.Length))
             {
-                throw (System.Exception)Borland.Delphi.Units.System.bdr();
+                throw (System.Exception)Borland.Delphi.Units.System.CreateRangeError();
             }
             return record[FieldIndex];
         }
@@ -118,7 +118,7 @@ public class TTntVarArrayDataSet : TTntDataSet
         System.Object[] record = GetVarArrayRef(Bookmark);
         if ((record == null) || (FieldIndex < 0) || (FieldIndex >= record.Length))
         {
-            throw (System.Exception)Borland.Delphi.Units.System.bdr();
+            throw (System.Exception)Borland.Delphi.Units.System.CreateRangeError();
         }
         record[FieldIndex] = Value;
     }
@@ -131,13 +131,13 @@ public class TTntVarArrayDataSet : TTntDataSet
         int Bookmark
     )
     {
-        if (FIsClone) Borland.Delphi.Units.System.bde("Assertion failure", "C:\\dev\\source\\TntMPD\\lib\\TntLX.NET\\TntLXVarArrayDataSet.pas", 195);
+        if (FIsClone) Borland.Delphi.Units.System.RaiseAssertionFailed("Assertion failure", "C:\\dev\\source\\TntMPD\\lib\\TntLX.NET\\TntLXVarArrayDataSet.pas", 195);
         DisposeRecord(GetVarArrayRef(Bookmark));
     }
 
     protected internal override int CreateRecord()
     {
-        if (FIsClone) Borland.Delphi.Units.System.bde("Assertion failure", "C:\\dev\\source\\TntMPD\\lib\\TntLX.NET\\TntLXVarArrayDataSet.pas", 169);
+        if (FIsClone) Borland.Delphi.Units.System.RaiseAssertionFailed("Assertion failure", "C:\\dev\\source\\TntMPD\\lib\\TntLX.NET\\TntLXVarArrayDataSet.pas", 169);
         int fieldCount = FieldCount;
         // A negative field count gives an empty array rather than an exception.
         System.Object[] record = new System.Object[(fieldCount < 0) ? 0 : fieldCount];

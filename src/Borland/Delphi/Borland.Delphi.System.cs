@@ -28,7 +28,7 @@ namespace Borland.Delphi
         public TMethod(object AData, [In] string AName)
         {
             this.Data = AData;
-            this.Code = TObjectHelper.MethodAddress(Borland.Delphi.Units.System.bdp(AData), AName);
+            this.Code = TObjectHelper.MethodAddress(Borland.Delphi.Units.System.GetMetaClassOf(AData), AName);
         }
 
         public TMethod Clone()
@@ -67,7 +67,7 @@ namespace Borland.Delphi
             }
             else
             {
-                throw new EMethodInvokeError(Borland.Delphi.Units.System.bdd(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SMethodInvokeError"));
+                throw new EMethodInvokeError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SMethodInvokeError"));
             }
         }
 
@@ -84,10 +84,10 @@ namespace Borland.Delphi
                 }
                 else
                 {
-                    Result = TObjectHelper.MethodName(Borland.Delphi.Units.System.bdo(typeof(object).TypeHandle), this.Code);
+                    Result = TObjectHelper.MethodName(Borland.Delphi.Units.System.GetMetaClass(typeof(object).TypeHandle), this.Code);
                     // An empty name becomes "{NIL}", which gives "{NIL}.{NIL}" once the prefix
                     // below is added.
-                    if ((Borland.Delphi.Units.System.bek(Result, string.Empty) == 0))
+                    if ((Borland.Delphi.Units.System.CompareStrings(Result, string.Empty) == 0))
                     {
                         Result = "{NIL}";
                     }
@@ -100,7 +100,7 @@ namespace Borland.Delphi
             {
                 // The class full name and the method name are joined with no separator, so a
                 // method Foo on class A.B reads "A.BFoo".
-                Result = TObjectHelper.ClassInfo(Borland.Delphi.Units.System.bdp(this.Data)).FullName + TObjectHelper.MethodName(Borland.Delphi.Units.System.bdo(typeof(object).TypeHandle), this.Code);
+                Result = TObjectHelper.ClassInfo(Borland.Delphi.Units.System.GetMetaClassOf(this.Data)).FullName + TObjectHelper.MethodName(Borland.Delphi.Units.System.GetMetaClass(typeof(object).TypeHandle), this.Code);
             }
 
             return Result;
@@ -157,7 +157,7 @@ namespace Borland.Delphi
                 }
             }
 
-            throw new EMethodMultiError(Borland.Delphi.Units.System.bdd(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SMethodMultiError"));
+            throw new EMethodMultiError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SMethodMultiError"));
         }
 
         /// <summary>
@@ -281,7 +281,7 @@ namespace Borland.Delphi
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaEMethodError : d
+        public class MetaEMethodError : ClassReference
         {
 
             public static MetaEMethodError Instance = new MetaEMethodError();

@@ -268,7 +268,7 @@ namespace Borland.Delphi {
 			// ConvertError is expected to throw. If it returns, the caller gets the default value
 			// that TryEncodeDate left behind.
 			if (!TryEncodeDate(AYear, AMonth, ADay, out result)) {
-				Borland.Delphi.Units.System.ConvertError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SDateEncodeError"));
+				Borland.Delphi.Units.System.ConvertError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SDateEncodeError"));
 			}
 			return result;
 		}
@@ -277,7 +277,7 @@ namespace Borland.Delphi {
 			TDateTime result;
 
 			if (!TryEncodeTime(AHour, AMinute, ASecond, AMilliSecond, out result)) {
-				Borland.Delphi.Units.System.ConvertError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:STimeEncodeError"));
+				Borland.Delphi.Units.System.ConvertError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:STimeEncodeError"));
 			}
 			return result;
 		}
@@ -286,7 +286,7 @@ namespace Borland.Delphi {
 			TDateTime result;
 
 			if (!TryEncodeDateTime(AYear, AMonth, ADay, AHour, AMinute, ASecond, AMilliSecond, out result)) {
-				Borland.Delphi.Units.System.ConvertError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SDateTimeEncodeError"));
+				Borland.Delphi.Units.System.ConvertError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SDateTimeEncodeError"));
 			}
 			return result;
 		}
@@ -718,7 +718,7 @@ namespace Borland.Delphi {
 					} catch(Exception E) {
 						Object LLocalException = E is RuntimeWrappedException ? ((RuntimeWrappedException)E).WrappedException : E;
 						Borland.Delphi.Units.System.CurrentException = LLocalException;
-						Borland.Delphi.Units.System.ConvertError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SObjectToDateError"));
+						Borland.Delphi.Units.System.ConvertError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SObjectToDateError"));
 						result = 0;
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
@@ -892,7 +892,7 @@ namespace Borland.Delphi {
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaEConvertError : TClassRef {
+		public class MetaEConvertError : ClassReference {
 			public static MetaEConvertError Instance = new MetaEConvertError();
 
 			public MetaEConvertError() {
@@ -982,14 +982,14 @@ namespace Borland.Delphi {
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaTInt32SubrangeAttribute : TSubrangeAttribute.MetaTSubrangeAttribute {
+		public class MetaTInt32SubrangeAttribute : TSubrangeAttribute.SubrangeAttributeFactory {
 			public new static MetaTInt32SubrangeAttribute Instance = new MetaTInt32SubrangeAttribute();
 
 			public MetaTInt32SubrangeAttribute() {
 				this.FInstanceTypeHandle = typeof(TInt32SubrangeAttribute).TypeHandle;
 				// Links this class reference to the base attribute's reference, so type checks can
 				// walk up the chain.
-				this.FClassParent = TSubrangeAttribute.MetaTSubrangeAttribute.Instance;
+				this.FClassParent = TSubrangeAttribute.SubrangeAttributeFactory.Instance;
 			}
 			static MetaTInt32SubrangeAttribute() {
 				RuntimeHelpers.RunClassConstructor( typeof( TInt32SubrangeAttribute ).TypeHandle );

@@ -21,7 +21,7 @@ namespace Borland.Delphi
 		}
 
 		[CLSCompliant(false), ComVisible(false)]
-		public class MetaTConstantParamAttribute : d
+		public class MetaTConstantParamAttribute : ClassReference
 		{
 			public static MetaTConstantParamAttribute Instance;
 			public MetaTConstantParamAttribute()

@@ -34,9 +34,9 @@ namespace Borland.Delphi
             }
             catch (Exception E)
             {
-                Borland.Delphi.Units.System.ExceptionObject = E;
-                Borland.Delphi.Units.System.OverflowError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SCurrencyOutOfRangeError"));
-                Borland.Delphi.Units.System.ExceptionObject = null;
+                Borland.Delphi.Units.System.CurrentException = E;
+                Borland.Delphi.Units.System.OverflowError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SCurrencyOutOfRangeError"));
+                Borland.Delphi.Units.System.CurrentException = null;
             }
         }
         /// <summary>
@@ -89,9 +89,9 @@ namespace Borland.Delphi
             }
             catch (Exception E)
             {
-                Borland.Delphi.Units.System.ExceptionObject = E;                
+                Borland.Delphi.Units.System.CurrentException = E;                
                 resultValue = false;
-                Borland.Delphi.Units.System.ExceptionObject = null;
+                Borland.Delphi.Units.System.CurrentException = null;
             }
             return resultValue;
         }
@@ -158,9 +158,9 @@ namespace Borland.Delphi
                 }
                 catch (Exception E)
                 {
-                    Borland.Delphi.Units.System.ExceptionObject = E;
+                    Borland.Delphi.Units.System.CurrentException = E;
                     resultValue.FValue = Decimal.ToOACurrency(Convert.ToDecimal(AObject));
-                    Borland.Delphi.Units.System.ExceptionObject = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             return resultValue;
         }
@@ -295,9 +295,9 @@ namespace Borland.Delphi
             }
             catch (Exception E)
             {
-                Borland.Delphi.Units.System.ExceptionObject = E;
-                Borland.Delphi.Units.System.OverflowError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SCurrencyOutOfRangeError"));
-                Borland.Delphi.Units.System.ExceptionObject = null;
+                Borland.Delphi.Units.System.CurrentException = E;
+                Borland.Delphi.Units.System.OverflowError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SCurrencyOutOfRangeError"));
+                Borland.Delphi.Units.System.CurrentException = null;
             }
             return resultValue;
         }

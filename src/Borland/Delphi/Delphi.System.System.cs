@@ -38,7 +38,7 @@ namespace Borland.Delphi
         {
             // Goes from the instance's runtime type to its type handle and back to a class
             // reference.
-            return Borland.Delphi.Units.System.GetTClass(ClassInfo(Borland.Delphi.Units.System.GetClassOf(Self)).TypeHandle);
+            return Borland.Delphi.Units.System.GetMetaClass(ClassInfo(Borland.Delphi.Units.System.GetMetaClassOf(Self)).TypeHandle);
         }
 
         [TMethodAttribute(36u)]
@@ -119,7 +119,7 @@ namespace Borland.Delphi
                     }
                     catch (AmbiguousMatchException e)
                     {
-                        Borland.Delphi.Units.System.LastException = e;
+                        Borland.Delphi.Units.System.CurrentException = e;
                         t = Self.InstanceType();
                         // The fallback searches one class at a time, most derived first, so the
                         // nearest declaration wins. Overloads declared in a single class still
@@ -131,7 +131,7 @@ namespace Borland.Delphi
                             t = t.BaseType;
                         }
                         // Cleared only when the fallback finishes without throwing.
-                        Borland.Delphi.Units.System.LastException = null;
+                        Borland.Delphi.Units.System.CurrentException = null;
                     }
                 }
                 else
@@ -227,7 +227,7 @@ namespace Borland.Delphi
                         }
                         catch (Exception exc)
                         {
-                            Borland.Delphi.Units.System.LastException = exc;
+                            Borland.Delphi.Units.System.CurrentException = exc;
                             e = exc;
                             // Unwraps nested TargetInvocationExceptions so the caller sees the
                             // handler's own exception. The outer one is kept in LastException.
@@ -256,7 +256,7 @@ namespace Borland.Delphi
                 }
                 catch (Exception exc)
                 {
-                    Borland.Delphi.Units.System.LastException = exc;
+                    Borland.Delphi.Units.System.CurrentException = exc;
                     e = exc;
                     while ((e is System.Reflection.TargetInvocationException) && ((e as System.Reflection.TargetInvocationException).InnerException != null))
                         e = (e as System.Reflection.TargetInvocationException).InnerException;

@@ -2,7 +2,6 @@ namespace Borland.Delphi
 {
     using System;
        
-    using Borland.Vcl.Units;
     
     /// <summary>
     /// Out-of-range error. It derives from ArithmeticException, so handlers for that type catch it

@@ -19,7 +19,7 @@ namespace Borland.Delphi
 
         public AnsiString(byte[] AData) => Data = AData;
 
-        public override string ToString() => Borland.Delphi.Units.System.AnsiToString(Data);
+        public override string ToString() => Borland.Delphi.Units.System.AnsiBytesToString(Data);
 
         [IndexerName("Chars")]
         public AnsiChar this[int At]
@@ -30,12 +30,12 @@ namespace Borland.Delphi
             set => Borland.Delphi.Units.System.SetAnsiChar(ref Data, At, value);
         }
 
-        public int Length() => Borland.Delphi.Units.System.AnsiLength(Data);
+        public int Length() => Borland.Delphi.Units.System.BytesLength(Data);
 
         public static AnsiString operator +(AnsiString Left, AnsiString Right)
         {
             AnsiString result;
-            result.Data = Borland.Delphi.Units.System.AnsiConcat(Left.Data, Right.Data);
+            result.Data = Borland.Delphi.Units.System.ConcatBytes(Left.Data, Right.Data);
             return result;
         }
 
@@ -43,36 +43,36 @@ namespace Borland.Delphi
         /// Equality and ordering compare the byte contents through AnsiCompare rather than the
         /// array reference, so two separate arrays with the same bytes are equal.
         /// </summary>
-        public static bool operator ==(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.AnsiCompare(Left.Data, Right.Data) == 0;
+        public static bool operator ==(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.CompareBytes(Left.Data, Right.Data) == 0;
 
-        public static bool operator !=(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.AnsiCompare(Left.Data, Right.Data) != 0;
+        public static bool operator !=(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.CompareBytes(Left.Data, Right.Data) != 0;
 
-        public static bool operator <(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.AnsiCompare(Left.Data, Right.Data) < 0;
+        public static bool operator <(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.CompareBytes(Left.Data, Right.Data) < 0;
 
-        public static bool operator <=(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.AnsiCompare(Left.Data, Right.Data) <= 0;
+        public static bool operator <=(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.CompareBytes(Left.Data, Right.Data) <= 0;
 
-        public static bool operator >(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.AnsiCompare(Left.Data, Right.Data) > 0;
+        public static bool operator >(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.CompareBytes(Left.Data, Right.Data) > 0;
 
-        public static bool operator >=(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.AnsiCompare(Left.Data, Right.Data) >= 0;
+        public static bool operator >=(AnsiString Left, AnsiString Right) => Borland.Delphi.Units.System.CompareBytes(Left.Data, Right.Data) >= 0;
 
         public static implicit operator AnsiString(string Value)
         {
             AnsiString result;
-            result.Data = Borland.Delphi.Units.System.StringToAnsi(Value);
+            result.Data = Borland.Delphi.Units.System.StringToBytes(Value);
             return result;
         }
 
         public static implicit operator AnsiString(char Value)
         {
             AnsiString result;
-            result.Data = Borland.Delphi.Units.System.CharToAnsi(Value);
+            result.Data = Borland.Delphi.Units.System.CharToBytes(Value);
             return result;
         }
 
         public static implicit operator AnsiString(AnsiChar Value)
         {
             AnsiString result;
-            result.Data = Borland.Delphi.Units.System.AnsiCharToAnsi(Value);
+            result.Data = Borland.Delphi.Units.System.AnsiCharToBytes(Value);
             return result;
         }
 
@@ -86,7 +86,7 @@ namespace Borland.Delphi
             return result;
         }
 
-        public static implicit operator string(AnsiString Value) => Borland.Delphi.Units.System.AnsiToString(Value.Data);
+        public static implicit operator string(AnsiString Value) => Borland.Delphi.Units.System.AnsiBytesToString(Value.Data);
 
         public static implicit operator byte[](AnsiString Value) => Value.Data;
 
@@ -111,9 +111,9 @@ namespace Borland.Delphi
         public int CompareTo(object AValue)
         {
             if (AValue is AnsiString)
-                return Borland.Delphi.Units.System.AnsiCompare(Data, ((AnsiString)AValue).Data);
+                return Borland.Delphi.Units.System.CompareBytes(Data, ((AnsiString)AValue).Data);
 
-            Borland.Delphi.Units.System.InvalidCastError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SInvalidCastString"));
+            Borland.Delphi.Units.System.InvalidCastError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Delphi.Units.System), "Borland.Delphi.System:SInvalidCastString"));
             return 0;
         }
 
@@ -205,7 +205,7 @@ namespace Borland.Delphi
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class TShortStringAttributeMeta : TClass
+        public class TShortStringAttributeMeta : ClassReference
         {
             public static TShortStringAttribute.TShortStringAttributeMeta Instance;
 

@@ -3,7 +3,6 @@ namespace Borland.Delphi
   using System;
   using System.ComponentModel;
 
-  using Borland.Vcl.Units;
 
   /// <summary>
   /// Marks a type as standing for the type held in OriginalType.

@@ -2,7 +2,6 @@ namespace Borland.Delphi
 {
     using System;
     
-    using Borland.Vcl.Units;
 
     /// <summary>
     /// AttributeUsage allows this only on enums.

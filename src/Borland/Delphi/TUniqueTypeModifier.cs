@@ -1,7 +1,6 @@
 namespace Borland.Delphi
 {
 
-using Borland.Vcl.Units;
 
 using System;
 

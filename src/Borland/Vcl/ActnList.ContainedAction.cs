@@ -75,7 +75,7 @@ namespace Borland.Vcl
 		internal void SetCategory([In] string Value)
 		{
 			// Only a changed category is stored and reported to the list.
-			if (Borland.Delphi.Units.System.bek(Value, get_Category()) != 0)
+			if (Borland.Delphi.Units.System.CompareStrings(Value, get_Category()) != 0)
 			{
 				FCategory = Value;
 				if (ActionList != null)

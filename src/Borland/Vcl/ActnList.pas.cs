@@ -802,8 +802,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(d))]
-		public d ClassType()
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -821,8 +821,8 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(ph Self)
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(ph Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -834,7 +834,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(ph Self, d AClass)
+		public static bool InheritsFrom(ph Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -863,7 +863,7 @@ namespace Borland.Vcl
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class ph : d
+		public class ph : ClassReference
 		{
 			public static ph axi;
 

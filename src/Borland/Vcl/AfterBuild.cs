@@ -20,8 +20,8 @@ namespace Borland.Vcl {
 
 		public void Free() => TObjectHelper.Free(this);
 
-		[return: TAliasType(typeof(d))]
-		public d ClassType() => TObjectHelper.ClassType(this);
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
 		[TMethod(4u)]
 		public static string ClassName(MetaTSortCompareAdapter Self) => TObjectHelper.ClassName(Self);
@@ -30,14 +30,14 @@ namespace Borland.Vcl {
 		public static bool ClassNameIs(MetaTSortCompareAdapter Self,[In] string Name) => TObjectHelper.ClassNameIs(Self,Name);
 
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(MetaTSortCompareAdapter Self) => TObjectHelper.ClassParent(Self);
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(MetaTSortCompareAdapter Self) => TObjectHelper.ClassParent(Self);
 
 		[TMethod(4u)]
 		public static Type ClassInfo(MetaTSortCompareAdapter Self) => TObjectHelper.ClassInfo(Self);
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(MetaTSortCompareAdapter Self,d AClass) => TObjectHelper.InheritsFrom(Self,AClass);
+		public static bool InheritsFrom(MetaTSortCompareAdapter Self,ClassReference AClass) => TObjectHelper.InheritsFrom(Self,AClass);
 
 		[TMethod(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(MetaTSortCompareAdapter Self,[In] string AName) => TObjectHelper.MethodAddress(Self,AName);
@@ -51,7 +51,7 @@ namespace Borland.Vcl {
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaTSortCompareAdapter : d {
+		public class MetaTSortCompareAdapter : ClassReference {
 			public static MetaTSortCompareAdapter Instance;
 
 			public MetaTSortCompareAdapter() => FInstanceTypeHandle = typeof(TSortCompareAdapter).TypeHandle;
@@ -77,9 +77,9 @@ namespace Borland.Vcl {
 
 	internal class TClassRefWrapper {
 		private string FQualifiedName;
-		private d FClassRef;
+		private ClassReference FClassRef;
 
-		public TClassRefWrapper([TAliasType(typeof(d))] d AClassRef) {
+		public TClassRefWrapper([TAliasType(typeof(ClassReference))] ClassReference AClassRef) {
 			FClassRef = AClassRef;
 			// The stored name is the runtime type name of the given reference. GetClassRef uses it
 			// to resolve the class again after the reference has been cleared.
@@ -94,28 +94,28 @@ namespace Borland.Vcl {
 		/// </summary>
 		public bool ClassRefValid() => FClassRef != null;
 
-		[return: TAliasType(typeof(d))]
-		public d GetClassRef() {
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference GetClassRef() {
 			// The class is resolved only on first read, by the full type name stored at
 			// construction. If no type has that name, Type.GetType returns null and reading
 			// TypeHandle throws. After the parameterless constructor the name is null, so this
 			// call throws unless SetClassRef supplied a reference first.
-			if(FClassRef == null) FClassRef = Borland.Delphi.Units.System.bdo(Type.GetType(FQualifiedName,false).TypeHandle);
+			if(FClassRef == null) FClassRef = Borland.Delphi.Units.System.GetMetaClass(Type.GetType(FQualifiedName,false).TypeHandle);
 			return FClassRef;
 		}
 
-		public void SetClassRef([TAliasType(typeof(d))] d Value) {
+		public void SetClassRef([TAliasType(typeof(ClassReference))] ClassReference Value) {
 			// Null is always accepted and clears the reference. A non-null value is accepted only
 			// while the slot is empty; assigning a second class raises the error built from the
 			// EFilerError meta instance, formatted with the class name.
-			if(Value != null && FClassRef != null) throw EStreamError.CreateFmt(EFilerError.MetaEFilerError.Instance,Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SDuplicateClass"),new object[] { TObjectHelper.ClassName(Value) });
+			if(Value != null && FClassRef != null) throw EStreamError.CreateFmt(EFilerError.MetaEFilerError.Instance,Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SDuplicateClass"),new object[] { TObjectHelper.ClassName(Value) });
 			FClassRef = Value;
 		}
 
 		public void Free() => TObjectHelper.Free(this);
 
-		[return: TAliasType(typeof(d))]
-		public d ClassType() => TObjectHelper.ClassType(this);
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
 		[TMethod(4u)]
 		public static string ClassName(MetaTClassRefWrapper Self) => TObjectHelper.ClassName(Self);
@@ -124,14 +124,14 @@ namespace Borland.Vcl {
 		public static bool ClassNameIs(MetaTClassRefWrapper Self,[In] string Name) => TObjectHelper.ClassNameIs(Self,Name);
 
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(MetaTClassRefWrapper Self) => TObjectHelper.ClassParent(Self);
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(MetaTClassRefWrapper Self) => TObjectHelper.ClassParent(Self);
 
 		[TMethod(4u)]
 		public static Type ClassInfo(MetaTClassRefWrapper Self) => TObjectHelper.ClassInfo(Self);
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(MetaTClassRefWrapper Self,d AClass) => TObjectHelper.InheritsFrom(Self,AClass);
+		public static bool InheritsFrom(MetaTClassRefWrapper Self,ClassReference AClass) => TObjectHelper.InheritsFrom(Self,AClass);
 
 		[TMethod(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(MetaTClassRefWrapper Self,[In] string AName) => TObjectHelper.MethodAddress(Self,AName);
@@ -145,12 +145,12 @@ namespace Borland.Vcl {
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaTClassRefWrapper : d {
+		public class MetaTClassRefWrapper : ClassReference {
 			public static MetaTClassRefWrapper Instance;
 
 			public MetaTClassRefWrapper() => FInstanceTypeHandle = typeof(TClassRefWrapper).TypeHandle;
 
-			public virtual object Create([TAliasType(typeof(d))] d AClassRef) => new TClassRefWrapper(AClassRef);
+			public virtual object Create([TAliasType(typeof(ClassReference))] ClassReference AClassRef) => new TClassRefWrapper(AClassRef);
 
 			public virtual object Create() => new TClassRefWrapper();
 
@@ -227,8 +227,8 @@ namespace Borland.Vcl {
 
 		public void Free() => TObjectHelper.Free(this);
 
-		[return: TAliasType(typeof(d))]
-		public d ClassType() => TObjectHelper.ClassType(this);
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
 		[TMethod(4u)]
 		public static string ClassName(MetaEStreamError Self) => TObjectHelper.ClassName(Self);
@@ -237,14 +237,14 @@ namespace Borland.Vcl {
 		public static bool ClassNameIs(MetaEStreamError Self,[In] string Name) => TObjectHelper.ClassNameIs(Self,Name);
 
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(MetaEStreamError Self) => TObjectHelper.ClassParent(Self);
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(MetaEStreamError Self) => TObjectHelper.ClassParent(Self);
 
 		[TMethod(4u)]
 		public static Type ClassInfo(MetaEStreamError Self) => TObjectHelper.ClassInfo(Self);
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(MetaEStreamError Self,d AClass) => TObjectHelper.InheritsFrom(Self,AClass);
+		public static bool InheritsFrom(MetaEStreamError Self,ClassReference AClass) => TObjectHelper.InheritsFrom(Self,AClass);
 
 		[TMethod(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(MetaEStreamError Self,[In] string AName) => TObjectHelper.MethodAddress(Self,AName);
@@ -258,7 +258,7 @@ namespace Borland.Vcl {
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaEStreamError : d {
+		public class MetaEStreamError : ClassReference {
 			public static MetaEStreamError Instance;
 
 			public MetaEStreamError() => FInstanceTypeHandle = typeof(EStreamError).TypeHandle;
@@ -300,7 +300,7 @@ namespace Borland.Vcl {
 				// With dupAccept every item is added. Otherwise the item is added only if it is
 				// absent, so under dupIgnore a duplicate is dropped without notice.
 				if(Duplicates == TDuplicates.dupAccept || FList.IndexOf(Item) == -1) FList.Add(Item);
-				else if(Duplicates == TDuplicates.dupError) TList.Error(Borland.Delphi.Units.System.bdp(FList) as TList.gl,Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SDuplicateItem"),(int)Item);
+				else if(Duplicates == TDuplicates.dupError) TList.Error(Borland.Delphi.Units.System.GetMetaClassOf(FList) as TList.gl,Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SDuplicateItem"),(int)Item);
 			} finally { UnlockList(); }
 		}
 
@@ -336,8 +336,8 @@ namespace Borland.Vcl {
 
 		public void Free() => TObjectHelper.Free(this);
 
-		[return: TAliasType(typeof(d))]
-		public d ClassType() => TObjectHelper.ClassType(this);
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
 		[TMethod(4u)]
 		public static string ClassName(MetaTThreadList Self) => TObjectHelper.ClassName(Self);
@@ -346,14 +346,14 @@ namespace Borland.Vcl {
 		public static bool ClassNameIs(MetaTThreadList Self,[In] string Name) => TObjectHelper.ClassNameIs(Self,Name);
 
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(MetaTThreadList Self) => TObjectHelper.ClassParent(Self);
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(MetaTThreadList Self) => TObjectHelper.ClassParent(Self);
 
 		[TMethod(4u)]
 		public static Type ClassInfo(MetaTThreadList Self) => TObjectHelper.ClassInfo(Self);
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(MetaTThreadList Self,d AClass) => TObjectHelper.InheritsFrom(Self,AClass);
+		public static bool InheritsFrom(MetaTThreadList Self,ClassReference AClass) => TObjectHelper.InheritsFrom(Self,AClass);
 
 		[TMethod(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(MetaTThreadList Self,[In] string AName) => TObjectHelper.MethodAddress(Self,AName);
@@ -367,7 +367,7 @@ namespace Borland.Vcl {
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaTThreadList : d {
+		public class MetaTThreadList : ClassReference {
 			public static MetaTThreadList Instance;
 
 			public MetaTThreadList() => FInstanceTypeHandle = typeof(TThreadList).TypeHandle;
@@ -395,34 +395,5 @@ namespace Borland.Vcl {
 }
 
 namespace Borland.Delphi {
-	[TUnitName("Borland.Delphi.System")]
-	[AttributeUsage(AttributeTargets.Enum | AttributeTargets.Struct)]
-	public class TSetElementTypeAttribute : Attribute {
-		private Type FElementType;
 
-		public TSetElementTypeAttribute(Type AElementType) => FElementType = AElementType;
-
-		[System.ComponentModel.Browsable(false)]
-		public Type ElementType { get { return FElementType; } }
-
-		[ComVisible(false)]
-		[CLSCompliant(false)]
-		public class MetaTSetElementTypeAttribute : d {
-			public static MetaTSetElementTypeAttribute Instance;
-
-			public MetaTSetElementTypeAttribute() => FInstanceTypeHandle = typeof(TSetElementTypeAttribute).TypeHandle;
-
-			public virtual object Create(Type AElementType) => new TSetElementTypeAttribute(AElementType);
-
-			static MetaTSetElementTypeAttribute() {
-				Instance = new MetaTSetElementTypeAttribute();
-				RuntimeHelpers.RunClassConstructor(typeof(TSetElementTypeAttribute).TypeHandle);
-			}
-		}
-
-		/// <summary>
-		/// Runs the Borland.Delphi.System unit's class constructor before the attribute is used.
-		/// </summary>
-		static TSetElementTypeAttribute() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Delphi.Units.System).TypeHandle);
-	}
 }

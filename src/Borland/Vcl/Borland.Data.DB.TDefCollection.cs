@@ -35,12 +35,12 @@ namespace Borland.Vcl {
         protected internal override void SetItemName(TCollectionItem AItem) {
             TNamedItem Item = ((TNamedItem)(AItem));
             // Nothing is named when the collection has no dataset.
-            if (((Borland.Delphi.Units.System.bek(Item.Name, "") == 0) 
+            if (((Borland.Delphi.Units.System.CompareStrings(Item.Name, "") == 0) 
                         && (this.DataSet != null))) {
                 // The suffix is Item.ID + 1, so ID 4 gives "5".
                 string S = System.Convert.ToString((Item.ID + 1));
                 Item.Name = ((this.DataSet.Name 
-                            + Borland.Delphi.Units.System.beq(TCollectionItem.ClassName(((TNamedItem.NamedItemMetaclass)(Borland.Delphi.Units.System.bdp(Item)))), 2, 5)) 
+                            + Borland.Delphi.Units.System.CopyString(TCollectionItem.ClassName(((TNamedItem.NamedItemMetaclass)(Borland.Delphi.Units.System.GetMetaClassOf(Item)))), 2, 5)) 
                             + S);
             }
         }
@@ -145,7 +145,7 @@ namespace Borland.Vcl {
                     ++Len;
                     do {
                         Member = ((TNamedItem)(this[I]));
-                        if ((Borland.Delphi.Units.System.bek(Member.Name, "") != 0)) {
+                        if ((Borland.Delphi.Units.System.CompareStrings(Member.Name, "") != 0)) {
                             List.Add(Member.Name);
                         }
                         ++I;

@@ -64,12 +64,12 @@ namespace Borland.Vcl {
                 return;
             }
             TNamedItem Item = ((TNamedItem)(AItem));
-            if ((Borland.Delphi.Units.System.bek(Item.Name, "") == 0)) {
+            if ((Borland.Delphi.Units.System.CompareStrings(Item.Name, "") == 0)) {
                 string S = System.Convert.ToString((Item.ID + 1));
                 // Nested definitions take their prefix from the owning field def's Name, so the
                 // owner must be a TFieldDef here. The suffix is ID + 1, so ID 0 ends in "1".
                 Item.Name = ((((TFieldDef)(this.GetOwner())).Name 
-                            + Borland.Delphi.Units.System.beq(TCollectionItem.ClassName(((TNamedItem.NamedItemMetaclass)(Borland.Delphi.Units.System.bdp(Item)))), 2, 5)) 
+                            + Borland.Delphi.Units.System.CopyString(TCollectionItem.ClassName(((TNamedItem.NamedItemMetaclass)(Borland.Delphi.Units.System.GetMetaClassOf(Item)))), 2, 5)) 
                             + S);
             }
         }
@@ -84,7 +84,7 @@ namespace Borland.Vcl {
             // Unlike the base Find, this raises when no match exists, so null is never returned.
             TFieldDef Result = ((TFieldDef)(base.Find(Name)));
             if ((Result == null)) {
-                string message = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldNotFound");
+                string message = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldNotFound");
                 object[] args = new object[1];
                 args[0] = Name;
                 Borland.Vcl.Units.Db.DatabaseErrorFmt(message, args, DataSet);
@@ -104,8 +104,8 @@ namespace Borland.Vcl {
         public void Add([System.Runtime.InteropServices.In()] string Name, Borland.Vcl.TFieldType DataType, [System.Runtime.InteropServices.DefaultParameterValueAttribute(0)] int Size, [System.Runtime.InteropServices.DefaultParameterValueAttribute(false)] bool Required) {
             // The name is checked before BeginUpdate, so a refused name raises without opening an
             // update.
-            if ((Borland.Delphi.Units.System.bek(Name, "") == 0)) {
-                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldNameMissing"), DataSet);
+            if ((Borland.Delphi.Units.System.CompareStrings(Name, "") == 0)) {
+                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldNameMissing"), DataSet);
             }
             this.BeginUpdate();
             try {
@@ -119,7 +119,7 @@ namespace Borland.Vcl {
                 }
                 catch (System.Exception ex) {
                     object exception = ((ex is RuntimeWrappedException) ? ((RuntimeWrappedException)(ex)).WrappedException : ex);
-                    Borland.Delphi.Units.System.bdc = exception;
+                    Borland.Delphi.Units.System.CurrentException = exception;
                     // If any property assignment fails, the half-built definition is freed before
                     // the exception is rethrown.
                     FieldDef.Free();

@@ -62,7 +62,7 @@ namespace Borland.Vcl {
             if (((((System.Byte)(FieldKind)) >= 8) 
                         || (((System.Byte)(this.ValidFieldKinds)) 
                         & (1 << ((System.Byte)(FieldKind)))) == 0)) {
-                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldKind"), Field);
+                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldKind"), Field);
             }
         }
         
@@ -220,12 +220,12 @@ namespace Borland.Vcl {
         
         [DebuggerNonUserCodeAttribute()]
         public void CheckFieldName([System.Runtime.InteropServices.In()] string FieldName) {
-            if ((Borland.Delphi.Units.System.bek(FieldName, "") == 0)) {
-                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldNameMissing"), DataSet);
+            if ((Borland.Delphi.Units.System.CompareStrings(FieldName, "") == 0)) {
+                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldNameMissing"), DataSet);
             }
             // Name matching goes through FindField, so it ignores case.
             if ((this.FindField(FieldName) != null)) {
-                string message = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDuplicateFieldName");
+                string message = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDuplicateFieldName");
                 object[] args = new object[1];
                 args[0] = FieldName;
                 Borland.Vcl.Units.Db.DatabaseErrorFmt(message, args, DataSet);
@@ -286,7 +286,7 @@ namespace Borland.Vcl {
             TField Result = this.FindField(FieldName);
             // DatabaseErrorFmt raises, so a null result is never returned from here.
             if ((Result == null)) {
-                string message = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldNotFound");
+                string message = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldNotFound");
                 object[] args = new object[1];
                 args[0] = FieldName;
                 Borland.Vcl.Units.Db.DatabaseErrorFmt(message, args, DataSet);

@@ -25,16 +25,16 @@ namespace Borland.Vcl {
             // A duplicate is only raised when another item in a TDefCollection already has the
             // name. Renaming an item to its own name in different case passes, because the name is
             // first compared with FName ignoring case.
-            if ((((Borland.Delphi.Units.System.bek(Value, "") != 0) 
+            if ((((Borland.Delphi.Units.System.CompareStrings(Value, "") != 0) 
                         && (Borland.Vcl.Units.SysUtils.CompareText(Value, this.FName) 
                         != 0)) 
                         && ((this.Collection is TDefCollection) 
                         && (((TDefCollection)(this.Collection)).IndexOf(Value) >= 0)))) {
-                string message = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SDuplicateName");
+                string message = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SDuplicateName");
                 object[] args = new object[2];
                 args[0] = Value;
                 // The error message carries the rejected name and the collection's class name.
-                args[1] = TCollection.ClassName(((TCollection.hr)(Borland.Delphi.Units.System.bdp(this.Collection))));
+                args[1] = TCollection.ClassName(((TCollection.hr)(Borland.Delphi.Units.System.GetMetaClassOf(this.Collection))));
                 Borland.Vcl.Units.Db.DatabaseErrorFmt(message, args, null);
             }
             // FName is stored before the base display-name setter runs.

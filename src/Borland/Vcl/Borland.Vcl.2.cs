@@ -81,9 +81,9 @@ namespace Borland.Vcl
                 string l;
                 // Display text, or edit text with no EditFormat, uses DisplayFormat. An empty
                 // format falls back to plain decimal conversion, so 42 shows as "42".
-                if (DisplayText || Borland.Delphi.Units.System.Equal(FEditFormat, "") == 0) l = FDisplayFormat;
+                if (DisplayText || Borland.Delphi.Units.System.CompareStrings(FEditFormat, "") == 0) l = FDisplayFormat;
                 else l = FEditFormat;
-                if (Borland.Delphi.Units.System.Equal(l, "") == 0) Text = Convert.ToString(f);
+                if (Borland.Delphi.Units.System.CompareStrings(l, "") == 0) Text = Convert.ToString(f);
                 else Text = Borland.Vcl.Units.SysUtils.FormatFloat(l, !double.IsInfinity(p = (double)f) ? p : throw new OverflowException());
             }
             else Text = "";
@@ -162,7 +162,7 @@ namespace Borland.Vcl
         protected internal override void SetAsString([In] string Value)
         {
             // An empty string clears the field to null rather than storing 0.
-            if (Borland.Delphi.Units.System.Equal(Value, "") == 0) Clear();
+            if (Borland.Delphi.Units.System.CompareStrings(Value, "") == 0) Clear();
             else
             {
                 try
@@ -172,13 +172,13 @@ namespace Borland.Vcl
                 catch (Exception r)
                 {
                     object l = r is RuntimeWrappedException wrappedException ? wrappedException.WrappedException : r;
-                    Borland.Delphi.Units.System.EExceptObject = l;
-                    string p = Borland.Delphi.Units.System.LoadResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidIntegerValue");
+                    Borland.Delphi.Units.System.CurrentException = l;
+                    string p = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidIntegerValue");
                     object[] f = new object[2];
                     f[0] = (object)Value;
                     f[1] = (object)DisplayName;
                     Borland.Vcl.Units.Db.DatabaseErrorFmt(p, f, null);
-                    Borland.Delphi.Units.System.EExceptObject = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -351,7 +351,7 @@ namespace Borland.Vcl
             if (typeof(object).Equals(typeof(byte[]))) this.SetAsByteArray(Value as byte[]);
             else
             {
-                string l = Borland.Delphi.Units.System.LoadResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidVarByteArray");
+                string l = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidVarByteArray");
                 object[] f = new object[1];
                 f[0] = (object)DisplayName;
                 Borland.Vcl.Units.Db.DatabaseErrorFmt(l, f, null);
@@ -398,7 +398,7 @@ namespace Borland.Vcl
             string f = this.GetAsString();
             // An empty string, meaning a null field, yields the all-zero Guid. Any other text must
             // parse as a Guid or the constructor throws FormatException.
-            if (Borland.Delphi.Units.System.Equal(f, "") != 0) return new Guid(f);
+            if (Borland.Delphi.Units.System.CompareStrings(f, "") != 0) return new Guid(f);
             else return new Guid("00000000-0000-0000-0000-000000000000");
         }
         protected internal override int GetDefaultWidth() => 38;
@@ -435,7 +435,7 @@ namespace Borland.Vcl
             protected internal override void CheckTypeSize(int Value)
             {
                 // A GUID field accepts only size 38. Any other size raises a database error.
-                if (Value != 38) Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
+                if (Value != 38) Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
             }
             public override object NewInstance(System.ComponentModel.Component AOwner) => new TGuidField(AOwner);
         }
@@ -484,7 +484,7 @@ namespace Borland.Vcl
         internal void SetDisplayFormat([In] string Value)
         {
             // PropertyChanged fires only when the format actually changes.
-            if (Borland.Delphi.Units.System.Equal(FDisplayFormat, Value) != 0)
+            if (Borland.Delphi.Units.System.CompareStrings(FDisplayFormat, Value) != 0)
             {
                 FDisplayFormat = Value;
                 this.PropertyChanged(false);
@@ -552,7 +552,7 @@ namespace Borland.Vcl
             {
                 // DisplayFormat applies only to display text. Edit text always uses the default
                 // format string "".
-                if (DisplayText && Borland.Delphi.Units.System.Equal(FDisplayFormat, "") != 0) f = FDisplayFormat;
+                if (DisplayText && Borland.Delphi.Units.System.CompareStrings(FDisplayFormat, "") != 0) f = FDisplayFormat;
                 else f = "";
                 Text = l.ToString(f);
             }
@@ -588,7 +588,7 @@ namespace Borland.Vcl
         {
             // An empty string clears the field. Other text must be accepted by
             // TSQLTimeStamp.Parse.
-            if (Borland.Delphi.Units.System.Equal(Value, "") == 0) Clear();
+            if (Borland.Delphi.Units.System.CompareStrings(Value, "") == 0) Clear();
             else SetAsSQLTimeStamp(TSQLTimeStamp.Parse(Value));
         }
         protected internal override void SetVarValue([In, Variant] object Value)
@@ -596,7 +596,7 @@ namespace Borland.Vcl
             // An unassigned variant raises a database error before any conversion is attempted.
             if (Borland.Vcl.Units.Variants.VarIsClear(Value))
             {
-                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnassignedVar"), null);
+                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnassignedVar"), null);
             }
             SetAsSQLTimeStamp((TSQLTimeStamp)Value);
         }
@@ -749,19 +749,19 @@ namespace Borland.Vcl
         }
         public void SetTitle([In] string Value) => FTitle = Value;
         public void Free() => TObjectHelper.Free(this);
-        [return: TAliasType(typeof(Borland.Delphi.TMetaClass))]
-        public Borland.Delphi.TMetaClass ClassType() => TObjectHelper.ClassType(this);
+        [return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+        public Borland.Delphi.ClassReference ClassType() => TObjectHelper.ClassType(this);
         [TMethod(4)]
         public static string ClassName(TDefaultDBScreen.TDefaultDBScreenClass Self) => TObjectHelper.ClassName(Self);
         [TMethod(4)]
         public static bool ClassNameIs(TDefaultDBScreen.TDefaultDBScreenClass Self, [In] string Name) => TObjectHelper.ClassNameIs(Self, Name);
         [TMethod(4)]
-        [return: TAliasType(typeof(Borland.Delphi.TMetaClass))]
-        public static Borland.Delphi.TMetaClass ClassParent(TDefaultDBScreen.TDefaultDBScreenClass Self) => TObjectHelper.ClassParent(Self);
+        [return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+        public static Borland.Delphi.ClassReference ClassParent(TDefaultDBScreen.TDefaultDBScreenClass Self) => TObjectHelper.ClassParent(Self);
         [TMethod(4)]
         public static Type ClassInfo(TDefaultDBScreen.TDefaultDBScreenClass Self) => TObjectHelper.ClassInfo(Self);
         [TMethod(4)]
-        public static bool InheritsFrom(TDefaultDBScreen.TDefaultDBScreenClass Self, Borland.Delphi.TMetaClass AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+        public static bool InheritsFrom(TDefaultDBScreen.TDefaultDBScreenClass Self, Borland.Delphi.ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
         [TMethod(4)]
         public static MemberInfo MethodAddress(TDefaultDBScreen.TDefaultDBScreenClass Self, [In] string AName) => TObjectHelper.MethodAddress(Self, AName);
         [TMethod(4)]
@@ -770,7 +770,7 @@ namespace Borland.Vcl
         public void Dispatch(ref object Message) => TObjectHelper.Dispatch(this, ref Message);
         static TDefaultDBScreen() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
         [CLSCompliant(false), ComVisible(false)]
-        public class TDefaultDBScreenClass : Borland.Delphi.TMetaClass
+        public class TDefaultDBScreenClass : Borland.Delphi.ClassReference
         {
             public TDefaultDBScreenClass() => FInstanceTypeHandle = typeof(TDefaultDBScreen).TypeHandle;
             static TDefaultDBScreenClass()
@@ -786,126 +786,10 @@ namespace Borland.Vcl
 
 namespace Borland.Vcl
 {
-    [StructLayout(LayoutKind.Auto)]
-    public struct TIdentMapEntry
-    {
-        public int Value;
-        public string Name;
-        static TIdentMapEntry() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Classes).TypeHandle);
-    }
+
 }
 
 namespace Borland.Vcl
 {
-    internal class TClipboardFormats : IDisposable
-    {
-        /// <summary>
-        /// FClasses and FFormats are parallel lists. Index i in one list always pairs with index i
-        /// in the other.
-        /// </summary>
-        internal TList FClasses;
-        internal TList FFormats;
-        protected internal bool Disposed_;
-        public TClipboardFormats()
-        {
-            // Both lists must exist before the default registrations below run.
-            FClasses = new TList();
-            FFormats = new TList();
-            // Two format codes map to TMetafile and one to TBitmap.
-            Add(3, TMetafile.TMetafileClass.InstanceRef);
-            Add(14, TMetafile.TMetafileClass.InstanceRef);
-            Add(2, TBitmap.TBitmapClass.InstanceRef);
-        }
-        public virtual void Dispose()
-        {
-            // Disposed_ guards against freeing the lists twice.
-            if (!Disposed_)
-            {
-                FClasses.Free();
-                FFormats.Free();
-                Disposed_ = true;
-            }
-        }
-        public void Add(ushort Fmt, [TAliasType(typeof(TGraphic.TGraphicClass))] TGraphic.TGraphicClass AClass)
-        {
-            // The class is added first. If adding its format fails, the class entry is removed
-            // again before rethrowing, so the lists keep equal length.
-            int f = FClasses.Add(AClass);
-            try
-            {
-                FFormats.Add((object)(int)Fmt);
-            }
-            catch (Exception p)
-            {
-                object l = p is RuntimeWrappedException wrappedException ? wrappedException.WrappedException : p;
-                Borland.Delphi.Units.System.EExceptObject = l;
-                FClasses.Delete(f);
-                throw;
-            }
-        }
-        [return: TAliasType(typeof(TGraphic.TGraphicClass))]
-        public TGraphic.TGraphicClass FindFormat(ushort Fmt)
-        {
-            // The scan runs from the end, so the most recently added class for a format wins over
-            // older ones.
-            int f = FFormats.Count - 1;
-            if (f >= 0) do
-                {
-                    if ((int)FFormats[f] == Fmt) return (object)Borland.Delphi.Units.System.AsClassRef(FClasses[f]) as TGraphic.TGraphicClass;
-                    f--;
-                } while (f != -1);
-            return null;
-        }
-        /// <summary>
-        /// Removes every entry whose class is AClass or a descendant of it.
-        /// </summary>
-        public void Remove([TAliasType(typeof(TGraphic.TGraphicClass))] TGraphic.TGraphicClass AClass)
-        {
-            int f = FClasses.Count - 1;
-            // Walking backwards keeps the lower indexes valid while entries are deleted from both
-            // lists.
-            if (f >= 0) do
-                {
-                    if (TGraphic.InheritsFrom((object)Borland.Delphi.Units.System.AsClassRef(FClasses[f]) as TGraphic.TGraphicClass, AClass))
-                    {
-                        FClasses.Delete(f);
-                        FFormats.Delete(f);
-                    }
-                    f--;
-                } while (f != -1);
-        }
-        public void Free() => TObjectHelper.Free(this);
-        [return: TAliasType(typeof(Borland.Delphi.TMetaClass))]
-        public Borland.Delphi.TMetaClass ClassType() => TObjectHelper.ClassType(this);
-        [TMethod(4)]
-        public static string ClassName(TClipboardFormats.TClipboardFormatsClass Self) => TObjectHelper.ClassName(Self);
-        [TMethod(4)]
-        public static bool ClassNameIs(TClipboardFormats.TClipboardFormatsClass Self, [In] string Name) => TObjectHelper.ClassNameIs(Self, Name);
-        [TMethod(4)]
-        [return: TAliasType(typeof(Borland.Delphi.TMetaClass))]
-        public static Borland.Delphi.TMetaClass ClassParent(TClipboardFormats.TClipboardFormatsClass Self) => TObjectHelper.ClassParent(Self);
-        [TMethod(4)]
-        public static Type ClassInfo(TClipboardFormats.TClipboardFormatsClass Self) => TObjectHelper.ClassInfo(Self);
-        [TMethod(4)]
-        public static bool InheritsFrom(TClipboardFormats.TClipboardFormatsClass Self, Borland.Delphi.TMetaClass AClass) => TObjectHelper.InheritsFrom(Self, AClass);
-        [TMethod(4)]
-        public static MemberInfo MethodAddress(TClipboardFormats.TClipboardFormatsClass Self, [In] string AName) => TObjectHelper.MethodAddress(Self, AName);
-        [TMethod(4)]
-        public static string MethodName(TClipboardFormats.TClipboardFormatsClass Self, MemberInfo ACode) => TObjectHelper.MethodName(Self, ACode);
-        public object FieldAddress([In] string AName) => TObjectHelper.FieldAddress(this, AName);
-        public void Dispatch(ref object Message) => TObjectHelper.Dispatch(this, ref Message);
-        static TClipboardFormats() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Graphics).TypeHandle);
-        [CLSCompliant(false), ComVisible(false)]
-        public class TClipboardFormatsClass : Borland.Delphi.TMetaClass
-        {
-            public TClipboardFormatsClass() => FInstanceTypeHandle = typeof(TClipboardFormats).TypeHandle;
-            static TClipboardFormatsClass()
-            {
-                InstanceRef = new TClipboardFormats.TClipboardFormatsClass();
-                RuntimeHelpers.RunClassConstructor(typeof(TClipboardFormats).TypeHandle);
-            }
-            public new static TClipboardFormats.TClipboardFormatsClass InstanceRef;
-            public virtual object NewInstance() => new TClipboardFormats();
-        }
-    }
+
 }

@@ -82,7 +82,7 @@ namespace Borland.Vcl
 					// A non-CLS exception thrown by the handler arrives wrapped, so the wrapped
 					// object is unwrapped and published in bdc instead of the wrapper.
 					object E = Ex is RuntimeWrappedException ? ((RuntimeWrappedException) Ex).WrappedException : Ex;
-					Borland.Delphi.Units.System.bdc = E;
+					Borland.Delphi.Units.System.CurrentException = E;
 					// If no application-level handler takes the exception, the original is
 					// rethrown with its stack intact and bdc keeps the failing object. If the
 					// handler took it, bdc is cleared and construction goes on.
@@ -92,7 +92,7 @@ namespace Borland.Vcl
 					}
 					else
 					{
-						Borland.Delphi.Units.System.bdc = null;
+						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				}
 			}
@@ -111,7 +111,7 @@ namespace Borland.Vcl
 					// Same unwrapping as in DoCreate, so bdc holds the object that was actually
 					// thrown.
 					object E = Ex is RuntimeWrappedException ? ((RuntimeWrappedException) Ex).WrappedException : Ex;
-					Borland.Delphi.Units.System.bdc = E;
+					Borland.Delphi.Units.System.CurrentException = E;
 					// A failing destroy handler is never rethrown. With no application handler the
 					// exception is silently swallowed, so Dispose always goes on to unregister and
 					// dispose the base.
@@ -121,7 +121,7 @@ namespace Borland.Vcl
 					}
 					// bdc is cleared on both paths, so it holds the exception only while
 					// ApplicationHandleException runs.
-					Borland.Delphi.Units.System.bdc = null;
+					Borland.Delphi.Units.System.CurrentException = null;
 				}
 			}
 		}
@@ -246,8 +246,8 @@ namespace Borland.Vcl
 					if (!Classes.InitInheritedComponent(this, MetaClass.Instance))
 					{
 						EResNotFound.MetaClass ExceptionClass = EResNotFound.MetaClass.Instance;
-						string Msg = Borland.Delphi.Units.System.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SResNotFound");
-						object[] Args = new object[]{ClassName(Borland.Delphi.Units.System.bdp(this) as TDataModule.MetaClass)};
+						string Msg = Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SResNotFound");
+						object[] Args = new object[]{ClassName(Borland.Delphi.Units.System.GetMetaClassOf(this) as TDataModule.MetaClass)};
 						throw EResNotFound.CreateFmt(ExceptionClass, Msg, Args);
 					}
 					DoCreate();
@@ -322,7 +322,7 @@ namespace Borland.Vcl
 					Form = TComponentHelper.get_Components(this, I);
 					// The cast assumes every owned component resolves to n through bdm. If one
 					// does not, the as yields null and HasParent throws.
-					if (!(Borland.Delphi.Units.System.bdm(Form, typeof(TComponentHelper)) as n).HasParent())
+					if (!(Borland.Delphi.Units.System.GetClassHelper(Form, typeof(TComponentHelper)) as n).HasParent())
 					{
 						Proc(Form);
 					}
@@ -779,8 +779,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 		
-		[return: TAliasType(typeof(d))]
-		public d ClassType()
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -798,8 +798,8 @@ namespace Borland.Vcl
 		}
 		
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(TDataModule.MetaClass Self)
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(TDataModule.MetaClass Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -811,7 +811,7 @@ namespace Borland.Vcl
 		}
 		
 		[TMethod(4u)]
-		public static bool InheritsFrom(TDataModule.MetaClass Self, d AClass)
+		public static bool InheritsFrom(TDataModule.MetaClass Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -849,7 +849,7 @@ namespace Borland.Vcl
 		
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class MetaClass : d
+		public class MetaClass : ClassReference
 		{
 			public static TDataModule.MetaClass Instance;
 			
@@ -944,8 +944,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 		
-		[return: TAliasType(typeof(d))]
-		public d ClassType()
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -963,8 +963,8 @@ namespace Borland.Vcl
 		}
 		
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(EResNotFound.MetaClass Self)
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(EResNotFound.MetaClass Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -976,7 +976,7 @@ namespace Borland.Vcl
 		}
 		
 		[TMethod(4u)]
-		public static bool InheritsFrom(EResNotFound.MetaClass Self, d AClass)
+		public static bool InheritsFrom(EResNotFound.MetaClass Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -1027,7 +1027,7 @@ namespace Borland.Vcl
 		
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class MetaClass : d
+		public class MetaClass : ClassReference
 		{
 			public static EResNotFound.MetaClass Instance;
 			

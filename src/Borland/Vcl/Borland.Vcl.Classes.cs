@@ -898,7 +898,7 @@ namespace Borland.Vcl
 		{
 			// A Count of zero is a no-op. A short read of any nonzero count raises EReadError.
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -908,7 +908,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref byte Buffer)
 		{
 			if (Read(ref Buffer) != 1)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -918,7 +918,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref byte Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -928,7 +928,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref bool Buffer)
 		{
 			if (Read(ref Buffer) != 1)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -938,7 +938,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref bool Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -950,7 +950,7 @@ namespace Borland.Vcl
 			// The fixed-size overloads compare against the type's byte width, so end-of-stream in
 			// the middle of a value raises an error.
 			if (Read(ref Buffer) != 2)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -960,7 +960,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref char Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -970,7 +970,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref AnsiChar Buffer)
 		{
 			if (Read(ref Buffer) != 1)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -980,7 +980,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref AnsiChar Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -990,7 +990,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref sbyte Buffer)
 		{
 			if (Read(ref Buffer) != 1)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1000,7 +1000,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref sbyte Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1010,7 +1010,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref short Buffer)
 		{
 			if (Read(ref Buffer) != 2)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1020,7 +1020,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref short Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1030,7 +1030,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref ushort Buffer)
 		{
 			if (Read(ref Buffer) != 2)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1040,7 +1040,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref ushort Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1050,7 +1050,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref int Buffer)
 		{
 			if (Read(ref Buffer) != 4)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1060,7 +1060,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref int Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1070,7 +1070,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref uint Buffer)
 		{
 			if (Read(ref Buffer) != 4)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1080,7 +1080,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref uint Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1090,7 +1090,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref long Buffer)
 		{
 			if (Read(ref Buffer) != 8)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1100,7 +1100,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref long Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1110,7 +1110,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref ulong Buffer)
 		{
 			if (Read(ref Buffer) != 8)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1120,7 +1120,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref ulong Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1130,7 +1130,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref float Buffer)
 		{
 			if (Read(ref Buffer) != 4)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1140,7 +1140,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref float Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1150,7 +1150,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref double Buffer)
 		{
 			if (Read(ref Buffer) != 8)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1160,7 +1160,7 @@ namespace Borland.Vcl
 		public void ReadBuffer(ref double Buffer, int Count)
 		{
 			if ((Count != 0) && (Read(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1170,7 +1170,7 @@ namespace Borland.Vcl
 		public void ReadBufferExtended([Extended] ref double Buffer)
 		{
 			if (ReadExtended(ref Buffer) != 10)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		///<summary>
@@ -1180,7 +1180,7 @@ namespace Borland.Vcl
 		public void ReadBufferExtended([Extended] ref double Buffer, Int32 Count)
 		{
 			if ((Count != 0) && (ReadExtended(ref Buffer, Count) != Count))
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 
 		/// <summary>
@@ -1191,7 +1191,7 @@ namespace Borland.Vcl
 		{
 			// A Count of zero is a no-op. A short write raises EWriteError.
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1201,7 +1201,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] byte Buffer)
 		{
 			if (Write(Buffer) != 1)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1211,7 +1211,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] byte Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1221,7 +1221,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] bool Buffer)
 		{
 			if (Write(Buffer) != 1)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1231,7 +1231,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] bool Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1241,7 +1241,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] char Buffer)
 		{
 			if (Write(Buffer) != 2)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1251,7 +1251,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] char Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1261,7 +1261,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] AnsiChar Buffer)
 		{
 			if (Write(Buffer) != 1)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1271,7 +1271,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] AnsiChar Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1281,7 +1281,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] sbyte Buffer)
 		{
 			if (Write(Buffer) != 1)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1291,7 +1291,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] sbyte Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1301,7 +1301,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] short Buffer)
 		{
 			if (Write(Buffer) != 2)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1311,7 +1311,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] short Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1321,7 +1321,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] ushort Buffer)
 		{
 			if (Write(Buffer) != 2)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1331,7 +1331,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] ushort Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1342,7 +1342,7 @@ namespace Borland.Vcl
 		{
 			// This passes an explicit 4 so that the Count overload writes the full Int32.
 			if (Write(Buffer, 4) != 4)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1352,7 +1352,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] int Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1362,7 +1362,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] uint Buffer)
 		{
 			if (Write(Buffer) != 4)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1372,7 +1372,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] uint Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1382,7 +1382,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] long Buffer)
 		{
 			if (Write(Buffer) != 8)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1392,7 +1392,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] long Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1402,7 +1402,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] ulong Buffer)
 		{
 			if (Write(Buffer) != 8)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1412,7 +1412,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] ulong Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1422,7 +1422,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] float Buffer)
 		{
 			if (Write(Buffer) != 4)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1432,7 +1432,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] float Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1442,7 +1442,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] double Buffer)
 		{
 			if (Write(Buffer) != 8)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1452,7 +1452,7 @@ namespace Borland.Vcl
 		public void WriteBuffer([In] double Buffer, int Count)
 		{
 			if ((Count != 0) && (Write(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1462,7 +1462,7 @@ namespace Borland.Vcl
 		public void WriteBufferExtended([In] [Extended] double Buffer)
 		{
 			if (WriteExtended(Buffer) != 10)
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		///<summary>
@@ -1472,7 +1472,7 @@ namespace Borland.Vcl
 		public void WriteBufferExtended([In] [Extended] double Buffer, Int32 Count)
 		{
 			if ((Count != 0) && (WriteExtended(Buffer, Count) != Count))
-				throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+				throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
 		}
 
 		/// <summary>
@@ -1609,7 +1609,7 @@ namespace Borland.Vcl
 			AnsiString S;
 			// The name is upper-cased with the invariant locale, so the written header does not
 			// depend on the current culture.
-			S.Data = Borland.Delphi.Units.System.bfa(Borland.Vcl.Units.SysUtils.UpperCase(ResName, TLocaleOptions.loInvariantLocale));
+			S.Data = Borland.Delphi.Units.System.StringToBytes(Borland.Vcl.Units.SysUtils.UpperCase(ResName, TLocaleOptions.loInvariantLocale));
 			K = S.Data?.Length ?? 0;
 			// The name is limited to 63 bytes so that the header, which is at most 73 bytes, fits
 			// in the 80-byte Prefix and a later 79-byte read covers it.
@@ -1688,7 +1688,7 @@ namespace Borland.Vcl
 				Seek(L + 10 - J, TSeekOrigin.soCurrent);
 			}
 			else
-				throw new EInvalidImage(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidImage"));
+				throw new EInvalidImage(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidImage"));
 		}
 
 		[Browsable(false)]
@@ -1701,8 +1701,8 @@ namespace Borland.Vcl
 		[Browsable(false)]
 		public Int64 Size { get => GetSize(); set => SetSize(value); }
 		public void Free() => TObjectHelper.Free(this);
-		[return: TAliasType(typeof(d))]
-		public d ClassType() => TObjectHelper.ClassType(this);
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
 		[TMethod(4u)]
 		public static string ClassName(MetaTStream Self) => TObjectHelper.ClassName(Self);
@@ -1711,14 +1711,14 @@ namespace Borland.Vcl
 		public static bool ClassNameIs(MetaTStream Self, [In] string Name) => TObjectHelper.ClassNameIs(Self, Name);
 
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(MetaTStream Self) => TObjectHelper.ClassParent(Self);
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(MetaTStream Self) => TObjectHelper.ClassParent(Self);
 
 		[TMethod(4u)]
 		public static System.Type ClassInfo(MetaTStream Self) => TObjectHelper.ClassInfo(Self);
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(MetaTStream Self, d AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+		public static bool InheritsFrom(MetaTStream Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
 
 		[TMethod(4u)]
 		public static MemberInfo MethodAddress(MetaTStream Self, [In] string AName) => TObjectHelper.MethodAddress(Self, AName);
@@ -1740,7 +1740,7 @@ namespace Borland.Vcl
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaTStream : d
+		public class MetaTStream : ClassReference
 		{
 			public static MetaTStream Instance;
 

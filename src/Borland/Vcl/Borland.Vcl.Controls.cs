@@ -68,8 +68,8 @@ namespace Borland.Vcl
 		}
 		public void Free() => TObjectHelper.Free(this);
 		
-		[return:TAliasType(typeof(d))]
-		public d ClassType() => TObjectHelper.ClassType(this);
+		[return:TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType() => TObjectHelper.ClassType(this);
 		
 		[TMethod(4u)]
 		public static string ClassName(nt Self) => TObjectHelper.ClassName(Self);
@@ -78,14 +78,14 @@ namespace Borland.Vcl
 		public static bool ClassNameIs(nt Self, [In]string Name) => TObjectHelper.ClassNameIs(Self, Name);
 		
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(nt Self) => TObjectHelper.ClassParent(Self);
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(nt Self) => TObjectHelper.ClassParent(Self);
 		
 		[TMethod(4u)]
 		public static System.Type ClassInfo(nt Self) => TObjectHelper.ClassInfo(Self);
 		
 		[TMethod(4u)]
-		public static bool InheritsFrom(nt Self, d AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+		public static bool InheritsFrom(nt Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
 		
 		[TMethod(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(nt Self, [In]string AName) => TObjectHelper.MethodAddress(Self, AName);
@@ -106,7 +106,7 @@ namespace Borland.Vcl
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class nt : Borland.Delphi.d
+		public class nt : Borland.Delphi.ClassReference
 		{
 			public static nt avw = new nt();
 			
@@ -309,8 +309,8 @@ namespace Borland.Vcl
 		public TCanvasDC() => FNotifyDelegate = new TFinalizeHWNDNotify(FinalizeNotify);
 		public void Free() => TObjectHelper.Free(this);
 		
-		[return:TAliasType(typeof(d))]
-		public d ClassType() => TObjectHelper.ClassType(this);
+		[return:TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType() => TObjectHelper.ClassType(this);
 		
 		[TMethod(4u)]
 		public static string ClassName(nv Self) => TObjectHelper.ClassName(Self);
@@ -319,14 +319,14 @@ namespace Borland.Vcl
 		public static bool ClassNameIs(nv Self, [In]string Name) => TObjectHelper.ClassNameIs(Self, Name);
 		
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(nv Self) => TObjectHelper.ClassParent(Self);
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(nv Self) => TObjectHelper.ClassParent(Self);
 		
 		[TMethod(4u)]
 		public static System.Type ClassInfo(nv Self) => TObjectHelper.ClassInfo(Self);
 		
 		[TMethod(4u)]
-		public static bool InheritsFrom(nv Self, d AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+		public static bool InheritsFrom(nv Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
 		
 		[TMethod(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(nv Self, [In]string AName) => TObjectHelper.MethodAddress(Self, AName);
@@ -347,7 +347,7 @@ namespace Borland.Vcl
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class nv : Borland.Delphi.d
+		public class nv : Borland.Delphi.ClassReference
 		{
 			public static TCanvasDC.nv avy = new nv();
 			

@@ -171,7 +171,7 @@ namespace Borland.Vcl
         internal void SetDataSet(TDataSet ADataSet)
         {
             if (IsLinkedTo(ADataSet))
-                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.GetResourceString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SCircularDataLink"), this);
+                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SCircularDataLink"), this);
             if (FDataSet != null)
                 FDataSet.RemoveDataSource(this);
             ADataSet?.AddDataSource(this);

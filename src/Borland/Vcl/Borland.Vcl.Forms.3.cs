@@ -24,8 +24,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 		
-		[return: TAliasType(typeof(d))]
-		public d ClassType()
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -43,8 +43,8 @@ namespace Borland.Vcl
 		}
 		
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(TCursorInfo.MetaClass Self)
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(TCursorInfo.MetaClass Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -56,7 +56,7 @@ namespace Borland.Vcl
 		}
 		
 		[TMethod(4u)]
-		public static bool InheritsFrom(TCursorInfo.MetaClass Self, d AClass)
+		public static bool InheritsFrom(TCursorInfo.MetaClass Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -97,7 +97,7 @@ namespace Borland.Vcl
 		
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MetaClass : d
+		public class MetaClass : ClassReference
 		{
 			public static TCursorInfo.MetaClass Instance;
 			
@@ -147,8 +147,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 		
-		[return: TAliasType(typeof(d))]
-		public d ClassType()
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -166,8 +166,8 @@ namespace Borland.Vcl
 		}
 		
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(TCursorRec.MetaClass Self)
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(TCursorRec.MetaClass Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -179,7 +179,7 @@ namespace Borland.Vcl
 		}
 		
 		[TMethod(4u)]
-		public static bool InheritsFrom(TCursorRec.MetaClass Self, d AClass)
+		public static bool InheritsFrom(TCursorRec.MetaClass Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -220,7 +220,7 @@ namespace Borland.Vcl
 		
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class MetaClass : d
+		public class MetaClass : ClassReference
 		{
 			public static TCursorRec.MetaClass Instance;
 			

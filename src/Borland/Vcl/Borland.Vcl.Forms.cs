@@ -240,7 +240,7 @@ namespace Borland.Vcl
 			{
 				result = true;
 			}
-			else if (Control.HelpType == THelpType.htKeyword && Borland.Delphi.Units.System.bek(Control.HelpKeyword, "") != 0)
+			else if (Control.HelpType == THelpType.htKeyword && Borland.Delphi.Units.System.CompareStrings(Control.HelpKeyword, "") != 0)
 			{
 				result = true;
 			}
@@ -856,7 +856,7 @@ namespace Borland.Vcl
 				{
 					if (object.Equals(Control, this) || !object.Equals(Forms.GetRealParentForm(Control, true), this) || ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0 && !Control.CanFocus()))
 					{
-						throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SCannotFocus"));
+						throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SCannotFocus"));
 					}
 				}
 				// The field is set even while loading. Loaded later checks it and applies it again
@@ -1104,7 +1104,7 @@ namespace Borland.Vcl
 					{
 						if (object.Equals(Borland.Vcl.Units.Forms.Screen.get_Forms(num3).Menu, Value) && !object.Equals(Borland.Vcl.Units.Forms.Screen.get_Forms(num3), this))
 						{
-							throw EInvalidOperation.CreateFmt(EInvalidOperation.mo.auq, Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SDuplicateMenus"), new object[]
+							throw EInvalidOperation.CreateFmt(EInvalidOperation.mo.auq, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SDuplicateMenus"), new object[]
 							{
 								Value.Name
 							});
@@ -2618,10 +2618,10 @@ namespace Borland.Vcl
 				// Non-exception objects arrive wrapped. They are unwrapped so the handler reports
 				// the real object.
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				ModalResult = (TModalResult)0;
 				Borland.Vcl.Units.Forms.Application.HandleException(this);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 		}
 
@@ -3085,14 +3085,14 @@ namespace Borland.Vcl
 				catch (Exception ex)
 				{
 					object exceptObject = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-					Borland.Delphi.Units.System.bdc = exceptObject;
+					Borland.Delphi.Units.System.CurrentException = exceptObject;
 					// If HandleCreateException does not handle the error, the original exception
 					// is rethrown.
 					if (!HandleCreateException())
 					{
 						throw;
 					}
-					Borland.Delphi.Units.System.bdc = null;
+					Borland.Delphi.Units.System.CurrentException = null;
 				}
 			}
 			// A form marked visible while loading is shown only after OnCreate has run.
@@ -3113,9 +3113,9 @@ namespace Borland.Vcl
 				catch (Exception ex)
 				{
 					object exceptObject = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-					Borland.Delphi.Units.System.bdc = exceptObject;
+					Borland.Delphi.Units.System.CurrentException = exceptObject;
 					Borland.Vcl.Units.Forms.Application.HandleException(this);
-					Borland.Delphi.Units.System.bdc = null;
+					Borland.Delphi.Units.System.CurrentException = null;
 				}
 			}
 		}
@@ -3648,7 +3648,7 @@ namespace Borland.Vcl
 				num2++;
 				do
 				{
-					if (!(Borland.Delphi.Units.System.bdm(TComponentHelper.get_Components(this, num3), typeof(TComponentHelper)) as n).HasParent())
+					if (!(Borland.Delphi.Units.System.GetClassHelper(TComponentHelper.get_Components(this, num3), typeof(TComponentHelper)) as n).HasParent())
 					{
 						num++;
 						if (num == Order)
@@ -3802,7 +3802,7 @@ namespace Borland.Vcl
 			// An MDI child cannot be hidden while it stays an MDI child.
 			if (FormStyle == TFormStyle.fsMDIChild && Visible && Parent == null)
 			{
-				throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SMDIChildNotVisible"));
+				throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SMDIChildNotVisible"));
 			}
 		}
 
@@ -3913,7 +3913,7 @@ namespace Borland.Vcl
 									tControlCanvas.Font = Borland.Vcl.Units.Forms.Screen.MenuFont;
 									// The item state is converted by a bit routine into the
 									// owner-draw state set.
-									Borland.Vcl.Units.Menus.DrawMenuItem(tMenuItem, tControlCanvas, drawItemStruct.rcItem, (TOwnerDrawState)(ushort)Borland.Delphi.Units.System.bdv((ushort)drawItemStruct.itemState, 2, 0, 2, 0));
+									Borland.Vcl.Units.Menus.DrawMenuItem(tMenuItem, tControlCanvas, drawItemStruct.rcItem, (TOwnerDrawState)(ushort)Borland.Delphi.Units.System.ConvertSmallSet((ushort)drawItemStruct.itemState, 2, 0, 2, 0));
 								}
 								finally
 								{
@@ -5035,7 +5035,7 @@ namespace Borland.Vcl
 					do
 					{
 						Component component = TComponentHelper.get_Components(this, num3);
-						if (!(Borland.Delphi.Units.System.bdm(component, typeof(TComponentHelper)) as n).HasParent())
+						if (!(Borland.Delphi.Units.System.GetClassHelper(component, typeof(TComponentHelper)) as n).HasParent())
 						{
 							Proc(component);
 						}
@@ -5202,7 +5202,7 @@ namespace Borland.Vcl
 				// window.
 				if ((!Visible || !Enabled) && ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0 || !HandleAllocated()))
 				{
-					throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SCannotFocus"));
+					throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SCannotFocus"));
 				}
 				SetWindowFocus();
 			}
@@ -5258,14 +5258,14 @@ namespace Borland.Vcl
 							Borland.Vcl.Units.Forms.Screen.FFocusedForm = null;
 							if (!Borland.Vcl.Units.Forms.SendFocusMessage(focusWnd, 45057))
 							{
-								Borland.Delphi.Units.System.bdc = null;
+								Borland.Delphi.Units.System.CurrentException = null;
 								return result;
 							}
 						}
 						Borland.Vcl.Units.Forms.Screen.FFocusedForm = this;
 						if (!Borland.Vcl.Units.Forms.SendFocusMessage(Handle, 45056))
 						{
-							Borland.Delphi.Units.System.bdc = null;
+							Borland.Delphi.Units.System.CurrentException = null;
 							return result;
 						}
 					}
@@ -5283,7 +5283,7 @@ namespace Borland.Vcl
 							FFocusedControl = FFocusedControl.Parent;
 							if (!Borland.Vcl.Units.Forms.SendFocusMessage(focusWnd, 45083))
 							{
-								Borland.Delphi.Units.System.bdc = null;
+								Borland.Delphi.Units.System.CurrentException = null;
 								return result;
 							}
 						}
@@ -5297,7 +5297,7 @@ namespace Borland.Vcl
 							FFocusedControl = focusTarget;
 							if (!Borland.Vcl.Units.Forms.SendFocusMessage(focusTarget.Handle, 45082))
 							{
-								Borland.Delphi.Units.System.bdc = null;
+								Borland.Delphi.Units.System.CurrentException = null;
 								return result;
 							}
 						}

@@ -461,7 +461,7 @@ namespace Borland.Vcl
 			fixed (tagBITMAP* i = &(FImage.FDIB.dsBm))
 			{
 				if (Row < 0 || Row >= (*i).bmHeight)
-					Graphics.InvalidOperation(Borland.Delphi.Units.System.LoadResString(typeof(Consts), "Borland.Vcl.Consts:SScanLine"));
+					Graphics.InvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SScanLine"));
 				DIBNeeded();
 				// GDI may still have queued drawing into the bits, so it is flushed before the raw
 				// pointer is handed out.
@@ -913,7 +913,7 @@ namespace Borland.Vcl
 			DIB.__Initialize__();
 			// Format 2 is CF_BITMAP; any other format, or a null handle, is rejected.
 			if (AFormat != 2 || AData == IntPtr.Zero)
-				Graphics.InvalidGraphic(Borland.Delphi.Units.System.LoadResString(typeof(Consts), "Borland.Vcl.Consts:SUnknownClipboardFormat"));
+				Graphics.InvalidGraphic(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SUnknownClipboardFormat"));
 			FreeContext();
 			Windows.GetObject(AData, Marshal.SizeOf(DIB.GetType()), out DIB);
 			// A bitmap without bits is a DDB, so it is copied as a DDB.

@@ -18,7 +18,7 @@ namespace Borland.Vcl
 		static TStringsEnumerator() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Classes).TypeHandle);
 
 		[CLSCompliant(false), ComVisible(false)]
-		public class jd : Borland.Delphi.d
+		public class jd : Borland.Delphi.ClassReference
 		{
 			public static jd arg;
 			static jd()
@@ -72,8 +72,8 @@ namespace Borland.Vcl
 		 Borland.Delphi.TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType() => Borland.Delphi.TObjectHelper.ClassType(this);
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public Borland.Delphi.ClassReference ClassType() => Borland.Delphi.TObjectHelper.ClassType(this);
 
 		[TMethod(4)]
 		public static string ClassName(jd Self) => Borland.Delphi.TObjectHelper.ClassName(Self);
@@ -82,14 +82,14 @@ namespace Borland.Vcl
 		public static bool ClassNameIs(jd Self, [In] string Name) => Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
 
 		[TMethod(4)]
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(jd Self) => Borland.Delphi.TObjectHelper.ClassParent(Self);
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public static Borland.Delphi.ClassReference ClassParent(jd Self) => Borland.Delphi.TObjectHelper.ClassParent(Self);
 
 		[TMethod(4)]
 		public static Type ClassInfo(jd Self) => Borland.Delphi.TObjectHelper.ClassInfo(Self);
 
 		[TMethod(4)]
-		public static bool InheritsFrom(jd Self, Borland.Delphi.d AClass) => Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
+		public static bool InheritsFrom(jd Self, Borland.Delphi.ClassReference AClass) => Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 
 		[TMethod(4)]
 		public static MemberInfo MethodAddress(jd Self, [In] string AName) => Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);

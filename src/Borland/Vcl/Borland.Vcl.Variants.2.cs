@@ -580,7 +580,7 @@ namespace Borland.Vcl
 		[SpecialName]
 		[TMethod(32u)]
 		[return: Variant]
-		public static object op_Implicit([In] AnsiString AValue) { object vResult = op_Implicit(Borland.Delphi.Units.System.LStrToString(AValue.Data)); return vResult; }
+		public static object op_Implicit([In] AnsiString AValue) { object vResult = op_Implicit(Borland.Delphi.Units.System.AnsiBytesToString(AValue.Data)); return vResult; }
 	
 		#endregion
 	}

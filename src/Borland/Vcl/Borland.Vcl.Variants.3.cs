@@ -44,7 +44,7 @@ namespace Borland.Vcl
 		public static AnsiString op_Implicit([In][Variant] object AValue)
 		{
 			AnsiString result;
-			result.Data = Borland.Delphi.Units.System.bfa(VariantHelper.ToString(AValue));
+			result.Data = Borland.Delphi.Units.System.StringToBytes(VariantHelper.ToString(AValue));
 			return result;
 		}
 
@@ -132,9 +132,9 @@ namespace Borland.Vcl
 					// bdc holds the caught object while the fallback runs and is set back to null
 					// once the fallback returns. Keep this set-then-clear pair around every
 					// fallback call.
-					Borland.Delphi.Units.System.bdc = obj;
+					Borland.Delphi.Units.System.CurrentException = obj;
 					result = VariantHelper.CastViaString(AValue, ASystemType);
-					Borland.Delphi.Units.System.bdc = null;
+					Borland.Delphi.Units.System.CurrentException = null;
 				}
 			}
 			return result;
@@ -154,7 +154,7 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				try
 				{
 					// The fallback negates the boolean's integer form and stores it as a byte. If
@@ -164,13 +164,13 @@ namespace Borland.Vcl
 				}
 				catch (Exception ex2)
 				{
-					Borland.Delphi.Units.System.bdc = ex2;
+					Borland.Delphi.Units.System.CurrentException = ex2;
 					Exception e = ex2;
 					VariantHelper.UnhandledOperationException(e, "Negative", AValue);
 					result = VariantHelper.Unassigned();
-					Borland.Delphi.Units.System.bdc = null;
+					Borland.Delphi.Units.System.CurrentException = null;
 				}
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -207,11 +207,11 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = ex;
+				Borland.Delphi.Units.System.CurrentException = ex;
 				Exception e = ex;
 				VariantHelper.UnhandledOperationException(e, "Add", ALeft, ARight);
 				result = VariantHelper.Unassigned();
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -229,7 +229,7 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = ex;
+				Borland.Delphi.Units.System.CurrentException = ex;
 				Exception e = ex;
 				int num2 = VariantHelper.VarType(ALeft);
 				// Only type codes 8 or 22 on either side turn a failed numeric add into text
@@ -243,7 +243,7 @@ namespace Borland.Vcl
 					VariantHelper.UnhandledOperationException(e, "Add", ALeft, ARight);
 					result = VariantHelper.Unassigned();
 				}
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -261,9 +261,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.AddVariant(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -279,11 +279,11 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				// Int64 and UInt64 overflow both go straight to Decimal and never try each other's
 				// type.
 				result = VariantHelper.AddDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -299,9 +299,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.AddDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -320,9 +320,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.AddInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -341,9 +341,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.AddUInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -360,11 +360,11 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = ex;
+				Borland.Delphi.Units.System.CurrentException = ex;
 				Exception e = ex;
 				VariantHelper.UnhandledOperationException(e, "Subtract", ALeft, ARight);
 				result = VariantHelper.Unassigned();
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -380,9 +380,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.SubtractDouble(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -398,9 +398,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.SubtractDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -416,9 +416,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.SubtractDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -434,9 +434,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.SubtractInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -452,9 +452,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.SubtractUInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -470,11 +470,11 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = ex;
+				Borland.Delphi.Units.System.CurrentException = ex;
 				Exception e = ex;
 				VariantHelper.UnhandledOperationException(e, "Multiply", ALeft, ARight);
 				result = VariantHelper.Unassigned();
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -491,9 +491,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.MultiplyDouble(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -511,9 +511,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.MultiplyDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -529,9 +529,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.MultiplyDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -547,9 +547,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.MultiplyInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -565,9 +565,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.MultiplyUInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -590,11 +590,11 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = ex;
+				Borland.Delphi.Units.System.CurrentException = ex;
 				Exception e = ex;
 				VariantHelper.UnhandledOperationException(e, "Divide", ALeft, ARight);
 				result = VariantHelper.Unassigned();
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -612,9 +612,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.DivideDouble(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -636,9 +636,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.DivideDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -658,9 +658,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.DivideDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -680,9 +680,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.DivideInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -699,9 +699,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.DivideUInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -723,11 +723,11 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = ex;
+				Borland.Delphi.Units.System.CurrentException = ex;
 				Exception e = ex;
 				VariantHelper.UnhandledOperationException(e, "IntDivide", ALeft, ARight);
 				result = VariantHelper.Unassigned();
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -744,9 +744,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.IntegerDivideDouble(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -764,9 +764,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.IntegerDivideDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -782,9 +782,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.IntegerDivideDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -803,9 +803,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.IntegerDivideInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -821,9 +821,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.IntegerDivideUInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -846,11 +846,11 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = ex;
+				Borland.Delphi.Units.System.CurrentException = ex;
 				Exception e = ex;
 				VariantHelper.UnhandledOperationException(e, "IntDivide", ALeft, ARight);
 				result = VariantHelper.Unassigned();
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -867,9 +867,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.RemainderDouble(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -885,9 +885,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.RemainderDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -903,9 +903,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.RemainderDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -923,9 +923,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.RemainderInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -941,9 +941,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.RemainderUInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -960,11 +960,11 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = ex;
+				Borland.Delphi.Units.System.CurrentException = ex;
 				Exception e = ex;
 				VariantHelper.UnhandledOperationException(e, "LogicalNot", AValue);
 				result = VariantHelper.Unassigned();
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -982,9 +982,9 @@ namespace Borland.Vcl
 			catch (Exception ex)
 			{
 				object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-				Borland.Delphi.Units.System.bdc = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				result = VariantHelper.LogicalNot(AValue);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}

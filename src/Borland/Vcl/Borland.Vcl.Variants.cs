@@ -17,7 +17,7 @@ namespace Borland.Vcl
                     int ADestType)
         {
             Borland.Vcl.EVariantTypeCastError.hz _E0 = Borland.Vcl.EVariantTypeCastError.hz.aqf;
-            string _S0 = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantTypeCastTo");
+            string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantTypeCastTo");
             object[] _L0 = new object[] {
                     VarTypeAsText(ASourceType),
                     VarTypeAsText(ADestType)};
@@ -32,7 +32,7 @@ namespace Borland.Vcl
                     int ASourceType)
         {
             Borland.Vcl.EVariantTypeNullCastError.ih _E0 = Borland.Vcl.EVariantTypeNullCastError.ih.aqm;
-            string _S0 = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantTypeCastTo");
+            string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantTypeCastTo");
             object[] _L0 = new object[] {
                     VarTypeAsText(ASourceType),
                     VarTypeAsText(1)};
@@ -46,7 +46,7 @@ namespace Borland.Vcl
                     int ASourceType)
         {
             Borland.Vcl.EVariantTypeCastOverflowError.hy _E0 = Borland.Vcl.EVariantTypeCastOverflowError.hy.aqe;
-            string _S0 = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarTypeConvertOverflow1");
+            string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarTypeConvertOverflow1");
             object[] _L0 = new object[] {
                     VarTypeAsText(ASourceType)};
             throw ((Exception)(Borland.Vcl.EVariantError.CreateFmt(_E0, _S0, _L0)));
@@ -61,7 +61,7 @@ namespace Borland.Vcl
                     int ADestType)
         {
             Borland.Vcl.EVariantTypeCastOverflowError.hy _E0 = Borland.Vcl.EVariantTypeCastOverflowError.hy.aqe;
-            string _S0 = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarTypeConvertOverflow2");
+            string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarTypeConvertOverflow2");
             object[] _L0 = new object[] {
                     VarTypeAsText(ASourceType),
                     VarTypeAsText(ADestType)};
@@ -72,28 +72,28 @@ namespace Borland.Vcl
         [Borland.Delphi.TMethodAttribute(38u)]
         public static void VarIsEmptyError()
         {
-            throw new EVariantIsEmptyError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarIsEmpty"));
+            throw new EVariantIsEmptyError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarIsEmpty"));
         }
         
         
         [Borland.Delphi.TMethodAttribute(38u)]
         public static void VarNotAnArrayError()
         {
-            throw new EVariantNotAnArrayError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarInvalid"));
+            throw new EVariantNotAnArrayError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarInvalid"));
         }
         
         
         [Borland.Delphi.TMethodAttribute(38u)]
         public static void VarIsAnArrayError()
         {
-            throw new EVariantIsAnArrayError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarInvalid"));
+            throw new EVariantIsAnArrayError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarInvalid"));
         }
         
         
         [Borland.Delphi.TMethodAttribute(38u)]
         public static void VarArrayCreateIllegalBoundsError()
         {
-            throw new EVariantArrayCreateError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantArrayCreateErrorIllegalBounds"));
+            throw new EVariantArrayCreateError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantArrayCreateErrorIllegalBounds"));
         }
         
         
@@ -102,7 +102,7 @@ namespace Borland.Vcl
                     int Dim)
         {
             Borland.Vcl.EVariantArrayInvalidDim.io _E0 = Borland.Vcl.EVariantArrayInvalidDim.io.aqs;
-            string _S0 = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantArrayInvalidDim");
+            string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantArrayInvalidDim");
             object[] _L0 = new object[] {
                     Dim};
             throw ((Exception)(Borland.Vcl.EVariantError.CreateFmt(_E0, _S0, _L0)));
@@ -112,14 +112,14 @@ namespace Borland.Vcl
         [Borland.Delphi.TMethodAttribute(38u)]
         public static void VarTooManyCustomTypesError()
         {
-            throw new EVariantTooManyCustomTypes(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarTypeTooManyCustomTypes"));
+            throw new EVariantTooManyCustomTypes(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarTypeTooManyCustomTypes"));
         }
         
         
         [Borland.Delphi.TMethodAttribute(38u)]
         public static void VarDivideByZeroError()
         {
-            throw new DivideByZeroException(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SDivByZero"));
+            throw new DivideByZeroException(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SDivByZero"));
         }
         
         
@@ -263,7 +263,7 @@ namespace Borland.Vcl
                     // The match is on class name only, not the full type. The first registered
                     // type whose name matches wins, and the loop stops there even when that type
                     // has no parameterless constructor.
-                    if (Borland.Delphi.Units.System.bek(Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.bdo(CustomVarTypes[i].TypeHandle)), AClassName) == 0)
+                    if (Borland.Delphi.Units.System.CompareStrings(Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.GetMetaClass(CustomVarTypes[i].TypeHandle)), AClassName) == 0)
                     {
                         Type T = CustomVarTypes[i];
                         ConstructorInfo Constructor = T.GetConstructor(new Type[0]);
@@ -396,7 +396,7 @@ namespace Borland.Vcl
                         VarTypeAsText(T ^ 8192)});
             else
                 if (T == 12)
-                Result = Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.bdp(AValue));
+                Result = Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(AValue));
             else
                 Result = VarTypeAsText(T);
             return Result;
@@ -420,7 +420,7 @@ namespace Borland.Vcl
             {
                 T = VarTypeToSystemType(AVarType);
                 if (T != null)
-                    Result = Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.bdo(T.TypeHandle));
+                    Result = Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.GetMetaClass(T.TypeHandle));
                 else
                     VarInvalidVarTypeError(AVarType);
             }

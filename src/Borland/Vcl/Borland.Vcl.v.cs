@@ -24,7 +24,7 @@ namespace Borland.Vcl
 		#region types
 
 		[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaTIntegerConstMap : Borland.Delphi.d
+		public class MetaTIntegerConstMap : Borland.Delphi.ClassReference
 		{
 			public static MetaTIntegerConstMap Instance;
 			public MetaTIntegerConstMap()
@@ -70,8 +70,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public Borland.Delphi.ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -89,8 +89,8 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(MetaTIntegerConstMap Self)
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public static Borland.Delphi.ClassReference ClassParent(MetaTIntegerConstMap Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -102,7 +102,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		public static bool InheritsFrom(MetaTIntegerConstMap Self, Borland.Delphi.d AClass)
+		public static bool InheritsFrom(MetaTIntegerConstMap Self, Borland.Delphi.ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}

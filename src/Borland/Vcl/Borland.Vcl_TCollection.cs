@@ -27,7 +27,7 @@ namespace Borland.Vcl
 		#region types
 
 		[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaTCollection : Borland.Delphi.d
+		public class MetaTCollection : Borland.Delphi.ClassReference
 		{
 			public static MetaTCollection Instance;
 			public MetaTCollection()
@@ -69,12 +69,12 @@ namespace Borland.Vcl
 			LOwner = this.GetOwner();
 			// The name is looked for only once: when found, it is cached in FPropName and the
 			// owner's properties are not searched again.
-			if ((Borland.Delphi.Units.System.bek(result, "") == 0) && (LOwner != null))
+			if ((Borland.Delphi.Units.System.CompareStrings(result, "") == 0) && (LOwner != null))
 			{
 				System.Reflection.MemberInfo[] LPropInfos;
 				LPropInfos = Borland.Vcl.Units.TypInfo.GetPropInfos(
 						TObjectHelper.ClassInfo(
-								Borland.Delphi.Units.System.bdp(LOwner))
+								Borland.Delphi.Units.System.GetMetaClassOf(LOwner))
 						);
 				LCount = (LPropInfos != null ? LPropInfos.Length : 0);
 				for (I = 0; I < LCount; I++)
@@ -99,7 +99,7 @@ namespace Borland.Vcl
 			// Items that are not of ItemClass are rejected before they are added to the list.
 			if (!this.FItemClass.InstanceType().IsInstanceOfType(Item))
 				TList.Error(TList.gl.aos,
-									Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidProperty"), 0);
+									Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidProperty"), 0);
 			this.FItems.Add(Item);
 			Item.FCollection = this;
 			// IDs come from a counter that only goes up, so they stay unique after deletions; for
@@ -447,18 +447,18 @@ namespace Borland.Vcl
 		public virtual String GetNamePath()
 		{
 			String LItemName;
-			LItemName = TCollection.ClassName(Borland.Delphi.Units.System.bdp(this) as MetaTCollection);
+			LItemName = TCollection.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(this) as MetaTCollection);
 			if (this.GetOwner() != null)
 			{
 				String LOwnerPath;
-				LOwnerPath = (Borland.Delphi.Units.System.bdm(this.GetOwner(), typeof(TPersistentHelper)) as z).GetNamePath();
+				LOwnerPath = (Borland.Delphi.Units.System.GetClassHelper(this.GetOwner(), typeof(TPersistentHelper)) as z).GetNamePath();
 				// Owner path and property name are joined only when both are non-empty; otherwise
 				// the class name alone is used.
-				if (Borland.Delphi.Units.System.bek(LOwnerPath, "") != 0)
+				if (Borland.Delphi.Units.System.CompareStrings(LOwnerPath, "") != 0)
 				{
 					String LPropName;
 					LPropName = this.PropName;
-					if (Borland.Delphi.Units.System.bek(LPropName, "") != 0)
+					if (Borland.Delphi.Units.System.CompareStrings(LPropName, "") != 0)
 						LItemName = LOwnerPath + "." + LPropName;
 				}
 			}
@@ -515,8 +515,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public Borland.Delphi.ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -534,8 +534,8 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(MetaTCollection Self)
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public static Borland.Delphi.ClassReference ClassParent(MetaTCollection Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -547,7 +547,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		public static bool InheritsFrom(MetaTCollection Self, Borland.Delphi.d AClass)
+		public static bool InheritsFrom(MetaTCollection Self, Borland.Delphi.ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}

@@ -19,7 +19,7 @@ namespace Borland.Vcl
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class MetaEOSError : d
+        public class MetaEOSError : ClassReference
         {
 
             public static MetaEOSError Instance = new MetaEOSError();
@@ -89,8 +89,8 @@ namespace Borland.Vcl
             TObjectHelper.Free(this);
         }
 
-        [return: TAliasType(typeof(d))]
-        public d ClassType()
+        [return: TAliasType(typeof(ClassReference))]
+        public ClassReference ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
@@ -108,8 +108,8 @@ namespace Borland.Vcl
         }
 
         [TMethod(4)]
-        [return: TAliasType(typeof(d))]
-        public static d ClassParent(MetaEOSError Self)
+        [return: TAliasType(typeof(ClassReference))]
+        public static ClassReference ClassParent(MetaEOSError Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
@@ -121,7 +121,7 @@ namespace Borland.Vcl
         }
 
         [TMethod(4)]
-        public static bool InheritsFrom(MetaEOSError Self, d AClass)
+        public static bool InheritsFrom(MetaEOSError Self, ClassReference AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -183,7 +183,7 @@ namespace Borland.Vcl
         /// to a plain System.Exception, which loses the requested type.
         /// </summary>
         [TMethod(36)]
-        public static System.Exception CreateMsg(d Self, [In] string Msg)
+        public static System.Exception CreateMsg(ClassReference Self, [In] string Msg)
         {
             ConstructorInfo ctr;
             Type[] types = new Type[1];
@@ -231,13 +231,13 @@ namespace Borland.Vcl
         }
 
         [TMethod(36)]
-        public static System.Exception CreateFmt(d Self, [In] string Msg, [In] params object[] Args)
+        public static System.Exception CreateFmt(ClassReference Self, [In] string Msg, [In] params object[] Args)
         {
             return ExceptionHelper.CreateMsg(Self, Borland.Vcl.Units.SysUtils.Format(Msg, Args));
         }
 
         [TMethod(36)]
-        public static System.Exception CreateHelp(d Self, [In] string Msg, int AHelpContext)
+        public static System.Exception CreateHelp(ClassReference Self, [In] string Msg, int AHelpContext)
         {
             System.Exception Result = ExceptionHelper.CreateMsg(Self, Msg);
             ExceptionHelper.set_HelpContext(Result, AHelpContext);
@@ -245,7 +245,7 @@ namespace Borland.Vcl
         }
 
         [TMethod(36)]
-        public static System.Exception CreateFmtHelp(d Self, [In] string Msg, [In] object[] Args, int AHelpContext)
+        public static System.Exception CreateFmtHelp(ClassReference Self, [In] string Msg, [In] object[] Args, int AHelpContext)
         {
             System.Exception Result = ExceptionHelper.CreateMsg(Self, Borland.Vcl.Units.SysUtils.Format(Msg, Args));
             ExceptionHelper.set_HelpContext(Result, AHelpContext);
@@ -256,13 +256,13 @@ namespace Borland.Vcl
         /// Msg is used as the message text as it is; no resource lookup happens here.
         /// </summary>
         [TMethod(36)]
-        public static System.Exception CreateRes(d Self, [In] string Msg)
+        public static System.Exception CreateRes(ClassReference Self, [In] string Msg)
         {
             return ExceptionHelper.CreateMsg(Self, Msg);
         }
 
         [TMethod(36)]
-        public static System.Exception CreateResFmt(d Self, [In] string Msg, [In] params object[] Args)
+        public static System.Exception CreateResFmt(ClassReference Self, [In] string Msg, [In] params object[] Args)
         {
             return ExceptionHelper.CreateMsg(Self, Borland.Vcl.Units.SysUtils.Format(Msg, Args));
         }
@@ -274,7 +274,7 @@ namespace Borland.Vcl
         [TMethod(32)]
         public static int HResult(System.Exception Self)
         {
-            PropertyInfo info = TObjectHelper.ClassInfo(Borland.Delphi.Units.System.bdp(Self)).GetProperty("HResult", BindingFlags.NonPublic | BindingFlags.Instance);
+            PropertyInfo info = TObjectHelper.ClassInfo(Borland.Delphi.Units.System.GetMetaClassOf(Self)).GetProperty("HResult", BindingFlags.NonPublic | BindingFlags.Instance);
             if ((info == null))
             {
                 return -1;

@@ -17,12 +17,12 @@ namespace Borland.Vcl
     internal class TRegGroups
     {
         internal TList FGroups;
-        internal d FActiveClass;
+        internal ClassReference FActiveClass;
         /// <summary>
         /// Every group is passed to BestGroup with the current best, so the result depends on how
         /// BestGroup ranks matches and null means no group fits.
         /// </summary>
-        internal i FindGroup([TAliasType(typeof(d))] d AClass)
+        internal i FindGroup([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
             i result = null;
             for (int Index = 0; Index < FGroups.Count; Index++)
@@ -37,7 +37,7 @@ namespace Borland.Vcl
         public TRegGroups()
         {
             FGroups = new TList();
-            i g = new i(Borland.Delphi.Units.System.bdo(typeof(MarshalByRefObject).TypeHandle));
+            i g = new i(Borland.Delphi.Units.System.GetMetaClass(typeof(MarshalByRefObject).TypeHandle));
             FGroups.Add(g);
             g.Active = true;
         }
@@ -46,7 +46,7 @@ namespace Borland.Vcl
         /// Does nothing when the class is unchanged. Otherwise each group's active flag is
         /// recomputed from whether AClass belongs to it.
         /// </summary>
-        public void Activate([TAliasType(typeof(d))] d AClass)
+        public void Activate([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
             if (Object.Equals(FActiveClass, AClass) == false)
             {
@@ -62,11 +62,11 @@ namespace Borland.Vcl
 
         }
 
-        [return: TAliasType(typeof(d))]
-        public d GetClass([In] string AClassName)
+        [return: TAliasType(typeof(ClassReference))]
+        public ClassReference GetClass([In] string AClassName)
         {
             i G;
-            d result = null;
+            ClassReference result = null;
             // Inactive groups are skipped, and the first non-null hit wins, so an earlier group
             // hides a same-named class in a later one.
             for (int Index = 0; Index < FGroups.Count; Index++)
@@ -86,30 +86,30 @@ namespace Borland.Vcl
             return result;
         }
 
-        [return: TAliasType(typeof(d))]
-        public d GroupedWith([TAliasType(typeof(d))] d AClass)
+        [return: TAliasType(typeof(ClassReference))]
+        public ClassReference GroupedWith([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
             i GroupObj;
-            d result = default(d);
+            ClassReference result = default(ClassReference);
             result = null;
             GroupObj = FindGroup(AClass);
             if ((GroupObj != null))
             {
                 // A group's first entry in FGroupClasses is its defining class, the one that
                 // started the group.
-                result = Borland.Delphi.Units.System.bdp(GroupObj.FGroupClasses[0]);
+                result = Borland.Delphi.Units.System.GetMetaClassOf(GroupObj.FGroupClasses[0]);
             }
 
             return result;
         }
 
-        public void GroupWith([TAliasType(typeof(d))] d AClass, [TAliasType(typeof(d))] d AGroupClass)
+        public void GroupWith([TAliasType(typeof(ClassReference))] ClassReference AClass, [TAliasType(typeof(ClassReference))] ClassReference AGroupClass)
         {
             #region Variable Declarations
             m StackFrame;
             k[] Items;
             int Index;
-            d CompareClass;
+            ClassReference CompareClass;
             #endregion
             StackFrame.AGroupClass = AGroupClass;
             // If no group holds AGroupClass, a group is started for it and searched again; failing
@@ -174,7 +174,7 @@ namespace Borland.Vcl
         /// Registering a class that no group covers is silently ignored, and aliases below follow
         /// the same rule.
         /// </summary>
-        public void RegisterClass([TAliasType(typeof(d))] d AClass)
+        public void RegisterClass([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
             i G = FindGroup(AClass);
             if ((G != null))
@@ -184,7 +184,7 @@ namespace Borland.Vcl
 
         }
 
-        public void RegisterClassAlias([TAliasType(typeof(d))] d AClass, [In] string Alias)
+        public void RegisterClassAlias([TAliasType(typeof(ClassReference))] ClassReference AClass, [In] string Alias)
         {
             i G = FindGroup(AClass);
             if ((G != null))
@@ -194,7 +194,7 @@ namespace Borland.Vcl
 
         }
 
-        public void UnregisterClass([TAliasType(typeof(d))] d AClass)
+        public void UnregisterClass([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
             // Walks backwards so that deleting an emptied group does not shift indexes still to be
             // visited. This can delete the first group too.
@@ -217,7 +217,7 @@ namespace Borland.Vcl
 
         }
 
-        public bool Registered([TAliasType(typeof(d))] d AClass)
+        public bool Registered([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
             for (int Index = 0; Index < FGroups.Count; Index++)
             {
@@ -234,7 +234,7 @@ namespace Borland.Vcl
         /// Does nothing if AClass already appears in any group's class list, so a class never
         /// starts two groups.
         /// </summary>
-        public void StartGroup([TAliasType(typeof(d))] d AClass)
+        public void StartGroup([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
             for (int Index = 0; Index < FGroups.Count; Index++)
             {
@@ -255,10 +255,10 @@ namespace Borland.Vcl
 
         #region Properties
         [Browsable(false)]
-        [TAliasType(typeof(d))]
-        public d ActiveClass
+        [TAliasType(typeof(ClassReference))]
+        public ClassReference ActiveClass
         {
-            [return: TAliasType(typeof(d))] get
+            [return: TAliasType(typeof(ClassReference))] get
             {
                 return FActiveClass;
             }
@@ -269,7 +269,7 @@ namespace Borland.Vcl
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaTRegGroups : d
+        public class MetaTRegGroups : ClassReference
         {
 
             public static MetaTRegGroups Instance = new MetaTRegGroups();
@@ -294,8 +294,8 @@ namespace Borland.Vcl
             TObjectHelper.Free(this);
         }
 
-        [return: TAliasType(typeof(d))]
-        public d ClassType()
+        [return: TAliasType(typeof(ClassReference))]
+        public ClassReference ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
@@ -313,8 +313,8 @@ namespace Borland.Vcl
         }
 
         [TMethod(4)]
-        [return: TAliasType(typeof(d))]
-        public static d ClassParent(MetaTRegGroups Self)
+        [return: TAliasType(typeof(ClassReference))]
+        public static ClassReference ClassParent(MetaTRegGroups Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
@@ -326,7 +326,7 @@ namespace Borland.Vcl
         }
 
         [TMethod(4)]
-        public static bool InheritsFrom(MetaTRegGroups Self, d AClass)
+        public static bool InheritsFrom(MetaTRegGroups Self, ClassReference AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -365,7 +365,7 @@ namespace Borland.Vcl
         private static void RaiseUnknownGroup([In] ref m Frame)
         {
             EFilerError.gq eFilerError = EFilerError.gq.aox;
-            string S = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SUnknownGroup");
+            string S = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SUnknownGroup");
             object[] Args = new object[1];
             Args[0] = TObjectHelper.ClassName(Frame.AGroupClass);
             throw EStreamError.CreateFmt(eFilerError, S, Args);

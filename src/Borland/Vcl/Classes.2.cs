@@ -17,7 +17,7 @@ namespace Borland.Vcl
         /// AIncludeActiveGroups set, every active group is added after the matching ones, so a
         /// group can appear twice in FGroups.
         /// </summary>
-        public TClassFinder([TAliasType(typeof(TClass))] TClass AClass = null, bool AIncludeActiveGroups = false)
+        public TClassFinder([TAliasType(typeof(TClass))] ClassReference AClass = null, bool AIncludeActiveGroups = false)
         {
             FGroups = new TList();
             // The registry lock is held for the whole walk over its group list, and the finally
@@ -55,9 +55,9 @@ namespace Borland.Vcl
         /// group has it. An empty FGroups always gives null.
         /// </summary>
         [return: TAliasType(typeof(TClass))]
-        public TClass GetClass(string AClassName)
+        public ClassReference GetClass(string AClassName)
         {
-            TClass result = null;
+            ClassReference result = null;
             Borland.Vcl.Units.Classes.RegGroups.Lock();
             try
             {
@@ -70,7 +70,7 @@ namespace Borland.Vcl
                     if (result != null)
                     {
                         // ExitObject is cleared before leaving the loop on a hit.
-                        Borland.Delphi.Units.System.ExitObject = null;
+                        Borland.Delphi.Units.System.CurrentException = null;
                         break;
                     }
                 }
@@ -105,7 +105,7 @@ namespace Borland.Vcl
         public void Free() => TObjectHelper.Free(this);
 
         [return: TAliasType(typeof(TClass))]
-        public TClass ClassType() => TObjectHelper.ClassType(this);
+        public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
         [TMethodAttribute(4u)]
         public static string ClassName(TClassFinder.TClassFinderMeta Self) => TObjectHelper.ClassName(Self);
@@ -115,13 +115,13 @@ namespace Borland.Vcl
 
         [TMethodAttribute(4u)]
         [return: TAliasType(typeof(TClass))]
-        public static TClass ClassParent(TClassFinder.TClassFinderMeta Self) => TObjectHelper.ClassParent(Self);
+        public static ClassReference ClassParent(TClassFinder.TClassFinderMeta Self) => TObjectHelper.ClassParent(Self);
 
         [TMethodAttribute(4u)]
         public static Type ClassInfo(TClassFinder.TClassFinderMeta Self) => TObjectHelper.ClassInfo(Self);
 
         [TMethodAttribute(4u)]
-        public static bool InheritsFrom(TClassFinder.TClassFinderMeta Self, TClass AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+        public static bool InheritsFrom(TClassFinder.TClassFinderMeta Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
 
         [TMethodAttribute(4u)]
         public static MemberInfo MethodAddress(TClassFinder.TClassFinderMeta Self, string AName) => TObjectHelper.MethodAddress(Self, AName);
@@ -141,7 +141,7 @@ namespace Borland.Vcl
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class TClassFinderMeta : TClass
+        public class TClassFinderMeta : ClassReference
         {
             public static TClassFinder.TClassFinderMeta Instance;
 
@@ -161,7 +161,7 @@ namespace Borland.Vcl
                 RuntimeHelpers.RunClassConstructor(typeof(TClassFinder).TypeHandle);
             }
 
-            public virtual object Create([TAliasType(typeof(TClass))] TClass AClass = null, bool AIncludeActiveGroups = false) => new TClassFinder(AClass, AIncludeActiveGroups);
+            public virtual object Create([TAliasType(typeof(TClass))] ClassReference AClass = null, bool AIncludeActiveGroups = false) => new TClassFinder(AClass, AIncludeActiveGroups);
         }
     }
 
@@ -220,7 +220,7 @@ namespace Borland.Vcl
         public void Free() => TObjectHelper.Free(this);
 
         [return: TAliasType(typeof(TClass))]
-        public TClass ClassType() => TObjectHelper.ClassType(this);
+        public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
         [TMethodAttribute(4u)]
         public static string ClassName(TPropertyFixup.TPropertyFixupMeta Self) => TObjectHelper.ClassName(Self);
@@ -230,13 +230,13 @@ namespace Borland.Vcl
 
         [TMethodAttribute(4u)]
         [return: TAliasType(typeof(TClass))]
-        public static TClass ClassParent(TPropertyFixup.TPropertyFixupMeta Self) => TObjectHelper.ClassParent(Self);
+        public static ClassReference ClassParent(TPropertyFixup.TPropertyFixupMeta Self) => TObjectHelper.ClassParent(Self);
 
         [TMethodAttribute(4u)]
         public static Type ClassInfo(TPropertyFixup.TPropertyFixupMeta Self) => TObjectHelper.ClassInfo(Self);
 
         [TMethodAttribute(4u)]
-        public static bool InheritsFrom(TPropertyFixup.TPropertyFixupMeta Self, TClass AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+        public static bool InheritsFrom(TPropertyFixup.TPropertyFixupMeta Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
 
         [TMethodAttribute(4u)]
         public static MemberInfo MethodAddress(TPropertyFixup.TPropertyFixupMeta Self, string AName) => TObjectHelper.MethodAddress(Self, AName);
@@ -252,7 +252,7 @@ namespace Borland.Vcl
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class TPropertyFixupMeta : TClass
+        public class TPropertyFixupMeta : ClassReference
         {
             public static TPropertyFixup.TPropertyFixupMeta Instance;
 

@@ -46,7 +46,7 @@ namespace Borland.Vcl
     /// Wraps public method ClassType.
     /// </summary>
     [return: TAliasType(typeof (d))]
-    public d ClassType()
+    public ClassReference ClassType()
     {
       return TObjectHelper.ClassType(this);
     }
@@ -69,7 +69,7 @@ namespace Borland.Vcl
 
     [TMethodAttribute(4u)]
     [return: TAliasType(typeof (d))]
-    public static d ClassParent(MetaTBasicAction Self)
+    public static ClassReference ClassParent(MetaTBasicAction Self)
     {
       return TObjectHelper.ClassParent(Self);
     }
@@ -81,7 +81,7 @@ namespace Borland.Vcl
     }
 
     [TMethodAttribute(4u)]
-    public static bool InheritsFrom(MetaTBasicAction Self, d AClass)
+    public static bool InheritsFrom(MetaTBasicAction Self, ClassReference AClass)
     {
       return TObjectHelper.InheritsFrom(Self, AClass);
     }
@@ -1090,7 +1090,7 @@ namespace Borland.Vcl
     /// </summary>
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public class MetaTBasicAction : d
+    public class MetaTBasicAction : ClassReference
     {
       public static MetaTBasicAction Instance;
 
@@ -1168,7 +1168,7 @@ namespace Borland.Vcl
 
     [TMethodAttribute(4u)]
     [return: TAliasType(typeof (d))]
-    public static d ClassParent(MetaTBasicActionLink Self)
+    public static ClassReference ClassParent(MetaTBasicActionLink Self)
     {
       return TObjectHelper.ClassParent(Self);
     }
@@ -1180,7 +1180,7 @@ namespace Borland.Vcl
     }
 
     [TMethodAttribute(4u)]
-    public static bool InheritsFrom(MetaTBasicActionLink Self, d AClass)
+    public static bool InheritsFrom(MetaTBasicActionLink Self, ClassReference AClass)
     {
       return TObjectHelper.InheritsFrom(Self, AClass);
     }
@@ -1365,7 +1365,7 @@ namespace Borland.Vcl
     /// Wraps public method ClassType.
     /// </summary>
     [return: TAliasType(typeof (d))]
-    public d ClassType()
+    public ClassReference ClassType()
     {
       return TObjectHelper.ClassType(this);
     }
@@ -1392,7 +1392,7 @@ namespace Borland.Vcl
     /// </summary>
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class MetaTBasicActionLink : d
+    public class MetaTBasicActionLink : ClassReference
     {
       public static MetaTBasicActionLink Instance;
 
@@ -1478,7 +1478,7 @@ namespace Borland.Vcl
     /// Wraps public method ClassType.
     /// </summary>
     [return: TAliasType(typeof (d))]
-    public d ClassType()
+    public ClassReference ClassType()
     {
       return TObjectHelper.ClassType(this);
     }
@@ -1497,7 +1497,7 @@ namespace Borland.Vcl
 
     [TMethodAttribute(4u)]
     [return: TAliasType(typeof (d))]
-    public static d ClassParent(MetaEComponentError Self)
+    public static ClassReference ClassParent(MetaEComponentError Self)
     {
       return TObjectHelper.ClassParent(Self);
     }
@@ -1509,7 +1509,7 @@ namespace Borland.Vcl
     }
 
     [TMethodAttribute(4u)]
-    public static bool InheritsFrom(MetaEComponentError Self, d AClass)
+    public static bool InheritsFrom(MetaEComponentError Self, ClassReference AClass)
     {
       return TObjectHelper.InheritsFrom(Self, AClass);
     }
@@ -1579,7 +1579,7 @@ namespace Borland.Vcl
     /// </summary>
     [ComVisible(false)]
     [CLSCompliant(false)]
-    public class MetaEComponentError : d
+    public class MetaEComponentError : ClassReference
     {
       public static MetaEComponentError Instance;
 
@@ -1669,7 +1669,7 @@ namespace Borland.Vcl
 
     [TMethodAttribute(4u)]
     [return: TAliasType(typeof (d))]
-    public static d ClassParent(MetaTFiler Self)
+    public static ClassReference ClassParent(MetaTFiler Self)
     {
       return TObjectHelper.ClassParent(Self);
     }
@@ -1681,7 +1681,7 @@ namespace Borland.Vcl
     }
 
     [TMethodAttribute(4u)]
-    public static bool InheritsFrom(MetaTFiler Self, d AClass)
+    public static bool InheritsFrom(MetaTFiler Self, ClassReference AClass)
     {
       return TObjectHelper.InheritsFrom(Self, AClass);
     }
@@ -1838,7 +1838,7 @@ namespace Borland.Vcl
     /// Wraps public method ClassType.
     /// </summary>
     [return: TAliasType(typeof (d))]
-    public d ClassType()
+    public ClassReference ClassType()
     {
       return TObjectHelper.ClassType(this);
     }
@@ -1865,7 +1865,7 @@ namespace Borland.Vcl
     /// </summary>
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public class MetaTFiler : d
+    public class MetaTFiler : ClassReference
     {
       public static MetaTFiler Instance;
 

@@ -41,7 +41,7 @@ public class TReader : TFiler, System.IDisposable
 	/// parameterless constructor and inserts the result into Owner. With neither constructor it
 	/// reports the error and returns null.
 	/// </summary>
-	internal System.ComponentModel.Component CreateComponentFromType([TAliasType(typeof(d))] d ComponentClass, System.ComponentModel.Component Owner)
+	internal System.ComponentModel.Component CreateComponentFromType([TAliasType(typeof(ClassReference))] ClassReference ComponentClass, System.ComponentModel.Component Owner)
 	{
 		System.ComponentModel.Component result = default(System.ComponentModel.Component);
 		System.Reflection.ConstructorInfo C = default(System.Reflection.ConstructorInfo);
@@ -64,7 +64,7 @@ public class TReader : TFiler, System.IDisposable
 				TComponentHelper.InsertComponent(Owner, result);
 		} else
 		{
-			Error(Borland.Delphi.Units.System.bdd(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SNoConstructorFound"));
+			Error(Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SNoConstructorFound"));
 			result = null;
 		}
 		}
@@ -146,7 +146,7 @@ public class TReader : TFiler, System.IDisposable
 				ReadBuffer(FBufCount, false);
 			}
 			if ((FBufCount - FBufPos) < NumBytes)
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 	}
 	internal void FreeFixups()
@@ -164,11 +164,11 @@ public class TReader : TFiler, System.IDisposable
 	/// returns its type, or null when the type is not MarshalByRefObject-based. Without such a
 	/// field, the class finder or the global class registry is used.
 	/// </summary>
-	[return: TAliasType(typeof(d))]
-	internal d GetFieldClass(object Instance, [In] string AClassName)
+	[return: TAliasType(typeof(ClassReference))]
+	internal ClassReference GetFieldClass(object Instance, [In] string AClassName)
 	{
 		System.Reflection.FieldInfo [] Fields = null;
-		Fields = TObjectHelper.ClassInfo(Borland.Delphi.Units.System.bdp(Instance)).GetFields();
+		Fields = TObjectHelper.ClassInfo(Borland.Delphi.Units.System.GetMetaClassOf(Instance)).GetFields();
 		System.Reflection.FieldInfo field = default(System.Reflection.FieldInfo);
 		int i = 0;
 		while (((i <= ((Fields != null ? Fields.Length : 0) - 1)) && (!AClassNameIsPart(AClassName, Fields[i].FieldType.Name)))) {
@@ -179,7 +179,7 @@ public class TReader : TFiler, System.IDisposable
 		if (field != null)
 		{
 			if (typeof(System.MarshalByRefObject).IsAssignableFrom(field.FieldType))
-				return Borland.Delphi.Units.System.bdo(field.FieldType.TypeHandle);
+				return Borland.Delphi.Units.System.GetMetaClass(field.FieldType.TypeHandle);
 			else
 				return null;
 		}
@@ -208,11 +208,11 @@ public class TReader : TFiler, System.IDisposable
 			Array.Copy(FBuffer, (FBuffer != null ? FBuffer.Length : 0) - Keeping, FBuffer, 0, Keeping);
 		FBufCount = FStream.Read(ref FBuffer, Keeping, (FBuffer != null ? FBuffer.Length : 0) - Keeping);
 		if (FBufCount == 0)
-			throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+			throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		FBufCount += Keeping;
 		FBufPos = 0;
 	}
-	protected internal virtual System.ComponentModel.Component FindAncestorComponent([In] string Name, [TAliasType(typeof(d))] d ComponentClass)
+	protected internal virtual System.ComponentModel.Component FindAncestorComponent([In] string Name, [TAliasType(typeof(ClassReference))] ClassReference ComponentClass)
 	{
 		System.ComponentModel.Component result = default(System.ComponentModel.Component);
 		string tmpName = null;
@@ -225,7 +225,7 @@ public class TReader : TFiler, System.IDisposable
 			if (FOnAncestorNotFound != null)
 				FOnAncestorNotFound(this, tmpName, ComponentClass, ref result);
 			if (result == null)
-				throw EStreamError.CreateFmt(EReadError.ha.aph, Borland.Delphi.Units.System.bdd(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SAncestorNotFound"), new object [] {tmpName});
+				throw EStreamError.CreateFmt(EReadError.ha.aph, Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SAncestorNotFound"), new object [] {tmpName});
 		}
 		return result;
 	}
@@ -446,10 +446,10 @@ public class TReader : TFiler, System.IDisposable
 				set_OnFindComponentInstance(null);
 		}
 	}
-	[return: TAliasType(typeof(d))]
-	internal d FindComponentClass([In] string ClassName)
+	[return: TAliasType(typeof(ClassReference))]
+	internal ClassReference FindComponentClass([In] string ClassName)
 	{
-		d result = default(d);
+		ClassReference result = default(ClassReference);
 		result = GetFieldClass(Root, ClassName);
 		if ((result == null) && (FLookupRoot != null) && (!object.Equals(FLookupRoot, Root)))
 			result = GetFieldClass(FLookupRoot, ClassName);
@@ -457,7 +457,7 @@ public class TReader : TFiler, System.IDisposable
 			FOnFindComponentClass(this, ClassName, ref result);
 		// OnFindComponentClass may replace the result. Any class that is not a Component is
 		// rejected as not found.
-		if ((result == null) || (!TObjectHelper.InheritsFrom(result, Borland.Delphi.Units.System.bdo(typeof(System.ComponentModel.Component).TypeHandle))))
+		if ((result == null) || (!TObjectHelper.InheritsFrom(result, Borland.Delphi.Units.System.GetMetaClass(typeof(System.ComponentModel.Component).TypeHandle))))
 			Units.Classes.ClassNotFound(ClassName);
 		return result;
 	}
@@ -489,7 +489,7 @@ public class TReader : TFiler, System.IDisposable
 	/// </summary>
 	protected internal virtual MemberInfo FindMethod(System.ComponentModel.Component Root, [In] string MethodName)
 	{
-		MemberInfo result = TObjectHelper.MethodAddress(Borland.Delphi.Units.System.bdp(Root), MethodName);
+		MemberInfo result = TObjectHelper.MethodAddress(Borland.Delphi.Units.System.GetMetaClassOf(Root), MethodName);
 		bool Handled = (result == null);
 		if (FOnFindMethod != null)
 			FOnFindMethod(this, MethodName, ref result, ref Handled);
@@ -503,7 +503,7 @@ public class TReader : TFiler, System.IDisposable
 		bool Handled = default(bool);
 		if (FOnFindMethodInstance != null)
 		{
-			result.Code = TObjectHelper.MethodAddress(Borland.Delphi.Units.System.bdp(Root), MethodName);
+			result.Code = TObjectHelper.MethodAddress(Borland.Delphi.Units.System.GetMetaClassOf(Root), MethodName);
 			result.Data = Root;
 			Handled = result.Code == null;
 			FOnFindMethodInstance(this, MethodName, ref result, ref Handled);
@@ -521,7 +521,7 @@ public class TReader : TFiler, System.IDisposable
 	{
 		if (FOnSetName != null)
 			FOnSetName(this, Component, ref Name);
-		(Borland.Delphi.Units.System.bdm(Component, typeof(TComponentHelper)) as n).set_Name(Name);
+		(Borland.Delphi.Units.System.GetClassHelper(Component, typeof(TComponentHelper)) as n).set_Name(Name);
 	}
 	/// <summary>
 	/// Reads one name/value pair. The dotted path is walked through nested object properties up to
@@ -548,7 +548,7 @@ public class TReader : TFiler, System.IDisposable
 					int Start = I;
 					while ((I <= J) && (PropPath[I-1] != '.'))
 						I++;
-					FPropName = Borland.Delphi.Units.System.beq(PropPath, Start, I - Start);
+					FPropName = Borland.Delphi.Units.System.CopyString(PropPath, Start, I - Start);
 					if (I > J)
 						break;
 					PropInfo = Units.TypInfo.GetPropInfo(TObjectHelper.ClassType(Instance), FPropName, default(TTypeKinds));
@@ -562,7 +562,7 @@ public class TReader : TFiler, System.IDisposable
 						// The value is skipped before the error is raised, so a handled error
 						// leaves the stream at the next property.
 						SkipValue();
-						Units.Classes.ReadError(Borland.Delphi.Units.System.bdd(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidPropertyPath"));
+						Units.Classes.ReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidPropertyPath"));
 					}
 					Instance = Obj as System.MarshalByRefObject;
 				}
@@ -576,7 +576,7 @@ public class TReader : TFiler, System.IDisposable
 					// DefineProperties runs with exception handling off, so errors from custom
 					// readers do not reach OnError unless those readers turn it back on.
 					FCanHandleExcepts = false;
-					(Borland.Delphi.Units.System.bdm(Instance, typeof(TPersistentHelper)) as z).DefineProperties(this);
+					(Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TPersistentHelper)) as z).DefineProperties(this);
 					FCanHandleExcepts = true;
 					// A matching DefineProperty or DefineBinaryProperty clears FPropName, so any
 					// name left over here was claimed by nobody.
@@ -591,8 +591,8 @@ public class TReader : TFiler, System.IDisposable
 				if (AInstance is System.ComponentModel.Component)
 					s = TComponentHelper.get_Name(AInstance as System.ComponentModel.Component);
 				if (string.IsNullOrEmpty(s))
-					s = TObjectHelper.ClassName(Borland.Delphi.Units.System.bdp(AInstance));
-				throw EStreamError.CreateFmt(EReadError.ha.aph, Borland.Delphi.Units.System.bdd(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SPropertyException"), new object [] {s, Units.TypInfo.DotSep, PropPath, E1.Message});
+					s = TObjectHelper.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(AInstance));
+				throw EStreamError.CreateFmt(EReadError.ha.aph, Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SPropertyException"), new object [] {s, Units.TypInfo.DotSep, PropPath, E1.Message});
 			}
 		}
 		catch (Exception e_2)
@@ -616,10 +616,10 @@ public class TReader : TFiler, System.IDisposable
 		ReadListEnd();
 		System.ComponentModel.Component SaveParent = Parent;
 		System.ComponentModel.Component SaveOwner = Owner;
-		Parent = (Borland.Delphi.Units.System.bdm(Instance, typeof(TComponentHelper)) as n).GetChildParent();
+		Parent = (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as n).GetChildParent();
 		try
 		{
-			Owner = (Borland.Delphi.Units.System.bdm(Instance, typeof(TComponentHelper)) as n).GetChildOwner();
+			Owner = (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as n).GetChildOwner();
 			if (Owner == null)
 				Owner = Root;
 			while (!EndOfList())
@@ -638,7 +638,7 @@ public class TReader : TFiler, System.IDisposable
 		// the value fills the existing object in place and no new object is assigned.
 		if (!Units.TypInfo.CanWrite(PropInfo))
 			if ((TTypeInfoHelper.Kind(TPropInfoHelper.PropType(PropInfo)) != TTypeKind.tkClass) || !(Units.TypInfo.GetObjectProp(Instance, PropInfo, null) is System.ComponentModel.Component) || (TComponentHelper.get_ComponentStyle(Units.TypInfo.GetObjectProp(Instance, PropInfo, null) as System.ComponentModel.Component) & TComponentStyle.csSubComponent) == 0)
-				Units.Classes.ReadError(Borland.Delphi.Units.System.bdd(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadOnlyProperty"));
+				Units.Classes.ReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadOnlyProperty"));
 		Type PropType = TPropInfoHelper.PropType(PropInfo);
 		switch (TTypeInfoHelper.Kind(PropType))
 		{
@@ -673,7 +673,7 @@ public class TReader : TFiler, System.IDisposable
 			case TTypeKind.tkLString:
 			{
 				AnsiString Value = default(AnsiString);
-				Value.Data = Borland.Delphi.Units.System.bfa(ReadString());
+				Value.Data = Borland.Delphi.Units.System.StringToBytes(ReadString());
 				Units.TypInfo.SetAnsiStrProp(Instance, PropInfo, Value);
 				break;
 			}
@@ -971,7 +971,7 @@ public class TReader : TFiler, System.IDisposable
 		DoFixupReferences();
 		Units.Classes.GlobalFixupReferences();
 		for (int I = 0; I <= FLoaded.Count - 1; ++I)
-			(Borland.Delphi.Units.System.bdm(FLoaded[I] as System.ComponentModel.Component, typeof(TComponentHelper)) as n).Loaded();
+			(Borland.Delphi.Units.System.GetClassHelper(FLoaded[I] as System.ComponentModel.Component, typeof(TComponentHelper)) as n).Loaded();
 	}
 	public override void FlushBuffer()
 	{
@@ -1242,11 +1242,11 @@ public class TReader : TFiler, System.IDisposable
 						FLookupRoot = result;
 					TComponentHelper.set_FComponentState(result, TComponentHelper.get_FComponentState(result) | TComponentState.csReading);
 					SetSubComponentState(SubComponents, TComponentState.csReading, true);
-					(Borland.Delphi.Units.System.bdm(result, typeof(TComponentHelper)) as n).ReadState(this);
+					(Borland.Delphi.Units.System.GetClassHelper(result, typeof(TComponentHelper)) as n).ReadState(this);
 					TComponentHelper.set_FComponentState(result, TComponentHelper.get_FComponentState(result) & ~TComponentState.csReading);
 					SetSubComponentState(SubComponents, TComponentState.csReading, false);
 					if ((Flags & TFilerFlags.ffChildPos) != 0)
-						(Borland.Delphi.Units.System.bdm(Parent, typeof(TComponentHelper)) as n).SetChildOrder(result, ChildPos);
+						(Borland.Delphi.Units.System.GetClassHelper(Parent, typeof(TComponentHelper)) as n).SetChildOrder(result, ChildPos);
 					// Inherited or inline components may be read more than once, so they are only
 					// added to FLoaded on the first read. Otherwise Loaded would be called twice.
 					if (((Flags & TFilerFlags.ffInherited) != 0) || ((TComponentHelper.get_ComponentState(result) & TComponentState.csInline) != 0))
@@ -1462,7 +1462,7 @@ public class TReader : TFiler, System.IDisposable
 			// The low nibble of a prefix byte whose high nibble is all ones holds the filer flags;
 			// the flags are only read when that high nibble is set, so an ordinary value byte
 			// never counts as a prefix.
-			Flags = (TFilerFlags)(byte)Borland.Delphi.Units.System.bdv((uint)((byte)ReadValue() & 0x0F), 1, 0, 1, 0);
+			Flags = (TFilerFlags)(byte)Borland.Delphi.Units.System.ConvertSmallSet((uint)((byte)ReadValue() & 0x0F), 1, 0, 1, 0);
 			// The child position follows the prefix byte only when the ffChildPos flag is set;
 			// otherwise AChildPos keeps the caller's value.
 			if ((Flags & TFilerFlags.ffChildPos) != 0)
@@ -1491,7 +1491,7 @@ public class TReader : TFiler, System.IDisposable
 				if (Root == null)
 				{
 					result = CreateComponentFromType(Units.Classes.FindClass(ReadStr()), null);
-					(Borland.Delphi.Units.System.bdm(result, typeof(TComponentHelper)) as n).set_Name(ReadStr());
+					(Borland.Delphi.Units.System.GetClassHelper(result, typeof(TComponentHelper)) as n).set_Name(ReadStr());
 				}
 				else
 				{
@@ -1502,7 +1502,7 @@ public class TReader : TFiler, System.IDisposable
 					else
 					{
 						TComponentHelper.set_FComponentState(result, TComponentHelper.get_ComponentState(result) | TComponentState.csLoading | TComponentState.csReading);
-						(Borland.Delphi.Units.System.bdm(result, typeof(TComponentHelper)) as n).set_Name(FindUniqueName(ReadStr()));
+						(Borland.Delphi.Units.System.GetClassHelper(result, typeof(TComponentHelper)) as n).set_Name(FindUniqueName(ReadStr()));
 					}
 				}
 				FRoot = result;
@@ -1523,12 +1523,12 @@ public class TReader : TFiler, System.IDisposable
 							FLoaded.Add(FRoot);
 						FOwner = FRoot;
 						TComponentHelper.set_FComponentState(FRoot, TComponentHelper.get_ComponentState(FRoot) | TComponentState.csLoading | TComponentState.csReading);
-						(Borland.Delphi.Units.System.bdm(FRoot, typeof(TComponentHelper)) as n).ReadState(this);
+						(Borland.Delphi.Units.System.GetClassHelper(FRoot, typeof(TComponentHelper)) as n).ReadState(this);
 						TComponentHelper.set_FComponentState(FRoot, TComponentHelper.get_ComponentState(FRoot) & ~TComponentState.csReading);
 						if (GlobalLoaded == null)
 						{
 							for (I = 0; I <= FLoaded.Count - 1; ++I)
-								(Borland.Delphi.Units.System.bdm(FLoaded[I] as System.ComponentModel.Component, typeof(TComponentHelper)) as n).Loaded();
+								(Borland.Delphi.Units.System.GetClassHelper(FLoaded[I] as System.ComponentModel.Component, typeof(TComponentHelper)) as n).Loaded();
 						}
 					}
 					finally
@@ -1580,7 +1580,7 @@ public class TReader : TFiler, System.IDisposable
 		Read(ref Signature, 4);
 		// Each stream or root component must start with this fixed four-byte signature.
 		if (Signature != 809914452)
-			Units.Classes.ReadError(Borland.Delphi.Units.System.bdd(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidImage"));
+			Units.Classes.ReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidImage"));
 	}
 	/// <summary>
 	/// Short string: a one-byte length followed by that many ANSI bytes, so at most 255 characters.
@@ -1732,7 +1732,7 @@ public class TReader : TFiler, System.IDisposable
 				result = VariantHelper.op_Implicit(ReadDouble());
 				break;
 			default:
-				throw new EReadError(Borland.Delphi.Units.System.bdd(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
+				throw new EReadError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SReadError"));
 		}
 		return result;
 	}
@@ -1921,7 +1921,7 @@ public class TReader : TFiler, System.IDisposable
 	{
 		try
 		{
-			d ComponentClass = FindComponentClass(CompClass);
+			ClassReference ComponentClass = FindComponentClass(CompClass);
 			Result = null;
 			if (FOnCreateComponent != null)
 				FOnCreateComponent(this, ComponentClass, ref Result);
@@ -1953,7 +1953,7 @@ public class TReader : TFiler, System.IDisposable
 	{
 		try
 		{
-			(Borland.Delphi.Units.System.bdm(Result, typeof(TComponentHelper)) as n).SetParentComponent(Parent);
+			(Borland.Delphi.Units.System.GetClassHelper(Result, typeof(TComponentHelper)) as n).SetParentComponent(Parent);
 			SetName(Result, ref CompName);
 			// A designing component whose name resolves globally to itself is marked inline.
 			if (((TComponentHelper.get_ComponentState(Result) & TComponentState.csDesigning) != 0) && object.Equals(Units.Classes.FindGlobalComponent(CompName), Result))
@@ -1970,7 +1970,7 @@ public class TReader : TFiler, System.IDisposable
 		try
 		{
 			Result = FindAncestorComponent(CompName, FindComponentClass(CompClass));
-			Parent = (Borland.Delphi.Units.System.bdm(Result, typeof(TComponentHelper)) as n).GetParentComponent();
+			Parent = (Borland.Delphi.Units.System.GetClassHelper(Result, typeof(TComponentHelper)) as n).GetParentComponent();
 			if (Parent == null)
 				Parent = Root;
 		}

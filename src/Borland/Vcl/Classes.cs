@@ -26,7 +26,7 @@ namespace Borland.Vcl
             ClassReference best = null;
             for (int index = 0; index < FGroupClasses.Count; index++)
             {
-                ClassReference groupClass = Borland.Delphi.Units.System.bdp(FGroupClasses[index]);
+                ClassReference groupClass = Borland.Delphi.Units.System.GetMetaClassOf(FGroupClasses[index]);
                 if (TObjectHelper.InheritsFrom(AClass, groupClass))
                     if (best == null || TObjectHelper.InheritsFrom(groupClass, best)) best = groupClass;
             }
@@ -118,7 +118,7 @@ namespace Borland.Vcl
         {
             for (int index = 0; index < FGroupClasses.Count; index++)
             {
-                if (TObjectHelper.InheritsFrom(AClass, Borland.Delphi.Units.System.bdp(FGroupClasses[index]))) return true;
+                if (TObjectHelper.InheritsFrom(AClass, Borland.Delphi.Units.System.GetMetaClassOf(FGroupClasses[index]))) return true;
             }
             return false;
         }

@@ -1560,7 +1560,7 @@ public partial class TWinControl : TControl, IWinControl
             {
                 // If the change handler fails, FShowing goes back to the old value before the
                 // exception is rethrown, so it still matches the window.
-                DelphiSystem.bdc = E is System.Runtime.CompilerServices.RuntimeWrappedException ? (E as System.Runtime.CompilerServices.RuntimeWrappedException).WrappedException : E;
+                DelphiSystem.CurrentException = E is System.Runtime.CompilerServices.RuntimeWrappedException ? (E as System.Runtime.CompilerServices.RuntimeWrappedException).WrappedException : E;
                 FShowing = !WasShowing;
                 throw;
             }
@@ -3766,11 +3766,11 @@ public partial class TWinControl : TControl, IWinControl
         }
         catch (Exception E)
         {
-            // DelphiSystem.bdc holds the exception, unwrapped from RuntimeWrappedException, while
+            // DelphiSystem.CurrentException holds the exception, unwrapped from RuntimeWrappedException, while
             // HandleException runs, and is cleared afterwards.
-            DelphiSystem.bdc = E is System.Runtime.CompilerServices.RuntimeWrappedException ? (E as System.Runtime.CompilerServices.RuntimeWrappedException).WrappedException : E;
+            DelphiSystem.CurrentException = E is System.Runtime.CompilerServices.RuntimeWrappedException ? (E as System.Runtime.CompilerServices.RuntimeWrappedException).WrappedException : E;
             Forms.Application.HandleException(this);
-            DelphiSystem.bdc = null;
+            DelphiSystem.CurrentException = null;
         }
     }
 

@@ -209,9 +209,9 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                DelphiSystem.bdc = E;
+                DelphiSystem.CurrentException = E;
                 Text = DelphiSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow");
-                DelphiSystem.bdc = null;
+                DelphiSystem.CurrentException = null;
             }
         }
         

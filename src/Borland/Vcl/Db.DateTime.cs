@@ -41,7 +41,7 @@ namespace Borland.Vcl
     
     internal void SetDisplayFormat(string Value)
     {
-      if (Borland.Delphi.Units.System.WStrCmp(FDisplayFormat, Value) != 0)
+      if (Borland.Delphi.Units.System.CompareStrings(FDisplayFormat, Value) != 0)
       {
         FDisplayFormat = Value;
         PropertyChanged(false);
@@ -102,7 +102,7 @@ namespace Borland.Vcl
       {
         // A nonempty DisplayFormat wins only for display text; edit text always uses the type's
         // default format.
-        if (DisplayText && (Borland.Delphi.Units.System.WStrCmp(FDisplayFormat, "") != 0))
+        if (DisplayText && (Borland.Delphi.Units.System.CompareStrings(FDisplayFormat, "") != 0))
           Format = FDisplayFormat;
         else
           switch(DataType)
@@ -154,7 +154,7 @@ namespace Borland.Vcl
     
     protected internal override void SetAsString(string Value)
     {
-      if (Borland.Delphi.Units.System.WStrCmp(Value, "") == 0)
+      if (Borland.Delphi.Units.System.CompareStrings(Value, "") == 0)
         Clear();
       else
       {

@@ -168,7 +168,7 @@ namespace Borland.Vcl
       string Format;
       // The edit format is used only for edit text with a nonempty EditFormat; otherwise the
       // display format applies.
-      if (DisplayText || Borland.Delphi.Units.System.WStrCmp(EditFormat, "") == 0)
+      if (DisplayText || Borland.Delphi.Units.System.CompareStrings(EditFormat, "") == 0)
         Format = FDisplayFormat;
       else
         Format = FEditFormat;
@@ -229,7 +229,7 @@ namespace Borland.Vcl
     protected internal override void SetAsString(string Value)
     {
       // An empty string clears the field to null instead of storing 0.
-      if (Borland.Delphi.Units.System.WStrCmp(Value, "") == 0)
+      if (Borland.Delphi.Units.System.CompareStrings(Value, "") == 0)
         Clear();
       else
       {
@@ -237,7 +237,7 @@ namespace Borland.Vcl
         if (!SysUtils.TryStrToFloat(Value, out F))
         {
           // Unparsable text raises a database error naming the text and the field.
-          Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFloatValue"), new Object[]{Value, DisplayName}, null);
+          Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFloatValue"), new Object[]{Value, DisplayName}, null);
         }
         SetAsFloat(F);
       }
@@ -327,7 +327,7 @@ namespace Borland.Vcl
     {
       bool R = base.IsValidChar(InputChar);
       if (!R)
-        R = Borland.Delphi.Units.System.WStrCmp(InputChar.ToString(), SysUtils.DecimalSeparator) == 0;
+        R = Borland.Delphi.Units.System.CompareStrings(InputChar.ToString(), SysUtils.DecimalSeparator) == 0;
       return R;
     }
     

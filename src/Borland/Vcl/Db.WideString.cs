@@ -185,7 +185,7 @@ namespace Borland.Vcl
       protected internal override void CheckTypeSize(int Value)
       {
         if (Value < 0)
-          Db.DatabaseError(Borland.Delphi.Units.System.LoadResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
+          Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
       }
       
       public override object CreateInstance(System.ComponentModel.Component AOwner)

@@ -10,7 +10,7 @@ namespace Borland.Vcl
 	{
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class Meta : d
+		public class Meta : ClassReference
 		{
 			public static Meta Instance;
 			public Meta()
@@ -115,8 +115,8 @@ namespace Borland.Vcl
 			Borland.Delphi.TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(d))]
-		public d ClassType()
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType()
 		{
 			return Borland.Delphi.TObjectHelper.ClassType(this);
 		}
@@ -134,8 +134,8 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(Meta Self)
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(Meta Self)
 		{
 			return Borland.Delphi.TObjectHelper.ClassParent(Self);
 		}
@@ -147,7 +147,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(Meta Self, d AClass)
+		public static bool InheritsFrom(Meta Self, ClassReference AClass)
 		{
 			return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 		}

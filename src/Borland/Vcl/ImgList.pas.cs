@@ -74,8 +74,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(d))]
-		public d ClassType()
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -93,8 +93,8 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(pi Self)
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(pi Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -106,7 +106,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(pi Self, d AClass)
+		public static bool InheritsFrom(pi Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -144,7 +144,7 @@ namespace Borland.Vcl
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class pi : d
+		public class pi : ClassReference
 		{
 			public static pi axj;
 

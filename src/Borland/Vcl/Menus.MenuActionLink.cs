@@ -94,7 +94,7 @@ namespace Borland.Vcl
 		protected internal override bool IsHintLinked()
 		{
 			int result;
-			if (!base.IsHintLinked() || Borland.Delphi.Units.System.bek(FClient.Hint, ((TCustomAction) (object) Action).Hint) != 0)
+			if (!base.IsHintLinked() || Borland.Delphi.Units.System.CompareStrings(FClient.Hint, ((TCustomAction) (object) Action).Hint) != 0)
 			  result = 0;
 			else
 			  result = 1;

@@ -262,7 +262,7 @@ namespace Borland.Vcl
 						// item's flags already agree with IsRightToLeft.
 						if(-((Mii.fType&24576)!=0?1:0)!=0==IsRightToLeft())
 						{
-							Borland.Delphi.Units.System.bdc=null;
+							Borland.Delphi.Units.System.CurrentException=null;
 							return;
 						}
 						Mii.fType=Mii.fType&0xFFFF9FFF|24576u*(uint)(IsRightToLeft()?1:0);
@@ -1030,9 +1030,9 @@ namespace Borland.Vcl
 					// Exceptions from an action or click are handed to Application.HandleException
 					// and are not propagated; Result keeps its earlier value.
 					object AException=E is System.Runtime.CompilerServices.RuntimeWrappedException ? (E as System.Runtime.CompilerServices.RuntimeWrappedException).WrappedException : E;
-					Borland.Delphi.Units.System.bdc=AException;
+					Borland.Delphi.Units.System.CurrentException=AException;
 					Forms.Application.HandleException(Self);
-					Borland.Delphi.Units.System.bdc=null;
+					Borland.Delphi.Units.System.CurrentException=null;
 				}
 			}
 			else Result=TMenu.ShortCutResult.crDisabled;
@@ -1094,14 +1094,14 @@ namespace Borland.Vcl
 				}
 			}
 			bool Result;
-			if(Item!=null && Borland.Delphi.Units.System.bek(Item.Caption,"")!=0)
+			if(Item!=null && Borland.Delphi.Units.System.CompareStrings(Item.Caption,"")!=0)
 			{
 				int Compare;
-				string W1=Borland.Delphi.Units.System.bey(Item.Caption[0]);
-				Compare=SysUtils.WideCompareText(W1,Borland.Delphi.Units.System.bey(C));
+				string W1=Borland.Delphi.Units.System.CharToString(Item.Caption[0]);
+				Compare=SysUtils.WideCompareText(W1,Borland.Delphi.Units.System.CharToString(C));
 				if(Compare==0)
 				{
-					Result=Borland.Delphi.Units.System.bek(Menus.GetHotkey(Item.Caption),"")==0;
+					Result=Borland.Delphi.Units.System.CompareStrings(Menus.GetHotkey(Item.Caption),"")==0;
 				}
 				else
 				{

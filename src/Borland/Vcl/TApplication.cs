@@ -873,7 +873,7 @@ namespace Borland.Vcl
                 {
                     if ((FWindowHooks[I] as TWindowHook)(ref Message))
                     {
-                        Borland.Delphi.Units.System.bdc = null;
+                        Borland.Delphi.Units.System.CurrentException = null;
                         return;
                     }
                 }
@@ -1141,9 +1141,9 @@ namespace Borland.Vcl
             {
                 // Non-CLS exceptions are unwrapped so the handler sees the thrown object. It is
                 // stored before HandleException reads it and cleared afterwards.
-                Borland.Delphi.Units.System.bdc = (E is RuntimeWrappedException) ? ((RuntimeWrappedException)E).WrappedException : E;
+                Borland.Delphi.Units.System.CurrentException = (E is RuntimeWrappedException) ? ((RuntimeWrappedException)E).WrappedException : E;
                 HandleException(this);
-                Borland.Delphi.Units.System.bdc = null;
+                Borland.Delphi.Units.System.CurrentException = null;
             }
         }
 
@@ -1633,7 +1633,7 @@ namespace Borland.Vcl
         /// becomes the main form; its handle is created at once, and the application window's
         /// taskbar presence is set for the current taskbar mode.
         /// </summary>
-        public void CreateForm([TAliasType(typeof(Borland.Delphi.d))] Borland.Delphi.d InstanceClass, ref object Reference)
+        public void CreateForm([TAliasType(typeof(Borland.Delphi.ClassReference))] Borland.Delphi.ClassReference InstanceClass, ref object Reference)
         {
             FCreatingMainForm = (FMainForm == null) && Borland.Delphi.TObjectHelper.InheritsFrom(InstanceClass, TForm.oy.awz);
             System.ComponentModel.Component Instance = default(System.ComponentModel.Component);
@@ -2120,9 +2120,9 @@ namespace Borland.Vcl
                         }
                         catch (Exception E)
                         {
-                            Borland.Delphi.Units.System.bdc = (E is RuntimeWrappedException) ? ((RuntimeWrappedException)E).WrappedException : E;
+                            Borland.Delphi.Units.System.CurrentException = (E is RuntimeWrappedException) ? ((RuntimeWrappedException)E).WrappedException : E;
                             HandleException(this);
-                            Borland.Delphi.Units.System.bdc = null;
+                            Borland.Delphi.Units.System.CurrentException = null;
                         }
                     } while (!(Terminated));
                 }
@@ -3270,8 +3270,8 @@ namespace Borland.Vcl
             Borland.Delphi.TObjectHelper.Free(this);
         }
 
-        [return: TAliasType(typeof(Borland.Delphi.d))]
-        public Borland.Delphi.d ClassType()
+        [return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+        public Borland.Delphi.ClassReference ClassType()
         {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
@@ -3289,8 +3289,8 @@ namespace Borland.Vcl
         }
 
         [TMethod(4u)]
-        [return: TAliasType(typeof(Borland.Delphi.d))]
-        public static Borland.Delphi.d ClassParent(TApplication.nw Self)
+        [return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+        public static Borland.Delphi.ClassReference ClassParent(TApplication.nw Self)
         {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
@@ -3302,7 +3302,7 @@ namespace Borland.Vcl
         }
 
         [TMethod(4u)]
-        public static bool InheritsFrom(TApplication.nw Self, Borland.Delphi.d AClass)
+        public static bool InheritsFrom(TApplication.nw Self, Borland.Delphi.ClassReference AClass)
         {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -3430,7 +3430,7 @@ namespace Borland.Vcl
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class nw : Borland.Delphi.d
+        public class nw : Borland.Delphi.ClassReference
         {
             public static TApplication.nw avz;
 

@@ -101,7 +101,7 @@ namespace Borland.Vcl
                 SetAsByteArray(Value as byte[]);
             }
             else {
-                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadResourceString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidVarByteArray"), new object[] {DisplayName}, null);
+                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidVarByteArray"), new object[] {DisplayName}, null);
             }
         }
         
@@ -149,7 +149,7 @@ namespace Borland.Vcl
             protected internal override void CheckTypeSize(int Value)
             {
                 if (Value == 0) {
-                    Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadResourceString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
+                    Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
                 }
             }
             

@@ -184,7 +184,7 @@ namespace Borland.Vcl
                CreateHandle();
                if (FHandle == (IntPtr) 0)
                   throw EInvalidOperation.CreateRes(EInvalidOperation.MetaEInvalidOperation.Instance, 
-                     Borland.Delphi.Units.System.LoadResString(typeof (Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SNoCanvasHandle"));
+                     Borland.Delphi.Units.System.LoadTypeResString(typeof (Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SNoCanvasHandle"));
             }
             if ((NeededState & TCanvasState.csFontValid) != 0)
                CreateFont();
@@ -881,7 +881,7 @@ namespace Borland.Vcl
       }
       
       [return: TAliasType(typeof (Borland.Delphi.TClass))]
-      public Borland.Delphi.TClass ClassType()
+      public Borland.Delphi.ClassReference ClassType()
       {
          return TObjectHelper.ClassType(this);
       }
@@ -900,7 +900,7 @@ namespace Borland.Vcl
       
       [TMethodAttribute(4u)]
       [return: TAliasType(typeof (Borland.Delphi.TClass))]
-      public static Borland.Delphi.TClass ClassParent(MetaTCanvas Self)
+      public static Borland.Delphi.ClassReference ClassParent(MetaTCanvas Self)
       {
          return TObjectHelper.ClassParent(Self);
       }
@@ -912,7 +912,7 @@ namespace Borland.Vcl
       }
       
       [TMethodAttribute(4u)]
-      public static bool InheritsFrom(MetaTCanvas Self, Borland.Delphi.TClass AClass)
+      public static bool InheritsFrom(MetaTCanvas Self, Borland.Delphi.ClassReference AClass)
       {
          return TObjectHelper.InheritsFrom(Self, AClass);
       }
@@ -950,7 +950,7 @@ namespace Borland.Vcl
       
       [CLSCompliant(false)]
       [System.Runtime.InteropServices.ComVisible(false)]
-      public class MetaTCanvas : Borland.Delphi.TClass
+      public class MetaTCanvas : Borland.Delphi.ClassReference
       {
          public static MetaTCanvas Instance;
          

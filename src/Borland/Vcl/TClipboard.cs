@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Reflection;
 using System.Security.Permissions;
-using dc = Borland.Delphi.d;
+using dc = Borland.Delphi.ClassReference;
 using SystemUnit = Borland.Delphi.Units.System;
 using TAliasTypeAttribute = Borland.Delphi.TAliasTypeAttribute;
 using TMethodAttribute = Borland.Delphi.TMethodAttribute;
@@ -122,13 +122,13 @@ namespace Borland.Vcl
                             // it is passed through unchanged.
                             IntPtr Palette = Windows.GetClipboardData(9);
                             Dest.LoadFromClipboardFormat(I, Data, Palette);
-                            SystemUnit.bdc = null;
+                            SystemUnit.CurrentException = null;
                             return;
                         }
                         I = (ushort)Windows.EnumClipboardFormats(I);
                     }
                     while (I != 0);
-                throw ExceptionHelper.CreateRes(SystemUnit.bdo(typeof(Exception).TypeHandle), SystemUnit.bdd(typeof(Consts), "Borland.Vcl.Consts:SInvalidClipFmt"));
+                throw ExceptionHelper.CreateRes(SystemUnit.GetMetaClass(typeof(Exception).TypeHandle), SystemUnit.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SInvalidClipFmt"));
             }
             finally
             {
@@ -242,13 +242,13 @@ namespace Borland.Vcl
             catch (Exception E)
             {
                 object Ex = E is RuntimeWrappedException runtimeWrappedException ? runtimeWrappedException.WrappedException : E;
-                SystemUnit.bdc = Ex;
+                SystemUnit.CurrentException = Ex;
                 // When an application handler exists, the exception is passed to it and not
                 // rethrown, so the message loop keeps running. Without one, the exception
                 // propagates.
                 if (Classes.ApplicationHandleException != null) Classes.ApplicationHandleException(this);
                 else throw;
-                SystemUnit.bdc = null;
+                SystemUnit.CurrentException = null;
             }
         }
         protected internal void SetBuffer(ushort Format, byte[] Buffer, int Size)
@@ -277,7 +277,7 @@ namespace Borland.Vcl
                 catch (Exception E)
                 {
                     object Ex = E is RuntimeWrappedException runtimeWrappedException ? runtimeWrappedException.WrappedException : E;
-                    SystemUnit.bdc = Ex;
+                    SystemUnit.CurrentException = Ex;
                     // The memory is freed only on failure. After SetClipboardData succeeds, the
                     // clipboard owns the handle and it must not be freed.
                     Windows.GlobalFree(Data);
@@ -317,7 +317,7 @@ namespace Borland.Vcl
         #region Types
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class ua : Borland.Delphi.d
+        public class ua : Borland.Delphi.ClassReference
         {
             public static ua bca;
             public ua() => this.FInstanceTypeHandle = typeof(TClipboard).TypeHandle;
@@ -394,13 +394,13 @@ namespace Borland.Vcl
                 // locked; no exception is raised in either case.
                 if (Data == IntPtr.Zero)
                 {
-                    SystemUnit.bdc = null;
+                    SystemUnit.CurrentException = null;
                     return Result;
                 }
                 IntPtr DataPtr = Windows.GlobalLock(Data);
                 if (DataPtr == IntPtr.Zero)
                 {
-                    SystemUnit.bdc = null;
+                    SystemUnit.CurrentException = null;
                     return Result;
                 }
                 try
@@ -431,7 +431,7 @@ namespace Borland.Vcl
                             catch (Exception E)
                             {
                                 object Ex = E is RuntimeWrappedException runtimeWrappedException ? runtimeWrappedException.WrappedException : E;
-                                SystemUnit.bdc = Ex;
+                                SystemUnit.CurrentException = Ex;
                                 TObjectHelper.Free(Result);
                                 throw;
                             }
@@ -492,7 +492,7 @@ namespace Borland.Vcl
                 // increase the count. If OpenClipboard fails, the count stays unchanged and an
                 // exception is raised, so the caller's finally block calling Close must tolerate a
                 // zero count.
-                if ((int)Windows.OpenClipboard(FClipboardWindow) == 0) throw ExceptionHelper.CreateRes(SystemUnit.bdo(typeof(Exception).TypeHandle), SystemUnit.bdd(typeof(Consts), "Borland.Vcl.Consts:SCannotOpenClipboard"));
+                if ((int)Windows.OpenClipboard(FClipboardWindow) == 0) throw ExceptionHelper.CreateRes(SystemUnit.GetMetaClass(typeof(Exception).TypeHandle), SystemUnit.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SCannotOpenClipboard"));
                 // A fresh session has not emptied the clipboard yet, so the next Adding call will
                 // clear it.
                 FEmptied = false;
@@ -583,7 +583,7 @@ namespace Borland.Vcl
             catch (Exception E)
             {
                 object Ex = E is RuntimeWrappedException runtimeWrappedException ? runtimeWrappedException.WrappedException : E;
-                SystemUnit.bdc = Ex;
+                SystemUnit.CurrentException = Ex;
                 Windows.GlobalFree(Data);
                 throw;
             }

@@ -27,7 +27,7 @@ namespace Borland.Vcl {
 			LSite = GetSiteObject(Self);
 			// An empty child list is kept as null, so any index is out of range here and raises
 			// the list index error instead of a null dereference.
-			if (LSite.FComponents == null) TList.Error(TList.TListMeta.Instance, Borland.Delphi.Units.System.LoadResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), Index);
+			if (LSite.FComponents == null) TList.Error(TList.TListMeta.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), Index);
 			return LSite.FComponents[Index] as Component;
 		}
 		
@@ -286,8 +286,8 @@ namespace Borland.Vcl {
 			if (LAncestor != null) LAncestorDesignInfo = GetSiteObject(LAncestor).FDesignInfo;
 			// The last argument is the "has data" flag: the property is written only when the
 			// compared 16-bit half differs from the ancestor's.
-			Filer.DefineProperty("Left", new TReaderProc(((TComponentHelper)Borland.Delphi.Units.System.GetHelperObject(Self, typeof(TComponentHelper))).ReadLeft), new TWriterProc(((TComponentHelper)Borland.Delphi.Units.System.GetHelperObject(Self, typeof(TComponentHelper))).WriteLeft), !((LDesignInfo & 65535) == (LAncestorDesignInfo & 65535)));
-			Filer.DefineProperty("Top", new TReaderProc(((TComponentHelper)Borland.Delphi.Units.System.GetHelperObject(Self, typeof(TComponentHelper))).ReadTop), new TWriterProc(((TComponentHelper)Borland.Delphi.Units.System.GetHelperObject(Self, typeof(TComponentHelper))).WriteTop), !((uint)LDesignInfo >> 16 == (uint)LAncestorDesignInfo >> 16));
+			Filer.DefineProperty("Left", new TReaderProc(((TComponentHelper)Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper))).ReadLeft), new TWriterProc(((TComponentHelper)Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper))).WriteLeft), !((LDesignInfo & 65535) == (LAncestorDesignInfo & 65535)));
+			Filer.DefineProperty("Top", new TReaderProc(((TComponentHelper)Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper))).ReadTop), new TWriterProc(((TComponentHelper)Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper))).WriteTop), !((uint)LDesignInfo >> 16 == (uint)LAncestorDesignInfo >> 16));
 		}
 		
 		[TMethod(33u)]
@@ -338,7 +338,7 @@ namespace Borland.Vcl {
 			// Walks the list from the end and re-reads it each pass. Each opRemove notification
 			// calls RemoveFreeNotification, which shrinks the list and nulls it when it empties,
 			// so the loop ends when no subscribers remain.
-			if (get_FFreeNotifies(Self) != null) while (get_FFreeNotifies(Self) != null && get_FFreeNotifies(Self).Count > 0) (Borland.Delphi.Units.System.GetHelper(get_FFreeNotifies(Self)[get_FFreeNotifies(Self).Count - 1] as Component, typeof(TComponentHelper)) as IComponentHelper).Notification(Self, TOperation.opRemove);
+			if (get_FFreeNotifies(Self) != null) while (get_FFreeNotifies(Self) != null && get_FFreeNotifies(Self).Count > 0) (Borland.Delphi.Units.System.GetClassHelper(get_FFreeNotifies(Self)[get_FFreeNotifies(Self).Count - 1] as Component, typeof(TComponentHelper)) as IComponentHelper).Notification(Self, TOperation.opRemove);
 			// Owned children are destroyed before this component leaves its own owner.
 			DestroyComponents(Self);
 			if (get_Owner(Self) != null) RemoveComponent(get_Owner(Self), Self);
@@ -366,7 +366,7 @@ namespace Borland.Vcl {
 				LIndex = LSite.FComponents.Count - 1;
 				if (LIndex >= 0) {
 					do {
-						(Borland.Delphi.Units.System.GetHelper(LSite.FComponents[LIndex] as Component, typeof(TComponentHelper)) as IComponentHelper).Notification(AComponent, Operation);
+						(Borland.Delphi.Units.System.GetClassHelper(LSite.FComponents[LIndex] as Component, typeof(TComponentHelper)) as IComponentHelper).Notification(AComponent, Operation);
 						LIndex--;
 						if (LIndex >= LSite.FComponents.Count) LIndex = LSite.FComponents.Count - 1;
 					}
@@ -448,12 +448,12 @@ namespace Borland.Vcl {
 			if (Borland.Delphi.Units.System.CompareStrings(get_Name(Self), NewName) != 0) {
 				// An empty name is always accepted. Any other name must be a valid identifier or
 				// SInvalidName is raised.
-				if (Borland.Delphi.Units.System.CompareStrings(NewName, "") != 0 && !SysUtils.IsValidIdent(NewName, false)) throw EComponentError.CreateFmt(EComponentError.EComponentErrorMeta.Instance, Borland.Delphi.Units.System.LoadResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidName"), new object[] { NewName });
+				if (Borland.Delphi.Units.System.CompareStrings(NewName, "") != 0 && !SysUtils.IsValidIdent(NewName, false)) throw EComponentError.CreateFmt(EComponentError.EComponentErrorMeta.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidName"), new object[] { NewName });
 				// The owner validates the rename against its siblings. An unowned component
 				// validates through its own helper with no component, which skips the duplicate
 				// check.
-				if (get_Owner(Self) != null) (Borland.Delphi.Units.System.GetHelper(get_Owner(Self), typeof(TComponentHelper)) as IComponentHelper).ValidateRename(Self, get_Name(Self), NewName);
-				else (Borland.Delphi.Units.System.GetHelper(Self, typeof(TComponentHelper)) as IComponentHelper).ValidateRename(null, get_Name(Self), NewName);
+				if (get_Owner(Self) != null) (Borland.Delphi.Units.System.GetClassHelper(get_Owner(Self), typeof(TComponentHelper)) as IComponentHelper).ValidateRename(Self, get_Name(Self), NewName);
+				else (Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).ValidateRename(null, get_Name(Self), NewName);
 				// The owner's field is cleared under the old name, the name is changed, and then
 				// the field under the new name is set. Doing it in another order would leave a
 				// field pointing at a renamed component.
@@ -494,15 +494,15 @@ namespace Borland.Vcl {
 			if ((object)AComponent != null)
 				if (!SysUtils.SameText(CurName, NewName, TLocaleOptions.loInvariantLocale))
 					if (object.Equals(get_Owner(AComponent), Self))
-						if (FindComponent(Self, NewName) != null) throw EComponentError.CreateFmt(EComponentError.EComponentErrorMeta.Instance, Borland.Delphi.Units.System.LoadResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SDuplicateName"), new object[] { NewName });
+						if (FindComponent(Self, NewName) != null) throw EComponentError.CreateFmt(EComponentError.EComponentErrorMeta.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SDuplicateName"), new object[] { NewName });
 			// At design time the rename is also passed up to this component's owner, so each level
 			// up the ownership chain gets a chance to reject it.
-			if ((get_ComponentState(Self) & TComponentState.csDesigning) != 0 && get_Owner(Self) != null) (Borland.Delphi.Units.System.GetHelper(get_Owner(Self), typeof(TComponentHelper)) as IComponentHelper).ValidateRename(AComponent, CurName, NewName);
+			if ((get_ComponentState(Self) & TComponentState.csDesigning) != 0 && get_Owner(Self) != null) (Borland.Delphi.Units.System.GetClassHelper(get_Owner(Self), typeof(TComponentHelper)) as IComponentHelper).ValidateRename(AComponent, CurName, NewName);
 		}
 		
 		[TMethod(33u)]
 		public static void ValidateContainer(Component Self, Component AComponent) {
-			(Borland.Delphi.Units.System.GetHelper(AComponent, typeof(TComponentHelper)) as IComponentHelper).ValidateInsert(Self);
+			(Borland.Delphi.Units.System.GetClassHelper(AComponent, typeof(TComponentHelper)) as IComponentHelper).ValidateInsert(Self);
 		}
 		
 		[TMethod(33u)]
@@ -522,7 +522,7 @@ namespace Borland.Vcl {
 			if (AOwner != null) InsertComponent(AOwner, Self);
 			// Cleanup is tied to the .NET Disposed event. Disposing the component runs
 			// HandleDisposed, which tears down the ownership links.
-			Self.Disposed += new EventHandler(((TComponentHelper)Borland.Delphi.Units.System.GetHelperObject(Self, typeof(TComponentHelper))).HandleDisposed);
+			Self.Disposed += new EventHandler(((TComponentHelper)Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper))).HandleDisposed);
 			return Self;
 		}
 		
@@ -652,23 +652,23 @@ namespace Borland.Vcl {
 		public static void InsertComponent(Component Self, Component AComponent) {
 			TComponentSite LSite;
 			
-			(Borland.Delphi.Units.System.GetHelper(AComponent, typeof(TComponentHelper)) as IComponentHelper).ValidateContainer(Self);
+			(Borland.Delphi.Units.System.GetClassHelper(AComponent, typeof(TComponentHelper)) as IComponentHelper).ValidateContainer(Self);
 			LSite = GetSiteObject(AComponent);
 			// A component has at most one owner, so it leaves any previous owner first.
 			if (LSite.FOwner != null) RemoveComponent(LSite.FOwner, AComponent);
-			(Borland.Delphi.Units.System.GetHelper(Self, typeof(TComponentHelper)) as IComponentHelper).ValidateRename(AComponent, "", get_Name(AComponent));
+			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).ValidateRename(AComponent, "", get_Name(AComponent));
 			Insert(Self, AComponent);
 			SetReference(AComponent, true);
 			// A child inserted into a designing owner becomes designing too, along with all of its
 			// own children.
 			if ((get_ComponentState(Self) & TComponentState.csDesigning) != 0) SetDesigning(AComponent, true, true);
-			(Borland.Delphi.Units.System.GetHelper(Self, typeof(TComponentHelper)) as IComponentHelper).Notification(AComponent, TOperation.opInsert);
+			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).Notification(AComponent, TOperation.opInsert);
 		}
 		
 		[TMethod(32u)]
 		public static void RemoveComponent(Component Self, Component AComponent) {
-			(Borland.Delphi.Units.System.GetHelper(Self, typeof(TComponentHelper)) as IComponentHelper).ValidateRename(AComponent, get_Name(AComponent), "");
-			(Borland.Delphi.Units.System.GetHelper(Self, typeof(TComponentHelper)) as IComponentHelper).Notification(AComponent, TOperation.opRemove);
+			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).ValidateRename(AComponent, get_Name(AComponent), "");
+			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).Notification(AComponent, TOperation.opRemove);
 			SetReference(AComponent, false);
 			Remove(Self, AComponent);
 		}
@@ -716,7 +716,7 @@ namespace Borland.Vcl {
 		
 		[TMethod(38u)]
 		public static void SetComponentParent(Component Instance, Component Parent) {
-			(Borland.Delphi.Units.System.GetHelper(Instance, typeof(TComponentHelper)) as IComponentHelper).SetParentComponent(Parent);
+			(Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as IComponentHelper).SetParentComponent(Parent);
 		}
 		
 		[SpecialName]
@@ -795,7 +795,7 @@ namespace Borland.Vcl {
 			// The base Component class, or a plain TClass, is built with a parameterless
 			// constructor and then attached through Create. Other classes are expected to have a
 			// constructor taking the owner.
-			if (object.Equals(Self, Borland.Delphi.Units.System.ClassFromTypeHandle(typeof(Component).TypeHandle)) || object.Equals(Self.GetType(), typeof(TClass))) return Create(Activator.CreateInstance(Self.InstanceType()) as Component, AOwner);
+			if (object.Equals(Self, Borland.Delphi.Units.System.GetMetaClass(typeof(Component).TypeHandle)) || object.Equals(Self.GetType(), typeof(TClass))) return Create(Activator.CreateInstance(Self.InstanceType()) as Component, AOwner);
 			else return Activator.CreateInstance(Self.InstanceType(), new object[] { AOwner }) as Component;
 		}
 		

@@ -67,7 +67,7 @@ namespace Borland.Vcl
 		protected internal void  Add(global::System.ComponentModel.IComponent Component, String  Name)
 		{
 			var c_ = Component as global::System.ComponentModel.Component;
-			(Borland.Delphi.Units.System.ClassByName(c_, typeof(TComponentHelper)) as Borland.Vcl.TComponent.TComponentHelper.Intf).set_Name(Name);
+			(Borland.Delphi.Units.System.GetClassHelper(c_, typeof(TComponentHelper)) as Borland.Vcl.TComponent.TComponentHelper.Intf).set_Name(Name);
 			Add((global::System.ComponentModel.IComponent)Component);
 		}
 		
@@ -97,8 +97,8 @@ namespace Borland.Vcl
 		
 		public void Free() { global::Borland.Delphi.TObjectHelper.Free(this); }
 		
-		[return: TAliasType(typeof(global::Borland.Delphi.TMetaType))]
-		public global::Borland.Delphi.TMetaType ClassType() { return global::Borland.Delphi.TObjectHelper.ClassType(this); }
+		[return: TAliasType(typeof(global::Borland.Delphi.ClassReference))]
+		public global::Borland.Delphi.ClassReference ClassType() { return global::Borland.Delphi.TObjectHelper.ClassType(this); }
 		
 		[TMethodAttribute(4u)]
 		public static String ClassName(TComponentSite.__MetaType Self) { return global::Borland.Delphi.TObjectHelper.ClassName(Self); }
@@ -107,14 +107,14 @@ namespace Borland.Vcl
 		public static Boolean ClassNameIs(TComponentSite.__MetaType Self, [In] String Name) { return global::Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name); }
 		
 		[TMethodAttribute(4u)]
-		[return: TAliasType(typeof(global::Borland.Delphi.TMetaType))]
-		public static global::Borland.Delphi.TMetaType ClassParent(TComponentSite.__MetaType Self) { return global::Borland.Delphi.TObjectHelper.ClassParent(Self); }
+		[return: TAliasType(typeof(global::Borland.Delphi.ClassReference))]
+		public static global::Borland.Delphi.ClassReference ClassParent(TComponentSite.__MetaType Self) { return global::Borland.Delphi.TObjectHelper.ClassParent(Self); }
 		
 		[TMethodAttribute(4u)]
 		public static global::System.Type ClassInfo(TComponentSite.__MetaType Self) { return global::Borland.Delphi.TObjectHelper.ClassInfo(Self); }
 		
 		[TMethodAttribute(4u)]
-		public static Boolean InheritsFrom(TComponentSite.__MetaType Self, global::Borland.Delphi.TMetaType AClass) { return global::Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass); }
+		public static Boolean InheritsFrom(TComponentSite.__MetaType Self, global::Borland.Delphi.ClassReference AClass) { return global::Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass); }
 		
 		[TMethodAttribute(4u)]
 		public static global::System.Reflection.MemberInfo MethodAddress(TComponentSite.__MetaType Self, [In] String AName) { return global::Borland.Delphi.TObjectHelper.MethodAddress(Self, AName); }
@@ -133,7 +133,7 @@ namespace Borland.Vcl
 		
 		[global::System.Runtime.InteropServices.ComVisible(false)]
 		[global::System.CLSCompliant(false)]
-		public class __MetaType : global::Borland.Delphi.TMetaType
+		public class __MetaType : global::Borland.Delphi.ClassReference
 		{
 			public static readonly __MetaType __MetaTypeInstance = new __MetaType();
 			/// <summary>

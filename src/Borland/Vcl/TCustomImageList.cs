@@ -102,7 +102,7 @@ namespace Borland.Vcl
             {
                 if ((Image.Height < this.FHeight) || (Image.Width < this.FWidth))
                 {
-                    throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SInvalidImageSize"));
+                    throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SInvalidImageSize"));
                 }
             }
         }
@@ -190,7 +190,7 @@ namespace Borland.Vcl
             this.FHandle.Handle = Borland.Vcl.Units.CommCtrl.ImageList_Create(this.Width, this.Height, (uint) (254 | ci.Mask[this.Masked ? 1 : 0]), this.AllocBy, this.AllocBy);
             if (!this.HandleAllocated())
             {
-                throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SInvalidImageList"));
+                throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SInvalidImageList"));
             }
             // A background color chosen before the handle existed is applied now; clNone leaves
             // the native default.
@@ -361,7 +361,7 @@ namespace Borland.Vcl
                             // error only after Clear, so the list is left empty in that case.
                             if (Index > list.Count)
                             {
-                                throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageIndexError"));
+                                throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageIndexError"));
                             }
                             int num = 0;
                             int num2 = Index - 1;
@@ -707,7 +707,7 @@ namespace Borland.Vcl
                 // leaves the list silently empty.
                 if (!this.HandleAllocated())
                 {
-                    throw EStreamError.CreateRes(EReadError.ha.aph, Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageReadFail"));
+                    throw EStreamError.CreateRes(EReadError.ha.aph, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageReadFail"));
                 }
             }
         }
@@ -969,7 +969,7 @@ namespace Borland.Vcl
             this.FClients = new TList();
             if (((this.Height < 1) || (this.Height > 0x8000)) || (this.Width < 1))
             {
-                throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SInvalidImageSize"));
+                throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SInvalidImageSize"));
             }
             this.AllocBy = 4;
             this.Masked = true;
@@ -1060,12 +1060,12 @@ namespace Borland.Vcl
                         // passed unchanged from the value given here.
                         if (Borland.Vcl.Units.ImgList.ImageListWriteExProc(this.Handle, 1, adapter) != 0)
                         {
-                            throw EStreamError.CreateRes(EWriteError.hb.api, Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageWriteFail"));
+                            throw EStreamError.CreateRes(EWriteError.hb.api, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageWriteFail"));
                         }
                     }
                     else if (Borland.Vcl.Units.CommCtrl.ImageList_Write(this.Handle, adapter) == 0)
                     {
-                        throw EStreamError.CreateRes(EWriteError.hb.api, Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageWriteFail"));
+                        throw EStreamError.CreateRes(EWriteError.hb.api, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageWriteFail"));
                     }
                 }
                 finally
@@ -1298,7 +1298,7 @@ namespace Borland.Vcl
         {
             if (Index >= this.Count)
             {
-                throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageIndexError"));
+                throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageIndexError"));
             }
             if (this.HandleAllocated())
             {
@@ -1470,7 +1470,7 @@ namespace Borland.Vcl
                 // after the list has already been cleared.
                 if (Index > list.Count)
                 {
-                    throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageIndexError"));
+                    throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageIndexError"));
                 }
                 icon = new TIcon();
                 int num2 = 0;
@@ -1633,7 +1633,7 @@ namespace Borland.Vcl
                 {
                     if (this.HandleAllocated() && (Borland.Vcl.Units.CommCtrl.ImageList_Replace(this.Handle, Index, this.GetImageHandle(Image, bitmap), this.GetImageHandle(Mask, bitmap2)) == 0))
                     {
-                        throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SReplaceImage"));
+                        throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SReplaceImage"));
                     }
                 }
                 finally
@@ -1664,7 +1664,7 @@ namespace Borland.Vcl
                     this.CheckImage(Image);
                     if (Borland.Vcl.Units.CommCtrl.ImageList_ReplaceIcon(this.Handle, Index, Image.Handle) == -1)
                     {
-                        throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SReplaceImage"));
+                        throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SReplaceImage"));
                     }
                 }
             }
@@ -1688,7 +1688,7 @@ namespace Borland.Vcl
                 num = this.AddMasked(NewImage, MaskColor);
                 if (num == -1)
                 {
-                    throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SReplaceImage"));
+                    throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SReplaceImage"));
                 }
                 try
                 {
@@ -1709,7 +1709,7 @@ namespace Borland.Vcl
                             Borland.Vcl.Units.CommCtrl.ImageList_Draw(this.Handle, num, bitmap2.Canvas.Handle, 0, 0, 0x10);
                             if (Borland.Vcl.Units.CommCtrl.ImageList_Replace(this.Handle, Index, bitmap.Handle, bitmap2.Handle) == 0)
                             {
-                                throw new EInvalidOperation(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SReplaceImage"));
+                                throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SReplaceImage"));
                             }
                         }
                         finally
@@ -2291,8 +2291,8 @@ namespace Borland.Vcl
             TObjectHelper.Free(this);
         }
 
-        [return: TAliasType(typeof(d))]
-        public d ClassType()
+        [return: TAliasType(typeof(ClassReference))]
+        public ClassReference ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
@@ -2310,8 +2310,8 @@ namespace Borland.Vcl
         }
 
         [TMethod(4)]
-        [return: TAliasType(typeof(d))]
-        public static d ClassParent(TCustomImageListClass Self)
+        [return: TAliasType(typeof(ClassReference))]
+        public static ClassReference ClassParent(TCustomImageListClass Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
@@ -2323,7 +2323,7 @@ namespace Borland.Vcl
         }
 
         [TMethod(4)]
-        public static bool InheritsFrom(TCustomImageListClass Self, d AClass)
+        public static bool InheritsFrom(TCustomImageListClass Self, ClassReference AClass)
         {
             return TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -2360,7 +2360,7 @@ namespace Borland.Vcl
         }
 
         [ComVisible(false), CLSCompliant(false)]
-        public class TCustomImageListClass : d
+        public class TCustomImageListClass : ClassReference
         {
             public static TCustomImageListClass Instance;
 

@@ -13,7 +13,7 @@ namespace Borland.Vcl
     public class TDBBufferList : IDisposable
     {
         [ComVisible(false), CLSCompliant(false)]
-        public class TDBBufferListMeta : d
+        public class TDBBufferListMeta : ClassReference
         {
             public static TDBBufferListMeta Instance = null;
 
@@ -112,8 +112,8 @@ namespace Borland.Vcl
 
         public void Free() => TObjectHelper.Free(this);
 
-        [return: TAliasType(typeof(d))]
-        public d ClassType() => TObjectHelper.ClassType(this);
+        [return: TAliasType(typeof(ClassReference))]
+        public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
         [TMethod(4u)]
         public static string ClassName(TDBBufferListMeta Self) => TObjectHelper.ClassName(Self);
@@ -122,14 +122,14 @@ namespace Borland.Vcl
         public static bool ClassNameIs(TDBBufferListMeta Self, [In] string Name) => TObjectHelper.ClassNameIs(Self, Name);
 
         [TMethod(4u)]
-        [return: TAliasType(typeof(d))]
-        public static d ClassParent(TDBBufferListMeta Self) => TObjectHelper.ClassParent(Self);
+        [return: TAliasType(typeof(ClassReference))]
+        public static ClassReference ClassParent(TDBBufferListMeta Self) => TObjectHelper.ClassParent(Self);
 
         [TMethod(4u)]
         public static Type ClassInfo(TDBBufferListMeta Self) => TObjectHelper.ClassInfo(Self);
 
         [TMethod(4u)]
-        public static bool InheritsFrom(TDBBufferListMeta Self, d AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+        public static bool InheritsFrom(TDBBufferListMeta Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
 
         [TMethod(4u)]
         public static MemberInfo MethodAddress(TDBBufferListMeta Self, [In] string AName) => TObjectHelper.MethodAddress(Self, AName);

@@ -653,8 +653,8 @@ namespace Borland.Vcl
       else
       {
         try { SetVarValue(Value); }
-        catch (EVariantError E) { DelphiSystem.bdc = E; 
-          Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldValueError"), new object[] { DisplayName}, null); DelphiSystem.bdc = null; }
+        catch (EVariantError E) { DelphiSystem.CurrentException = E; 
+          Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldValueError"), new object[] { DisplayName}, null); DelphiSystem.CurrentException = null; }
       }
     }
 

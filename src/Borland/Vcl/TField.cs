@@ -474,8 +474,8 @@ namespace Borland.Vcl
 
     public void Free() { TObjectHelper.Free(this); }
 
-    [ return: TAliasType(typeof (Borland.Delphi.d)) ]
-    public Borland.Delphi.d ClassType() { return TObjectHelper.ClassType(this); }
+    [ return: TAliasType(typeof (Borland.Delphi.ClassReference)) ]
+    public Borland.Delphi.ClassReference ClassType() { return TObjectHelper.ClassType(this); }
 
     /// <summary>
     /// Class-level methods take the metaclass explicitly as Self, in place of class methods.
@@ -487,14 +487,14 @@ namespace Borland.Vcl
     public static bool ClassNameIs(TFieldClass Self, [ In ] string Name) { return TObjectHelper.ClassNameIs(Self, Name); }
 
     [ TMethod(4u) ]
-    [ return: TAliasType(typeof (Borland.Delphi.d)) ]
-    public static Borland.Delphi.d ClassParent(TFieldClass Self) { return TObjectHelper.ClassParent(Self); }
+    [ return: TAliasType(typeof (Borland.Delphi.ClassReference)) ]
+    public static Borland.Delphi.ClassReference ClassParent(TFieldClass Self) { return TObjectHelper.ClassParent(Self); }
 
     [ TMethod(4u) ]
     public static Type ClassInfo(TFieldClass Self) { return TObjectHelper.ClassInfo(Self); }
 
     [ TMethod(4u) ]
-    public static bool InheritsFrom(TFieldClass Self, Borland.Delphi.d AClass) { return TObjectHelper.InheritsFrom(Self, AClass); }
+    public static bool InheritsFrom(TFieldClass Self, Borland.Delphi.ClassReference AClass) { return TObjectHelper.InheritsFrom(Self, AClass); }
 
     [ TMethod(4u) ]
     public static MemberInfo MethodAddress(TFieldClass Self, [ In ] string AName) { return TObjectHelper.MethodAddress(Self, AName); }
@@ -509,7 +509,7 @@ namespace Borland.Vcl
     [ TUnitName("Borland.Vcl.Db") ]
     [ CLSCompliant(false) ]
     [ ComVisible(false) ]
-    public class TFieldClass : Borland.Delphi.d
+    public class TFieldClass : Borland.Delphi.ClassReference
     {
       public static TField.TFieldClass ClassRef;
 

@@ -560,7 +560,7 @@ namespace Borland.Vcl
 		{
 		#region Types
 		[System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class GraphicsObjectMetaClass : Borland.Delphi.d
+		public class GraphicsObjectMetaClass : Borland.Delphi.ClassReference
 		{
 			public static Borland.Vcl.TGraphicsObject.GraphicsObjectMetaClass Instance = new Borland.Vcl.TGraphicsObject.GraphicsObjectMetaClass();
 			public GraphicsObjectMetaClass()
@@ -691,8 +691,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public Borland.Delphi.ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -710,8 +710,8 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(GraphicsObjectMetaClass Self)
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public static Borland.Delphi.ClassReference ClassParent(GraphicsObjectMetaClass Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -723,7 +723,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		public static bool InheritsFrom(GraphicsObjectMetaClass Self, Borland.Delphi.d AClass)
+		public static bool InheritsFrom(GraphicsObjectMetaClass Self, Borland.Delphi.ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -795,7 +795,7 @@ namespace Borland.Vcl
 		{
 		#region Types
 		[System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class ResDataMetaClass : Borland.Delphi.d
+		public class ResDataMetaClass : Borland.Delphi.ClassReference
 		{
 			public static Borland.Vcl.TResData.ResDataMetaClass Instance = new Borland.Vcl.TResData.ResDataMetaClass();
 			public ResDataMetaClass()
@@ -868,8 +868,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public Borland.Delphi.ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -887,8 +887,8 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(ResDataMetaClass Self)
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public static Borland.Delphi.ClassReference ClassParent(ResDataMetaClass Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -900,7 +900,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		public static bool InheritsFrom(ResDataMetaClass Self, Borland.Delphi.d AClass)
+		public static bool InheritsFrom(ResDataMetaClass Self, Borland.Delphi.ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}

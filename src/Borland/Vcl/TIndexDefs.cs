@@ -48,7 +48,7 @@ namespace Borland.Vcl
             TIndexDef Result;
             Result = (base.Find(Name) as TIndexDef);
             if (Result == null) {
-                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadResourceString(typeof(DBConsts), "Borland.Vcl.DBConsts:SIndexNotFound"), new object[] {Name}, DataSet);
+                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SIndexNotFound"), new object[] {Name}, DataSet);
             }
             return Result;
         }
@@ -69,7 +69,7 @@ namespace Borland.Vcl
             TIndexDef Result;
             Result = GetIndexForFields(Fields, false);
             if (Result == null) {
-                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadResourceString(typeof(DBConsts), "Borland.Vcl.DBConsts:SNoIndexForFields"), new object[] {Fields}, DataSet);
+                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SNoIndexForFields"), new object[] {Fields}, DataSet);
             }
             return Result;
         }
@@ -131,7 +131,7 @@ namespace Borland.Vcl
             // Duplicate names are rejected before any item is added, so a failing call leaves the
             // collection unchanged.
             if (IndexOf(Name) >= 0) {
-                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadResourceString(typeof(DBConsts), "Borland.Vcl.DBConsts:SDuplicateIndexName"), new object[] {Name}, DataSet);
+                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SDuplicateIndexName"), new object[] {Name}, DataSet);
             }
             Def = AddIndexDef();
             Def.Name = Name;

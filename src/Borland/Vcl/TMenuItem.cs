@@ -384,7 +384,7 @@ namespace Borland.Vcl
 				{
 					if (this[i].GroupIndex > Value)
 					{
-						Menus.Error(Borland.Delphi.Units.System.LoadResString(typeof(Consts), "Borland.Vcl.Consts:SGroupIndexTooLow"));
+						Menus.Error(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SGroupIndexTooLow"));
 					}
 				}
 				else if (this[i].GroupIndex < Value)
@@ -697,7 +697,7 @@ namespace Borland.Vcl
 									}
 									else
 									{
-										Borland.Delphi.Units.System.Insert("&", ref text, k);
+										Borland.Delphi.Units.System.InsertString("&", ref text, k);
 									}
 									data.LDid.AddObject(text, data.LDoing.get_Objects(j));
 									data.LDoing.Delete(j);
@@ -747,7 +747,7 @@ namespace Borland.Vcl
 					if (noHotkey && Borland.Delphi.Units.System.CompareStrings(data.LBestAvailable, "") != 0 && Borland.Delphi.Units.System.Pos("&", text) == 0)
 					{
 						InsertHotkey(ref text, Borland.Delphi.Units.System.Copy(data.LBestAvailable, data.LBestAvailable?.Length ?? 0, 1), 0);
-						Borland.Delphi.Units.System.Delete(ref data.LBestAvailable, data.LBestAvailable?.Length ?? 0, 1);
+						Borland.Delphi.Units.System.DeleteString(ref data.LBestAvailable, data.LBestAvailable?.Length ?? 0, 1);
 					}
 					(data.LBest.get_Objects(j) as TMenuItem).FCaption = text;
 				}
@@ -1104,7 +1104,7 @@ namespace Borland.Vcl
 				}
 				if (FHandle.Value == IntPtr.Zero)
 				{
-					Menus.Error(Borland.Delphi.Units.System.LoadResString(typeof(Consts), "Borland.Vcl.Consts:SOutOfResources"));
+					Menus.Error(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SOutOfResources"));
 				}
 				PopulateMenu();
 			}
@@ -1124,7 +1124,7 @@ namespace Borland.Vcl
 		{
 			if (FItems == null)
 			{
-				Menus.Error(Borland.Delphi.Units.System.LoadResString(typeof(Consts), "Borland.Vcl.Consts:SMenuIndexError"));
+				Menus.Error(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMenuIndexError"));
 			}
 			return FItems[Index] as TMenuItem;
 		}
@@ -1173,7 +1173,7 @@ namespace Borland.Vcl
 		{
 			if (!object.Equals(AItem.Parent, this))
 			{
-				Menus.Error(Borland.Delphi.Units.System.LoadResString(typeof(Consts), "Borland.Vcl.Consts:SMenuNotFound"));
+				Menus.Error(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMenuNotFound"));
 			}
 			int result;
 			if (ABefore)
@@ -1662,7 +1662,7 @@ namespace Borland.Vcl
 			// An item can have only one parent; it has to be removed from the old one first.
 			if (Item.FParent != null)
 			{
-				Menus.Error(Borland.Delphi.Units.System.LoadResString(typeof(Consts), "Borland.Vcl.Consts:SMenuReinserted"));
+				Menus.Error(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMenuReinserted"));
 			}
 			if (FItems == null)
 			{
@@ -1691,7 +1691,7 @@ namespace Borland.Vcl
 		{
 			if (Index < 0 || FItems == null || Index >= GetCount())
 			{
-				Menus.Error(Borland.Delphi.Units.System.LoadResString(typeof(Consts), "Borland.Vcl.Consts:SMenuIndexError"));
+				Menus.Error(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMenuIndexError"));
 			}
 			TMenuItem tMenuItem = FItems[Index] as TMenuItem;
 			FItems.Delete(Index);
@@ -1919,7 +1919,7 @@ namespace Borland.Vcl
 			int num = IndexOf(Item);
 			if (num == -1)
 			{
-				Menus.Error(Borland.Delphi.Units.System.LoadResString(typeof(Consts), "Borland.Vcl.Consts:SMenuNotFound"));
+				Menus.Error(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMenuNotFound"));
 			}
 			Delete(num);
 		}
@@ -3501,7 +3501,7 @@ namespace Borland.Vcl
 			bool result = num != 0;
 			if (result)
 			{
-				Borland.Delphi.Units.System.Delete(ref f.LAvailable, num, 1);
+				Borland.Delphi.Units.System.DeleteString(ref f.LAvailable, num, 1);
 			}
 			return result;
 		}
@@ -3529,7 +3529,7 @@ namespace Borland.Vcl
 		{
 			if (AColumn != 0)
 			{
-				Borland.Delphi.Units.System.Insert("&", ref ACaption, AColumn);
+				Borland.Delphi.Units.System.InsertString("&", ref ACaption, AColumn);
 			}
 		}
 	}

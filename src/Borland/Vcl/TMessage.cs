@@ -1,6 +1,6 @@
 using Borland.Delphi;
 using Borland.Vcl;
-using d = Borland.Delphi.d;
+using d = Borland.Delphi.ClassReference;
 using NativeInt = System.IntPtr;
 
 namespace Borland.Vcl
@@ -156,7 +156,7 @@ namespace Borland.Vcl
         }
         
         /// <summary>
-        ///  function ToType(ToType: TClass; const Provider: IFormatProvider): TObject;
+        ///  function ToType(ToType: ClassReference; const Provider: IFormatProvider): TObject;
         /// </summary>
         /// <returns>
         /// Object
@@ -196,7 +196,7 @@ namespace Borland.Vcl
         }
         
         /// <summary>
-        ///  function ToType(ToType: TClass; const Provider: IFormatProvider): TObject;
+        ///  function ToType(ToType: ClassReference; const Provider: IFormatProvider): TObject;
         /// </summary>
         /// <returns>
         /// TObject

@@ -1,6 +1,6 @@
 using Borland.Delphi;
 using Borland.Vcl;
-using d = Borland.Delphi.d;
+using d = Borland.Delphi.ClassReference;
 
 namespace Borland.Vcl
 {
@@ -14,7 +14,7 @@ namespace Borland.Vcl
         /// <summary>
         ///  protected procedure Invalid;
         /// </summary>
-        protected internal void Invalid() => throw new System.Exception(Borland.Delphi.Units.System.bdd(
+        protected internal void Invalid() => throw new System.Exception(Borland.Delphi.Units.System.LoadTypeResString(
             typeof(Borland.Vcl.Units.SysConst),
             "Borland.Vcl.SysConst:SInvalidTypeConversion"
             ));
@@ -187,7 +187,7 @@ namespace Borland.Vcl
         }
         
         /// <summary>
-        ///  function ToType(ToType: TClass; const Provider: IFormatProvider):
+        ///  function ToType(ToType: ClassReference; const Provider: IFormatProvider):
         ///    TObject; virtual;
         /// </summary>
         /// <returns>
@@ -244,13 +244,13 @@ namespace Borland.Vcl
         public void Free() => TObjectHelper.Free(this);
         
         /// <summary>
-        ///  function ClassType: TClass;
+        ///  function ClassType: ClassReference;
         /// </summary>
         /// <returns>
         /// TClass
         /// </returns>
-        [return: Borland.Delphi.TAliasType(typeof(d))]
-        public d ClassType() => TObjectHelper.ClassType(this);
+        [return: Borland.Delphi.TAliasType(typeof(ClassReference))]
+        public ClassReference ClassType() => TObjectHelper.ClassType(this);
         
         /// <summary>
         ///  class function ClassName(Self: TMessageBase.TMessageBaseClass): ShortString;
@@ -274,14 +274,14 @@ namespace Borland.Vcl
                 => TObjectHelper.ClassNameIs(Self, Name);
         
         /// <summary>
-        ///  class function ClassParent(Self: TMessageBase.TMessageBaseClass): TClass; static;
+        ///  class function ClassParent(Self: TMessageBase.TMessageBaseClass): ClassReference; static;
         /// </summary>
         /// <returns>
         /// TClass
         /// </returns>
         [TMethod(4u)]
-        [return: Borland.Delphi.TAliasType(typeof(d))]
-        public static d ClassParent(TMessageBaseClass Self) => TObjectHelper.ClassParent(Self);
+        [return: Borland.Delphi.TAliasType(typeof(ClassReference))]
+        public static ClassReference ClassParent(TMessageBaseClass Self) => TObjectHelper.ClassParent(Self);
         
         /// <summary>
         ///  class function ClassInfo(Self: TMessageBase.TMessageBaseClass): Pointer; static;
@@ -293,14 +293,14 @@ namespace Borland.Vcl
         public static System.Type ClassInfo(TMessageBaseClass Self) => TObjectHelper.ClassInfo(Self);
         
         /// <summary>
-        ///  class function InheritsFrom(Self: TMessageBase.TMessageBaseClass; AClass: TClass):
+        ///  class function InheritsFrom(Self: TMessageBase.TMessageBaseClass; AClass: ClassReference):
         ///    Boolean; static;
         /// </summary>
         /// <returns>
         /// Boolean
         /// </returns>
         [TMethod(4u)]
-        public static System.Boolean InheritsFrom(TMessageBaseClass Self, d AClass)
+        public static System.Boolean InheritsFrom(TMessageBaseClass Self, ClassReference AClass)
                 => TObjectHelper.InheritsFrom(Self, AClass);
         
         /// <summary>
@@ -352,7 +352,7 @@ namespace Borland.Vcl
         /// </summary>
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
-        public class TMessageBaseClass : Borland.Delphi.d
+        public class TMessageBaseClass : Borland.Delphi.ClassReference
         {
             public static TMessageBaseClass Instance;
             

@@ -1,6 +1,6 @@
 using Borland.Delphi;
 using Borland.Vcl;
-using d = Borland.Delphi.d;
+using d = Borland.Delphi.ClassReference;
 using NativeInt = System.IntPtr;
 
 namespace Borland.Vcl
@@ -590,13 +590,13 @@ namespace Borland.Vcl
         public void Free() => TObjectHelper.Free(this);
         
         /// <summary>
-        ///   function ClassType: TClass;
+        ///   function ClassType: ClassReference;
         /// </summary>
         /// <returns>
         /// TClass
         /// </returns>
-        [return: TAliasType(typeof(d))]
-        public d ClassType() => TObjectHelper.ClassType(this);
+        [return: TAliasType(typeof(ClassReference))]
+        public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
         /// <summary>
         ///   class function ClassName(Self: TMessageCracker.TMessageCrackerClass): ShortString;
@@ -620,15 +620,15 @@ namespace Borland.Vcl
                 => TObjectHelper.ClassNameIs(Self, Name);
         
         /// <summary>
-        ///   class function ClassParent(Self: TMessageCracker.TMessageCrackerClass): TClass;
+        ///   class function ClassParent(Self: TMessageCracker.TMessageCrackerClass): ClassReference;
         ///   static;
         /// </summary>
         /// <returns>
         /// TClass
         /// </returns>
         [TMethod(4u)]
-        [return: TAliasType(typeof(d))]
-        public static d ClassParent(TMessageCrackerClass Self) => TObjectHelper.ClassParent(Self);
+        [return: TAliasType(typeof(ClassReference))]
+        public static ClassReference ClassParent(TMessageCrackerClass Self) => TObjectHelper.ClassParent(Self);
         
         /// <summary>
         ///   class function ClassInfo(Self: TMessageCracker.TMessageCrackerClass): Pointer; static;
@@ -647,7 +647,7 @@ namespace Borland.Vcl
         /// Boolean
         /// </returns>
         [TMethod(4u)]
-        public static System.Boolean InheritsFrom(TMessageCrackerClass Self, d AClass)
+        public static System.Boolean InheritsFrom(TMessageCrackerClass Self, ClassReference AClass)
                 => TObjectHelper.InheritsFrom(Self, AClass);
         
         /// <summary>
@@ -698,7 +698,7 @@ namespace Borland.Vcl
         /// </summary>
         [System.Runtime.InteropServices.ComVisible(false)]
         [System.CLSCompliant(false)]
-        public class TMessageCrackerClass : Borland.Delphi.d
+        public class TMessageCrackerClass : Borland.Delphi.ClassReference
         {
             public static TMessageCrackerClass Instance;
             

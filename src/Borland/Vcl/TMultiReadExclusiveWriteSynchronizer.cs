@@ -19,7 +19,7 @@ namespace Borland.Vcl
 		/// <summary>Class reference type for TMultiReadExclusiveWriteSynchronizer.</summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class __Class : global::Borland.Delphi.TClass
+		public class __Class : global::Borland.Delphi.ClassReference
 		{
 			/// <summary>
 			/// Each class reference records the instance type it creates.
@@ -123,8 +123,8 @@ namespace Borland.Vcl
 		/// <summary>
 		/// Description for <see cref="M:Borland.Delphi.Units.TObject.ClassType" />.
 		/// </summary>
-		[return:TAliasType(typeof(global::Borland.Delphi.TClass))]
-		public global::Borland.Delphi.TClass ClassType()
+		[return:TAliasType(typeof(global::Borland.Delphi.ClassReference))]
+		public global::Borland.Delphi.ClassReference ClassType()
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassType(this);
 		}
@@ -166,9 +166,9 @@ namespace Borland.Vcl
 		/// <summary>
 		/// Description for <see cref="M:Borland.Delphi.Units.TObject.ClassParent(Borland.Vcl.TMultiReadExclusiveWriteSynchronizer.__Class)" />.
 		/// </summary>
-		[return:TAliasType(typeof(global::Borland.Delphi.TClass))]
+		[return:TAliasType(typeof(global::Borland.Delphi.ClassReference))]
 		[TMethod(4u)]
-		public static global::Borland.Delphi.TClass ClassParent(__Class @Self)
+		public static global::Borland.Delphi.ClassReference ClassParent(__Class @Self)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassParent(@Self);
 		}
@@ -186,7 +186,7 @@ namespace Borland.Vcl
 		/// Description for <see cref="M:Borland.Delphi.Units.TObject.InheritsFrom(Borland.Vcl.TMultiReadExclusiveWriteSynchronizer.__Class,Borland.Delphi.TClass)" />.
 		/// </summary>
 		[TMethod(4u)]
-		public static bool @InheritsFrom(__Class @Self, global::Borland.Delphi.TClass @AClass)
+		public static bool @InheritsFrom(__Class @Self, global::Borland.Delphi.ClassReference @AClass)
 		{
 			return global::Borland.Delphi.TObjectHelper.InheritsFrom(@Self, @AClass);
 		}

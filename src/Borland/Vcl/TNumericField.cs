@@ -24,7 +24,7 @@ namespace Borland.Vcl
         /// arguments in this order: the value, the field's DisplayName, then the minimum and the
         /// maximum.
         /// </summary>
-        protected internal void RangeError([Extended] double Value, [Extended] double Min, [Extended] double Max) => Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldRangeError"), new object[]
+        protected internal void RangeError([Extended] double Value, [Extended] double Min, [Extended] double Max) => Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldRangeError"), new object[]
         {
             Value,
             DisplayName,
@@ -36,7 +36,7 @@ namespace Borland.Vcl
         {
             // A nonzero compare result means the value changed, so setting the same string again
             // does not raise PropertyChanged.
-            if (Borland.Delphi.Units.System.bek(FDisplayFormat, Value) != 0)
+            if (Borland.Delphi.Units.System.CompareStrings(FDisplayFormat, Value) != 0)
             {
                 FDisplayFormat = Value;
                 PropertyChanged(false);
@@ -47,7 +47,7 @@ namespace Borland.Vcl
         {
             // As with DisplayFormat, PropertyChanged(false) runs only when the new edit format
             // differs from the one stored.
-            if (Borland.Delphi.Units.System.bek(FEditFormat, Value) != 0)
+            if (Borland.Delphi.Units.System.CompareStrings(FEditFormat, Value) != 0)
             {
                 FEditFormat = Value;
                 PropertyChanged(false);

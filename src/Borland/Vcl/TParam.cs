@@ -39,7 +39,7 @@ namespace Borland.Vcl
         {
             if (FParamRef == null)
             {
-                if (Collection != null && Borland.Delphi.Units.System.bek(Name, "") != 0)
+                if (Collection != null && Borland.Delphi.Units.System.CompareStrings(Name, "") != 0)
                     FParamRef = (TParam)(Collection as TParams).ParamByName(Name);
                 else
                     FParamRef = this;
@@ -274,11 +274,11 @@ namespace Borland.Vcl
             {
                 if ((bool)FData)
                 {
-                    Result = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:STextTrue");
+                    Result = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:STextTrue");
                 }
                 else
                 {
-                    Result = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:STextFalse");
+                    Result = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:STextFalse");
                 }
             }
             else
@@ -316,7 +316,7 @@ namespace Borland.Vcl
             // Size, Precision, NumericScale and NativeStr are not compared. Values are compared
             // only when this one is assigned, with object.Equals, so two byte arrays match only
             // when they are the same instance. Value must not be null.
-            if (Borland.Vcl.Units.Variants.VarType(FData) != Borland.Vcl.Units.Variants.VarType(Value.FData) || (!Borland.Vcl.Units.Variants.VarIsClear(FData) && !object.Equals(FData, Value.FData)) || (Borland.Delphi.Units.System.bek(Name, Value.Name) != 0 || DataType != Value.DataType || IsNull != Value.IsNull || Bound != Value.Bound || ParamType != Value.ParamType))
+            if (Borland.Vcl.Units.Variants.VarType(FData) != Borland.Vcl.Units.Variants.VarType(Value.FData) || (!Borland.Vcl.Units.Variants.VarIsClear(FData) && !object.Equals(FData, Value.FData)) || (Borland.Delphi.Units.System.CompareStrings(Name, Value.Name) != 0 || DataType != Value.DataType || IsNull != Value.IsNull || Bound != Value.Bound || ParamType != Value.ParamType))
                 Result = 0;
             else
                 Result = 1;
@@ -530,9 +530,9 @@ namespace Borland.Vcl
                         object LError = (E is System.Runtime.CompilerServices.RuntimeWrappedException ? (object)((System.Runtime.CompilerServices.RuntimeWrappedException)E).WrappedException : (object)E);
                         // The caught error is held in bdc only while Clear runs and is reset to
                         // null afterwards.
-                        Borland.Delphi.Units.System.bdc = LError;
+                        Borland.Delphi.Units.System.CurrentException = LError;
                         ParamRef().Clear();
-                        Borland.Delphi.Units.System.bdc = null;
+                        Borland.Delphi.Units.System.CurrentException = null;
                     }
                 }
                 else
@@ -549,7 +549,7 @@ namespace Borland.Vcl
 
         protected internal override string GetDisplayName()
         {
-            if (Borland.Delphi.Units.System.bek(FName, "") == 0)
+            if (Borland.Delphi.Units.System.CompareStrings(FName, "") == 0)
                 return base.GetDisplayName();
             else
                 return FName;
@@ -663,7 +663,7 @@ namespace Borland.Vcl
             {
                 case TFieldType.ftUnknown:
                     {
-                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
+                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
                         break;
                     }
 
@@ -813,7 +813,7 @@ namespace Borland.Vcl
 
                 default:
                     {
-                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
+                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
                         break;
                     }
             }
@@ -829,7 +829,7 @@ namespace Borland.Vcl
             {
                 case TFieldType.ftUnknown:
                     {
-                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
+                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
                         break;
                     }
 
@@ -864,7 +864,7 @@ namespace Borland.Vcl
 
                 default:
                     {
-                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
+                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
                         break;
                     }
             }
@@ -881,7 +881,7 @@ namespace Borland.Vcl
             {
                 case TFieldType.ftUnknown:
                     {
-                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
+                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
                         break;
                     }
 
@@ -955,7 +955,7 @@ namespace Borland.Vcl
                     Result = 0;
                     break;
                 default:
-                    Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
+                    Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
                     break;
             }
 
@@ -1022,7 +1022,7 @@ namespace Borland.Vcl
             {
                 case TFieldType.ftUnknown:
                     {
-                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
+                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
                         break;
                     }
 
@@ -1104,7 +1104,7 @@ namespace Borland.Vcl
                     AsFMTBCD = TBcd.FromBytes(Buffer);
                     break;
                 default:
-                    Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
+                    Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
                     break;
             }
         }
@@ -1115,7 +1115,7 @@ namespace Borland.Vcl
             {
                 case TFieldType.ftUnknown:
                     {
-                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
+                        Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType"), new object[] { Name }, DataSet);
                         break;
                     }
 
@@ -1204,7 +1204,7 @@ namespace Borland.Vcl
                     }
 
                 default:
-                    Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
+                    Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SBadFieldType"), new object[] { Name }, DataSet);
                     break;
             }
         }

@@ -55,7 +55,7 @@ namespace Borland.Vcl
             // lengths, while earlier versions use 2-byte counts and a 1-byte name length.
             Stream.ReadBuffer(ref Version, 2);
             if (Version > 2)
-                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidVersion"), null);
+                Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidVersion"), null);
             // Size starts at zero so that the narrower 2-byte read leaves the upper bytes clear.
             Size = 0;
             if (Version == 2)
@@ -363,7 +363,7 @@ namespace Borland.Vcl
             // A missing name raises a database error with the owning dataset attached if there is
             // one, so callers never see null.
             if (result == null)
-                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SParameterNotFound"), new object[] {Value}, GetDataSet());
+                Borland.Vcl.Units.Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SParameterNotFound"), new object[] {Value}, GetDataSet());
             return result;
         }
 

@@ -12,7 +12,7 @@ namespace Borland.Vcl
 	{
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class ub : d
+		public class ub : ClassReference
 		{
 			public static ub bcb;
 
@@ -132,7 +132,7 @@ namespace Borland.Vcl
 				}
 				catch (Exception ex)
 				{
-					Borland.Delphi.Units.System.bdc = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
+					Borland.Delphi.Units.System.CurrentException = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 					graphic.Free();
 					throw;
 				}
@@ -178,7 +178,7 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
+				Borland.Delphi.Units.System.CurrentException = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 				graphic.Free();
 				throw;
 			}
@@ -200,7 +200,7 @@ namespace Borland.Vcl
 			// Mirror of ReadData. The name length is written as a single byte, so the class name
 			// must stay within 255 bytes. An empty picture writes only a zero length byte and no
 			// graphic data.
-			string Str = ((Graphic == null) ? "" : TGraphic.ClassName(Borland.Delphi.Units.System.bdp(Graphic) as TGraphic.lt));
+			string Str = ((Graphic == null) ? "" : TGraphic.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(Graphic) as TGraphic.lt));
 			byte[] Bytes = Borland.Delphi.Units.System.BytesOf(Str);
 			num = ((Bytes != null) ? Bytes.Length : 0);
 			Stream.Write(num, 1);
@@ -217,7 +217,7 @@ namespace Borland.Vcl
 			// Otherwise the default persistent assignment runs.
 			if (TObjectHelper.ClassType(Dest).InstanceType().IsInstanceOfType(Graphic))
 			{
-				(Borland.Delphi.Units.System.bdm(Dest, typeof(TPersistentHelper)) as z).Assign(Graphic);
+				(Borland.Delphi.Units.System.GetClassHelper(Dest, typeof(TPersistentHelper)) as z).Assign(Graphic);
 			}
 			else
 			{
@@ -320,12 +320,12 @@ namespace Borland.Vcl
 		public void LoadFromFile([In] string Filename)
 		{
 			string ext = System.IO.Path.GetExtension(Filename);
-			Borland.Delphi.Units.System.ber(ref ext, 1, 1);
+			Borland.Delphi.Units.System.DeleteString(ref ext, 1, 1);
 			TGraphic.lt graphicType = Borland.Vcl.Units.Graphics.FileFormats.FindExt(ext);
 			if (graphicType == null)
 			{
 				EInvalidGraphic.mq eInvalidGraphic = EInvalidGraphic.mq.aus;
-				string msg = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SUnknownExtension");
+				string msg = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SUnknownExtension");
 				object[] args = new object[1] { ext };
 				throw EInvalidGraphic.CreateFmt(eInvalidGraphic, msg, args);
 			}
@@ -342,7 +342,7 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
+				Borland.Delphi.Units.System.CurrentException = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 				graphic.Free();
 				throw;
 			}
@@ -369,7 +369,7 @@ namespace Borland.Vcl
 			TGraphic.lt lt = Borland.Vcl.Units.Graphics.ClipboardFormats.FindFormat(AFormat);
 			if (lt == null)
 			{
-				Borland.Vcl.Units.Graphics.InvalidGraphic(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SUnknownClipboardFormat"));
+				Borland.Vcl.Units.Graphics.InvalidGraphic(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SUnknownClipboardFormat"));
 			}
 			TGraphic graphic = lt.anv() as TGraphic;
 			try
@@ -381,7 +381,7 @@ namespace Borland.Vcl
 			}
 			catch (Exception ex)
 			{
-				Borland.Delphi.Units.System.bdc = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
+				Borland.Delphi.Units.System.CurrentException = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
 				graphic.Free();
 				throw;
 			}
@@ -638,8 +638,8 @@ namespace Borland.Vcl
 			TObjectHelper.Free(this);
 		}
 
-		[return: TAliasType(typeof(d))]
-		public d ClassType()
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -657,8 +657,8 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(ub Self)
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(ub Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -670,7 +670,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static bool InheritsFrom(ub Self, d AClass)
+		public static bool InheritsFrom(ub Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}

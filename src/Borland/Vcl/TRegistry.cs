@@ -23,7 +23,7 @@ public class TRegistry : IDisposable
     // for inheritence
     [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class ne :  Borland.Delphi.d
+        public class ne :  Borland.Delphi.ClassReference
     {
         public ne() { FInstanceTypeHandle = typeof(TRegistry).TypeHandle; }
         public static ne avg;
@@ -74,7 +74,7 @@ public class TRegistry : IDisposable
         bool Relative = Borland.Vcl.Units.Registry.IsRelative(S);
         // An absolute key has its leading backslash stripped, so the name passed to the API is
         // always relative to the base key chosen by GetBaseKey.
-        if (!Relative) Borland.Delphi.Units.System.ber(ref S,1,1);
+        if (!Relative) Borland.Delphi.Units.System.DeleteString(ref S,1,1);
         uint Disp = 0;
         // The new key is always created with full access and non-volatile storage, whatever
         // FAccess says; the handle is only used to confirm creation and is closed at once.
@@ -83,7 +83,7 @@ public class TRegistry : IDisposable
                                                  KEY_ALL_ACCESS, IntPtr.Zero, out Handle, out Disp) == ERROR_SUCCESS);
      
         if (Result) Borland.Vcl.Units.Windows.RegCloseKey(Handle);
-        else throw ERegistryException.CreateFmt(ERegistryException.ng.avi, Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegCreateFailed"), new object[] { Key });
+        else throw ERegistryException.CreateFmt(ERegistryException.ng.avi, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegCreateFailed"), new object[] { Key });
    
         return Result;
     }
@@ -97,7 +97,7 @@ public class TRegistry : IDisposable
         uint NameLen;
         string S = Key;
         Relative = Borland.Vcl.Units.Registry.IsRelative(S);
-        if (!Relative) Borland.Delphi.Units.System.ber(ref S,1,1);
+        if (!Relative) Borland.Delphi.Units.System.DeleteString(ref S,1,1);
         // CurrentKey is swapped to the key being deleted so GetKeyInfo reads its subkey counts,
         // then put back in the finally block before the handle is closed.
         OldKey = CurrentKey;
@@ -268,7 +268,7 @@ public class TRegistry : IDisposable
     public bool LoadKey(string Key, string FileName)
     {
         string S = Key;
-        if (!Borland.Vcl.Units.Registry.IsRelative(S)) Borland.Delphi.Units.System.ber(ref S,1,1);
+        if (!Borland.Vcl.Units.Registry.IsRelative(S)) Borland.Delphi.Units.System.DeleteString(ref S,1,1);
         // The hive is loaded under RootKey directly, never under the current key, so Key is taken
         // as a path below the root.
         return Borland.Vcl.Units.Windows.RegLoadKey(RootKey, S, FileName) == ERROR_SUCCESS;
@@ -321,11 +321,11 @@ public class TRegistry : IDisposable
         IntPtr TempKey;
         string S = Key;
         Relative = Borland.Vcl.Units.Registry.IsRelative(S);
-        if (!Relative) Borland.Delphi.Units.System.ber(ref S,1,1);
+        if (!Relative) Borland.Delphi.Units.System.DeleteString(ref S,1,1);
         TempKey = IntPtr.Zero;
         // An empty path is never created; with CanCreate and an empty name the call falls through
         // to a plain open.
-        if (CanCreate && Borland.Delphi.Units.System.bek(S,"") != 0)
+        if (CanCreate && Borland.Delphi.Units.System.CompareStrings(S,"") != 0)
         {
         	uint Disp;
             Result = Borland.Vcl.Units.Windows.RegCreateKeyEx((IntPtr)
@@ -359,7 +359,7 @@ public class TRegistry : IDisposable
         uint Saved;
         string S = Key;
         Relative = Borland.Vcl.Units.Registry.IsRelative(S);
-        if (!Relative) Borland.Delphi.Units.System.ber(ref S,1,1);
+        if (!Relative) Borland.Delphi.Units.System.DeleteString(ref S,1,1);
         TempKey = IntPtr.Zero;
         // Only the WOW64 view bits are carried into the read-only attempts, so the same 32- or
         // 64-bit view is used.
@@ -558,7 +558,7 @@ public class TRegistry : IDisposable
         bool Relative;
         string S = Key;
         Relative = Borland.Vcl.Units.Registry.IsRelative(S);
-        if (!Relative) Borland.Delphi.Units.System.ber(ref S,1,1);
+        if (!Relative) Borland.Delphi.Units.System.DeleteString(ref S,1,1);
         return Borland.Vcl.Units.Windows.RegReplaceKey((IntPtr)GetBaseKey( Relative),S, FileName,BackUpFileName) == ERROR_SUCCESS;
     }
     
@@ -603,7 +603,7 @@ public class TRegistry : IDisposable
     public bool UnLoadKey(string Key)
     {
         string S = Key;
-        if (!Borland.Vcl.Units.Registry.IsRelative(S)) Borland.Delphi.Units.System.ber(ref S,1,1);
+        if (!Borland.Vcl.Units.Registry.IsRelative(S)) Borland.Delphi.Units.System.DeleteString(ref S,1,1);
 
     	return Borland.Vcl.Units.Windows.RegUnLoadKey(RootKey, S) == ERROR_SUCCESS;
     }
@@ -765,7 +765,7 @@ public class TRegistry : IDisposable
         // the method returns.
         if (Borland.Vcl.Units.Windows.RegQueryValueEx(CurrentKey, Name, IntPtr.Zero,
                           out DataType, Buffer, ref BufSize) != ERROR_SUCCESS)
-            throw ERegistryException.CreateFmt(ERegistryException.ng.avi, Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegGetDataFailed"), new object[] { Name });
+            throw ERegistryException.CreateFmt(ERegistryException.ng.avi, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegGetDataFailed"), new object[] { Name });
         Result = (int)BufSize;
         RegData = Borland.Vcl.Units.Registry.DataTypeToRegData((int)DataType);
         return Result;
@@ -777,7 +777,7 @@ public class TRegistry : IDisposable
         IntPtr Temp;
         string S = Key;
 		Relative = Borland.Vcl.Units.Registry.IsRelative(S);
-		if (!Relative) Borland.Delphi.Units.System.ber(ref S,1,1);
+		if (!Relative) Borland.Delphi.Units.System.DeleteString(ref S,1,1);
         Temp = IntPtr.Zero;
         // Failure is not checked; the handle stays zero, which callers test for. The caller owns
         // and must close a non-zero handle.
@@ -794,7 +794,7 @@ public class TRegistry : IDisposable
 		
         if (Borland.Vcl.Units.Windows.RegSetValueEx(CurrentKey, Name, 0, (uint)DataType, Buffer,
           (uint)BufSize) != ERROR_SUCCESS)
-            throw ERegistryException.CreateFmt(ERegistryException.ng.avi, Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegSetDataFailed"), new object[] { Name });
+            throw ERegistryException.CreateFmt(ERegistryException.ng.avi, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegSetDataFailed"), new object[] { Name });
     }
 
     /// <summary>

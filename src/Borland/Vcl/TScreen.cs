@@ -1681,7 +1681,7 @@ namespace Borland.Vcl
 
         [return:
             TAliasType(typeof (TClass))]
-        public TClass ClassType()
+        public ClassReference ClassType()
         {
             return TObjectHelper.ClassType(this);
         }
@@ -1701,7 +1701,7 @@ namespace Borland.Vcl
         [TMethodAttribute(4u)]
         [
             return: TAliasType(typeof (TClass))]
-        public static TClass ClassParent(TScreenMeta Self)
+        public static ClassReference ClassParent(TScreenMeta Self)
         {
             return TObjectHelper.ClassParent(Self);
         }
@@ -1713,7 +1713,7 @@ namespace Borland.Vcl
         }
 
         [TMethodAttribute(4u)]
-        public static bool InheritsFrom(TScreenMeta Self, TClass AClass)
+        public static bool InheritsFrom(TScreenMeta Self, ClassReference AClass)
         {
            return TObjectHelper.InheritsFrom(Self, AClass);
         }
@@ -1751,7 +1751,7 @@ namespace Borland.Vcl
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class TScreenMeta : TClass
+        public class TScreenMeta : ClassReference
         {
             public static TScreenMeta Instance;
 

@@ -33,7 +33,7 @@ namespace Borland.Vcl
 				// Negative sizes raise a database error; zero is allowed here.
 				if (Value < 0)
 				{
-					Db.DatabaseError(Borland.Delphi.Units.System.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
+					Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
 				}
 			}
 			public override object anv(Component AOwner)
@@ -132,7 +132,7 @@ namespace Borland.Vcl
 		protected internal override void GetText(ref string Text, bool DisplayText)
 		{
 			// The edit mask is applied only for display text; editing text gets the raw value.
-			if (DisplayText && Borland.Delphi.Units.System.bek(this.EditMaskPtr, "") != 0)
+			if (DisplayText && Borland.Delphi.Units.System.CompareStrings(this.EditMaskPtr, "") != 0)
 			{
 				Text = MaskUtils.FormatMaskText(this.EditMaskPtr, this.GetAsString());
 				return;

@@ -1558,9 +1558,9 @@ namespace Borland.Vcl
     public bool ThemesEnabled { get { return GetThemesEnabled(); } }
     public void Free()
       { Borland.Delphi.TObjectHelper.Free(this); }
-    [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-    public Borland.Delphi.d ClassType()
-      { Borland.Delphi.d result = Borland.Delphi.TObjectHelper.ClassType(this); return result; }
+    [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+    public Borland.Delphi.ClassReference ClassType()
+      { Borland.Delphi.ClassReference result = Borland.Delphi.TObjectHelper.ClassType(this); return result; }
     [Borland.Delphi.TMethod(4u)]
     public static string ClassName(Borland.Vcl.TThemeServices.MetaClass Self)
       { string result = Borland.Delphi.TObjectHelper.ClassName(Self); return result; }
@@ -1568,14 +1568,14 @@ namespace Borland.Vcl
     public static bool ClassNameIs(Borland.Vcl.TThemeServices.MetaClass Self, [In] string Name)
       { bool result = Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name); return result; }
     [Borland.Delphi.TMethod(4u)]
-    [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-    public static Borland.Delphi.d ClassParent(Borland.Vcl.TThemeServices.MetaClass Self)
-      { Borland.Delphi.d result = Borland.Delphi.TObjectHelper.ClassParent(Self); return result; }
+    [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+    public static Borland.Delphi.ClassReference ClassParent(Borland.Vcl.TThemeServices.MetaClass Self)
+      { Borland.Delphi.ClassReference result = Borland.Delphi.TObjectHelper.ClassParent(Self); return result; }
     [Borland.Delphi.TMethod(4u)]
     public static Type ClassInfo(Borland.Vcl.TThemeServices.MetaClass Self)
       { Type result = Borland.Delphi.TObjectHelper.ClassInfo(Self); return result; }
     [Borland.Delphi.TMethod(4u)]
-    public static bool InheritsFrom(Borland.Vcl.TThemeServices.MetaClass Self, Borland.Delphi.d AClass)
+    public static bool InheritsFrom(Borland.Vcl.TThemeServices.MetaClass Self, Borland.Delphi.ClassReference AClass)
       { bool result = Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass); return result; }
     [Borland.Delphi.TMethod(4u)]
     public static System.Reflection.MemberInfo MethodAddress(Borland.Vcl.TThemeServices.MetaClass Self, [In] string AName)
@@ -1596,7 +1596,7 @@ namespace Borland.Vcl
 
     [CLSCompliant(false)]
     [ComVisible(false)]
-    public class MetaClass : Borland.Delphi.d {
+    public class MetaClass : Borland.Delphi.ClassReference {
       public static TThemeServices.MetaClass Instance;
       public MetaClass() { FInstanceTypeHandle = typeof(TThemeServices).TypeHandle; }
       static MetaClass()

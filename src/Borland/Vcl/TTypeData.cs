@@ -28,7 +28,7 @@ namespace Borland.Vcl
 		#region types
 
 		[CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class MetaTTypeData : Borland.Delphi.d
+		public class MetaTTypeData : Borland.Delphi.ClassReference
 		{
 			public static MetaTTypeData Instance;
 			public MetaTTypeData()
@@ -56,14 +56,14 @@ namespace Borland.Vcl
 
 		internal void InvalidTypeInfoError()
 		{
-			throw new EPropertyTypeInfoError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidTypeInfoType"));
+			throw new EPropertyTypeInfoError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidTypeInfoType"));
 		}
 
 		internal void InvalidIndexError(Int32 Index)
 		{
 			throw EPropertyError.CreateFmt(
 					EPropertyTypeInfoIndexError.MetaEPropertyTypeInfoIndexError.Instance,
-					Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"),
+					Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"),
 					new object[1]
 					{
 						Index
@@ -212,12 +212,12 @@ namespace Borland.Vcl
 			return result;
 		}
 
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public Borland.Delphi.ClassReference ClassType()
 		{
-			Borland.Delphi.d result;
+			Borland.Delphi.ClassReference result;
 			if (this.FTypeKind == TTypeKind.tkClass)
-				result = Borland.Delphi.Units.System.bdo(this.FTypeInfo.TypeHandle);
+				result = Borland.Delphi.Units.System.GetMetaClass(this.FTypeInfo.TypeHandle);
 			else
 			{
 				this.InvalidTypeInfoError();
@@ -461,8 +461,8 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		[return: TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(MetaTTypeData Self)
+		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public static Borland.Delphi.ClassReference ClassParent(MetaTTypeData Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -474,7 +474,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethodAttribute(4u)]
-		public static bool InheritsFrom(MetaTTypeData Self, Borland.Delphi.d AClass)
+		public static bool InheritsFrom(MetaTTypeData Self, Borland.Delphi.ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}

@@ -244,7 +244,7 @@ namespace Borland.Vcl
             WritePropInfoName(ref Data, Self);
             if (Method.Code == null)
                 Self.WriteValue(TValueType.vaNil);
-            else Self.WriteIdent(TObjectHelper.MethodName(Borland.Delphi.Units.System.bdp(Self.FLookupRoot), Method.Code));
+            else Self.WriteIdent(TObjectHelper.MethodName(Borland.Delphi.Units.System.GetMetaClassOf(Self.FLookupRoot), Method.Code));
         }
 
         private static void WriteVariantProp(TWriter Self, ref ae Data)

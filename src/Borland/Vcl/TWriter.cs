@@ -160,7 +160,7 @@ namespace Borland.Vcl
             Component SaveRootAncestor;
             byte[] fb = FBuffer;
             int Avail = ((fb != null ? fb.Length : 0) - FBufPos);
-            string sb = Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.bdp(Instance));
+            string sb = Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(Instance));
             int l1 = sb?.Length ?? 0;
             String cb = TComponentHelper.get_Name(Instance);
             // Reserves room for the flag prefix, the class name and component name with their
@@ -185,8 +185,8 @@ namespace Borland.Vcl
             WritePrefix(Flags, FChildPos);
             if (UseQualifiedNames)
                 WriteStr(Borland.Vcl.Units.TypInfo.GetTypeData(Borland.Delphi.TObjectHelper.ClassInfo(Borland.Delphi.TObjectHelper.ClassType(Instance))).UnitName() + "." +
-                Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.bdp(Instance)));
-            else WriteStr(Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.bdp(Instance)));
+                Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(Instance)));
+            else WriteStr(Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(Instance)));
             WriteStr(TComponentHelper.get_Name(Instance));
             // L is the position just after the name. The rollback check at the end compares
             // against it.
@@ -224,13 +224,13 @@ namespace Borland.Vcl
                             if ((Ancestor is Component) && ((TComponentHelper.get_ComponentState(Ancestor as Component) & TComponentState.csInline) != 0))
                                 FRootAncestor = Ancestor as Component;
                             FAncestorList = new TList();
-                            (Borland.Delphi.Units.System.bdm(Ancestor as Component, typeof(TComponentHelper)) as n).GetChildren(AddAncestor, FRootAncestor);
+                            (Borland.Delphi.Units.System.GetClassHelper(Ancestor as Component, typeof(TComponentHelper)) as n).GetChildren(AddAncestor, FRootAncestor);
                         };
                         // An inline instance becomes the root for its own children, so GetChildren
                         // reports the children it owns.
                         if ((TComponentHelper.get_ComponentState(Instance) & TComponentState.csInline) != 0)
                             FRoot = Instance;
-                        (Borland.Delphi.Units.System.bdm(Instance, typeof(TComponentHelper)) as n).GetChildren(WriteComponent, FRoot);
+                        (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as n).GetChildren(WriteComponent, FRoot);
                     }
                     finally
                     {
@@ -316,7 +316,7 @@ namespace Borland.Vcl
             if (FOnFindMethodName != null) FOnFindMethodName(this, Method, ref Result);
             // An empty name from the handler falls back to looking up the method by its code
             // address on the lookup root.
-            if (Borland.Delphi.Units.System.bek(Result, "") == 0) Result = Borland.Delphi.TObjectHelper.MethodName(Borland.Delphi.Units.System.bdp(FLookupRoot), Method.Code);
+            if (Borland.Delphi.Units.System.CompareStrings(Result, "") == 0) Result = Borland.Delphi.TObjectHelper.MethodName(Borland.Delphi.Units.System.GetMetaClassOf(FLookupRoot), Method.Code);
             return Result;
         }
 
@@ -430,7 +430,7 @@ namespace Borland.Vcl
                         WriteProperty(Instance, PropInfo);
                 }
             }
-            (Borland.Delphi.Units.System.bdm(Instance, typeof(TPersistentHelper)) as z).DefineProperties(this);
+            (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TPersistentHelper)) as z).DefineProperties(this);
         }
 
         protected internal void WritePropName([In] string PropName)
@@ -714,7 +714,7 @@ namespace Borland.Vcl
                         FRootAncestor);
                         Ancestor = tempref_Ancestor;
                     };
-                (Borland.Delphi.Units.System.bdm(Component, typeof(TComponentHelper)) as n).WriteState(this);
+                (Borland.Delphi.Units.System.GetClassHelper(Component, typeof(TComponentHelper)) as n).WriteState(this);
                 TComponentHelper.set_FComponentState(Component, TComponentHelper.get_FComponentState(Component) & ~TComponentState.csWriting);
                 {
                     int stop = TComponentHelper.get_ComponentCount(Component) - 1;
@@ -740,7 +740,7 @@ namespace Borland.Vcl
 
         public void WriteChar(char Value)
         {
-            WriteString(Borland.Delphi.Units.System.bey(Value));
+            WriteString(Borland.Delphi.Units.System.CharToString(Value));
         }
 
         public void WriteDescendent(Component Root, Component AAncestor)
@@ -901,7 +901,7 @@ namespace Borland.Vcl
         public void WriteVariant([In] [Variant] object Value)
         {
             int VT;
-            if (Variants.VarIsArray(Value)) throw new EWriteError(Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
+            if (Variants.VarIsArray(Value)) throw new EWriteError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SWriteError"));
             // The flag bits above 0x0FFF are masked off; arrays were already rejected above. Any
             // type code that is not listed is written as a string.
             VT = Variants.VarType(Value) & 0x0FFF;

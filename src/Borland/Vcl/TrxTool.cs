@@ -21,7 +21,7 @@ namespace Borland.Vcl
 			// Any change made outside Update raises a read-only error, because the list is locked
 			// except while it is being rebuilt.
 			if (Locked)
-				Db.DatabaseError(Borland.Delphi.Units.System.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SReadOnlyProperty"), DataSet);
+				Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SReadOnlyProperty"), DataSet);
 		}
 
 		protected internal Object FindItem([In] string Name, bool MustExist)
@@ -37,7 +37,7 @@ namespace Borland.Vcl
 				return GetObject(Index);
 			// FieldByName raises when the name is absent, while Find returns null.
 			if (MustExist)
-				Db.DatabaseErrorFmt(Borland.Delphi.Units.System.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SFieldNotFound"), new object[]{Name}, DataSet);
+				Db.DatabaseErrorFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SFieldNotFound"), new object[]{Name}, DataSet);
 			return null;
 		}
 
@@ -293,7 +293,7 @@ namespace Borland.Vcl
 				// A fixed data source may not be swapped, not even to null. Dispose clears the
 				// flag first so it can detach.
 				if (FDataSourceFixed)
-					Db.DatabaseError(Borland.Delphi.Units.System.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SDataSourceChange"), FDataSource);
+					Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SDataSourceChange"), FDataSource);
 				// Only the old link is removed and the new one added here; FDataSource itself is
 				// not assigned in this method.
 				if (FDataSource != null)
@@ -795,8 +795,8 @@ namespace Borland.Vcl
 		}
 
 
-		[return: TAliasType(typeof(d))]
-		public d ClassType()
+		[return: TAliasType(typeof(ClassReference))]
+		public ClassReference ClassType()
 		{
 			return TObjectHelper.ClassType(this);
 		}
@@ -817,8 +817,8 @@ namespace Borland.Vcl
 
 
 		[TMethod(4u)]
-		[return: TAliasType(typeof(d))]
-		public static d ClassParent(MetaTDataLink Self)
+		[return: TAliasType(typeof(ClassReference))]
+		public static ClassReference ClassParent(MetaTDataLink Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
@@ -832,7 +832,7 @@ namespace Borland.Vcl
 
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(MetaTDataLink Self, d AClass)
+		public static bool InheritsFrom(MetaTDataLink Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -867,7 +867,7 @@ namespace Borland.Vcl
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class MetaTDataLink : d
+		public class MetaTDataLink : ClassReference
 		{
 			public static MetaTDataLink DataLinkClass;
 

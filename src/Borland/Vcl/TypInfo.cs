@@ -151,7 +151,7 @@ namespace Borland.Vcl
         public void Free() => TObjectHelper.Free(this);
 
         [return: TAliasType(typeof(TClass))]
-        public TClass ClassType() => TObjectHelper.ClassType(this);
+        public ClassReference ClassType() => TObjectHelper.ClassType(this);
 
         [TMethodAttribute(4u)]
         public static string ClassName(EPropertyError.EPropertyErrorMeta Self) => TObjectHelper.ClassName(Self);
@@ -161,13 +161,13 @@ namespace Borland.Vcl
 
         [TMethodAttribute(4u)]
         [return: TAliasType(typeof(TClass))]
-        public static TClass ClassParent(EPropertyError.EPropertyErrorMeta Self) => TObjectHelper.ClassParent(Self);
+        public static ClassReference ClassParent(EPropertyError.EPropertyErrorMeta Self) => TObjectHelper.ClassParent(Self);
 
         [TMethodAttribute(4u)]
         public static Type ClassInfo(EPropertyError.EPropertyErrorMeta Self) => TObjectHelper.ClassInfo(Self);
 
         [TMethodAttribute(4u)]
-        public static bool InheritsFrom(EPropertyError.EPropertyErrorMeta Self, TClass AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+        public static bool InheritsFrom(EPropertyError.EPropertyErrorMeta Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
 
         [TMethodAttribute(4u)]
         public static MemberInfo MethodAddress(EPropertyError.EPropertyErrorMeta Self, string AName) => TObjectHelper.MethodAddress(Self, AName);
@@ -195,7 +195,7 @@ namespace Borland.Vcl
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class EPropertyErrorMeta : TClass
+        public class EPropertyErrorMeta : ClassReference
         {
             public static EPropertyError.EPropertyErrorMeta Instance;
 

@@ -55,7 +55,7 @@ namespace Borland.Vcl
                 // bdc holds the caught exception only while the fallback runs. The finally below
                 // clears it whether the fallback returns or throws. A nested fallback sets and
                 // clears it again, so it is already null when the inner call returns.
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -66,7 +66,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -90,7 +90,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -99,7 +99,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -142,7 +142,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -151,7 +151,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -183,7 +183,7 @@ namespace Borland.Vcl
             }
             catch (System.Exception E)
             {
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -197,7 +197,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -222,7 +222,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -232,7 +232,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -257,7 +257,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -267,7 +267,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -292,7 +292,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -302,7 +302,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -327,7 +327,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -337,7 +337,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -368,7 +368,7 @@ namespace Borland.Vcl
             }
             catch (System.Exception E)
             {
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -379,7 +379,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -404,7 +404,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -414,7 +414,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -438,7 +438,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -448,7 +448,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -472,7 +472,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -482,7 +482,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
 
             }
@@ -508,7 +508,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -518,7 +518,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -541,7 +541,7 @@ namespace Borland.Vcl
             }
             catch (System.Exception E)
             {
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -552,7 +552,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -576,7 +576,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -586,7 +586,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -610,7 +610,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -620,7 +620,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -644,7 +644,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -654,7 +654,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -679,7 +679,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -689,7 +689,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -715,7 +715,7 @@ namespace Borland.Vcl
             }
             catch (System.Exception E)
             {
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -727,7 +727,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -754,7 +754,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -764,7 +764,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -791,7 +791,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -801,7 +801,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -826,7 +826,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -835,7 +835,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -861,7 +861,7 @@ namespace Borland.Vcl
             }
             catch (System.Exception E)
             {
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -872,7 +872,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -898,7 +898,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -907,7 +907,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -934,7 +934,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -944,7 +944,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -969,7 +969,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -979,7 +979,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -996,14 +996,14 @@ namespace Borland.Vcl
 
             try
             {
-                Result = (Borland.Delphi.Units.System.bek(ToString(ALeft),
+                Result = (Borland.Delphi.Units.System.CompareStrings(ToString(ALeft),
                                               ToString(ARight)) == 0);
 
                 return Result;
             }
             catch (System.Exception E)
             {
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1017,7 +1017,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1042,7 +1042,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1052,7 +1052,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1077,7 +1077,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1087,7 +1087,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1111,7 +1111,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1121,7 +1121,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1145,7 +1145,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1155,7 +1155,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1178,7 +1178,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1188,7 +1188,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1213,7 +1213,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1223,7 +1223,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1239,14 +1239,14 @@ namespace Borland.Vcl
 
             try
             {
-                Result = (Borland.Delphi.Units.System.bek(ToString(ALeft),
+                Result = (Borland.Delphi.Units.System.CompareStrings(ToString(ALeft),
                                               ToString(ARight)) != 0);
 
                 return Result;
             }
             catch (System.Exception E)
             {
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1258,7 +1258,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1282,7 +1282,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1291,7 +1291,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1314,7 +1314,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1323,7 +1323,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1346,7 +1346,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1356,7 +1356,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1379,7 +1379,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1389,7 +1389,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1412,7 +1412,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1422,7 +1422,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1445,7 +1445,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1455,7 +1455,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1471,14 +1471,14 @@ namespace Borland.Vcl
 
             try
             {
-                Result = (Borland.Delphi.Units.System.bek(ToString(ALeft),
+                Result = (Borland.Delphi.Units.System.CompareStrings(ToString(ALeft),
                                               ToString(ARight)) < 0);
 
                 return Result;
             }
             catch (System.Exception E)
             {
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1490,7 +1490,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1514,7 +1514,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1524,7 +1524,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1547,7 +1547,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1557,7 +1557,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1580,7 +1580,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1590,7 +1590,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1614,7 +1614,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1624,7 +1624,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1647,7 +1647,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1657,7 +1657,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1681,7 +1681,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1691,7 +1691,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1707,14 +1707,14 @@ namespace Borland.Vcl
 
             try
             {
-                Result = (Borland.Delphi.Units.System.bek(ToString(ALeft),
+                Result = (Borland.Delphi.Units.System.CompareStrings(ToString(ALeft),
                                               ToString(ARight)) <= 0);
 
                 return Result;
             }
             catch (System.Exception E)
             {
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1726,7 +1726,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1750,7 +1750,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1760,7 +1760,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }
@@ -1784,7 +1784,7 @@ namespace Borland.Vcl
             {
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
 
                 try
                 {
@@ -1794,7 +1794,7 @@ namespace Borland.Vcl
                 }
                 finally
                 {
-                    Borland.Delphi.Units.System.bdc = null;
+                    Borland.Delphi.Units.System.CurrentException = null;
                 }
             }
         }

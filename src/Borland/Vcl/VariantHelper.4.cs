@@ -26,9 +26,9 @@ namespace Borland.Vcl
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
 				// The current exception object is set only while the fallback comparison runs, and
 				// is cleared again after it returns.
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = LessThanOrEqualDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -47,9 +47,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = LessThanOrEqualDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -68,9 +68,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = LessThanOrEqualInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -88,9 +88,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = LessThanOrEqualUInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -109,11 +109,11 @@ namespace Borland.Vcl
 			}
 			catch (Exception obj)
 			{
-				Borland.Delphi.Units.System.@__ExceptObject = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				Exception exception = obj;
 				UnhandledOperationException(exception, "GreaterThan", ALeft, ARight);
 				result = false;
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -131,9 +131,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanString(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -154,9 +154,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanDouble(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -175,9 +175,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -195,9 +195,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -215,9 +215,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -232,9 +232,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanUInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -252,11 +252,11 @@ namespace Borland.Vcl
 			}
 			catch (Exception obj)
 			{
-				Borland.Delphi.Units.System.@__ExceptObject = obj;
+				Borland.Delphi.Units.System.CurrentException = obj;
 				Exception exception = obj;
 				UnhandledOperationException(exception, "GreaterThanOrEqual", ALeft, ARight);
 				result = false;
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -271,9 +271,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanOrEqualString(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -294,9 +294,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanOrEqualDouble(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -311,9 +311,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanOrEqualDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -328,9 +328,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanOrEqualDecimal(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -345,9 +345,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanOrEqualInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -362,9 +362,9 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				result = GreaterThanOrEqualUInt64(ALeft, ARight);
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -392,12 +392,12 @@ namespace Borland.Vcl
 					catch (Exception obj)
 					{
 						object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-						Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+						Borland.Delphi.Units.System.CurrentException = wrappedException;
 						// Last resort. The string is converted as a boolean with the default
 						// argument true, which is assumed to mean it raises on text that is not a
 						// boolean; nothing here catches that error.
 						result = BooleanAsInteger(SysUtils.StrToBool(AValue, true));
-						Borland.Delphi.Units.System.@__ExceptObject = null;
+						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				}
 			}
@@ -441,7 +441,7 @@ namespace Borland.Vcl
 			catch (Exception obj)
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-				Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+				Borland.Delphi.Units.System.CurrentException = wrappedException;
 				double value;
 				if (SysUtils.TryStrToFloat(AValue, out value))
 				{
@@ -463,15 +463,15 @@ namespace Borland.Vcl
 						catch (Exception obj2)
 						{
 							object wrappedException2 = (obj2 is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj2).WrappedException : obj2;
-							Borland.Delphi.Units.System.@__ExceptObject = wrappedException2;
+							Borland.Delphi.Units.System.CurrentException = wrappedException2;
 							result = BooleanAsInteger(SysUtils.StrToBool(AValue, true));
-							Borland.Delphi.Units.System.@__ExceptObject = null;
+							Borland.Delphi.Units.System.CurrentException = null;
 						}
 					}
 				}
 				// Clears the current exception on every path of the outer catch, including paths
 				// where an inner step succeeded.
-				Borland.Delphi.Units.System.@__ExceptObject = null;
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
 		}
@@ -513,9 +513,9 @@ namespace Borland.Vcl
 					catch (Exception obj)
 					{
 						object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-						Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+						Borland.Delphi.Units.System.CurrentException = wrappedException;
 						result = BooleanAsInteger(SysUtils.StrToBool(AValue, true));
-						Borland.Delphi.Units.System.@__ExceptObject = null;
+						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				}
 			}
@@ -555,7 +555,7 @@ namespace Borland.Vcl
 					catch (Exception obj)
 					{
 						object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-						Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+						Borland.Delphi.Units.System.CurrentException = wrappedException;
 						// The absolute value is taken so that a true value gives a non-negative
 						// result whatever sign BooleanAsInteger uses.
 						int num4 = Math.Abs(BooleanAsInteger(SysUtils.StrToBool(AValue, true)));
@@ -564,7 +564,7 @@ namespace Borland.Vcl
 							throw (Exception)Borland.Delphi.Units.System.@__RaiseOverflowException();
 						}
 						result = (uint)num4;
-						Borland.Delphi.Units.System.@__ExceptObject = null;
+						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				}
 			}
@@ -594,9 +594,9 @@ namespace Borland.Vcl
 					catch (Exception obj)
 					{
 						object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-						Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+						Borland.Delphi.Units.System.CurrentException = wrappedException;
 						result = BooleanAsInteger(SysUtils.StrToBool(AValue, true));
-						Borland.Delphi.Units.System.@__ExceptObject = null;
+						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				}
 			}
@@ -631,7 +631,7 @@ namespace Borland.Vcl
 					catch (Exception obj)
 					{
 						object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-						Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+						Borland.Delphi.Units.System.CurrentException = wrappedException;
 						// The boolean result is made non-negative before it is cast to ulong.
 						long num2 = Math.Abs(BooleanAsInteger(SysUtils.StrToBool(AValue, true)));
 						if ((ulong)num2 > 9223372036854775807ul)
@@ -639,7 +639,7 @@ namespace Borland.Vcl
 							throw (Exception)Borland.Delphi.Units.System.@__RaiseOverflowException();
 						}
 						result = (ulong)num2;
-						Borland.Delphi.Units.System.@__ExceptObject = null;
+						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				}
 			}
@@ -669,9 +669,9 @@ namespace Borland.Vcl
 					catch (Exception obj)
 					{
 						object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-						Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+						Borland.Delphi.Units.System.CurrentException = wrappedException;
 						result = (Currency)BooleanAsInteger(SysUtils.StrToBool(AValue, true));
-						Borland.Delphi.Units.System.@__ExceptObject = null;
+						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				}
 			}
@@ -700,9 +700,9 @@ namespace Borland.Vcl
 					catch (Exception obj)
 					{
 						object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
-						Borland.Delphi.Units.System.@__ExceptObject = wrappedException;
+						Borland.Delphi.Units.System.CurrentException = wrappedException;
 						result = BooleanAsInteger(SysUtils.StrToBool(AValue, true));
-						Borland.Delphi.Units.System.@__ExceptObject = null;
+						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				}
 			}

@@ -35,7 +35,7 @@ namespace Borland.Vcl
 			iClass = this.GetFieldClass();
 			if (iClass == null)
 			{
-				string Msg = Borland.Delphi.Units.System.bdd(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType");
+				string Msg = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SUnknownFieldType");
 				Borland.Vcl.Units.Db.DatabaseErrorFmt(Msg, new object[]{Name}, null);
 			}
 			// The field class comes from the dataset; when it is null the error raised above stops
@@ -46,7 +46,7 @@ namespace Borland.Vcl
 				Field.Size = Size;
 				// A non-empty FieldName overrides the def's own name; CreateField uses this to
 				// give array elements their indexed names.
-				if (Borland.Delphi.Units.System.bek(FieldName, "") != 0)
+				if (Borland.Delphi.Units.System.CompareStrings(FieldName, "") != 0)
 				{
 					Field.FieldName = FieldName;
 				}
@@ -103,7 +103,7 @@ namespace Borland.Vcl
 				{
 					ExceptObject = (E as RuntimeWrappedException).WrappedException;
 				}
-				Borland.Delphi.Units.System.bdc = ExceptObject;
+				Borland.Delphi.Units.System.CurrentException = ExceptObject;
 				// A half-configured field is freed before the exception is passed on, so the
 				// caller never gets a partly built field.
 				Field.Free();
@@ -630,7 +630,7 @@ namespace Borland.Vcl
 					{
 						ExceptObject = (E as RuntimeWrappedException).WrappedException;
 					}
-					Borland.Delphi.Units.System.bdc = ExceptObject;
+					Borland.Delphi.Units.System.CurrentException = ExceptObject;
 					FDataSet.SetState(TDataSetState.dsInactive);
 					FDataSet.CloseCursor();
 					throw;
@@ -655,8 +655,8 @@ namespace Borland.Vcl
 			global::Borland.Delphi.TObjectHelper.Free(this);
 		}
 
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public Borland.Delphi.ClassReference ClassType()
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassType(this);
 		}
@@ -674,8 +674,8 @@ namespace Borland.Vcl
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(TDataSetDesigner.jq Self)
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public static Borland.Delphi.ClassReference ClassParent(TDataSetDesigner.jq Self)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassParent(Self);
 		}
@@ -687,7 +687,7 @@ namespace Borland.Vcl
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static bool InheritsFrom(TDataSetDesigner.jq Self, Borland.Delphi.d AClass)
+		public static bool InheritsFrom(TDataSetDesigner.jq Self, Borland.Delphi.ClassReference AClass)
 		{
 			return global::Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -721,7 +721,7 @@ namespace Borland.Vcl
 
 		[System.CLSCompliant(false)]
 		[ComVisible(false)]
-		public class jq : global::Borland.Delphi.d
+		public class jq : global::Borland.Delphi.ClassReference
 		{
 			public static TDataSetDesigner.jq art;
 
@@ -873,8 +873,8 @@ namespace Borland.Vcl
 			global::Borland.Delphi.TObjectHelper.Free(this);
 		}
 
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public Borland.Delphi.d ClassType()
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public Borland.Delphi.ClassReference ClassType()
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassType(this);
 		}
@@ -892,8 +892,8 @@ namespace Borland.Vcl
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.d))]
-		public static Borland.Delphi.d ClassParent(TLookupListEntry.js Self)
+		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+		public static Borland.Delphi.ClassReference ClassParent(TLookupListEntry.js Self)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassParent(Self);
 		}
@@ -905,7 +905,7 @@ namespace Borland.Vcl
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static bool InheritsFrom(TLookupListEntry.js Self, Borland.Delphi.d AClass)
+		public static bool InheritsFrom(TLookupListEntry.js Self, Borland.Delphi.ClassReference AClass)
 		{
 			return global::Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 		}
@@ -939,7 +939,7 @@ namespace Borland.Vcl
 
 		[ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class js : global::Borland.Delphi.d
+		public class js : global::Borland.Delphi.ClassReference
 		{
 			public static TLookupListEntry.js arv;
 

@@ -297,7 +297,7 @@ namespace Borland.Vcl
 			if (!IsNull)
 			{
 				string _;
-				if (Borland.Delphi.Units.System.bek(f, null) != 0)
+				if (Borland.Delphi.Units.System.CompareStrings(f, null) != 0)
 				{
 					_ = f.ToUpper();
 				}
@@ -812,7 +812,7 @@ namespace Borland.Vcl
 				string l_0;
 				// Edit text falls back to the display format when no edit format is set. If both
 				// are empty, plain decimal text is used.
-				if ((DisplayText) || (Borland.Delphi.Units.System.bek(FEditFormat, "") == 0))
+				if ((DisplayText) || (Borland.Delphi.Units.System.CompareStrings(FEditFormat, "") == 0))
 				{
 					l_0 = FDisplayFormat;
 				}
@@ -820,7 +820,7 @@ namespace Borland.Vcl
 				{
 					l_0 = FEditFormat;
 				}
-				if (Borland.Delphi.Units.System.bek(l_0, "") == 0)
+				if (Borland.Delphi.Units.System.CompareStrings(l_0, "") == 0)
 				{
 					Text = (string)Convert.ToString((int)l_);
 				}
@@ -907,7 +907,7 @@ namespace Borland.Vcl
 		protected internal override void SetAsString([In] string Value)
 		{
 			// An empty string clears the field to null instead of failing to parse.
-			if (Borland.Delphi.Units.System.bek((string)Value, "") == 0)
+			if (Borland.Delphi.Units.System.CompareStrings((string)Value, "") == 0)
 			{
 				Clear();
 			}
@@ -916,7 +916,7 @@ namespace Borland.Vcl
 				int l_;
 				if (!Borland.Vcl.Units.SysUtils.TryStrToInt((string)Value, out l_))
 				{
-					string args = Borland.Delphi.Units.System.bdd(typeof(global::Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidIntegerValue");
+					string args = Borland.Delphi.Units.System.LoadTypeResString(typeof(global::Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidIntegerValue");
 					// Raises a database error naming the bad text and the field. Execution does
 					// not reach SetAsInteger with an unparsed value.
 					Borland.Vcl.Units.Db.DatabaseErrorFmt(args, new object[] { Value, DisplayName }, null);
@@ -1113,17 +1113,17 @@ namespace Borland.Vcl
 
 		internal void LoadTextValues()
 		{
-			FTextValues[0] = Borland.Delphi.Units.System.bdd(typeof(global::Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:STextFalse");
-			FTextValues[1] = Borland.Delphi.Units.System.bdd(typeof(global::Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:STextTrue");
+			FTextValues[0] = Borland.Delphi.Units.System.LoadTypeResString(typeof(global::Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:STextFalse");
+			FTextValues[1] = Borland.Delphi.Units.System.LoadTypeResString(typeof(global::Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:STextTrue");
 		}
 
 		internal void SetDisplayValues([In] string Value)
 		{
-			if (Borland.Delphi.Units.System.bek(FDisplayValues, Value) != 0)
+			if (Borland.Delphi.Units.System.CompareStrings(FDisplayValues, Value) != 0)
 			{
 				FDisplayValues = Value;
 				// An empty DisplayValues restores the localized default true and false texts.
-				if (Borland.Delphi.Units.System.bek((string)Value, "") == 0)
+				if (Borland.Delphi.Units.System.CompareStrings((string)Value, "") == 0)
 				{
 					LoadTextValues();
 				}
@@ -1139,8 +1139,8 @@ namespace Borland.Vcl
 						l_ = 256;
 					}
 					// Each part is capped at 255 characters.
-					FTextValues[0] = Borland.Delphi.Units.System.beq(Value, l_ + 1, 255);
-					FTextValues[1] = Borland.Delphi.Units.System.beq(Value, 1, l_ - 1);
+					FTextValues[0] = Borland.Delphi.Units.System.CopyString(Value, l_ + 1, 255);
+					FTextValues[1] = Borland.Delphi.Units.System.CopyString(Value, 1, l_ - 1);
 				}
 				PropertyChanged(true);
 			}
@@ -1343,7 +1343,7 @@ namespace Borland.Vcl
 				// Input is matched case-insensitively against a prefix of the same length from
 				// each text. For example, "t" matches "True". The false text is checked first, so
 				// an input that prefixes both texts sets false.
-				l_4 = Borland.Delphi.Units.System.beq(FTextValues[0], 1, l_);
+				l_4 = Borland.Delphi.Units.System.CopyString(FTextValues[0], 1, l_);
 				if (Borland.Vcl.Units.SysUtils.CompareText((string)Value, (string)l_4) == 0)
 				{
 					SetAsBoolean(false);
@@ -1351,7 +1351,7 @@ namespace Borland.Vcl
 				else
 				{
 					string l_5;
-					l_5 = Borland.Delphi.Units.System.beq(FTextValues[1], 1, l_);
+					l_5 = Borland.Delphi.Units.System.CopyString(FTextValues[1], 1, l_);
 					if (Borland.Vcl.Units.SysUtils.CompareText((string)Value, (string)l_5) == 0)
 					{
 						SetAsBoolean(true);
@@ -1359,7 +1359,7 @@ namespace Borland.Vcl
 					else
 					{
 						{
-							string l_6 = Borland.Delphi.Units.System.bdd(typeof(global::Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidBoolValue");
+							string l_6 = Borland.Delphi.Units.System.LoadTypeResString(typeof(global::Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidBoolValue");
 							Borland.Vcl.Units.Db.DatabaseErrorFmt(l_6, new object[] { Value, DisplayName }, null);
 						}
 					}

@@ -33,7 +33,7 @@ namespace TelraDor.Units
 					TntSysUtils.Units.TntSysUtils.TntWriteLn(csvUsage);
 					TntSysUtils.Units.TntSysUtils.TntWriteLn(toXmlUsage);
 					TntSysUtils.Units.TntSysUtils.TntWriteLn(pureXmlUsage);
-					Borland.Delphi.Units.System.bdc = null;
+					Borland.Delphi.Units.System.CurrentException = null;
 					return;
 				}
 				string mode;
@@ -48,26 +48,26 @@ namespace TelraDor.Units
 				VeldeTec.Units.VeldeTec.GetParamValue("/pure-xml", out pureXml);
 				// The checks run in this order and the first one that fails throws, so a run
 				// reports only one usage line.
-				if(Borland.Delphi.Units.System.bek(mode, "ToCSV") != 0 && Borland.Delphi.Units.System.bek(mode, "ToXML") != 0)
+				if(Borland.Delphi.Units.System.CompareStrings(mode, "ToCSV") != 0 && Borland.Delphi.Units.System.CompareStrings(mode, "ToXML") != 0)
 				{
 					throw new Exception(modeUsage);
 				}
-				if(Borland.Delphi.Units.System.bek(xmlFile, "") == 0)
+				if(Borland.Delphi.Units.System.CompareStrings(xmlFile, "") == 0)
 				{
 					throw new Exception(xmlUsage);
 				}
-				if(Borland.Delphi.Units.System.bek(csvFile, "") == 0)
+				if(Borland.Delphi.Units.System.CompareStrings(csvFile, "") == 0)
 				{
 					throw new Exception(csvUsage);
 				}
 				// /to-xml is demanded only together with the ToXML mode test.
-				if(Borland.Delphi.Units.System.bek(mode, "ToXML") == 0 && Borland.Delphi.Units.System.bek(toXmlFile, "") == 0)
+				if(Borland.Delphi.Units.System.CompareStrings(mode, "ToXML") == 0 && Borland.Delphi.Units.System.CompareStrings(toXmlFile, "") == 0)
 				{
 					throw new Exception(toXmlUsage);
 				}
 				// Any mode that passes the first check and doesn't match here takes the ToXML
 				// branch.
-				if(Borland.Delphi.Units.System.bek(mode, "ToCSV") == 0)
+				if(Borland.Delphi.Units.System.CompareStrings(mode, "ToCSV") == 0)
 				{
 					// Native XML is on only when pureXml equals "true" ignoring case; any other
 					// value turns it off.
@@ -83,9 +83,9 @@ namespace TelraDor.Units
 				// Every exception, usage errors included, ends here as one output line: a class
 				// name, ": " and the message, so none leaves Run. bdc holds e only around that
 				// write and is reset to null afterwards, as on the help path.
-				Borland.Delphi.Units.System.bdc = e;
-				TntSysUtils.Units.TntSysUtils.TntWriteLn(Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.bdp(e)) + ": " + e.Message);
-				Borland.Delphi.Units.System.bdc = null;
+				Borland.Delphi.Units.System.CurrentException = e;
+				TntSysUtils.Units.TntSysUtils.TntWriteLn(Borland.Delphi.TObjectHelper.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(e)) + ": " + e.Message);
+				Borland.Delphi.Units.System.CurrentException = null;
 			}
 		}
 	}

@@ -22,8 +22,8 @@ namespace TntLXRegistry.Units
             string path = RegPath;
             // A null or empty path fails the length test first, so path[0] is never read on it.
             if ((path?.Length ?? 0) == 0 || path[0] != Borland.Vcl.Units.SysUtils.PathDelim)
-                path = System.String.Concat(Borland.Delphi.Units.System.bey(Borland.Vcl.Units.SysUtils.PathDelim), path);
-            if (Borland.Delphi.Units.System.bek(path, Borland.Delphi.Units.System.bey(Borland.Vcl.Units.SysUtils.PathDelim)) != 0)
+                path = System.String.Concat(Borland.Delphi.Units.System.CharToString(Borland.Vcl.Units.SysUtils.PathDelim), path);
+            if (Borland.Delphi.Units.System.CompareStrings(path, Borland.Delphi.Units.System.CharToString(Borland.Vcl.Units.SysUtils.PathDelim)) != 0)
                 path = Borland.Vcl.Units.SysUtils.ExcludeTrailingPathDelimiter(path);
             return path;
         }
@@ -36,7 +36,7 @@ namespace TntLXRegistry.Units
             string source = RawPath;
             System.Text.StringBuilder target = buffer;
             int size = buffer.Capacity;
-            if (size < 0) throw (System.Exception)Borland.Delphi.Units.System.bdr();
+            if (size < 0) throw (System.Exception)Borland.Delphi.Units.System.CreateRangeError();
             // Environment variable references in the raw registry path are replaced by their
             // current values.
             Borland.Vcl.Units.Windows.ExpandEnvironmentStrings(source, target, (uint)size);

@@ -19,7 +19,7 @@ public sealed class TntWindows {
     // A sublanguage of 64 or more overflows 16 bits and raises instead of being silently
     // truncated.
     if (_result > 65535u)
-      throw (System.Exception)Borland.Delphi.Units.System.bdr();
+      throw (System.Exception)Borland.Delphi.Units.System.CreateRangeError();
     return (ushort)_result;
   }
   public static uint MAKELCID(ushort wLanguageID, [DefaultParameterValue((ushort)0)] ushort wSortID) {

@@ -950,7 +950,7 @@ namespace Borland.Delphi.Units
 
         /// <summary>
         /// Copy-on-write like ResourceManagers, so GetMetaClass can read the map without locking; a
-        /// handle already present keeps its first MetaClass.
+        /// handle already present keeps its first ClassReference.
         /// </summary>
         internal static void AddtoMetaTypeMap(global::System.RuntimeTypeHandle ATypeHandle, object AClass)
         {
@@ -960,16 +960,16 @@ namespace Borland.Delphi.Units
             MetaTypeMap = t;
         }
 
-        public static MetaClass GetMetaClass(RuntimeTypeHandle ATypeHandle)
+        public static ClassReference GetMetaClass(RuntimeTypeHandle ATypeHandle)
         {
 
             InitMetaTypeMap();
-            MetaClass Result = MetaTypeMap[ATypeHandle] as MetaClass;
+            ClassReference Result = MetaTypeMap[ATypeHandle] as ClassReference;
             if (Result == null)
             {
                 Type Type = global::System.Type.GetTypeFromHandle(ATypeHandle);
                 Type MetaType = Type;
-                if (!MetaType.IsSubclassOf(typeof(MetaClass)))
+                if (!MetaType.IsSubclassOf(typeof(ClassReference)))
                 {
                     string Name = MetaType.Name;
                     if (MetaType.IsGenericType)
@@ -990,27 +990,27 @@ namespace Borland.Delphi.Units
                     }
                 }
                 if (MetaType != null)
-                    Result = MetaType.GetField("@Instance").GetValue(null) as MetaClass;
+                    Result = MetaType.GetField("@Instance").GetValue(null) as ClassReference;
                 else
                 {
                     Type BaseType = Type.BaseType;
                     if (BaseType != null)
                     {
                         // Recursion up the base chain; it ends at object, whose BaseType is null.
-                        MetaClass MetaBase = System.GetMetaClass(BaseType.TypeHandle);
+                        ClassReference MetaBase = System.GetMetaClass(BaseType.TypeHandle);
                         Type = MetaBase.GetType();
-                        if (Type.IsSubclassOf(typeof(MetaClass)))
+                        if (Type.IsSubclassOf(typeof(ClassReference)))
                         {
                             ConstructorInfo CI = Type.GetConstructor(global::System.Type.EmptyTypes);
                             if (CI != null)
                             {
-                                Result = CI.Invoke(null) as MetaClass;
+                                Result = CI.Invoke(null) as ClassReference;
                                 Result.SetInstanceType(ATypeHandle);
                             }
                         }
                     }
                     if (Result == null)
-                        Result = new MetaClass(ATypeHandle);
+                        Result = new ClassReference(ATypeHandle);
 
                 }
                 System.AddtoMetaTypeMap(ATypeHandle, Result);
@@ -1018,12 +1018,12 @@ namespace Borland.Delphi.Units
             return Result;
         }
 
-        public static MetaClass GetMetaClassOf(object Obj)
+        public static ClassReference GetMetaClassOf(object Obj)
         {
             if (Obj == null)
                 return null;
-            else if (Obj is MetaClass)
-                return Obj as MetaClass;
+            else if (Obj is ClassReference)
+                return Obj as ClassReference;
             return System.GetMetaClass(global::System.Type.GetTypeHandle(Obj));
         }
 

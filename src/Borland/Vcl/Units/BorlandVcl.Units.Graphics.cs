@@ -237,7 +237,7 @@ namespace Borland.Vcl.Units
 
         internal static bool IsDefaultFont([In] TFontData FontData)
         {
-            return ((DefFontData.Charset == FontData.Charset) && (Borland.Delphi.Units.System.bek(DefFontData.Name, FontData.Name) == 0));
+            return ((DefFontData.Charset == FontData.Charset) && (Borland.Delphi.Units.System.CompareStrings(DefFontData.Name, FontData.Name) == 0));
         }
 
         internal static TPenData DefPenData()
@@ -376,22 +376,22 @@ namespace Borland.Vcl.Units
 
         internal static void InvalidBitmap()
         {
-            InvalidGraphic(Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SInvalidBitmap"));
+            InvalidGraphic(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SInvalidBitmap"));
         }
 
         internal static void InvalidIcon()
         {
-            InvalidGraphic(Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SInvalidIcon"));
+            InvalidGraphic(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SInvalidIcon"));
         }
 
         internal static void InvalidMetafile()
         {
-            InvalidGraphic(Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SInvalidMetafile"));
+            InvalidGraphic(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SInvalidMetafile"));
         }
 
         internal static void OutOfResources()
         {
-            throw new EOutOfResources(Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SOutOfResources"));
+            throw new EOutOfResources(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SOutOfResources"));
         }
 
         internal static void GDIError()
@@ -1005,7 +1005,7 @@ namespace Borland.Vcl.Units
             RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\FontSubstitutes", false);
             if (Key != null)
                 FontName = Key.GetValue("MS Shell Dlg 2") as string;
-            if (Borland.Delphi.Units.System.bek(FontName, "") != 0)
+            if (Borland.Delphi.Units.System.CompareStrings(FontName, "") != 0)
                 DefFontData.Name = FontName;
             else
                 DefFontData.Name = "MS Sans Serif";

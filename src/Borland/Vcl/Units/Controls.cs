@@ -140,13 +140,13 @@ namespace Borland.Vcl.Units
         /// Text before the first '|', or the whole hint when there is no '|'. Example: "Open|Opens
         /// a project" gives "Open"; "|Opens" gives an empty string.
         /// </summary>
-        public static string GetShortHint([In]string Hint) { int Pos = Borland.Delphi.Units.System.Pos("|", Hint); if (Pos == 0) return Hint; else return Borland.Delphi.Units.System.copy(Hint, 1, Pos - 1); }
+        public static string GetShortHint([In]string Hint) { int Pos = Borland.Delphi.Units.System.Pos("|", Hint); if (Pos == 0) return Hint; else return Borland.Delphi.Units.System.CopyString(Hint, 1, Pos - 1); }
 
         /// <summary>
         /// Text after the first '|', or the whole hint when there is none. Example: "Open|Opens a
         /// project" gives "Opens a project"; "Open|" gives an empty string.
         /// </summary>
-        public static string GetLongHint([In]string Hint) { int Pos = Borland.Delphi.Units.System.Pos("|", Hint); if (Pos == 0) return Hint; else return Borland.Delphi.Units.System.copy(Hint, (Pos + 1), Int32.MaxValue); }
+        public static string GetLongHint([In]string Hint) { int Pos = Borland.Delphi.Units.System.Pos("|", Hint); if (Pos == 0) return Hint; else return Borland.Delphi.Units.System.CopyString(Hint, (Pos + 1), Int32.MaxValue); }
 
         /// <summary>
         /// Shifts the DC origin by the control's Left and Top so the parent paints its background

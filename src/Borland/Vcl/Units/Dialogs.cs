@@ -78,10 +78,10 @@ namespace Borland.Vcl.Units
             // Caption for each dialog type. The last entry is empty, so a dialog of that type gets
             // no caption of its own.
             Borland.Vcl.Units.Dialogs.Captions = new string[] {
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgWarning"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgError"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgInformation"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgConfirm"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgWarning"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgError"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgInformation"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgConfirm"), 
                     ""};
             // Runs parallel to Captions. The -1 in the last slot means that dialog type gets no
             // system icon.
@@ -95,17 +95,17 @@ namespace Borland.Vcl.Units
             // 11 entries indexed by button kind, from Yes through Help. An insertion or reorder
             // must touch all five.
             Borland.Vcl.Units.Dialogs.ButtonCaptions = new string[] {
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgYes"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgNo"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgOK"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgCancel"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgAbort"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgRetry"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgIgnore"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgAll"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgNoToAll"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgYesToAll"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgHelp")};
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgYes"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgNo"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgOK"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgCancel"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgAbort"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgRetry"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgIgnore"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgAll"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgNoToAll"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgYesToAll"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SMsgDlgHelp")};
             // Fixed names that do not depend on the localised captions above.
             Borland.Vcl.Units.Dialogs.ButtonNames = new string[] {
                     "Yes", 

@@ -242,7 +242,7 @@ Forms.Initialize();
                 catch (Exception Caught)
                 {
                     object E = Caught is RuntimeWrappedException ? ((RuntimeWrappedException)Caught).WrappedException : Caught;
-                    Borland.Delphi.Units.System.bdc = E;
+                    Borland.Delphi.Units.System.CurrentException = E;
 
                     // If enumeration fails partway, the windows already disabled are re-enabled
                     // before rethrowing, so none stays disabled.
@@ -379,7 +379,7 @@ Forms.Initialize();
 
     public static bool IsAccel(ushort VK, [In] string Str)
     {
-        return SysUtils.CompareText(Borland.Delphi.Units.System.bey((char)VK), Menus.GetHotkey(Str)) == 0;
+        return SysUtils.CompareText(Borland.Delphi.Units.System.CharToString((char)VK), Menus.GetHotkey(Str)) == 0;
     }
 
     internal static TCustomForm GetRealParentForm(TControl Control, [DefaultParameterValue(true)] bool TopForm)
@@ -404,7 +404,7 @@ Forms.Initialize();
     {
         TCustomForm Result;
         Result = Forms.GetParentForm(Control, TopForm);
-        if (Result == null) throw EInvalidOperation.CreateFmt(EInvalidOperation.mo.auq, Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SParentRequired"), new object[] { Control.Name });
+        if (Result == null) throw EInvalidOperation.CreateFmt(EInvalidOperation.mo.auq, Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SParentRequired"), new object[] { Control.Name });
 
         return Result;
     }
@@ -439,7 +439,7 @@ Forms.Initialize();
         if (Control != null)
             do
             {
-                if (Borland.Delphi.Units.System.bek(Control.Hint, "") == 0) Control = Control.Parent;
+                if (Borland.Delphi.Units.System.CompareStrings(Control.Hint, "") == 0) Control = Control.Parent;
                 else return Control.Hint;
             }
             while (Control != null);
@@ -471,9 +471,9 @@ Forms.Initialize();
             )
             {
                 object E = Caught is RuntimeWrappedException ? ((RuntimeWrappedException)Caught).WrappedException : Caught;
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
                 Forms.Application.HandleException(Forms.Application);
-                Borland.Delphi.Units.System.bdc = null;
+                Borland.Delphi.Units.System.CurrentException = null;
             }
         }
     }
@@ -588,9 +588,9 @@ Forms.Initialize();
             )
             {
                 object E = Caught is RuntimeWrappedException ? ((RuntimeWrappedException)Caught).WrappedException : Caught;
-                Borland.Delphi.Units.System.bdc = E;
+                Borland.Delphi.Units.System.CurrentException = E;
                 Forms.Application.HandleException(Forms.Application);
-                Borland.Delphi.Units.System.bdc = null;
+                Borland.Delphi.Units.System.CurrentException = null;
             }
         }
     }

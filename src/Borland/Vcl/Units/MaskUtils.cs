@@ -173,7 +173,7 @@ namespace Borland.Vcl.Units
                     {
                         // Inserts the literal before position IC, e.g. mask "99/99" with value
                         // "1231" gives "12/31" when the date separator is '/'.
-                        result = Borland.Delphi.Units.System.beq(result, 1, IC - 1) + Borland.Delphi.Units.System.bey(MaskIntlLiteralToChar(EditMask[I - 1])) + Borland.Delphi.Units.System.beq(result, IC, (result?.Length ?? 0) - IC + 1);
+                        result = Borland.Delphi.Units.System.CopyString(result, 1, IC - 1) + Borland.Delphi.Units.System.CharToString(MaskIntlLiteralToChar(EditMask[I - 1])) + Borland.Delphi.Units.System.CopyString(result, IC, (result?.Length ?? 0) - IC + 1);
                         IC++;
                     }
                     else if(cc == TMaskCharType.mcMask || cc == TMaskCharType.mcMaskOpt)
@@ -181,7 +181,7 @@ namespace Borland.Vcl.Units
                         // Blanks are only appended once the value runs out, so a short value still
                         // fills every slot.
                         if(IC > (result?.Length ?? 0))
-                            result += Borland.Delphi.Units.System.bey(Blank);
+                            result += Borland.Delphi.Units.System.CharToString(Blank);
                         IC++;
                     }
                 }
@@ -197,14 +197,14 @@ namespace Borland.Vcl.Units
                     cc = MaskGetCharType(EditMask, I);
                     if(cc == TMaskCharType.mcLiteral || cc == TMaskCharType.mcIntlLiteral)
                     {
-                        result = Borland.Delphi.Units.System.beq(result, 1, IC) + Borland.Delphi.Units.System.bey(MaskIntlLiteralToChar(EditMask[I - 1])) + Borland.Delphi.Units.System.beq(result, IC + 1, (result?.Length ?? 0) - IC);
+                        result = Borland.Delphi.Units.System.CopyString(result, 1, IC) + Borland.Delphi.Units.System.CharToString(MaskIntlLiteralToChar(EditMask[I - 1])) + Borland.Delphi.Units.System.CopyString(result, IC + 1, (result?.Length ?? 0) - IC);
                     }
                     else if(cc == TMaskCharType.mcMask || cc == TMaskCharType.mcMaskOpt)
                     {
                         // Once IC drops below 1 the value is used up and each remaining slot is
                         // filled by prepending a blank.
                         if(IC < 1)
-                            result = Borland.Delphi.Units.System.bey(Blank) + result;
+                            result = Borland.Delphi.Units.System.CharToString(Blank) + result;
                         else
                             IC--;
                     }
@@ -260,7 +260,7 @@ namespace Borland.Vcl.Units
                 cc = MaskGetCharType(EditMask, I);
                 if(cc != TMaskCharType.mcDirective)
                     if(cc != TMaskCharType.mcFieldSeparator && cc != TMaskCharType.mcField)
-                        result += Borland.Delphi.Units.System.bey(EditMask[I - 1]);
+                        result += Borland.Delphi.Units.System.CharToString(EditMask[I - 1]);
             }
 
             return result;
@@ -334,21 +334,21 @@ namespace Borland.Vcl.Units
                 J = StopFld - 1;
                 if((Directives & TMaskDirectives.mdReverseDir) != 0)
                     J = StartFld - 1;
-                result = Borland.Delphi.Units.System.beq(Value, 1, J);
+                result = Borland.Delphi.Units.System.CopyString(Value, 1, J);
                 // D is the number of blanks needed, e.g. Len 4 with a two-character field (StopFld
                 // - StartFld = 2) adds two blanks.
                 D = Len - (StopFld - StartFld);
                 for (I = 1; I <= D; I++)
-                    result += Borland.Delphi.Units.System.bey(Blank);
-                result += Borland.Delphi.Units.System.beq(Value, J + 1, (Value?.Length ?? 0));
+                    result += Borland.Delphi.Units.System.CharToString(Blank);
+                result += Borland.Delphi.Units.System.CopyString(Value, J + 1, (Value?.Length ?? 0));
             }
             else if(StopFld - StartFld > Len)
             {
                 Directives = MaskGetCurrentDirectives(EditMask, 1);
                 if((Directives & TMaskDirectives.mdReverseDir) != 0)
-                    result = Borland.Delphi.Units.System.beq(Value, 1, StartFld - 1) + Borland.Delphi.Units.System.beq(Value, StopFld - Len, (Value?.Length ?? 0));
+                    result = Borland.Delphi.Units.System.CopyString(Value, 1, StartFld - 1) + Borland.Delphi.Units.System.CopyString(Value, StopFld - Len, (Value?.Length ?? 0));
                 else
-                    result = Borland.Delphi.Units.System.beq(Value, 1, StartFld + Len - 1) + Borland.Delphi.Units.System.beq(Value, StopFld, (Value?.Length ?? 0));
+                    result = Borland.Delphi.Units.System.CopyString(Value, 1, StartFld + Len - 1) + Borland.Delphi.Units.System.CopyString(Value, StopFld, (Value?.Length ?? 0));
             }
             else
                 result = Value;
@@ -384,7 +384,7 @@ namespace Borland.Vcl.Units
                     // When the literal is absent from the input it is appended, so the rest of the
                     // value becomes the current field.
                     if(Field > (result?.Length ?? 0))
-                        result += Borland.Delphi.Units.System.bey(EditMask[I - 1]);
+                        result += Borland.Delphi.Units.System.CharToString(EditMask[I - 1]);
                     result = PadSubField(EditMask, result, StartFld + 1, Field, NextField - (StartFld + 1), Blank);
                     StartFld = NextField;
                 }
@@ -399,7 +399,7 @@ namespace Borland.Vcl.Units
             // kept.
             for (I = 1; I <= (result?.Length ?? 0); I++)
                 if(result[I - 1] == ' ' && !IsLiteralChar(EditMask, I - 1))
-                    Borland.Delphi.Units.System.bet(ref result, I - 1, Blank);
+                    Borland.Delphi.Units.System.SetChar(ref result, I - 1, Blank);
 
             return result;
         }

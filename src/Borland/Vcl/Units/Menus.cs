@@ -67,24 +67,24 @@ namespace Borland.Vcl.Units
             // Tab, 2 Esc, 3 Enter, 4–12 Space through Down, 13–14 Ins and Del, and 15–17 the
             // Shift, Ctrl and Alt prefixes. Inserting an entry shifts every index that follows.
             Borland.Vcl.Units.Menus.MenuKeyCaps = new string[] {
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcBkSp"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcTab"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcEsc"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcEnter"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcSpace"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcPgUp"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcPgDn"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcEnd"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcHome"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcLeft"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcUp"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcRight"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcDown"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcIns"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcDel"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcShift"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcCtrl"), 
-                    Borland.Delphi.Units.System.bdd(typeof(Consts), "Borland.Vcl.Consts:SmkcAlt")};
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcBkSp"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcTab"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcEsc"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcEnter"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcSpace"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcPgUp"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcPgDn"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcEnd"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcHome"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcLeft"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcUp"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcRight"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcDown"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcIns"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcDel"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcShift"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcCtrl"), 
+                    Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SmkcAlt")};
             // These tables are indexed by a bool or a small ordinal and return the Win32 menu flag
             // to apply.
             Borland.Vcl.Units.Menus.Checks = new uint[] {
@@ -275,7 +275,7 @@ namespace Borland.Vcl.Units
                 case 56:
                 case 57:
                 {
-                    Name = Borland.Delphi.Units.System.bey(((char)((((((byte)(((ushort)(ShortCut)))) - 48) 
+                    Name = Borland.Delphi.Units.System.CharToString(((char)((((((byte)(((ushort)(ShortCut)))) - 48) 
                                         + 48)))));
                     break;
                 }
@@ -306,7 +306,7 @@ namespace Borland.Vcl.Units
                 case 89:
                 case 90:
                 {
-                    Name = Borland.Delphi.Units.System.bey(((char)((((((byte)(((ushort)(ShortCut)))) - 65) 
+                    Name = Borland.Delphi.Units.System.CharToString(((char)((((((byte)(((ushort)(ShortCut)))) - 65) 
                                         + 65)))));
                     break;
                 }
@@ -322,7 +322,7 @@ namespace Borland.Vcl.Units
                 case 105:
                 {
                     // Number-pad keys 96–105 print as the digits '0'–'9'.
-                    Name = Borland.Delphi.Units.System.bey(((char)((((((byte)(((ushort)(ShortCut)))) - 96) 
+                    Name = Borland.Delphi.Units.System.CharToString(((char)((((((byte)(((ushort)(ShortCut)))) - 96) 
                                         + 48)))));
                     break;
                 }
@@ -363,7 +363,7 @@ namespace Borland.Vcl.Units
                 }
             }
 
-            if (Borland.Delphi.Units.System.bek(Name, "") != 0)
+            if (Borland.Delphi.Units.System.CompareStrings(Name, "") != 0)
             {
                 Result = "";
                 // Prefix order is always Shift, then Ctrl, then Alt, and TextToShortCut accepts
@@ -409,7 +409,7 @@ namespace Borland.Vcl.Units
                         && StrUtils.StartsText(Front, Text))
             {
                 Result = true;
-                Borland.Delphi.Units.System.ber(ref Text, 1, (Front == null) ? 0 : Front.Length);
+                Borland.Delphi.Units.System.DeleteString(ref Text, 1, (Front == null) ? 0 : Front.Length);
             }
 
             return Result;
@@ -471,7 +471,7 @@ namespace Borland.Vcl.Units
 
             }
 
-            if (Borland.Delphi.Units.System.bek(Text, "") != 0)
+            if (Borland.Delphi.Units.System.CompareStrings(Text, "") != 0)
             {
                 // Brute-force search: every key code from 8 up to 597 is formatted as text and
                 // compared without regard to case. Because only Key is formatted, the key name is
@@ -662,7 +662,7 @@ namespace Borland.Vcl.Units
             // themed measure or draw still has text to work on.
             if ((Flags & 1024) != 0)
             {
-                if (((Borland.Delphi.Units.System.bek(Caption2, "") == 0) 
+                if (((Borland.Delphi.Units.System.CompareStrings(Caption2, "") == 0) 
                             || ((Caption2 != null) && ((((ushort)(Caption2[0])) 
                                     == ((byte)(38))) && ((Caption2.Length == 1) || (((ushort)(Caption2[1])) == 0))))))
                 {
@@ -838,12 +838,12 @@ namespace Borland.Vcl.Units
                                 && (((ushort)(Result[(I - 1) - 1])) == ((byte)(40))) 
                                 && (((ushort)(Result[(I + 2) - 1])) == ((byte)(41))))
                     {
-                        Borland.Delphi.Units.System.ber(ref Result, I - 1, 4);
+                        Borland.Delphi.Units.System.DeleteString(ref Result, I - 1, 4);
                     }
 
                     else
                     {
-                        Borland.Delphi.Units.System.ber(ref Result, I, 1);
+                        Borland.Delphi.Units.System.DeleteString(ref Result, I, 1);
                     }
 
                 }
@@ -878,7 +878,7 @@ namespace Borland.Vcl.Units
                         
                         if (((ushort)((((ushort)(Text[I - 1])) - 38))) != 0)
                         {
-                            Result = Borland.Delphi.Units.System.bey(((char)(Text[I - 1])));
+                            Result = Borland.Delphi.Units.System.CharToString(((char)(Text[I - 1])));
                         }
 
                     }

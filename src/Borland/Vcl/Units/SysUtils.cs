@@ -2510,9 +2510,9 @@ namespace Borland.Vcl.Units
 			catch (Exception exception)
 			{
 				object wrapped = (exception is RuntimeWrappedException) ? ((RuntimeWrappedException)exception).WrappedException : exception;
-				System.bdc = wrapped;
+				System.CurrentException = wrapped;
 				result = false;
-				System.bdc = null;
+				System.CurrentException = null;
 			}
 			if (result)
 			{
@@ -2840,8 +2840,8 @@ namespace Borland.Vcl.Units
 									catch (Exception exception)
 									{
 										object wrapped = (exception is RuntimeWrappedException) ? ((RuntimeWrappedException)exception).WrappedException : exception;
-										System.bdc = wrapped;
-										System.bdc = null;
+										System.CurrentException = wrapped;
+										System.CurrentException = null;
 									}
 								}
 							}
@@ -2854,13 +2854,13 @@ namespace Borland.Vcl.Units
 				}
 				catch (SecurityException e)
 				{
-					System.bdc = e;
-					System.bdc = null;
+					System.CurrentException = e;
+					System.CurrentException = null;
 				}
 				catch (Exception exception2)
 				{
 					object wrapped2 = (exception2 is RuntimeWrappedException) ? ((RuntimeWrappedException)exception2).WrappedException : exception2;
-					System.bdc = wrapped2;
+					System.CurrentException = wrapped2;
 					throw;
 				}
 				if (SysUtils.OverrideUICulture == null)

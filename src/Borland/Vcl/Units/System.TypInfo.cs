@@ -156,9 +156,9 @@ namespace Borland.Vcl.Units
             catch (Exception exception)
             {
                 object exception1 = (exception is RuntimeWrappedException) ? ((RuntimeWrappedException)exception).WrappedException : exception;
-                DelphiSystem.bdc = exception1;
+                DelphiSystem.CurrentException = exception1;
                 AResult = null;
-                DelphiSystem.bdc = null;
+                DelphiSystem.CurrentException = null;
             }
 
             if (AResult == null)
@@ -313,9 +313,9 @@ namespace Borland.Vcl.Units
                 catch (Exception exception)
                 {
                     object exception1 = (exception is RuntimeWrappedException) ? ((RuntimeWrappedException)exception).WrappedException : exception;
-                    DelphiSystem.bdc = exception1;
+                    DelphiSystem.CurrentException = exception1;
                     AResult = ATypeInfo;
-                    DelphiSystem.bdc = null;
+                    DelphiSystem.CurrentException = null;
                 }
             }
             else if (TObjectHelper.InheritsFrom(DelphiSystem.bdo(ATypeInfo.TypeHandle), TAliasTypeBase.fp.anw))
@@ -327,9 +327,9 @@ namespace Borland.Vcl.Units
                 catch (Exception exception)
                 {
                     object exception1 = (exception is RuntimeWrappedException) ? ((RuntimeWrappedException)exception).WrappedException : exception;
-                    DelphiSystem.bdc = exception1;
+                    DelphiSystem.CurrentException = exception1;
                     AResult = ATypeInfo;
-                    DelphiSystem.bdc = null;
+                    DelphiSystem.CurrentException = null;
                 }
             }
             else
@@ -515,7 +515,7 @@ namespace Borland.Vcl.Units
         /// <param name="APropName">Name of property whose property information is being requested.</param>
         /// <returns>PropInfo.</returns>
         public static System.Reflection.MemberInfo GetPropInfo(
-            [TAliasType(typeof(Borland.Delphi.d)), In] Borland.Delphi.d AClass,
+            [TAliasType(typeof(Borland.Delphi.ClassReference)), In] Borland.Delphi.ClassReference AClass,
             [In] string APropName,
             [In, Optional] TTypeKinds AKinds)
         {
@@ -632,7 +632,7 @@ namespace Borland.Vcl.Units
             }
             catch (AmbiguousMatchException exception)
             {
-                DelphiSystem.bdc = exception;
+                DelphiSystem.CurrentException = exception;
                 // When GetProperty finds several matches (a property redeclared in a derived
                 // class), walk from the most derived type toward the base, asking only for
                 // properties declared on each level, and stop at the first level that yields one.
@@ -652,25 +652,25 @@ namespace Borland.Vcl.Units
                     }
                     catch (AmbiguousMatchException exception2)
                     {
-                        DelphiSystem.bdc = exception2;
+                        DelphiSystem.CurrentException = exception2;
                         // A level that is itself ambiguous (overloaded indexers, for example) is
                         // skipped and the search continues at its base type.
                         ATypeInfo = ATypeInfo.BaseType;
-                        DelphiSystem.bdc = null;
+                        DelphiSystem.CurrentException = null;
                     }
                     catch (Exception exception1)
                     {
                         object exception3 = (exception1 is RuntimeWrappedException) ? ((RuntimeWrappedException)exception1).WrappedException : exception1;
-                        DelphiSystem.bdc = exception3;
+                        DelphiSystem.CurrentException = exception3;
                         throw;
                     }
                 }
-                DelphiSystem.bdc = null;
+                DelphiSystem.CurrentException = null;
             }
             catch (Exception exception)
             {
                 object exception1 = (exception is RuntimeWrappedException) ? ((RuntimeWrappedException)exception).WrappedException : exception;
-                DelphiSystem.bdc = exception1;
+                DelphiSystem.CurrentException = exception1;
                 throw;
             }
 
@@ -1048,7 +1048,7 @@ namespace Borland.Vcl.Units
         /// the value.
         /// </summary>
         public static object GetObjectProp([In] object AInstance, [In] System.Reflection.MemberInfo APropInfo,
-                [TAliasType(typeof(Borland.Delphi.d)), Optional, DefaultParameterValue(null)] Borland.Delphi.d MinClass)
+                [TAliasType(typeof(Borland.Delphi.ClassReference)), Optional, DefaultParameterValue(null)] Borland.Delphi.ClassReference MinClass)
         {
             object AResult;
             AResult = ((PropertyInfo)APropInfo).GetGetMethod().Invoke(AInstance, null);
@@ -1076,7 +1076,7 @@ namespace Borland.Vcl.Units
                 }
                 catch (TargetInvocationException exception1)
                 {
-                    DelphiSystem.bdc = exception1;
+                    DelphiSystem.CurrentException = exception1;
                     TargetInvocationException E = exception1;
                     // Rethrows the setter's own exception in place of the reflection wrapper; the
                     // original stack trace of the inner exception is not kept.
@@ -1087,10 +1087,10 @@ namespace Borland.Vcl.Units
             return AResult;
         }
 
-        [return: TAliasType(typeof(Borland.Delphi.d))]
-        public static Borland.Delphi.d GetObjectPropClass([In] System.Reflection.MemberInfo APropInfo)
+        [return: TAliasType(typeof(Borland.Delphi.ClassReference))]
+        public static Borland.Delphi.ClassReference GetObjectPropClass([In] System.Reflection.MemberInfo APropInfo)
         {
-            Borland.Delphi.d AResult = null;
+            Borland.Delphi.ClassReference AResult = null;
             if (TPropInfoHelper.TypeInfo(APropInfo) != null)
                 AResult = DelphiSystem.bdo(TPropInfoHelper.TypeInfo(APropInfo).TypeHandle);
             return AResult;
