@@ -1,15 +1,6 @@
 namespace Borland.Vcl {
-;
-;
-;
-;
-;
 
 	public delegate void TThreadMethod();
-;
-;
-;
-;
 
 	/// <summary>
 	/// Ordinals are fixed by position; TTypeKinds relies on them to place each bit, so members must
@@ -64,8 +55,6 @@ namespace Borland.Vcl {
 		tkDynArray = 0x20000
 	};
 
-;
-;
 
 	/// <summary>
 	/// Values are stored as single bytes in streamed data, so existing numbers must stay unchanged
@@ -106,7 +95,6 @@ namespace Borland.Vcl {
 		vrNotEqual = 3
 	};
 
-;
 
 
 	public delegate void TWriterProc(TWriter Writer);
