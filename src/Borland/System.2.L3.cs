@@ -1,5 +1,35 @@
 namespace Borland.Vcl {
 		
+		public delegate void TDataSetNotifyEvent(TDataSet DataSet);
+		/// <summary>
+		/// The handler sets Action: daFail rethrows the error, daAbort aborts silently, daRetry runs
+		/// the operation again.
+		/// </summary>
+		public delegate void TDataSetErrorEvent(TDataSet DataSet, EDatabaseError E, ref TDataAction Action);
+		public delegate void TFilterRecordEvent(TDataSet DataSet, ref bool Accept);
+		public delegate void TDataOperation();
+		public delegate void TDefUpdateMethod();
+		public delegate void TFieldNotifyEvent(TField Sender);
+		/// <summary>
+		/// DisplayText is true when the text is for display, false when it is for editing.
+		/// </summary>
+		public delegate void TFieldGetTextEvent(TField Sender, ref string Text, bool DisplayText);
+		public delegate void TFieldSetTextEvent(TField Sender, [System.Runtime.InteropServices.In()] string Text);
+		/// <summary>
+		/// Field is the changed field, or null when the whole record or dataset changed.
+		/// </summary>
+		public delegate void TDataChangeEvent(object Sender, TField Field);
+
+		public interface IDBScreen {
+			TDBScreenCursor GetCursor();
+			void SetCursor(TDBScreenCursor Cursor);
+		}
+
+		public interface IStreamPersist {
+			void LoadFromStream(TStream Stream);
+			void SaveToStream(TStream Stream);
+		}
+
 		[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto)]
 		internal struct EventInfoHolder {
 			public object Info;

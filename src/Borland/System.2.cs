@@ -11,7 +11,7 @@ namespace Borland {
 			csTransient
 		}
 		
-		public delegate void NotifyEvent(object Sender);
+		public delegate void TNotifyEvent(object Sender);
 		public delegate void ExceptionEvent(System.Exception E);
 		
 		/// <summary>

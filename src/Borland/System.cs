@@ -46,6 +46,24 @@ namespace Borland {
 		/// The text file record of the standard output.
 		/// </summary>
 		public class TextOutput : Text {
+			/// <summary>
+			/// Delphi's Output: the process's standard output.
+			/// </summary>
+			public static TextOutput Output = new TextOutput();
+			
+			/// <summary>
+			/// Write(S:Width): S is right-aligned in a field of Width characters; a shorter
+			/// Width leaves S as it is.
+			/// </summary>
+			public TextOutput WriteWideString(string S, int Width) {
+				System.Console.Out.Write((S ?? "").PadLeft(Width));
+				return this;
+			}
+			
+			public TextOutput WriteLn() {
+				System.Console.Out.WriteLine();
+				return this;
+			}
 		}
 		
 		/// <summary>

@@ -6,7 +6,7 @@ namespace HmTranslatorUtils
     [StructLayout(LayoutKind.Auto)]
     internal struct TTrxPattern
     {
-        public TPatternType Kind;
+        public TPatternType Typ;
         public string Context;
         public string Prefix;
         public string Prefix_Div;

@@ -82,6 +82,10 @@ internal class TTntCSVParser {
 		f.ReadingValue = false;
 	}
 
+	public void Free() {
+		Borland.Delphi.TObjectHelper.Free(this);
+	}
+
 	public void ParseCSVText(string RawText, char SeparatorChar) {
 		TCsvParseState f;
 		f.RawText = RawText;

@@ -121,7 +121,7 @@ public class TTntCSVTable : TTntVarArrayDataSet
         {
             parser.AutoTrim = AutoTrim;
             parser.AutoAdjustLineBreaks = AutoAdjustLineBreaks;
-            parser.set_OnCellDone(new TCSVCellDoneEvent(CellDone));
+            parser.OnCellDone = new TCSVCellDoneEvent(CellDone);
             if (DelimiterChar != '\0')
             {
                 parser.ParseCSVText(FRawText, DelimiterChar);
@@ -186,7 +186,7 @@ public class TTntCSVTable : TTntVarArrayDataSet
                 }
                 if (isBlank)
                 {
-                    if (Borland.Delphi.Units.System.CompareStrings(Borland.Vcl.Units.SysUtils.Trim(Borland.Vcl.VariantHelper.op_Implicit(record[col])), "") != 0)
+                    if (Borland.Delphi.Units.System.CompareStrings(Borland.Vcl.Units.SysUtils.Trim(Borland.Vcl.VariantHelper.ToString(record[col])), "") != 0)
                     {
                         isBlank = false;
                     }

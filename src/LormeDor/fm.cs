@@ -8,7 +8,7 @@ namespace LormeDor {
 	/// native code.
 	/// </summary>
 	[StructLayout(LayoutKind.Auto)]
-	internal struct fm {
+	internal struct CellInfo {
 		public Int32 Col;
 		public String  Cell;
 		public Int32 Row;

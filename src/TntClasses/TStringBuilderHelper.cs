@@ -2,7 +2,7 @@ using System.Text;
 
 namespace TntClasses {
 
-public static class TStringBuilderHelper {
+public sealed class TStringBuilderHelper {
 	/// <summary>
 	/// Empties the builder in place so the same instance can be reused for the next cell.
 	/// </summary>

@@ -16,14 +16,14 @@ namespace TntClasses
     /// constructor.
     /// </summary>
     [CLSCompliant(false), ComVisible(false)]
-    public class MetaTBufferedStreamReader : TStream.gw
+    public class MetaTBufferedStreamReader : TStream.MetaTStream
     {
       public static MetaTBufferedStreamReader Instance;
 
       public MetaTBufferedStreamReader()
       {
         FInstanceTypeHandle = typeof(TBufferedStreamReader).TypeHandle;
-        FClassParent = TStream.gw.aop;
+        FClassParent = TStream.MetaTStream.Instance;
       }
 
       /// <summary>

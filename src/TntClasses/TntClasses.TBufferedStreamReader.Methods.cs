@@ -64,7 +64,7 @@ namespace TntClasses
       {
         // Bytes left before the cached end of stream; this must fit in an int.
         long Available = checked(FStreamSize - FVirtualPosition);
-        if ((int)Available != Available) throw (Exception)Borland.Delphi.Units.System.bcv();
+        if ((int)Available != Available) throw (Exception)Borland.Delphi.Units.System.@__RaiseOverflowException();
         Result = (int)Available;
         if (Result > 0)
         {
@@ -73,7 +73,7 @@ namespace TntClasses
           // Cached bytes from the current position onward. With a cache at 2048, size 1024 and
           // position 2500, that is 572.
           long InBuffer = checked(FBufferStartPosition + FBufferSize - FVirtualPosition);
-          if ((int)InBuffer != InBuffer) throw (Exception)Borland.Delphi.Units.System.bcv();
+          if ((int)InBuffer != InBuffer) throw (Exception)Borland.Delphi.Units.System.@__RaiseOverflowException();
           int P = (int)InBuffer;
           // A position before the cache start or past its end means no cache hit.
           if (P < 0 || P > FBufferSize) P = 0;

@@ -22,7 +22,7 @@ namespace TntDB
 		
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[CLSCompliant(false)]
-		public class DateTimeFieldClassRef : Borland.Vcl.TDateTimeField.ld
+		public class DateTimeFieldClassRef : Borland.Vcl.TDateTimeField._Class
 		{
 			public static DateTimeFieldClassRef Instance;
 			/// <summary>
@@ -32,7 +32,7 @@ namespace TntDB
 			public DateTimeFieldClassRef()
 			{
 				FInstanceTypeHandle = typeof(TntDB.TTntDateTimeField).TypeHandle;
-				FClassParent = Borland.Vcl.TDateTimeField.ld.atg;
+				FClassParent = Borland.Vcl.TDateTimeField._Class.Create;
 			}
 			
 			static DateTimeFieldClassRef()
@@ -73,13 +73,13 @@ namespace TntDB
 		
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[CLSCompliant(false)]
-		public class DateFieldClassRef : Borland.Vcl.TDateField.lc
+		public class DateFieldClassRef : Borland.Vcl.TDateField._Class
 		{
 			public static DateFieldClassRef Instance;
 			public DateFieldClassRef()
 			{
 				FInstanceTypeHandle = typeof(TntDB.TTntDateField).TypeHandle;
-				FClassParent = Borland.Vcl.TDateField.lc.atf;
+				FClassParent = Borland.Vcl.TDateField._Class.Create;
 			}
 			
 			static DateFieldClassRef()
@@ -120,13 +120,13 @@ namespace TntDB
 		
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[CLSCompliant(false)]
-		public class TimeFieldClassRef : Borland.Vcl.TTimeField.le
+		public class TimeFieldClassRef : Borland.Vcl.TTimeField._Class
 		{
 			public static TimeFieldClassRef Instance;
 			public TimeFieldClassRef()
 			{
 				FInstanceTypeHandle = typeof(TntDB.TTntTimeField).TypeHandle;
-				FClassParent = Borland.Vcl.TTimeField.le.ath;
+				FClassParent = Borland.Vcl.TTimeField._Class.Create;
 			}
 			
 			static TimeFieldClassRef()
@@ -171,13 +171,13 @@ namespace TntDB
 		
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[CLSCompliant(false)]
-		public class WideStringFieldClassRef : Borland.Vcl.TWideStringField.li
+		public class WideStringFieldClassRef : Borland.Vcl.TWideStringField._Class
 		{
 			public static WideStringFieldClassRef Instance;
 			public WideStringFieldClassRef()
 			{
 				FInstanceTypeHandle = typeof(TntDB.TTntWideStringField).TypeHandle;
-				FClassParent = Borland.Vcl.TWideStringField.li.atl;
+				FClassParent = Borland.Vcl.TWideStringField._Class.Create;
 			}
 			
 			static WideStringFieldClassRef()

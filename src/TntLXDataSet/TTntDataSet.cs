@@ -361,24 +361,24 @@ namespace TntLXDataSet
       return (ushort) Result;
     }
 
-    [return: TAliasType(typeof (TField.je))]
-    protected internal override TField.je GetFieldClass(TFieldType FieldType)
+    [return: TAliasType(typeof (TField.TFieldClass))]
+    protected internal override TField.TFieldClass GetFieldClass(TFieldType FieldType)
     {
       // Swaps each standard or Tnt field class for the matching TntLX class; other types keep the
       // Tnt class.
-      TField.je Result = TntDB.Units.TntDB.GetTntFieldClass(base.GetFieldClass(FieldType));
-      if (object.Equals(Result, TTntWideStringField.uo.bco))
-        Result = TTntLXWideStringField.up.bcp;
-      else if (object.Equals(Result, TBooleanField.kz.atc))
-        Result = TTntLXBooleanField.uq.bcq;
-      else if (object.Equals(Result, TIntegerField.kx.ata))
-        Result = TTntLXIntegerField.ur.bcr;
-      else if (object.Equals(Result, TTntDateTimeField.uj.bcj))
-        Result = TTntLXDateTimeField.us.bcs;
-      else if (object.Equals(Result, TTntDateField.um.bcm))
-        Result = TTntLXDateField.ut.bct;
-      else if (object.Equals(Result, TTntTimeField.un.bcn))
-        Result = TTntLXTimeField.uu.bcu;
+      TField.TFieldClass Result = TntDB.Units.TntDB.GetTntFieldClass(base.GetFieldClass(FieldType));
+      if (object.Equals(Result, TTntWideStringField.WideStringFieldClassRef.Instance))
+        Result = TTntLXWideStringField.LXWideStringFieldClassRef.Instance4;
+      else if (object.Equals(Result, TBooleanField.BooleanFieldClass.BooleanFieldClassInstance))
+        Result = TTntLXBooleanField.LXBooleanFieldClassRef.Instance;
+      else if (object.Equals(Result, TIntegerField.IntegerFieldClass.IntegerFieldClassInstance))
+        Result = TTntLXIntegerField.LXIntegerFieldClassRef.Instance;
+      else if (object.Equals(Result, TTntDateTimeField.DateTimeFieldClassRef.Instance))
+        Result = TTntLXDateTimeField.LXDateTimeFieldClassRef.Instance;
+      else if (object.Equals(Result, TTntDateField.DateFieldClassRef.Instance))
+        Result = TTntLXDateField.LXDateFieldClassRef.Instance;
+      else if (object.Equals(Result, TTntTimeField.TimeFieldClassRef.Instance))
+        Result = TTntLXTimeField.LXTimeFieldClassRef.Instance;
       return Result;
     }
 
@@ -1237,23 +1237,23 @@ namespace TntLXDataSet
     }
 
     [System.Runtime.InteropServices.ComVisible(false), CLSCompliant(false)]
-    public class uf: TDataSet.jg
+    public class TntDataSetFactory: TDataSet.DataSetClass
     {
-      static public uf bcf;
+      static public TntDataSetFactory bcf;
 
-      public uf(): base()
+      public TntDataSetFactory(): base()
       {
         FInstanceTypeHandle = (typeof (TntLXDataSet.TTntDataSet)).TypeHandle;
-        FClassParent = TDataSet.jg.arj;
+        FClassParent = TDataSet.DataSetClass.Instance;
       }
 
-      static uf()
+      static TntDataSetFactory()
       {
-        bcf = new TntLXDataSet.TTntDataSet.uf();
+        bcf = new TntLXDataSet.TTntDataSet.TntDataSetFactory();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof (TntLXDataSet.TTntDataSet)).TypeHandle);
       }
 
-      public override object anv(System.ComponentModel.Component AOwner)
+      public override object CreateInstance(System.ComponentModel.Component AOwner)
       {
         return null;
       }

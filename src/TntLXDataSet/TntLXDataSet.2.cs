@@ -23,11 +23,11 @@ public class TTntLXIntegerField : Borland.Vcl.TIntegerField {
 	/// The buffer holds one reference-sized slot, so the size follows the process pointer width
 	/// rather than sizeof(int).
 	/// </summary>
-	protected override int GetDataSize() {
+	protected internal override int GetDataSize() {
 		return System.IntPtr.Size;
 	}
 
-	protected override bool GetValue(ref int Value) {
+	protected internal override bool GetValue(ref int Value) {
 		object V;
 		bool Result = GetData(out V, true);
 		if (Result)
@@ -39,17 +39,38 @@ public class TTntLXIntegerField : Borland.Vcl.TIntegerField {
 	/// A nonzero MinValue or MaxValue takes precedence over FMinRange and FMaxRange; out-of-range
 	/// values raise before SetData, so nothing is stored.
 	/// </summary>
-	protected override void SetAsInteger(int Value) {
+	protected internal override void SetAsInteger(int Value) {
 		if ((MinValue != 0) || (MaxValue != 0))
 			CheckRange(Value, MinValue, MaxValue);
 		else
 			CheckRange(Value, FMinRange, FMaxRange);
-		SetData(Value, true);
+		// Boxed so the variant overload is taken; an int would bind to SetData(IntPtr).
+		SetData((object)Value, true);
 	}
 
 	public TTntLXIntegerField(System.ComponentModel.Component AOwner) : base(AOwner) {
 		FMinRange = int.MinValue;
 		FMaxRange = int.MaxValue;
+	}
+
+	[System.Runtime.InteropServices.ComVisible(false)]
+	[System.CLSCompliant(false)]
+	public class LXIntegerFieldClassRef : Borland.Vcl.TIntegerField.IntegerFieldClass {
+		public static LXIntegerFieldClassRef Instance;
+
+		public LXIntegerFieldClassRef() {
+			FInstanceTypeHandle = typeof(TntLXDataSet.TTntLXIntegerField).TypeHandle;
+			FClassParent = Borland.Vcl.TIntegerField.IntegerFieldClass.IntegerFieldClassInstance;
+		}
+
+		static LXIntegerFieldClassRef() {
+			Instance = new TntLXDataSet.TTntLXIntegerField.LXIntegerFieldClassRef();
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TntLXDataSet.TTntLXIntegerField).TypeHandle);
+		}
+
+		public override object CreateInstance(Component AOwner) {
+			return new TntLXDataSet.TTntLXIntegerField(AOwner);
+		}
 	}
 }
 
@@ -63,14 +84,14 @@ public class TTntLXDateTimeField : TntDB.TTntDateTimeField {
 		return Result;
 	}
 
-	protected override int GetDataSize() {
+	protected internal override int GetDataSize() {
 		return System.IntPtr.Size;
 	}
 
 	/// <summary>
 	/// An unset field reads as the zero date/time value instead of raising.
 	/// </summary>
-	protected override TDateTime GetAsDateTime() {
+	protected internal override TDateTime GetAsDateTime() {
 		TDateTime Result = default(TDateTime);
 		if (!GetValue(ref Result))
 			Result = 0;
@@ -80,7 +101,7 @@ public class TTntLXDateTimeField : TntDB.TTntDateTimeField {
 	/// <summary>
 	/// An unset field yields a variant Null, unlike GetAsDateTime, which yields zero.
 	/// </summary>
-	protected override object GetAsVariant() {
+	protected internal override object GetAsVariant() {
 		TDateTime V = default(TDateTime);
 		if (GetValue(ref V))
 			return V;
@@ -88,7 +109,7 @@ public class TTntLXDateTimeField : TntDB.TTntDateTimeField {
 			return Borland.Vcl.Units.Variants.Null();
 	}
 
-	protected override void GetText(ref string Text, bool DisplayText) {
+	protected internal override void GetText(ref string Text, bool DisplayText) {
 		string Format = null;
 		TDateTime V = default(TDateTime);
 		if (GetValue(ref V)) {
@@ -115,7 +136,7 @@ public class TTntLXDateTimeField : TntDB.TTntDateTimeField {
 			Text = "";
 	}
 
-	protected override void SetAsDateTime(TDateTime Value) {
+	protected internal override void SetAsDateTime(TDateTime Value) {
 		SetData(Value, true);
 	}
 
@@ -123,7 +144,7 @@ public class TTntLXDateTimeField : TntDB.TTntDateTimeField {
 	/// An empty or null string goes to the base setter, which clears the field, instead of being
 	/// parsed.
 	/// </summary>
-	protected override void SetAsString(string Value) {
+	protected internal override void SetAsString(string Value) {
 		if (string.IsNullOrEmpty(Value))
 			base.SetAsString(Value);
 		else
@@ -132,11 +153,31 @@ public class TTntLXDateTimeField : TntDB.TTntDateTimeField {
 
 	public TTntLXDateTimeField(Component AOwner) : base(AOwner) {
 	}
+
+	[System.Runtime.InteropServices.ComVisible(false)]
+	[System.CLSCompliant(false)]
+	public class LXDateTimeFieldClassRef : TntDB.TTntDateTimeField.DateTimeFieldClassRef {
+		public static new LXDateTimeFieldClassRef Instance;
+
+		public LXDateTimeFieldClassRef() {
+			FInstanceTypeHandle = typeof(TntLXDataSet.TTntLXDateTimeField).TypeHandle;
+			FClassParent = TntDB.TTntDateTimeField.DateTimeFieldClassRef.Instance;
+		}
+
+		static LXDateTimeFieldClassRef() {
+			Instance = new TntLXDataSet.TTntLXDateTimeField.LXDateTimeFieldClassRef();
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TntLXDataSet.TTntLXDateTimeField).TypeHandle);
+		}
+
+		public override object CreateInstance(Component AOwner) {
+			return new TntLXDataSet.TTntLXDateTimeField(AOwner);
+		}
+	}
 }
 
 [TUnitName("TntLXDataSet")]
 public class TTntLXDateField : TTntLXDateTimeField {
-	protected override void SetAsString(string Value) {
+	protected internal override void SetAsString(string Value) {
 		if (string.IsNullOrEmpty(Value))
 			base.SetAsString(Value);
 		else
@@ -147,11 +188,31 @@ public class TTntLXDateField : TTntLXDateTimeField {
 		// The data type is fixed at construction so GetText picks the date-only format.
 		SetDataType(TFieldType.ftDate);
 	}
+
+	[System.Runtime.InteropServices.ComVisible(false)]
+	[System.CLSCompliant(false)]
+	public class LXDateFieldClassRef : TTntLXDateTimeField.LXDateTimeFieldClassRef {
+		public static new LXDateFieldClassRef Instance;
+
+		public LXDateFieldClassRef() {
+			FInstanceTypeHandle = typeof(TntLXDataSet.TTntLXDateField).TypeHandle;
+			FClassParent = TTntLXDateTimeField.LXDateTimeFieldClassRef.Instance;
+		}
+
+		static LXDateFieldClassRef() {
+			Instance = new TntLXDataSet.TTntLXDateField.LXDateFieldClassRef();
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TntLXDataSet.TTntLXDateField).TypeHandle);
+		}
+
+		public override object CreateInstance(Component AOwner) {
+			return new TntLXDataSet.TTntLXDateField(AOwner);
+		}
+	}
 }
 
 [TUnitName("TntLXDataSet")]
 public class TTntLXTimeField : TTntLXDateTimeField {
-	protected override void SetAsString(string Value) {
+	protected internal override void SetAsString(string Value) {
 		if (string.IsNullOrEmpty(Value))
 			base.SetAsString(Value);
 		else
@@ -161,6 +222,26 @@ public class TTntLXTimeField : TTntLXDateTimeField {
 	public TTntLXTimeField(Component AOwner) : base(AOwner) {
 		// The data type is fixed at construction so GetText picks the long time format.
 		SetDataType(TFieldType.ftTime);
+	}
+
+	[System.Runtime.InteropServices.ComVisible(false)]
+	[System.CLSCompliant(false)]
+	public class LXTimeFieldClassRef : TTntLXDateTimeField.LXDateTimeFieldClassRef {
+		public static new LXTimeFieldClassRef Instance;
+
+		public LXTimeFieldClassRef() {
+			FInstanceTypeHandle = typeof(TntLXDataSet.TTntLXTimeField).TypeHandle;
+			FClassParent = TTntLXDateTimeField.LXDateTimeFieldClassRef.Instance;
+		}
+
+		static LXTimeFieldClassRef() {
+			Instance = new TntLXDataSet.TTntLXTimeField.LXTimeFieldClassRef();
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TntLXDataSet.TTntLXTimeField).TypeHandle);
+		}
+
+		public override object CreateInstance(Component AOwner) {
+			return new TntLXDataSet.TTntLXTimeField(AOwner);
+		}
 	}
 }
 }

@@ -14,14 +14,14 @@ namespace TntLXDataSet
     /// Metaclass for TVarArrayList; Create builds an instance through the class reference.
     /// </summary>
     [ComVisible(false), CLSCompliant(false)]
-    public class MetaTVarArrayList : TList.gi
+    public class MetaTVarArrayList : TList.gl
     {
       public static MetaTVarArrayList Instance;
 
       public MetaTVarArrayList()
       {
         FInstanceTypeHandle = typeof(TVarArrayList).TypeHandle;
-        FClassParent = TList.gi.aob;
+        FClassParent = TList.gl.aos;
       }
 
       /// <summary>

@@ -73,7 +73,7 @@ namespace TntLXDataSet
 		protected internal override void SetVarValue([In] [Borland.Vcl.Variant] object Value)
 		{
 			// Variant writes go through SetAsString so they get the same truncation.
-			SetAsString(Borland.Vcl.VariantHelper.op_Implicit(Value));
+			SetAsString(Borland.Vcl.VariantHelper.ToString(Value));
 		}
 		
 		[System.Runtime.InteropServices.ComVisible(false)]
@@ -115,24 +115,24 @@ namespace TntLXDataSet
 	public class TTntLXBooleanField : Borland.Vcl.TBooleanField
 	{
 		protected internal override int GetDataSize() { return IntPtr.Size; }
-		protected internal override string GetAsString() { object val; GetData(out val, true); string result = global::Borland.Vcl.VariantHelper.op_Implicit(val); return result; }
+		protected internal override string GetAsString() { object val; GetData(out val, true); string result = global::Borland.Vcl.VariantHelper.ToString(val); return result; }
 		[return: Borland.Vcl.Variant]
 		protected internal override object GetAsVariant() { object value = default(object); GetData(out value, true); return value; }
 		/// <summary>
 		/// Reads and writes both go through the stored variant, converted by VariantHelper.
 		/// </summary>
-		protected internal override bool GetAsBoolean() { object val; GetData(out val, true); bool result = global::Borland.Vcl.VariantHelper.op_Implicit(val); return result; }
+		protected internal override bool GetAsBoolean() { object val; GetData(out val, true); bool result = global::Borland.Vcl.VariantHelper.ToBoolean(val); return result; }
 		protected internal override void SetAsBoolean(bool Value) { SetData(global::Borland.Vcl.VariantHelper.op_Implicit(Value), true); }
 		
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[CLSCompliant(false)]
-		public class LXBooleanFieldClassRef : Borland.Vcl.TBooleanField.kz
+		public class LXBooleanFieldClassRef : Borland.Vcl.TBooleanField.BooleanFieldClass
 		{
 			public static LXBooleanFieldClassRef Instance;
 			public LXBooleanFieldClassRef()
 			{
 				FInstanceTypeHandle = typeof(TntLXDataSet.TTntLXBooleanField).TypeHandle;
-				FClassParent = Borland.Vcl.TBooleanField.kz.atc;
+				FClassParent = Borland.Vcl.TBooleanField.BooleanFieldClass.BooleanFieldClassInstance;
 			}
 			
 			static LXBooleanFieldClassRef()

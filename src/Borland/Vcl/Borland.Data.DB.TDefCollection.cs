@@ -39,7 +39,7 @@ namespace Borland.Vcl {
                         && (this.DataSet != null))) {
                 // The suffix is Item.ID + 1, so ID 4 gives "5".
                 string S = System.Convert.ToString((Item.ID + 1));
-                Item.Name = ((this.DataSet.Name 
+                Item.Name = ((TComponentHelper.get_Name(this.DataSet) 
                             + Borland.Delphi.Units.System.CopyString(TCollectionItem.ClassName(((TNamedItem.NamedItemMetaclass)(Borland.Delphi.Units.System.GetMetaClassOf(Item)))), 2, 5)) 
                             + S);
             }
@@ -112,7 +112,7 @@ namespace Borland.Vcl {
         }
         
         [DebuggerNonUserCodeAttribute()]
-        public TDefCollection(TDataSet ADataSet, MarshalByRefObject AOwner, [Borland.Delphi.TAliasTypeAttribute(typeof(TCollectionItem.hs))] TCollectionItem.hs AClass) : 
+        public TDefCollection(TDataSet ADataSet, MarshalByRefObject AOwner, [Borland.Delphi.TAliasTypeAttribute(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory AClass) : 
                 base(AOwner, AClass) {
             this.FDataSet = ADataSet;
             // By default, item updates go to DoUpdate.
@@ -221,7 +221,7 @@ namespace Borland.Vcl {
             }
             
             [DebuggerNonUserCodeAttribute()]
-            public virtual object CreateInstance(TDataSet ADataSet, MarshalByRefObject AOwner, [Borland.Delphi.TAliasTypeAttribute(typeof(TCollectionItem.hs))] TCollectionItem.hs AClass) {
+            public virtual object CreateInstance(TDataSet ADataSet, MarshalByRefObject AOwner, [Borland.Delphi.TAliasTypeAttribute(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory AClass) {
                 return new TDefCollection(ADataSet, AOwner, AClass);
             }
         }

@@ -132,6 +132,30 @@ namespace Borland.Vcl {
             }
         }
         
+        /// <summary>
+        /// AOwner is either the data set (top-level definitions) or a TFieldDef (its child
+        /// definitions, which belong to the parent definition's data set).
+        /// </summary>
+        [DebuggerNonUserCodeAttribute()]
+        public TFieldDefs(MarshalByRefObject AOwner) : 
+                base(FieldDefsDataSet(AOwner), AOwner, TFieldDef.jo.arr) {
+            this.FParentDef = AOwner as TFieldDef;
+            if ((this.FParentDef != null)) {
+                this.Updated = true;
+                this.set_OnUpdate(new TNotifyEvent(this.ChildDefUpdate));
+            }
+            else {
+                this.set_OnUpdate(new TNotifyEvent(this.FieldDefUpdate));
+            }
+        }
+        
+        private static TDataSet FieldDefsDataSet(MarshalByRefObject AOwner) {
+            if ((AOwner is TFieldDef)) {
+                return ((TFieldDefs)(((TFieldDef)(AOwner)).Collection)).DataSet;
+            }
+            return ((TDataSet)(AOwner));
+        }
+        
         [BrowsableAttribute(false)]
         public bool HiddenFields {
             [DebuggerNonUserCodeAttribute()]

@@ -34,7 +34,7 @@ namespace Borland.Vcl {
                 object[] args = new object[2];
                 args[0] = Value;
                 // The error message carries the rejected name and the collection's class name.
-                args[1] = TCollection.ClassName(((TCollection.hr)(Borland.Delphi.Units.System.GetMetaClassOf(this.Collection))));
+                args[1] = TCollection.ClassName(((TCollection.MetaTCollection)(Borland.Delphi.Units.System.GetMetaClassOf(this.Collection))));
                 Borland.Vcl.Units.Db.DatabaseErrorFmt(message, args, null);
             }
             // FName is stored before the base display-name setter runs.
@@ -66,14 +66,14 @@ namespace Borland.Vcl {
         
         [ComVisibleAttribute(false)]
         [CLSCompliant(false)]
-        public class NamedItemMetaclass : TCollectionItem.hs {
+        public class NamedItemMetaclass : TCollectionItem.ItemFactory {
             
             public static TNamedItem.NamedItemMetaclass Prototype;
             
             [DebuggerNonUserCodeAttribute()]
             public NamedItemMetaclass() {
                 this.FInstanceTypeHandle = typeof(TNamedItem).TypeHandle;
-                this.FClassParent = TCollectionItem.hs.apy;
+                this.FClassParent = TCollectionItem.ItemFactory.Instance;
             }
             
             [DebuggerNonUserCodeAttribute()]
@@ -83,7 +83,7 @@ namespace Borland.Vcl {
             }
             
             [DebuggerNonUserCodeAttribute()]
-            public override object anv(TCollection Collection) {
+            public override object Create(TCollection Collection) {
                 return new TNamedItem(Collection);
             }
         }

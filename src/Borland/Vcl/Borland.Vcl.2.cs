@@ -199,14 +199,19 @@ namespace Borland.Vcl
         public long MaxValue { get => FMaxValue; set => FMaxValue = value; }
         [Browsable(true), DefaultValue(0L)]
         public long MinValue { get => FMinValue; set => FMinValue = value; }
+        public TLargeintField(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+            SetDataType(TFieldType.ftLargeint);
+            ValidChars = Borland.Vcl.Units.Db.CharSet("+-0123456789");
+        }
         static TLargeintField() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
         [CLSCompliant(false), ComVisible(false)]
-        public class TLargeintFieldClass : TNumericField.TNumericFieldClass
+        public class TLargeintFieldClass : TNumericField.TNumericFieldMeta
         {
             public TLargeintFieldClass()
             {
                 FInstanceTypeHandle = typeof(TLargeintField).TypeHandle;
-                FClassParent = TNumericField.TNumericFieldClass.InstanceRef;
+                FClassParent = TNumericField.TNumericFieldMeta.Instance;
             }
             static TLargeintFieldClass()
             {
@@ -214,7 +219,204 @@ namespace Borland.Vcl
                 RuntimeHelpers.RunClassConstructor(typeof(TLargeintField).TypeHandle);
             }
             public new static TLargeintField.TLargeintFieldClass InstanceRef;
-            public override object NewInstance(System.ComponentModel.Component AOwner) => new TLargeintField(AOwner);
+            public override object CreateInstance(System.ComponentModel.Component AOwner) => new TLargeintField(AOwner);
+        }
+    }
+}
+
+namespace Borland.Vcl
+{
+    /// <summary>
+    /// A field made of child fields (ADT, array, nested dataset, reference). The children live in
+    /// FOwnedFields; FFields is the list in use, which a nested dataset field may point at its
+    /// dataset's Fields instead.
+    /// </summary>
+    [TUnitName("Borland.Vcl.Db")]
+    public class TObjectField : TField
+    {
+        internal new TFields FFields;
+        internal TFields FOwnedFields;
+        internal string FObjectType;
+        internal bool FUnNamed;
+        /// <summary>
+        /// Cached count of all nested child fields; 0 means not counted yet (see TADTField).
+        /// </summary>
+        internal int FTotalSize;
+
+        public TObjectField(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+            FOwnedFields = new TFields(null);
+            FFields = FOwnedFields;
+        }
+
+        /// <summary>
+        /// The owned child fields go with this field.
+        /// </summary>
+        public override void Dispose()
+        {
+            if (!Disposed_)
+            {
+                base.Dispose();
+                if (FOwnedFields != null)
+                {
+                    FOwnedFields.Dispose();
+                    FOwnedFields = null;
+                }
+            }
+        }
+
+        protected internal virtual TFields GetFields() => FFields;
+
+        protected internal int GetFieldCount() => GetFields().Count;
+
+        [return: Variant]
+        protected internal virtual object GetFieldValue(int Index) => GetFields()[Index].Value;
+
+        protected internal virtual void SetFieldValue(int Index, [In, Variant] object Value) => GetFields()[Index].Value = Value;
+
+        internal void SetUnNamed(bool Value) => FUnNamed = Value;
+
+        internal void ReadUnNamed(TReader Reader) => SetUnNamed(Reader.ReadBoolean());
+
+        internal void WriteUnNamed(TWriter Writer) => Writer.WriteBoolean(UnNamed);
+
+        /// <summary>
+        /// UnNamed is streamed when it differs from the ancestor's, or, with no ancestor, when set.
+        /// </summary>
+        protected internal override void DefineProperties(TFiler Filer)
+        {
+            base.DefineProperties(Filer);
+            bool Stored;
+            if (Filer.Ancestor != null)
+                Stored = UnNamed != ((TObjectField)Filer.Ancestor).UnNamed;
+            else
+                Stored = UnNamed;
+            Filer.DefineProperty("UnNamed", new TReaderProc(ReadUnNamed), new TWriterProc(WriteUnNamed), Stored);
+        }
+
+        /// <summary>
+        /// The child list knows the data set, for its name checks and error messages.
+        /// </summary>
+        protected internal override void SetDataSet(TDataSet ADataSet)
+        {
+            FOwnedFields.FDataSet = ADataSet;
+            base.SetDataSet(ADataSet);
+        }
+
+        protected internal override void SetParentField(TObjectField AField)
+        {
+            base.SetParentField(AField);
+            FOwnedFields.FDataSet = DataSet;
+        }
+
+        /// <summary>
+        /// Children are always of the same kind as their object field.
+        /// </summary>
+        protected internal override void SetFieldKind(TFieldKind Value)
+        {
+            base.SetFieldKind(Value);
+            for (int I = 0; I < FOwnedFields.Count; I++)
+                FOwnedFields[I].FieldKind = Value;
+        }
+
+        protected internal override void GetChildren(TGetChildProc Proc, System.ComponentModel.Component Root)
+        {
+            for (int I = 0; I < FOwnedFields.Count; I++)
+            {
+                TField Field = FOwnedFields[I];
+                if (object.Equals(TComponentHelper.get_Owner(Field), Root))
+                    Proc(Field);
+            }
+        }
+
+        protected internal override void SetChildOrder(System.ComponentModel.Component Child, int Order)
+        {
+            TField F = (TField)Child;
+            if (FFields.IndexOf(F) >= 0)
+                F.set_Index(Order);
+        }
+
+        /// <summary>
+        /// The value is an array holding each child's value, or null when the field is null.
+        /// </summary>
+        [return: Variant]
+        protected internal override object GetAsVariant()
+        {
+            if (IsNull)
+                return null;
+            object[] Result = new object[GetFieldCount()];
+            for (int I = 0; I < Result.Length; I++)
+                Result[I] = GetFieldValue(I);
+            return Result;
+        }
+
+        /// <summary>
+        /// Value must be an array with one element per child field.
+        /// </summary>
+        protected internal override void SetVarValue([In, Variant] object Value)
+        {
+            object[] Values = (object[])Value;
+            for (int I = 0; I < GetFieldCount(); I++)
+                SetFieldValue(I, Values[I]);
+        }
+
+        /// <summary>
+        /// With its own children, the text lists their texts in parentheses, e.g. "(1, abc)";
+        /// otherwise it is the class description.
+        /// </summary>
+        protected internal override string GetAsString()
+        {
+            if (object.Equals(FFields, FOwnedFields) && FFields.Count > 0)
+            {
+                string Result = "";
+                for (int I = 0; I < FFields.Count; I++)
+                {
+                    if (I > 0)
+                        Result = Result + Borland.Vcl.Units.SysUtils.ListSeparator + " ";
+                    Result = Result + FFields[I].AsString;
+                }
+                return "(" + Result + ")";
+            }
+            return base.GetAsString();
+        }
+
+        [Browsable(false)]
+        public int FieldCount => GetFieldCount();
+
+        [Browsable(false)]
+        public TFields Fields => GetFields();
+
+        public object this[int Index] { [return: Variant] get => GetFieldValue(Index); [param: In, Variant] set => SetFieldValue(Index, value); }
+
+        [Browsable(false)]
+        public bool UnNamed => FUnNamed;
+
+        [Browsable(true)]
+        public string ObjectType { get => FObjectType; set => FObjectType = value; }
+
+        static TObjectField() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
+
+        [CLSCompliant(false), ComVisible(false)]
+        public class TObjectFieldClass : TField.TFieldClass
+        {
+            public static TObjectField.TObjectFieldClass Instance;
+            public TObjectFieldClass()
+            {
+                FInstanceTypeHandle = typeof(TObjectField).TypeHandle;
+                FClassParent = TField.TFieldClass.ClassRef;
+            }
+            static TObjectFieldClass()
+            {
+                Instance = new TObjectField.TObjectFieldClass();
+                RuntimeHelpers.RunClassConstructor(typeof(TObjectField).TypeHandle);
+            }
+            /// <summary>
+            /// The size of an object field is its child count, so any size is accepted.
+            /// </summary>
+            protected internal override void CheckTypeSize(int Value)
+            {
+            }
+            public override object CreateInstance(System.ComponentModel.Component AOwner) => new TObjectField(AOwner);
         }
     }
 }
@@ -237,7 +439,7 @@ namespace Borland.Vcl
         }
         public TADTField(System.ComponentModel.Component AOwner) : base(AOwner)
         {
-            FFields.OnChange = new TNotifyEvent(FieldsChanged);
+            FFields.set_OnChange(new TNotifyEvent(FieldsChanged));
             SetDataType(TFieldType.ftADT);
         }
         static TADTField() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
@@ -270,7 +472,7 @@ namespace Borland.Vcl
             public TADTFieldClass()
             {
                 FInstanceTypeHandle = typeof(TADTField).TypeHandle;
-                FClassParent = TObjectField.TObjectFieldClass.InstanceRef;
+                FClassParent = TObjectField.TObjectFieldClass.Instance;
             }
             static TADTFieldClass()
             {
@@ -278,7 +480,7 @@ namespace Borland.Vcl
                 RuntimeHelpers.RunClassConstructor(typeof(TADTField).TypeHandle);
             }
             public new static TADTField.TADTFieldClass InstanceRef;
-            public override object NewInstance(System.ComponentModel.Component AOwner) => new TADTField(AOwner);
+            public override object CreateInstance(System.ComponentModel.Component AOwner) => new TADTField(AOwner);
         }
     }
 }
@@ -317,7 +519,7 @@ namespace Borland.Vcl
             public TArrayFieldClass()
             {
                 FInstanceTypeHandle = typeof(TArrayField).TypeHandle;
-                FClassParent = TObjectField.TObjectFieldClass.InstanceRef;
+                FClassParent = TObjectField.TObjectFieldClass.Instance;
             }
             static TArrayFieldClass()
             {
@@ -325,7 +527,7 @@ namespace Borland.Vcl
                 RuntimeHelpers.RunClassConstructor(typeof(TArrayField).TypeHandle);
             }
             public new static TArrayField.TArrayFieldClass InstanceRef;
-            public override object NewInstance(System.ComponentModel.Component AOwner) => new TArrayField(AOwner);
+            public override object CreateInstance(System.ComponentModel.Component AOwner) => new TArrayField(AOwner);
         }
     }
 }
@@ -348,7 +550,7 @@ namespace Borland.Vcl
         protected internal override int GetDataSize() => FSize + 2;
         protected internal override void SetVarValue([In, Variant] object Value)
         {
-            if (typeof(object).Equals(typeof(byte[]))) this.SetAsByteArray(Value as byte[]);
+            if (Value is byte[]) this.SetAsByteArray(Value as byte[]);
             else
             {
                 string l = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidVarByteArray");
@@ -375,7 +577,7 @@ namespace Borland.Vcl
             public TReferenceFieldClass()
             {
                 FInstanceTypeHandle = typeof(TReferenceField).TypeHandle;
-                FClassParent = TDataSetField.TDataSetFieldClass.InstanceRef;
+                FClassParent = TDataSetField.TDataSetFieldClass.Instance;
             }
             static TReferenceFieldClass()
             {
@@ -383,7 +585,7 @@ namespace Borland.Vcl
                 RuntimeHelpers.RunClassConstructor(typeof(TReferenceField).TypeHandle);
             }
             public new static TReferenceField.TReferenceFieldClass InstanceRef;
-            public override object NewInstance(System.ComponentModel.Component AOwner) => new TReferenceField(AOwner);
+            public override object CreateInstance(System.ComponentModel.Component AOwner) => new TReferenceField(AOwner);
         }
     }
 }
@@ -419,12 +621,12 @@ namespace Borland.Vcl
         public Guid AsGuid { get => GetAsGuid(); [param: In] set => SetAsGuid(value); }
         static TGuidField() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
         [CLSCompliant(false), ComVisible(false)]
-        public class TGuidFieldClass : TStringField.TStringFieldClass
+        public class TGuidFieldClass : TStringField.jt
         {
             public TGuidFieldClass()
             {
                 FInstanceTypeHandle = typeof(TGuidField).TypeHandle;
-                FClassParent = TStringField.TStringFieldClass.InstanceRef;
+                FClassParent = TStringField.jt.arw;
             }
             static TGuidFieldClass()
             {
@@ -437,7 +639,7 @@ namespace Borland.Vcl
                 // A GUID field accepts only size 38. Any other size raises a database error.
                 if (Value != 38) Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
             }
-            public override object NewInstance(System.ComponentModel.Component AOwner) => new TGuidField(AOwner);
+            public override object CreateInstance(System.ComponentModel.Component AOwner) => new TGuidField(AOwner);
         }
     }
 }
@@ -614,7 +816,7 @@ namespace Borland.Vcl
             public TSQLTimeStampFieldClass()
             {
                 FInstanceTypeHandle = typeof(TSQLTimeStampField).TypeHandle;
-                FClassParent = TField.TFieldClass.InstanceRef;
+                FClassParent = TField.TFieldClass.ClassRef;
             }
             static TSQLTimeStampFieldClass()
             {
@@ -622,7 +824,7 @@ namespace Borland.Vcl
                 RuntimeHelpers.RunClassConstructor(typeof(TSQLTimeStampField).TypeHandle);
             }
             public new static TSQLTimeStampField.TSQLTimeStampFieldClass InstanceRef;
-            public override object NewInstance(System.ComponentModel.Component AOwner) => new TSQLTimeStampField(AOwner);
+            public override object CreateInstance(System.ComponentModel.Component AOwner) => new TSQLTimeStampField(AOwner);
         }
     }
 }
@@ -703,12 +905,12 @@ namespace Borland.Vcl
         }
         static TWideMemoField() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
         [CLSCompliant(false), ComVisible(false)]
-        public class TWideMemoFieldClass : TBlobField.TBlobFieldClass
+        public class TWideMemoFieldClass : TBlobField.BlobFieldClass
         {
             public TWideMemoFieldClass()
             {
                 FInstanceTypeHandle = typeof(TWideMemoField).TypeHandle;
-                FClassParent = TBlobField.TBlobFieldClass.InstanceRef;
+                FClassParent = TBlobField.BlobFieldClass.BlobFieldClassInstance;
             }
             static TWideMemoFieldClass()
             {
@@ -716,7 +918,7 @@ namespace Borland.Vcl
                 RuntimeHelpers.RunClassConstructor(typeof(TWideMemoField).TypeHandle);
             }
             public new static TWideMemoField.TWideMemoFieldClass InstanceRef;
-            public override object NewInstance(System.ComponentModel.Component AOwner) => new TWideMemoField(AOwner);
+            public override object CreateInstance(System.ComponentModel.Component AOwner) => new TWideMemoField(AOwner);
         }
     }
 }

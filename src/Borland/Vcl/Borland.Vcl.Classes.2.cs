@@ -14,7 +14,7 @@ namespace Borland.Vcl
 	[TUnitName("Borland.Vcl.Classes")]
 	[ToolboxItem(false)]
 	[RootDesignerSerializer("","",false)]
-	public class TDataModule : Component, IDisposable, n, z
+	public class TDataModule : Component, IDisposable, IComponentHost, IPersistentNamed
 	{
 		internal TPoint FDesignSize;
 		
@@ -197,7 +197,7 @@ namespace Borland.Vcl
 			return Result;
 		}
 		
-		void z.DefineProperties(TFiler Filer)
+		void IPersistentNamed.DefineProperties(TFiler Filer)
 		{
 			DefineProperties(Filer);
 		}
@@ -322,7 +322,7 @@ namespace Borland.Vcl
 					Form = TComponentHelper.get_Components(this, I);
 					// The cast assumes every owned component resolves to n through bdm. If one
 					// does not, the as yields null and HasParent throws.
-					if (!(Borland.Delphi.Units.System.GetClassHelper(Form, typeof(TComponentHelper)) as n).HasParent())
+					if (!(Borland.Delphi.Units.System.GetClassHelper(Form, typeof(TComponentHelper)) as IComponentHost).HasParent())
 					{
 						Proc(Form);
 					}
@@ -441,7 +441,7 @@ namespace Borland.Vcl
 			TComponentHelper.SetName(this, NewName);
 		}
 
-		void n.SetName(string NewName)
+		void IComponentHost.SetName(string NewName)
 		{
 			SetName(NewName);
 		}
@@ -494,7 +494,7 @@ namespace Borland.Vcl
 			return TComponentHelper.GetChildOwner(this);
 		}
 		
-		Component n.GetChildOwner()
+		Component IComponentHost.GetChildOwner()
 		{
 			return this.GetChildOwner();
 		}
@@ -504,7 +504,7 @@ namespace Borland.Vcl
 			return TComponentHelper.GetChildParent(this);
 		}
 		
-		Component n.GetChildParent()
+		Component IComponentHost.GetChildParent()
 		{
 			return this.GetChildParent();
 		}
@@ -514,7 +514,7 @@ namespace Borland.Vcl
 			return TComponentHelper.GetOwner(this);
 		}
 		
-		MarshalByRefObject z.GetOwner()
+		MarshalByRefObject IPersistentNamed.GetOwner()
 		{
 			return this.GetOwner();
 		}
@@ -534,7 +534,7 @@ namespace Borland.Vcl
 			TComponentHelper.Loaded(this);
 		}
 		
-		void n.Loaded()
+		void IComponentHost.Loaded()
 		{
 			this.Loaded();
 		}
@@ -544,7 +544,7 @@ namespace Borland.Vcl
 			TComponentHelper.Notification(this, AComponent, Operation);
 		}
 		
-		void n.Notification(Component AComponent, TOperation Operation)
+		void IComponentHost.Notification(Component AComponent, TOperation Operation)
 		{
 			this.Notification(AComponent, Operation);
 		}
@@ -554,7 +554,7 @@ namespace Borland.Vcl
 			TComponentHelper.PaletteCreated(this);
 		}
 		
-		void n.PaletteCreated()
+		void IComponentHost.PaletteCreated()
 		{
 			this.PaletteCreated();
 		}
@@ -564,7 +564,7 @@ namespace Borland.Vcl
 			TComponentHelper.ReadState(this, Reader);
 		}
 		
-		void n.ReadState(TReader Reader)
+		void IComponentHost.ReadState(TReader Reader)
 		{
 			this.ReadState(Reader);
 		}
@@ -594,7 +594,7 @@ namespace Borland.Vcl
 			TComponentHelper.SetChildOrder(this, Child, Order);
 		}
 		
-		void n.SetChildOrder(Component Child, int Order)
+		void IComponentHost.SetChildOrder(Component Child, int Order)
 		{
 			this.SetChildOrder(Child, Order);
 		}
@@ -604,7 +604,7 @@ namespace Borland.Vcl
 			TComponentHelper.Updating(this);
 		}
 		
-		void n.Updating()
+		void IComponentHost.Updating()
 		{
 			this.Updating();
 		}
@@ -614,7 +614,7 @@ namespace Borland.Vcl
 			TComponentHelper.Updated(this);
 		}
 		
-		void n.Updated()
+		void IComponentHost.Updated()
 		{
 			this.Updated();
 		}
@@ -624,7 +624,7 @@ namespace Borland.Vcl
 			TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
 		}
 		
-		void n.ValidateRename(Component AComponent, string CurName, string NewName)
+		void IComponentHost.ValidateRename(Component AComponent, string CurName, string NewName)
 		{
 			this.ValidateRename(AComponent, CurName, NewName);
 		}
@@ -634,7 +634,7 @@ namespace Borland.Vcl
 			TComponentHelper.ValidateContainer(this, AComponent);
 		}
 		
-		void n.ValidateContainer(Component AComponent)
+		void IComponentHost.ValidateContainer(Component AComponent)
 		{
 			this.ValidateContainer(AComponent);
 		}
@@ -644,7 +644,7 @@ namespace Borland.Vcl
 			TComponentHelper.ValidateInsert(this, AComponent);
 		}
 		
-		void n.ValidateInsert(Component AComponent)
+		void IComponentHost.ValidateInsert(Component AComponent)
 		{
 			this.ValidateInsert(AComponent);
 		}
@@ -654,7 +654,7 @@ namespace Borland.Vcl
 			TComponentHelper.WriteState(this, Writer);
 		}
 		
-		void n.WriteState(TWriter Writer)
+		void IComponentHost.WriteState(TWriter Writer)
 		{
 			this.WriteState(Writer);
 		}
@@ -759,7 +759,7 @@ namespace Borland.Vcl
 			TPersistentHelper.AssignTo(this, Dest);
 		}
 		
-		void z.AssignTo(MarshalByRefObject Dest)
+		void IPersistentNamed.AssignTo(MarshalByRefObject Dest)
 		{
 			this.AssignTo(Dest);
 		}

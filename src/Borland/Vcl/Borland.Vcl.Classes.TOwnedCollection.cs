@@ -21,7 +21,7 @@ namespace Borland.Vcl {
         }
         
         [DebuggerNonUserCodeAttribute()]
-        public TOwnedCollection(MarshalByRefObject AOwner, [Borland.Delphi.TAliasTypeAttribute(typeof(TCollectionItem.hs))] TCollectionItem.hs ItemClass) : 
+        public TOwnedCollection(MarshalByRefObject AOwner, [Borland.Delphi.TAliasTypeAttribute(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory ItemClass) : 
                 base(ItemClass) {
             // The owner is stored as given and never changed afterwards.
             this.FOwner = AOwner;
@@ -35,7 +35,7 @@ namespace Borland.Vcl {
         
         [CLSCompliant(false)]
         [ComVisibleAttribute(false)]
-        public class OwnedCollectionMetaclass : TCollection.hr {
+        public class OwnedCollectionMetaclass : TCollection.MetaTCollection {
             
             public static TOwnedCollection.OwnedCollectionMetaclass Prototype;
             
@@ -44,7 +44,7 @@ namespace Borland.Vcl {
                 this.FInstanceTypeHandle = typeof(TOwnedCollection).TypeHandle;
                 // Links this metaclass to its parent's, so ClassParent-style queries follow the
                 // collection hierarchy.
-                this.FClassParent = TCollection.hr.apx;
+                this.FClassParent = TCollection.MetaTCollection.Instance;
             }
             
             [DebuggerNonUserCodeAttribute()]
@@ -54,7 +54,7 @@ namespace Borland.Vcl {
             }
             
             [DebuggerNonUserCodeAttribute()]
-            public virtual object CreateInstance(MarshalByRefObject AOwner, [Borland.Delphi.TAliasTypeAttribute(typeof(TCollectionItem.hs))] TCollectionItem.hs ItemClass) {
+            public virtual object CreateInstance(MarshalByRefObject AOwner, [Borland.Delphi.TAliasTypeAttribute(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory ItemClass) {
                 return new TOwnedCollection(AOwner, ItemClass);
             }
         }

@@ -15,13 +15,13 @@ namespace Borland.Vcl
     public class TCheckConstraints : TCollection
     {
         [ComVisible(false), CLSCompliant(false)]
-        public class TCheckConstraintsClass : TCollection.TCollectionClass
+        public class TCheckConstraintsClass : TCollection.MetaTCollection
         {
             public static TCheckConstraints.TCheckConstraintsClass Instance = new TCheckConstraints.TCheckConstraintsClass();
             public TCheckConstraintsClass()
             {
                 this.FInstanceTypeHandle = typeof(TCheckConstraints).TypeHandle;
-                this.FClassParent = TCollection.TCollectionClass.Instance;
+                this.FClassParent = TCollection.MetaTCollection.Instance;
             }
 
             public virtual object CreateInstance(System.MarshalByRefObject Owner)
@@ -59,7 +59,7 @@ namespace Borland.Vcl
         /// <summary>
         /// Every item that Add creates is made through TCheckConstraint's metaclass.
         /// </summary>
-        public TCheckConstraints(MarshalByRefObject Owner) : base(TCheckConstraint.TCheckConstraintClass.Instance)
+        public TCheckConstraints(MarshalByRefObject Owner) : base(TCheckConstraint.MetaTCheckConstraint.Instance)
         {
             FOwner = Owner;
         }

@@ -13,10 +13,10 @@ namespace Borland.Vcl
     /// every registered link and raises its own change events.
     /// </summary>
     [Borland.Delphi.TUnitName("Borland.Vcl.Db"), System.ComponentModel.Design.Serialization.RootDesignerSerializer("", "", false)]
-    public class TDataSource : System.ComponentModel.Component, System.IDisposable, IComponentOverrides, IPersistentOverrides
+    public class TDataSource : System.ComponentModel.Component, System.IDisposable, IComponentHost, IPersistentNamed
     {
         [ComVisible(false), CLSCompliant(false)]
-        public class TDataSourceClass : Borland.Delphi.MetaClass
+        public class TDataSourceClass : Borland.Delphi.ClassReference
         {
             /// <summary>
             /// Shared metaclass object; construction runs the static constructor below, which
@@ -477,7 +477,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.SetName(this, NewName);
         }
-        void IComponentOverrides.SetName(string NewName)
+        void IComponentHost.SetName(string NewName)
         {
             this.SetName(NewName);
         }
@@ -524,7 +524,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.DefineProperties(this, Filer);
         }
-        void IPersistentOverrides.DefineProperties(TFiler Filer)
+        void IPersistentNamed.DefineProperties(TFiler Filer)
         {
             this.DefineProperties(Filer);
         }
@@ -532,7 +532,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.GetChildren(this, Proc, Root);
         }
-        void IComponentOverrides.GetChildren(TGetChildProc Proc, System.ComponentModel.Component Root)
+        void IComponentHost.GetChildren(TGetChildProc Proc, System.ComponentModel.Component Root)
         {
             this.GetChildren(Proc, Root);
         }
@@ -540,7 +540,7 @@ namespace Borland.Vcl
         {
             return TComponentHelper.GetChildOwner(this);
         }
-        System.ComponentModel.Component IComponentOverrides.GetChildOwner()
+        System.ComponentModel.Component IComponentHost.GetChildOwner()
         {
             return this.GetChildOwner();
         }
@@ -548,7 +548,7 @@ namespace Borland.Vcl
         {
             return TComponentHelper.GetChildParent(this);
         }
-        System.ComponentModel.Component IComponentOverrides.GetChildParent()
+        System.ComponentModel.Component IComponentHost.GetChildParent()
         {
             return this.GetChildParent();
         }
@@ -556,7 +556,7 @@ namespace Borland.Vcl
         {
             return TComponentHelper.GetOwner(this);
         }
-        MarshalByRefObject IPersistentOverrides.GetOwner()
+        MarshalByRefObject IPersistentNamed.GetOwner()
         {
             return this.GetOwner();
         }
@@ -572,7 +572,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.Loaded(this);
         }
-        void IComponentOverrides.Loaded()
+        void IComponentHost.Loaded()
         {
             this.Loaded();
         }
@@ -580,7 +580,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.Notification(this, AComponent, Operation);
         }
-        void IComponentOverrides.Notification(System.ComponentModel.Component AComponent, TOperation Operation)
+        void IComponentHost.Notification(System.ComponentModel.Component AComponent, TOperation Operation)
         {
             this.Notification(AComponent, Operation);
         }
@@ -588,7 +588,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.PaletteCreated(this);
         }
-        void IComponentOverrides.PaletteCreated()
+        void IComponentHost.PaletteCreated()
         {
             this.PaletteCreated();
         }
@@ -596,7 +596,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.ReadState(this, Reader);
         }
-        void IComponentOverrides.ReadState(TReader Reader)
+        void IComponentHost.ReadState(TReader Reader)
         {
             this.ReadState(Reader);
         }
@@ -620,7 +620,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.SetChildOrder(this, Child, Order);
         }
-        void IComponentOverrides.SetChildOrder(System.ComponentModel.Component Child, int Order)
+        void IComponentHost.SetChildOrder(System.ComponentModel.Component Child, int Order)
         {
             this.SetChildOrder(Child, Order);
         }
@@ -628,7 +628,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.Updating(this);
         }
-        void IComponentOverrides.Updating()
+        void IComponentHost.Updating()
         {
             this.Updating();
         }
@@ -636,7 +636,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.Updated(this);
         }
-        void IComponentOverrides.Updated()
+        void IComponentHost.Updated()
         {
             this.Updated();
         }
@@ -644,7 +644,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
         }
-        void IComponentOverrides.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName)
+        void IComponentHost.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName)
         {
             this.ValidateRename(AComponent, CurName, NewName);
         }
@@ -652,7 +652,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.ValidateContainer(this, AComponent);
         }
-        void IComponentOverrides.ValidateContainer(System.ComponentModel.Component AComponent)
+        void IComponentHost.ValidateContainer(System.ComponentModel.Component AComponent)
         {
             this.ValidateContainer(AComponent);
         }
@@ -660,7 +660,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.ValidateInsert(this, AComponent);
         }
-        void IComponentOverrides.ValidateInsert(System.ComponentModel.Component AComponent)
+        void IComponentHost.ValidateInsert(System.ComponentModel.Component AComponent)
         {
             this.ValidateInsert(AComponent);
         }
@@ -668,7 +668,7 @@ namespace Borland.Vcl
         {
             TComponentHelper.WriteState(this, Writer);
         }
-        void IComponentOverrides.WriteState(TWriter Writer)
+        void IComponentHost.WriteState(TWriter Writer)
         {
             this.WriteState(Writer);
         }
@@ -752,7 +752,7 @@ namespace Borland.Vcl
         {
             TPersistentHelper.AssignTo(this, Dest);
         }
-        void IPersistentOverrides.AssignTo(System.MarshalByRefObject Dest)
+        void IPersistentNamed.AssignTo(System.MarshalByRefObject Dest)
         {
             this.AssignTo(Dest);
         }
@@ -768,8 +768,8 @@ namespace Borland.Vcl
         {
             Borland.Delphi.TObjectHelper.Free(this);
         }
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.MetaClass))]
-        public Borland.Delphi.MetaClass ClassType()
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+        public Borland.Delphi.ClassReference ClassType()
         {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
@@ -784,8 +784,8 @@ namespace Borland.Vcl
             return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
         }
         [Borland.Delphi.TMethodAttribute(4u)]
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.MetaClass))]
-        public static Borland.Delphi.MetaClass ClassParent(TDataSource.TDataSourceClass Self)
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+        public static Borland.Delphi.ClassReference ClassParent(TDataSource.TDataSourceClass Self)
         {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
@@ -795,7 +795,7 @@ namespace Borland.Vcl
             return Borland.Delphi.TObjectHelper.ClassInfo(Self);
         }
         [Borland.Delphi.TMethodAttribute(4u)]
-        public static bool InheritsFrom(TDataSource.TDataSourceClass Self, Borland.Delphi.MetaClass AClass)
+        public static bool InheritsFrom(TDataSource.TDataSourceClass Self, Borland.Delphi.ClassReference AClass)
         {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }

@@ -14,7 +14,7 @@ namespace Borland.Vcl
     public class EAbort : System.Exception
     {
         [CLSCompliant(false), ComVisible(false)]
-        public class EAbortClass : Borland.Delphi.MetaClass
+        public class EAbortClass : Borland.Delphi.ClassReference
         {
             public static EAbort.EAbortClass Instance = new EAbort.EAbortClass();
             public EAbortClass()
@@ -80,8 +80,8 @@ namespace Borland.Vcl
         {
             Borland.Delphi.TObjectHelper.Free(this);
         }
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.MetaClass))]
-        public Borland.Delphi.MetaClass ClassType()
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+        public Borland.Delphi.ClassReference ClassType()
         {
             return Borland.Delphi.TObjectHelper.ClassType(this);
         }
@@ -96,8 +96,8 @@ namespace Borland.Vcl
             return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
         }
         [Borland.Delphi.TMethodAttribute(4u)]
-        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.MetaClass))]
-        public static Borland.Delphi.MetaClass ClassParent(EAbort.EAbortClass Self)
+        [return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
+        public static Borland.Delphi.ClassReference ClassParent(EAbort.EAbortClass Self)
         {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
@@ -107,7 +107,7 @@ namespace Borland.Vcl
             return Borland.Delphi.TObjectHelper.ClassInfo(Self);
         }
         [Borland.Delphi.TMethodAttribute(4u)]
-        public static bool InheritsFrom(EAbort.EAbortClass Self, Borland.Delphi.MetaClass AClass)
+        public static bool InheritsFrom(EAbort.EAbortClass Self, Borland.Delphi.ClassReference AClass)
         {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }

@@ -347,5 +347,15 @@ namespace Borland.Vcl
             return GetInflate(Delta.X, Delta.Y);
         }
     }
+
+    /// <summary>
+    /// A point with 16-bit coordinates, as packed into a message position.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct TSmallPoint
+    {
+        public short X;
+        public short Y;
+    }
     #endregion
 }

@@ -37,20 +37,20 @@ namespace Borland.Vcl
 				// Booleans share the 32-bit integer shift, so true and false take part as
 				// integers.
 				case TSimpleType.stBoo:
-				case TSimpleType.stI32: vResult = DoIntegerRightShift(ALeft, ARight); break;
-				case TSimpleType.stU32: vResult = DoCardinalRightShift(ALeft, ARight); break;
-				case TSimpleType.stI64: vResult = DoInt64RightShift(ALeft, ARight); break;
-				case TSimpleType.stU64: vResult = DoULongRightShift(ALeft, ARight); break;
+				case TSimpleType.stI32: vResult = RightShiftInt32(ALeft, ARight); break;
+				case TSimpleType.stU32: vResult = RightShiftUInt32(ALeft, ARight); break;
+				case TSimpleType.stI64: vResult = RightShiftInt64(ALeft, ARight); break;
+				case TSimpleType.stU64: vResult = RightShiftUInt64(ALeft, ARight); break;
 				// Decimal, date/time, floating-point and string operands are all shifted as Int64.
 				// Any fractional part is not kept through the shift.
 				case TSimpleType.stDec:
 				case TSimpleType.stDtm:
 				case TSimpleType.stDbl:
-				case TSimpleType.stStr: vResult = DoInt64RightShift(ALeft, ARight); break;
+				case TSimpleType.stStr: vResult = RightShiftInt64(ALeft, ARight); break;
 				case TSimpleType.stObj: 
 					// A user-defined op_RightShift or op_SignedRightShift on either operand wins;
 					// only if neither exists is the pair forced through the Int64 shift.
-					if (!FindBinaryMethodInvoke(ALeft, ARight, new string[] {"op_RightShift", "op_SignedRightShift"}, out vResult))  vResult = DoInt64RightShift(ALeft, ARight);
+					if (!FindBinaryMethodInvoke(ALeft, ARight, new string[] {"op_RightShift", "op_SignedRightShift"}, out vResult))  vResult = RightShiftInt64(ALeft, ARight);
 					break;
 			}
 			return vResult;
@@ -91,31 +91,31 @@ namespace Borland.Vcl
 						// object itself. CurrentException is only set while the fallback runs, and
 						// it is cleared afterwards.
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = IntegerEqual(ALeft, ARight);
+						vResult = IsEqualInt32(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
-				case TSimpleType.stI32: vResult = IntegerEqual(ALeft, ARight); break;
-				case TSimpleType.stU32: vResult = CardinalEqual(ALeft, ARight); break;
-				case TSimpleType.stI64: vResult = Int64Equal(ALeft, ARight); break;
-				case TSimpleType.stU64: vResult = ULongEqual(ALeft, ARight); break;
-				case TSimpleType.stDec: vResult = DecimalEqual(ALeft, ARight); break;
+				case TSimpleType.stI32: vResult = IsEqualInt32(ALeft, ARight); break;
+				case TSimpleType.stU32: vResult = IsEqualUInt32(ALeft, ARight); break;
+				case TSimpleType.stI64: vResult = IsEqualInt64(ALeft, ARight); break;
+				case TSimpleType.stU64: vResult = IsEqualUInt64(ALeft, ARight); break;
+				case TSimpleType.stDec: vResult = IsEqualDecimal(ALeft, ARight); break;
 				case TSimpleType.stDtm: 
 					// Date/time pairs are compared as DateTime values first. If conversion fails,
-					// DateTimeEqual takes over with the same exception bookkeeping as the boolean
+					// IsEqualDouble takes over with the same exception bookkeeping as the boolean
 					// case.
 					try {
 						vResult = ToDateTime(ALeft) == ToDateTime(ARight); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = DateTimeEqual(ALeft, ARight);
+						vResult = IsEqualDouble(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
-				// Floating-point and string pairs share the date/time comparison helper, so both
-				// sides are compared through that conversion rather than textually.
+				// Floating-point and string pairs share the double comparison chain: both sides are
+				// compared as numbers first, and as text only when a side is not numeric.
 				case TSimpleType.stDbl:
-				case TSimpleType.stStr: vResult = DateTimeEqual(ALeft, ARight); break;
+				case TSimpleType.stStr: vResult = IsEqualDouble(ALeft, ARight); break;
 				// Order of preference for objects: a unified comparison, then an op_Equality found
 				// on the operands, then Object.Equals. Reordering these changes which definition
 				// of equality wins.
@@ -164,26 +164,26 @@ namespace Borland.Vcl
 						vResult = ToBoolean(ALeft) != ToBoolean(ARight); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = IntegerNotEqual(ALeft, ARight);
+						vResult = IsNotEqualInt32(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
-				case TSimpleType.stI32: vResult = IntegerNotEqual(ALeft, ARight); break;
-				case TSimpleType.stU32: vResult = CardinalNotEqual(ALeft, ARight); break;
-				case TSimpleType.stI64: vResult = Int64NotEqual(ALeft, ARight); break;
-				case TSimpleType.stU64: vResult = ULongNotEqual(ALeft, ARight); break;
-				case TSimpleType.stDec: vResult = DecimalNotEqual(ALeft, ARight); break;
+				case TSimpleType.stI32: vResult = IsNotEqualInt32(ALeft, ARight); break;
+				case TSimpleType.stU32: vResult = IsNotEqualUInt32(ALeft, ARight); break;
+				case TSimpleType.stI64: vResult = IsNotEqualInt64(ALeft, ARight); break;
+				case TSimpleType.stU64: vResult = IsNotEqualUInt64(ALeft, ARight); break;
+				case TSimpleType.stDec: vResult = IsNotEqualDecimal(ALeft, ARight); break;
 				case TSimpleType.stDtm: 
 					try {
 						vResult = ToDateTime(ALeft) != ToDateTime(ARight); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = DateTimeNotEqual(ALeft, ARight);
+						vResult = IsNotEqualDouble(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
 				case TSimpleType.stDbl:
-				case TSimpleType.stStr: vResult = DateTimeNotEqual(ALeft, ARight); break;
+				case TSimpleType.stStr: vResult = IsNotEqualDouble(ALeft, ARight); break;
 				case TSimpleType.stObj: 
 					TVariantRelationship vRel;
 					if (FindUnifiedCompare(ALeft, ARight, out vRel)) vResult = vRel != TVariantRelationship.vrEqual;
@@ -232,30 +232,30 @@ namespace Borland.Vcl
 						vResult = (ToBoolean(ALeft) ? 1 : 0) < (ToBoolean(ARight) ? 1 : 0); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = IntegerLessThan(ALeft, ARight);
+						vResult = IsLessThanInt32(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
-				case TSimpleType.stI32: vResult = IntegerLessThan(ALeft, ARight); break;
-				case TSimpleType.stU32: vResult =CardinalLessThan(ALeft, ARight); break;
-				case TSimpleType.stI64: vResult = Int64LessThan(ALeft, ARight); break;
-				case TSimpleType.stU64: vResult = ULongLessThan(ALeft, ARight); break;
-				case TSimpleType.stDec: vResult = DecimalLessThan(ALeft, ARight); break;
+				case TSimpleType.stI32: vResult = IsLessThanInt32(ALeft, ARight); break;
+				case TSimpleType.stU32: vResult =IsLessThanUInt32(ALeft, ARight); break;
+				case TSimpleType.stI64: vResult = IsLessThanInt64(ALeft, ARight); break;
+				case TSimpleType.stU64: vResult = IsLessThanUInt64(ALeft, ARight); break;
+				case TSimpleType.stDec: vResult = IsLessThanDecimal(ALeft, ARight); break;
 				case TSimpleType.stDtm: 
 					try {
 						vResult = ToDateTime(ALeft) < ToDateTime(ARight); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = DateTimeLessThan(ALeft, ARight);
+						vResult = IsLessThanDouble(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
 				case TSimpleType.stDbl:
-				case TSimpleType.stStr: vResult = DateTimeLessThan(ALeft, ARight); break;
+				case TSimpleType.stStr: vResult = IsLessThanDouble(ALeft, ARight); break;
 				case TSimpleType.stObj: 
 					TVariantRelationship vRel;
 					if (FindUnifiedCompare(ALeft, ARight, out vRel)) vResult = vRel == TVariantRelationship.vrLessThan;
-					else if (!FindBinaryMethodInvoke(ALeft, ARight, new string[] {"op_LessThan"}, out vResult)) vResult = DateTimeLessThan(ALeft, ARight);
+					else if (!FindBinaryMethodInvoke(ALeft, ARight, new string[] {"op_LessThan"}, out vResult)) vResult = IsLessThanDouble(ALeft, ARight);
 				break;
 			}
 			return vResult;
@@ -287,26 +287,26 @@ namespace Borland.Vcl
 						vResult = (ToBoolean(ALeft) ? 1 : 0) <= (ToBoolean(ARight) ? 1 : 0); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = IntegerLessThanOrEqual(ALeft, ARight);
+						vResult = LessThanOrEqualInt(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
-				case TSimpleType.stI32: vResult = IntegerLessThanOrEqual(ALeft, ARight); break;
-				case TSimpleType.stU32: vResult = CardinalLessThanOrEqual(ALeft, ARight); break;
-				case TSimpleType.stI64: vResult = Int64LessThanOrEqual(ALeft, ARight); break;
-				case TSimpleType.stU64: vResult = ULongLessThanOrEqual(ALeft, ARight); break;
-				case TSimpleType.stDec: vResult = DecimalLessThanOrEqual(ALeft, ARight); break;
+				case TSimpleType.stI32: vResult = LessThanOrEqualInt(ALeft, ARight); break;
+				case TSimpleType.stU32: vResult = LessThanOrEqualUInt(ALeft, ARight); break;
+				case TSimpleType.stI64: vResult = LessThanOrEqualInt64(ALeft, ARight); break;
+				case TSimpleType.stU64: vResult = LessThanOrEqualUInt64(ALeft, ARight); break;
+				case TSimpleType.stDec: vResult = IsLessThanOrEqualDecimal(ALeft, ARight); break;
 				case TSimpleType.stDtm: 
 					try {
 						vResult = ToDateTime(ALeft) <= ToDateTime(ARight); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = DateTimeLessThanOrEqual(ALeft, ARight);
+						vResult = IsLessThanOrEqualDouble(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
 				case TSimpleType.stDbl:
-				case TSimpleType.stStr: vResult = DateTimeLessThanOrEqual(ALeft, ARight); break;
+				case TSimpleType.stStr: vResult = IsLessThanOrEqualDouble(ALeft, ARight); break;
 				case TSimpleType.stObj: 
 					TVariantRelationship vRel;
 					if (FindUnifiedCompare(ALeft, ARight, out vRel)) {
@@ -315,9 +315,9 @@ namespace Borland.Vcl
 						vResult = vRel < TVariantRelationship.vrGreaterThan;
 					} else if (!FindBinaryMethodInvoke(ALeft, ARight, new string[] {"op_LessThanOrEqual"}, out vResult)) {
 						try {
-							// The date/time helper is tried first. Only if it throws is the result
+							// The double comparison is tried first. Only if it throws is the result
 							// built from the separate LessThan and Equality operators.
-							vResult = DateTimeLessThanOrEqual(ALeft, ARight);
+							vResult = IsLessThanOrEqualDouble(ALeft, ARight);
 						} catch (Exception ex) {
 							Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
 							try {
@@ -364,33 +364,33 @@ namespace Borland.Vcl
 						vResult = (ToBoolean(ALeft) ? 1 : 0) > (ToBoolean(ARight) ? 1 : 0); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = IntegerGreaterThan(ALeft, ARight);
+						vResult = GreaterThanInt(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
-				case TSimpleType.stI32: vResult = IntegerGreaterThan(ALeft, ARight); break;
-				case TSimpleType.stU32: vResult = CardinalGreaterThan(ALeft, ARight); break;
-				case TSimpleType.stI64: vResult = Int64GreaterThan(ALeft, ARight); break;
-				case TSimpleType.stU64: vResult = ULongGreaterThan(ALeft, ARight); break;
-				case TSimpleType.stDec: vResult = DecimalGreaterThan(ALeft, ARight); break;
+				case TSimpleType.stI32: vResult = GreaterThanInt(ALeft, ARight); break;
+				case TSimpleType.stU32: vResult = GreaterThanUInt(ALeft, ARight); break;
+				case TSimpleType.stI64: vResult = GreaterThanInt64(ALeft, ARight); break;
+				case TSimpleType.stU64: vResult = GreaterThanUInt64(ALeft, ARight); break;
+				case TSimpleType.stDec: vResult = GreaterThanDecimal(ALeft, ARight); break;
 				case TSimpleType.stDtm: 
 					try {
 						vResult = ToDateTime(ALeft) > ToDateTime(ARight); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = DateTimeGreaterThan(ALeft, ARight);
+						vResult = GreaterThanDouble(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
 				case TSimpleType.stDbl:
-				case TSimpleType.stStr: vResult = DateTimeGreaterThan(ALeft, ARight); break;
+				case TSimpleType.stStr: vResult = GreaterThanDouble(ALeft, ARight); break;
 				case TSimpleType.stObj: 
 					TVariantRelationship vRel;
 					if (FindUnifiedCompare(ALeft, ARight, out vRel)) vResult = vRel == TVariantRelationship.vrGreaterThan;
 					else if (!FindBinaryMethodInvoke(ALeft, ARight, new string[] {"op_GreaterThan"}, out vResult)) {
-						// Same date/time fallback as op_LessThan, again with no exception
+						// Same double fallback as op_LessThan, again with no exception
 						// handling.
-						vResult = DateTimeGreaterThan(ALeft, ARight);
+						vResult = GreaterThanDouble(ALeft, ARight);
 					}
 				break;
 			}
@@ -422,26 +422,26 @@ namespace Borland.Vcl
 						vResult = (ToBoolean(ALeft) ? 1 : 0) >= (ToBoolean(ARight) ? 1 : 0); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = IntegerGreaterThanOrEqual(ALeft, ARight);
+						vResult = GreaterThanOrEqualInt(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
-				case TSimpleType.stI32: vResult = IntegerGreaterThanOrEqual(ALeft, ARight); break;
-				case TSimpleType.stU32: vResult = CardinalGreaterThanOrEqual(ALeft, ARight); break;
-				case TSimpleType.stI64: vResult = Int64GreaterThanOrEqual(ALeft, ARight); break;
-				case TSimpleType.stU64: vResult = ULongGreaterThanOrEqual(ALeft, ARight); break;
-				case TSimpleType.stDec: vResult = DecimalGreaterThanOrEqual(ALeft, ARight); break;
+				case TSimpleType.stI32: vResult = GreaterThanOrEqualInt(ALeft, ARight); break;
+				case TSimpleType.stU32: vResult = GreaterThanOrEqualUInt(ALeft, ARight); break;
+				case TSimpleType.stI64: vResult = GreaterThanOrEqualInt64(ALeft, ARight); break;
+				case TSimpleType.stU64: vResult = GreaterThanOrEqualUInt64(ALeft, ARight); break;
+				case TSimpleType.stDec: vResult = GreaterThanOrEqualDecimal(ALeft, ARight); break;
 				case TSimpleType.stDtm: 
 					try {
 						vResult = ToDateTime(ALeft) >= ToDateTime(ARight); 
 					} catch (Exception ex) {
 						Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
-						vResult = DateTimeGreaterThanOrEqual(ALeft, ARight);
+						vResult = GreaterThanOrEqualDouble(ALeft, ARight);
 						Borland.Delphi.Units.System.CurrentException = null;
 					}
 				break;
 				case TSimpleType.stDbl:
-				case TSimpleType.stStr: vResult = DateTimeGreaterThanOrEqual(ALeft, ARight); break;
+				case TSimpleType.stStr: vResult = GreaterThanOrEqualDouble(ALeft, ARight); break;
 				case TSimpleType.stObj: 
 					TVariantRelationship vRel;
 					if (FindUnifiedCompare(ALeft, ARight, out vRel)) {
@@ -450,7 +450,7 @@ namespace Borland.Vcl
 						vResult = (vRel == TVariantRelationship.vrEqual) || (vRel == TVariantRelationship.vrGreaterThan);
 					} else if (!FindBinaryMethodInvoke(ALeft, ARight, new string[] {"op_GreaterThanOrEqual"}, out vResult)) {
 						try {
-							vResult = DateTimeGreaterThanOrEqual(ALeft, ARight);
+							vResult = GreaterThanOrEqualDouble(ALeft, ARight);
 						} catch (Exception ex) {
 							Borland.Delphi.Units.System.CurrentException = ex is RuntimeWrappedException ? ((RuntimeWrappedException)ex).WrappedException : ex;
 							try {

@@ -10,56 +10,24 @@ namespace Borland.Vcl
 {
 	public partial class VariantHelper : TClassHelperBase
 	{
-		[SpecialName]
 		[TMethod(32u)]
-		public static Currency op_Implicit([In][Variant] object AValue)
-		{
-			return VariantHelper.ToCurrency(AValue);
-		}
-
-		[SpecialName]
-		[TMethod(32u)]
-		public static TDateTime op_Implicit([In][Variant] object AValue)
-		{
-			return VariantHelper.ToTDateTime(AValue);
-		}
-
-		[SpecialName]
-		[TMethod(32u)]
-		[return: Extended]
-		public static double op_Implicit([In][Variant] object AValue)
-		{
-			return VariantHelper.ToDouble(AValue);
-		}
-
-		[SpecialName]
-		[TMethod(32u)]
-		public static byte[] op_Implicit([In][Variant] object AValue)
-		{
-			return VariantHelper.ToBytes(AValue);
-		}
-
-		[SpecialName]
-		[TMethod(32u)]
-		public static AnsiString op_Implicit([In][Variant] object AValue)
+		public static AnsiString ToAnsiString([In][Variant] object AValue)
 		{
 			AnsiString result;
 			result.Data = Borland.Delphi.Units.System.StringToBytes(VariantHelper.ToString(AValue));
 			return result;
 		}
 
-		[SpecialName]
 		[TMethod(32u)]
-		public static WordBool op_Implicit([In][Variant] object AValue)
+		public static WordBool ToWordBool([In][Variant] object AValue)
 		{
 			// True maps to -1 (all bits set) and false to 0. This matches the -1/0 convention of
 			// WordBool and LongBool, not 1/0.
 			return (WordBool)(short)(-(VariantHelper.ToBoolean(AValue) ? 1 : 0));
 		}
 
-		[SpecialName]
 		[TMethod(32u)]
-		public static LongBool op_Implicit([In][Variant] object AValue)
+		public static LongBool ToLongBool([In][Variant] object AValue)
 		{
 			// Same mapping as WordBool: true becomes -1 and false becomes 0, in 32 bits.
 			return (LongBool)(-(VariantHelper.ToBoolean(AValue) ? 1 : 0));
@@ -127,9 +95,9 @@ namespace Borland.Vcl
 				catch (Exception ex)
 				{
 					// A thrown object that is not an Exception arrives wrapped in
-					// RuntimeWrappedException. The inner object is what goes into bdc.
+					// RuntimeWrappedException. The inner object is what goes into CurrentException.
 					object obj = (ex is RuntimeWrappedException) ? ((RuntimeWrappedException)ex).WrappedException : ex;
-					// bdc holds the caught object while the fallback runs and is set back to null
+					// CurrentException holds the caught object while the fallback runs and is set back to null
 					// once the fallback returns. Keep this set-then-clear pair around every
 					// fallback call.
 					Borland.Delphi.Units.System.CurrentException = obj;
@@ -719,7 +687,7 @@ namespace Borland.Vcl
 				}
 				// A zero divisor is rejected before dividing, because a double quotient would
 				// otherwise be infinite.
-				result = VariantHelper.op_Implicit(Borland.Delphi.Units.System.bdf(VariantHelper.ToDouble(ALeft) / num));
+				result = VariantHelper.op_Implicit(Borland.Delphi.Units.System.Trunc(VariantHelper.ToDouble(ALeft) / num));
 			}
 			catch (Exception ex)
 			{

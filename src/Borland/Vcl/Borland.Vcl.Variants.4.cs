@@ -381,7 +381,7 @@ namespace Borland.Vcl
     /// </summary>
     [TMethod(32u)]
     [return: OleVariant]
-    public static object op_Implicit([In, Extended] double AValue)
+    public static object FromExtended([In, Extended] double AValue)
     {
       var varResult = VariantHelper.op_Implicit(AValue);
       return varResult;
@@ -404,154 +404,154 @@ namespace Borland.Vcl
     }
 
     /// <summary>
-    /// The conversions out of a variant below differ only in return type; each one depends on
-    /// VariantHelper turning the stored value into that type.
+    /// The conversions out of a variant below are named after their target type, as in
+    /// VariantHelper; each one depends on VariantHelper turning the stored value into that type.
     /// </summary>
     [TMethod(32u)]
-    public static DBNull op_Implicit([In, OleVariant] object AValue)
+    public static DBNull ToDBNull([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToDBNull(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static short op_Implicit([In, OleVariant] object AValue)
+    public static short ToInt16([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToInt16(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static int op_Implicit([In, OleVariant] object AValue)
+    public static int ToInt32([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToInt32(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static float op_Implicit([In, OleVariant] object AValue)
+    public static float ToSingle([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToSingle(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static double op_Implicit([In, OleVariant] object AValue)
+    public static double ToDouble([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToDouble(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static DateTime op_Implicit([In, OleVariant] object AValue)
+    public static DateTime ToDateTime([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToDateTime(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static string op_Implicit([In, OleVariant] object AValue)
+    public static string ToString([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToString(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static bool op_Implicit([In, OleVariant] object AValue)
+    public static bool ToBoolean([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToBoolean(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static decimal op_Implicit([In, OleVariant] object AValue)
+    public static decimal ToDecimal([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToDecimal(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static sbyte op_Implicit([In, OleVariant] object AValue)
+    public static sbyte ToSByte([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToSByte(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static byte op_Implicit([In, OleVariant] object AValue)
+    public static byte ToByte([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToByte(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static ushort op_Implicit([In, OleVariant] object AValue)
+    public static ushort ToUInt16([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToUInt16(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static uint op_Implicit([In, OleVariant] object AValue)
+    public static uint ToUInt32([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToUInt32(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static long op_Implicit([In, OleVariant] object AValue)
+    public static long ToInt64([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToInt64(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static ulong op_Implicit([In, OleVariant] object AValue)
+    public static ulong ToUInt64([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToUInt64(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static char op_Implicit([In, OleVariant] object AValue)
+    public static char ToChar([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToChar(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static TDateTime op_Implicit([In, OleVariant] object AValue)
+    public static TDateTime ToTDateTime([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToTDateTime(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static Currency op_Implicit([In, OleVariant] object AValue)
+    public static Currency ToCurrency([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToCurrency(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
     [return: Extended]
-    public static double op_Implicit([In, OleVariant] object AValue)
+    public static double ToExtended([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToDouble(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static byte[] op_Implicit([In, OleVariant] object AValue)
+    public static byte[] ToBytes([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToBytes(AValue);
       return varResult;
     }
     
     [TMethod(32u)]
-    public static AnsiString op_Implicit([In, OleVariant] object AValue)
+    public static AnsiString ToAnsiString([In, OleVariant] object AValue)
     {
-      var varResult = VariantHelper.op_Implicit(AValue);
+      var varResult = VariantHelper.ToAnsiString(AValue);
       return varResult;
     }
     
@@ -561,11 +561,11 @@ namespace Borland.Vcl
     /// </summary>
     [TMethod(32u)]
     [return: Variant]
-    public static object op_Implicit([In, OleVariant] object AValue) => AValue;
+    public static object ToVariant([In, OleVariant] object AValue) => AValue;
     
     [TMethod(32u)]
     [return: OleVariant]
-    public static object op_Implicit([In, Variant] object AValue) => AValue;
+    public static object FromVariant([In, Variant] object AValue) => AValue;
     
     /// <summary>
     /// Instance forms that work on the wrapped FInstance.

@@ -16,7 +16,7 @@ namespace Borland.Vcl
                     [System.Runtime.InteropServices.In()]
                     int ADestType)
         {
-            Borland.Vcl.EVariantTypeCastError.hz _E0 = Borland.Vcl.EVariantTypeCastError.hz.aqf;
+            Borland.Vcl.EVariantTypeCastError.__Class _E0 = Borland.Vcl.EVariantTypeCastError.__Class.Instance;
             string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantTypeCastTo");
             object[] _L0 = new object[] {
                     VarTypeAsText(ASourceType),
@@ -31,7 +31,7 @@ namespace Borland.Vcl
                     [System.Runtime.InteropServices.In()]
                     int ASourceType)
         {
-            Borland.Vcl.EVariantTypeNullCastError.ih _E0 = Borland.Vcl.EVariantTypeNullCastError.ih.aqm;
+            Borland.Vcl.EVariantTypeNullCastError.__Class _E0 = Borland.Vcl.EVariantTypeNullCastError.__Class.Instance;
             string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantTypeCastTo");
             object[] _L0 = new object[] {
                     VarTypeAsText(ASourceType),
@@ -45,7 +45,7 @@ namespace Borland.Vcl
                     [System.Runtime.InteropServices.In()]
                     int ASourceType)
         {
-            Borland.Vcl.EVariantTypeCastOverflowError.hy _E0 = Borland.Vcl.EVariantTypeCastOverflowError.hy.aqe;
+            Borland.Vcl.EVariantTypeCastOverflowError.__Class _E0 = Borland.Vcl.EVariantTypeCastOverflowError.__Class.Instance;
             string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarTypeConvertOverflow1");
             object[] _L0 = new object[] {
                     VarTypeAsText(ASourceType)};
@@ -60,7 +60,7 @@ namespace Borland.Vcl
                     [System.Runtime.InteropServices.In()]
                     int ADestType)
         {
-            Borland.Vcl.EVariantTypeCastOverflowError.hy _E0 = Borland.Vcl.EVariantTypeCastOverflowError.hy.aqe;
+            Borland.Vcl.EVariantTypeCastOverflowError.__Class _E0 = Borland.Vcl.EVariantTypeCastOverflowError.__Class.Instance;
             string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVarTypeConvertOverflow2");
             object[] _L0 = new object[] {
                     VarTypeAsText(ASourceType),
@@ -101,7 +101,7 @@ namespace Borland.Vcl
         public static void VarArrayInvalidDimError(
                     int Dim)
         {
-            Borland.Vcl.EVariantArrayInvalidDim.io _E0 = Borland.Vcl.EVariantArrayInvalidDim.io.aqs;
+            Borland.Vcl.EVariantArrayInvalidDim.__Class _E0 = Borland.Vcl.EVariantArrayInvalidDim.__Class.Instance;
             string _S0 = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.SysConst), "Borland.Vcl.SysConst:SVariantArrayInvalidDim");
             object[] _L0 = new object[] {
                     Dim};
@@ -693,10 +693,10 @@ namespace Borland.Vcl
                         catch (Exception E)
                         {
                             Exception Err = E;
-                            // One fallback through aan is tried after a failed conversion.
+                            // One fallback through CastViaDouble is tried after a failed conversion.
                             // Overflow errors are never retried and are rethrown instead.
                             if (Reattempt && !(Err is EVariantTypeCastOverflowError))
-                                Result = aan(AValue, ASystemType);
+                                Result = CastViaDouble(AValue, ASystemType);
                             else
                                 throw Err;
                         }
@@ -835,9 +835,9 @@ namespace Borland.Vcl
             int LType = VarType(ALeft);
             int RType = VarType(ARight);
             if (LType == 0)
-                return ab.CBooleanToRelationship[RType == 0 ? 1 : 0];
+                return Borland.Vcl.Units.Variants.CBooleanToRelationship[RType == 0 ? 1 : 0];
             else if (LType == 1)
-                return ab.CBooleanToRelationship[RType == 1 ? 1 : 0];
+                return Borland.Vcl.Units.Variants.CBooleanToRelationship[RType == 1 ? 1 : 0];
             if ((RType >= 0) && (RType < 2))
                 return TVariantRelationship.vrNotEqual;
             // Equality is tested before ordering. If neither less-than nor greater-than holds, the

@@ -15,7 +15,7 @@ namespace Borland.Vcl
     {
         public uint style;
         [MarshalAs(UnmanagedType.FunctionPtr)]
-        public TFNWndProc lpfnWndProc;
+        public Borland.Vcl.Units.TFNWndProc lpfnWndProc;
         public int cbClsExtra;
         public int cbWndExtra;
         public IntPtr hInstance;

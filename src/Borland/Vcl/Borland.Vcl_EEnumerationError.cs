@@ -23,14 +23,14 @@ namespace Borland.Vcl
         #region types
 
         [System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-        public class MetaEEnumerationError : EPropertyError.hi
+        public class MetaEEnumerationError : EPropertyError.EPropertyErrorMeta
         {
             public static MetaEEnumerationError Instance;
             public MetaEEnumerationError()
             {
                 this.FInstanceTypeHandle = typeof(EEnumerationError).TypeHandle;
                 // The parent metaclass is EPropertyError's, which matches the declared base class.
-                this.FClassParent = EPropertyError.hi.app;
+                this.FClassParent = EPropertyError.EPropertyErrorMeta.Instance;
             }
 
             static MetaEEnumerationError()

@@ -14,7 +14,7 @@ namespace Borland.Vcl
 	/// put off Update until the outermost EndUpdate.
 	/// </summary>
 	[TUnitName("Borland.Vcl.Classes")]
-	public class TCollection : MarshalByRefObject, IDesignCollection, IDisposable, z//unit Borland.Vcl.Classes
+	public class TCollection : MarshalByRefObject, IDesignCollection, IDisposable, IPersistentNamed//unit Borland.Vcl.Classes
 	{
 		#region initialization/finalization
 
@@ -39,7 +39,7 @@ namespace Borland.Vcl
 				Instance = new MetaTCollection();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCollection).TypeHandle);
 			}
-			public virtual object Create([Borland.Delphi.TAliasType(typeof(TCollectionItem.hs))] TCollectionItem.hs ItemClass)
+			public virtual object Create([Borland.Delphi.TAliasType(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory ItemClass)
 			{
 				return new TCollection(ItemClass);
 			}
@@ -138,7 +138,7 @@ namespace Borland.Vcl
 
 		#region variables
 
-		internal TCollectionItem.hs FItemClass;
+		internal TCollectionItem.ItemFactory FItemClass;
 		internal TList FItems;
 		internal Int32 FUpdateCount;
 		internal Int32 FNextID;
@@ -169,10 +169,10 @@ namespace Borland.Vcl
 			}
 		}
 
-		[Browsable(false), TAliasType(typeof(TCollectionItem.hs))]
-		public TCollectionItem.hs ItemClass
+		[Browsable(false), TAliasType(typeof(TCollectionItem.ItemFactory))]
+		public TCollectionItem.ItemFactory ItemClass
 		{
-			[return: TAliasType(typeof(TCollectionItem.hs))]
+			[return: TAliasType(typeof(TCollectionItem.ItemFactory))]
 			get
 			{
 				return FItemClass;
@@ -224,7 +224,7 @@ namespace Borland.Vcl
 
 		#region methods
 
-		public TCollection([TAliasType(typeof(TCollectionItem.hs))] TCollectionItem.hs ItemClass)
+		public TCollection([TAliasType(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory ItemClass)
         {
 			TPersistentHelper.Create(this);
 			this.FItemClass = ItemClass;
@@ -345,7 +345,7 @@ namespace Borland.Vcl
 			TCollectionItem result;
 			// Added runs again here after InsertItem's Notify, so an override of Added is called
 			// twice for each Add.
-			result = this.FItemClass.anv(this) as TCollectionItem;
+			result = this.FItemClass.Create(this) as TCollectionItem;
 			this.Added(ref result);
 			return result;
 		}
@@ -451,7 +451,7 @@ namespace Borland.Vcl
 			if (this.GetOwner() != null)
 			{
 				String LOwnerPath;
-				LOwnerPath = (Borland.Delphi.Units.System.GetClassHelper(this.GetOwner(), typeof(TPersistentHelper)) as z).GetNamePath();
+				LOwnerPath = (Borland.Delphi.Units.System.GetClassHelper(this.GetOwner(), typeof(TPersistentHelper)) as IPersistentNamed).GetNamePath();
 				// Owner path and property name are joined only when both are non-empty; otherwise
 				// the class name alone is used.
 				if (Borland.Delphi.Units.System.CompareStrings(LOwnerPath, "") != 0)
@@ -490,7 +490,7 @@ namespace Borland.Vcl
 			return TPersistentHelper.GetOwner(this);
 		}
 		
-		MarshalByRefObject z.GetOwner()
+		MarshalByRefObject IPersistentNamed.GetOwner()
 		{
 			return this.GetOwner();
 		}
@@ -500,12 +500,12 @@ namespace Borland.Vcl
 			return TPersistentHelper.GetRootDesigner(this);
 		}
 		
-		void z.AssignTo(MarshalByRefObject Dest)
+		void IPersistentNamed.AssignTo(MarshalByRefObject Dest)
 		{
 			this.AssignTo(Dest);
 		}
 		
-		void z.DefineProperties(TFiler Filer)
+		void IPersistentNamed.DefineProperties(TFiler Filer)
 		{
 			this.DefineProperties(Filer);
 		}

@@ -22,13 +22,13 @@ namespace Borland.Vcl
         /// Every group is passed to BestGroup with the current best, so the result depends on how
         /// BestGroup ranks matches and null means no group fits.
         /// </summary>
-        internal i FindGroup([TAliasType(typeof(ClassReference))] ClassReference AClass)
+        internal ClassRegistry FindGroup([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
-            i result = null;
+            ClassRegistry result = null;
             for (int Index = 0; Index < FGroups.Count; Index++)
             {
-                i G = FGroups[Index] as i;
-                result = i.BestGroup(i.gk.aor, G, result, AClass);
+                ClassRegistry G = FGroups[Index] as ClassRegistry;
+                result = ClassRegistry.BestGroup(ClassRegistry.ClassRegistryClass.RegistryPrototype, G, result, AClass);
             }
 
             return result;
@@ -37,7 +37,7 @@ namespace Borland.Vcl
         public TRegGroups()
         {
             FGroups = new TList();
-            i g = new i(Borland.Delphi.Units.System.GetMetaClass(typeof(MarshalByRefObject).TypeHandle));
+            ClassRegistry g = new ClassRegistry(Borland.Delphi.Units.System.GetMetaClass(typeof(MarshalByRefObject).TypeHandle));
             FGroups.Add(g);
             g.Active = true;
         }
@@ -53,8 +53,8 @@ namespace Borland.Vcl
                 FActiveClass = AClass;
                 for (int Index = 0; Index < FGroups.Count; Index++)
                 {
-                    i gG;
-                    gG = FGroups[Index] as i;
+                    ClassRegistry gG;
+                    gG = FGroups[Index] as ClassRegistry;
                     gG.Active = gG.InGroup(AClass);
                 }
 
@@ -65,13 +65,13 @@ namespace Borland.Vcl
         [return: TAliasType(typeof(ClassReference))]
         public ClassReference GetClass([In] string AClassName)
         {
-            i G;
+            ClassRegistry G;
             ClassReference result = null;
             // Inactive groups are skipped, and the first non-null hit wins, so an earlier group
             // hides a same-named class in a later one.
             for (int Index = 0; Index < FGroups.Count; Index++)
             {
-                G = FGroups[Index] as i;
+                G = FGroups[Index] as ClassRegistry;
                 if (G.Active)
                 {
                     result = G.GetClass(AClassName);
@@ -89,7 +89,7 @@ namespace Borland.Vcl
         [return: TAliasType(typeof(ClassReference))]
         public ClassReference GroupedWith([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
-            i GroupObj;
+            ClassRegistry GroupObj;
             ClassReference result = default(ClassReference);
             result = null;
             GroupObj = FindGroup(AClass);
@@ -106,15 +106,15 @@ namespace Borland.Vcl
         public void GroupWith([TAliasType(typeof(ClassReference))] ClassReference AClass, [TAliasType(typeof(ClassReference))] ClassReference AGroupClass)
         {
             #region Variable Declarations
-            m StackFrame;
-            k[] Items;
+            GroupClassHolder StackFrame;
+            ClassEntry[] Items;
             int Index;
             ClassReference CompareClass;
             #endregion
             StackFrame.AGroupClass = AGroupClass;
             // If no group holds AGroupClass, a group is started for it and searched again; failing
             // both raises the unknown-group error.
-            i G = FindGroup(StackFrame.AGroupClass);
+            ClassRegistry G = FindGroup(StackFrame.AGroupClass);
             if (G == null)
             {
                 StartGroup(StackFrame.AGroupClass);
@@ -127,15 +127,15 @@ namespace Borland.Vcl
             }
 
             G.AddClass(AClass);
-            i OtherGroup;
+            ClassRegistry OtherGroup;
             for (int GroupIndex = 0; GroupIndex < FGroups.Count; GroupIndex++)
             {
-                OtherGroup = FGroups[GroupIndex] as i;
+                OtherGroup = FGroups[GroupIndex] as ClassRegistry;
                 if (Object.Equals(OtherGroup, G) == false)
                 {
                     // Values are copied into an array first because FClassList is changed inside
                     // the loop.
-                    Items = new k[OtherGroup.FClassList.Count];
+                    Items = new ClassEntry[OtherGroup.FClassList.Count];
                     OtherGroup.FClassList.Values.CopyTo(Items, 0);
                     for (Index = Items.Length - 1; Index >= 0; Index--)
                     {
@@ -176,7 +176,7 @@ namespace Borland.Vcl
         /// </summary>
         public void RegisterClass([TAliasType(typeof(ClassReference))] ClassReference AClass)
         {
-            i G = FindGroup(AClass);
+            ClassRegistry G = FindGroup(AClass);
             if ((G != null))
             {
                 G.RegisterClass(AClass);
@@ -186,7 +186,7 @@ namespace Borland.Vcl
 
         public void RegisterClassAlias([TAliasType(typeof(ClassReference))] ClassReference AClass, [In] string Alias)
         {
-            i G = FindGroup(AClass);
+            ClassRegistry G = FindGroup(AClass);
             if ((G != null))
             {
                 G.RegisterClassAlias(AClass, Alias);
@@ -203,7 +203,7 @@ namespace Borland.Vcl
             {
                 do
                 {
-                    i G = FGroups[Index] as i;
+                    ClassRegistry G = FGroups[Index] as ClassRegistry;
                     G.UnregisterClass(AClass);
                     if ((G.FGroupClasses.Count == 0))
                     {
@@ -221,7 +221,7 @@ namespace Borland.Vcl
         {
             for (int Index = 0; Index < FGroups.Count; Index++)
             {
-                if ((FGroups[Index] as i).Registered(AClass))
+                if ((FGroups[Index] as ClassRegistry).Registered(AClass))
                 {
                     return true;
                 }
@@ -238,13 +238,13 @@ namespace Borland.Vcl
         {
             for (int Index = 0; Index < FGroups.Count; Index++)
             {
-                if (((FGroups[Index] as i).FGroupClasses.IndexOf(AClass)) >= 0)
+                if (((FGroups[Index] as ClassRegistry).FGroupClasses.IndexOf(AClass)) >= 0)
                 {
                     return;
                 }
             }
 
-            FGroups.Add(new i(AClass));
+            FGroups.Add(new ClassRegistry(AClass));
         }
 
         public void Unlock()
@@ -362,9 +362,9 @@ namespace Borland.Vcl
         /// Always throws; callers do not continue after it returns. The message is formatted with
         /// the group class's name.
         /// </summary>
-        private static void RaiseUnknownGroup([In] ref m Frame)
+        private static void RaiseUnknownGroup([In] ref GroupClassHolder Frame)
         {
-            EFilerError.gq eFilerError = EFilerError.gq.aox;
+            EFilerError.MetaEFilerError eFilerError = EFilerError.MetaEFilerError.Instance;
             string S = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SUnknownGroup");
             object[] Args = new object[1];
             Args[0] = TObjectHelper.ClassName(Frame.AGroupClass);

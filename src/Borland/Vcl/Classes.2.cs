@@ -31,7 +31,7 @@ namespace Borland.Vcl
                 // registered earlier wins in GetClass.
                 for (int index = 0; index < Borland.Vcl.Units.Classes.RegGroups.FGroups.Count; index++)
                 {
-                    TRegGroup group = Borland.Vcl.Units.Classes.RegGroups.FGroups[index] as TRegGroup;
+                    ClassRegistry group = Borland.Vcl.Units.Classes.RegGroups.FGroups[index] as ClassRegistry;
                     if (group.InGroup(AClass)) FGroups.Add(group);
                 }
 
@@ -39,7 +39,7 @@ namespace Borland.Vcl
                 {
                     for (int index = 0; index < Borland.Vcl.Units.Classes.RegGroups.FGroups.Count; index++)
                     {
-                        TRegGroup group = Borland.Vcl.Units.Classes.RegGroups.FGroups[index] as TRegGroup;
+                        ClassRegistry group = Borland.Vcl.Units.Classes.RegGroups.FGroups[index] as ClassRegistry;
                         if (group.Active) FGroups.Add(group);
                     }
                 }
@@ -63,7 +63,7 @@ namespace Borland.Vcl
             {
                 for (int index = 0; index < FGroups.Count; index++)
                 {
-                    TRegGroup group = FGroups[index] as TRegGroup;
+                    ClassRegistry group = FGroups[index] as ClassRegistry;
                     result = group.GetClass(AClassName);
                     // The search stops at the first hit, so later groups never override an earlier
                     // match.
@@ -93,7 +93,7 @@ namespace Borland.Vcl
             {
                 for (int index = 0; index < FGroups.Count; index++)
                 {
-                    (FGroups[index] as TRegGroup).GetClasses(Proc);
+                    (FGroups[index] as ClassRegistry).GetClasses(Proc);
                 }
             }
             finally
@@ -203,10 +203,10 @@ namespace Borland.Vcl
 
             if (dotPos <= (FName?.Length ?? 0))
             {
-                FRootName = Borland.Delphi.Units.System.Copy(FName, 1, dotPos - 1);
+                FRootName = Borland.Delphi.Units.System.CopyString(FName, 1, dotPos - 1);
                 // Everything after the first dot is taken as the member name, so "A.B.C" gives
                 // root "A" and name "B.C".
-                FName = Borland.Delphi.Units.System.Copy(FName, dotPos + 1, int.MaxValue);
+                FName = Borland.Delphi.Units.System.CopyString(FName, dotPos + 1, int.MaxValue);
                 return true;
             }
             return false;

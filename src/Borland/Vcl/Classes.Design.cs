@@ -16,7 +16,7 @@ namespace Borland.Vcl
   [TUnitName("Borland.Vcl.Classes")]
   [RootDesignerSerializer("", "", false)]
   [ToolboxItem(false)]
-  public class TBasicAction : Component, IDisposable, n, z
+  public class TBasicAction : Component, IDisposable, IComponentHost, IPersistentNamed
   {
     internal Component FActionComponent;
     internal TNotifyEvent FOnChange;
@@ -45,7 +45,7 @@ namespace Borland.Vcl
     /// <summary>
     /// Wraps public method ClassType.
     /// </summary>
-    [return: TAliasType(typeof (d))]
+    [return: TAliasType(typeof (ClassReference))]
     public ClassReference ClassType()
     {
       return TObjectHelper.ClassType(this);
@@ -68,7 +68,7 @@ namespace Borland.Vcl
     }
 
     [TMethodAttribute(4u)]
-    [return: TAliasType(typeof (d))]
+    [return: TAliasType(typeof (ClassReference))]
     public static ClassReference ClassParent(MetaTBasicAction Self)
     {
       return TObjectHelper.ClassParent(Self);
@@ -223,7 +223,7 @@ namespace Borland.Vcl
     /// Interface members forward to the virtual methods, so overrides are also reached through the
     /// interface.
     /// </summary>
-    void n.Notification(Component AComponent, TOperation Operation)
+    void IComponentHost.Notification(Component AComponent, TOperation Operation)
     {
       Notification(AComponent, Operation);
     }
@@ -512,7 +512,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.SetName([TComponentName] string NewName)
+    void IComponentHost.SetName([TComponentName] string NewName)
     {
       SetName(NewName);
     }
@@ -589,7 +589,7 @@ namespace Borland.Vcl
 
     #region z Members
 
-    void z.DefineProperties(TFiler Filer)
+    void IPersistentNamed.DefineProperties(TFiler Filer)
     {
       DefineProperties(Filer);
     }
@@ -606,7 +606,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.GetChildren(TGetChildProc Proc, Component Root)
+    void IComponentHost.GetChildren(TGetChildProc Proc, Component Root)
     {
       GetChildren(Proc, Root);
     }
@@ -623,7 +623,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    Component n.GetChildOwner()
+    Component IComponentHost.GetChildOwner()
     {
       return GetChildOwner();
     }
@@ -640,7 +640,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    Component n.GetChildParent()
+    Component IComponentHost.GetChildParent()
     {
       return GetChildParent();
     }
@@ -657,7 +657,7 @@ namespace Borland.Vcl
 
     #region z Members
 
-    MarshalByRefObject z.GetOwner()
+    MarshalByRefObject IPersistentNamed.GetOwner()
     {
       return GetOwner();
     }
@@ -690,7 +690,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.Loaded()
+    void IComponentHost.Loaded()
     {
       Loaded();
     }
@@ -707,7 +707,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.PaletteCreated()
+    void IComponentHost.PaletteCreated()
     {
       PaletteCreated();
     }
@@ -724,7 +724,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.ReadState(TReader Reader)
+    void IComponentHost.ReadState(TReader Reader)
     {
       ReadState(Reader);
     }
@@ -773,7 +773,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.SetChildOrder(Component Child, Int32 Order)
+    void IComponentHost.SetChildOrder(Component Child, Int32 Order)
     {
       SetChildOrder(Child, Order);
     }
@@ -790,7 +790,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.Updating()
+    void IComponentHost.Updating()
     {
       Updating();
     }
@@ -807,7 +807,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.Updated()
+    void IComponentHost.Updated()
     {
       Updated();
     }
@@ -824,7 +824,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.ValidateRename(Component AComponent, string CurName, string NewName)
+    void IComponentHost.ValidateRename(Component AComponent, string CurName, string NewName)
     {
       ValidateRename(AComponent, CurName, NewName);
     }
@@ -841,7 +841,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.ValidateContainer(Component AComponent)
+    void IComponentHost.ValidateContainer(Component AComponent)
     {
       ValidateContainer(AComponent);
     }
@@ -858,7 +858,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.ValidateInsert(Component AComponent)
+    void IComponentHost.ValidateInsert(Component AComponent)
     {
       ValidateInsert(AComponent);
     }
@@ -875,7 +875,7 @@ namespace Borland.Vcl
 
     #region n Members
 
-    void n.WriteState(TWriter Writer)
+    void IComponentHost.WriteState(TWriter Writer)
     {
       WriteState(Writer);
     }
@@ -1044,7 +1044,7 @@ namespace Borland.Vcl
 
     #region z Members
 
-    void z.AssignTo(MarshalByRefObject Dest)
+    void IPersistentNamed.AssignTo(MarshalByRefObject Dest)
     {
       AssignTo(Dest);
     }
@@ -1167,7 +1167,7 @@ namespace Borland.Vcl
     }
 
     [TMethodAttribute(4u)]
-    [return: TAliasType(typeof (d))]
+    [return: TAliasType(typeof (ClassReference))]
     public static ClassReference ClassParent(MetaTBasicActionLink Self)
     {
       return TObjectHelper.ClassParent(Self);
@@ -1364,7 +1364,7 @@ namespace Borland.Vcl
     /// <summary>
     /// Wraps public method ClassType.
     /// </summary>
-    [return: TAliasType(typeof (d))]
+    [return: TAliasType(typeof (ClassReference))]
     public ClassReference ClassType()
     {
       return TObjectHelper.ClassType(this);
@@ -1477,7 +1477,7 @@ namespace Borland.Vcl
     /// <summary>
     /// Wraps public method ClassType.
     /// </summary>
-    [return: TAliasType(typeof (d))]
+    [return: TAliasType(typeof (ClassReference))]
     public ClassReference ClassType()
     {
       return TObjectHelper.ClassType(this);
@@ -1496,7 +1496,7 @@ namespace Borland.Vcl
     }
 
     [TMethodAttribute(4u)]
-    [return: TAliasType(typeof (d))]
+    [return: TAliasType(typeof (ClassReference))]
     public static ClassReference ClassParent(MetaEComponentError Self)
     {
       return TObjectHelper.ClassParent(Self);
@@ -1668,7 +1668,7 @@ namespace Borland.Vcl
     }
 
     [TMethodAttribute(4u)]
-    [return: TAliasType(typeof (d))]
+    [return: TAliasType(typeof (ClassReference))]
     public static ClassReference ClassParent(MetaTFiler Self)
     {
       return TObjectHelper.ClassParent(Self);
@@ -1837,7 +1837,7 @@ namespace Borland.Vcl
     /// <summary>
     /// Wraps public method ClassType.
     /// </summary>
-    [return: TAliasType(typeof (d))]
+    [return: TAliasType(typeof (ClassReference))]
     public ClassReference ClassType()
     {
       return TObjectHelper.ClassType(this);

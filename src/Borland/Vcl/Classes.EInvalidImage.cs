@@ -14,14 +14,14 @@ namespace Borland.Vcl
         /// Class reference for EInvalidImage; each Create overload matches a constructor.
         /// </summary>
         [ComVisible(false), CLSCompliant(false)]
-        public class InvalidImageFactory : EFilerError.FilerErrorFactory
+        public class InvalidImageFactory : EFilerError.MetaEFilerError
         {
             public static InvalidImageFactory Instance;
 
             public InvalidImageFactory()
             {
                 FInstanceTypeHandle = typeof(EInvalidImage).TypeHandle;
-                FClassParent = EFilerError.FilerErrorFactory.Instance;
+                FClassParent = EFilerError.MetaEFilerError.Instance;
             }
 
             public virtual object Create()

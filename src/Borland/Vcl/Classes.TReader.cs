@@ -92,8 +92,8 @@ public class TReader : TFiler, System.IDisposable
 			{
 				for (int I = 0; I <= FFixups.Count - 1; ++I)
 				{
-					o Fixup = default(o);
-					Fixup = FFixups[I] as o;
+					TPropertyFixup Fixup = default(TPropertyFixup);
+					Fixup = FFixups[I] as TPropertyFixup;
 					string Name = null;
 					Name = Fixup.FName;
 					ReferenceName(ref Name);
@@ -103,7 +103,7 @@ public class TReader : TFiler, System.IDisposable
 						FOnFindComponentInstance(this, Name, ref Instance);
 					// Any global entry for the same fixup is dropped before a new one may be
 					// added, so a reference is never listed twice.
-					Units.Classes.RemoveGlobalFixup(FFixups[I] as o);
+					Units.Classes.RemoveGlobalFixup(FFixups[I] as TPropertyFixup);
 					if ((Instance == null) && Fixup.MakeGlobalReference())
 					{
 						Units.Classes.GlobalFixupList.Add(FFixups[I]);
@@ -154,7 +154,7 @@ public class TReader : TFiler, System.IDisposable
 		if (FFixups != null)
 		{
 			for (int I = 0; I <= FFixups.Count - 1; ++I)
-				(FFixups[I] as o).Free();
+				(FFixups[I] as TPropertyFixup).Free();
 			FFixups.Free();
 			FFixups = null;
 		}
@@ -225,7 +225,7 @@ public class TReader : TFiler, System.IDisposable
 			if (FOnAncestorNotFound != null)
 				FOnAncestorNotFound(this, tmpName, ComponentClass, ref result);
 			if (result == null)
-				throw EStreamError.CreateFmt(EReadError.ha.aph, Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SAncestorNotFound"), new object [] {tmpName});
+				throw EStreamError.CreateFmt(EReadError.MetaEReadError.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SAncestorNotFound"), new object [] {tmpName});
 		}
 		return result;
 	}
@@ -521,7 +521,7 @@ public class TReader : TFiler, System.IDisposable
 	{
 		if (FOnSetName != null)
 			FOnSetName(this, Component, ref Name);
-		(Borland.Delphi.Units.System.GetClassHelper(Component, typeof(TComponentHelper)) as n).set_Name(Name);
+		(Borland.Delphi.Units.System.GetClassHelper(Component, typeof(TComponentHelper)) as IComponentHost).set_Name(Name);
 	}
 	/// <summary>
 	/// Reads one name/value pair. The dotted path is walked through nested object properties up to
@@ -576,7 +576,7 @@ public class TReader : TFiler, System.IDisposable
 					// DefineProperties runs with exception handling off, so errors from custom
 					// readers do not reach OnError unless those readers turn it back on.
 					FCanHandleExcepts = false;
-					(Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TPersistentHelper)) as z).DefineProperties(this);
+					(Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TPersistentHelper)) as IPersistentNamed).DefineProperties(this);
 					FCanHandleExcepts = true;
 					// A matching DefineProperty or DefineBinaryProperty clears FPropName, so any
 					// name left over here was claimed by nobody.
@@ -592,7 +592,7 @@ public class TReader : TFiler, System.IDisposable
 					s = TComponentHelper.get_Name(AInstance as System.ComponentModel.Component);
 				if (string.IsNullOrEmpty(s))
 					s = TObjectHelper.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(AInstance));
-				throw EStreamError.CreateFmt(EReadError.ha.aph, Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SPropertyException"), new object [] {s, Units.TypInfo.DotSep, PropPath, E1.Message});
+				throw EStreamError.CreateFmt(EReadError.MetaEReadError.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Units.RTLConsts), "Borland.Vcl.RTLConsts:SPropertyException"), new object [] {s, Units.TypInfo.DotSep, PropPath, E1.Message});
 			}
 		}
 		catch (Exception e_2)
@@ -616,10 +616,10 @@ public class TReader : TFiler, System.IDisposable
 		ReadListEnd();
 		System.ComponentModel.Component SaveParent = Parent;
 		System.ComponentModel.Component SaveOwner = Owner;
-		Parent = (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as n).GetChildParent();
+		Parent = (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as IComponentHost).GetChildParent();
 		try
 		{
-			Owner = (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as n).GetChildOwner();
+			Owner = (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as IComponentHost).GetChildOwner();
 			if (Owner == null)
 				Owner = Root;
 			while (!EndOfList())
@@ -708,7 +708,7 @@ public class TReader : TFiler, System.IDisposable
 					{
 						// Component references are stored as names and resolved later in
 						// DoFixupReferences, because the target may not have been read yet.
-						FFixups.Add(new o(Instance, Root, PropInfo, "", ReadIdent()));
+						FFixups.Add(new TPropertyFixup(Instance, Root, PropInfo, "", ReadIdent()));
 						break;
 					}
 				}
@@ -719,7 +719,7 @@ public class TReader : TFiler, System.IDisposable
 				if (NextValue() == TValueType.vaNil)
 				{
 					ReadValue();
-					Units.TypInfo.SetMethodProp(Instance, PropInfo, aa.NilMethod);
+					Units.TypInfo.SetMethodProp(Instance, PropInfo, TMethod.Empty());
 					break;
 				}
 				// When no method is found, FindMethod reports the error. Otherwise a Code of null
@@ -748,7 +748,7 @@ public class TReader : TFiler, System.IDisposable
 					Units.TypInfo.SetInterfaceProp(Instance, PropInfo, Intf);
 				}
 				else
-					FFixups.Add(new ac(Instance, Root, PropInfo, "", ReadIdent()));
+					FFixups.Add(new TPropertyFixup(Instance, Root, PropInfo, "", ReadIdent()));
 				break;
 			}
 			case TTypeKind.tkUnknown:
@@ -971,7 +971,7 @@ public class TReader : TFiler, System.IDisposable
 		DoFixupReferences();
 		Units.Classes.GlobalFixupReferences();
 		for (int I = 0; I <= FLoaded.Count - 1; ++I)
-			(Borland.Delphi.Units.System.GetClassHelper(FLoaded[I] as System.ComponentModel.Component, typeof(TComponentHelper)) as n).Loaded();
+			(Borland.Delphi.Units.System.GetClassHelper(FLoaded[I] as System.ComponentModel.Component, typeof(TComponentHelper)) as IComponentHost).Loaded();
 	}
 	public override void FlushBuffer()
 	{
@@ -1242,11 +1242,11 @@ public class TReader : TFiler, System.IDisposable
 						FLookupRoot = result;
 					TComponentHelper.set_FComponentState(result, TComponentHelper.get_FComponentState(result) | TComponentState.csReading);
 					SetSubComponentState(SubComponents, TComponentState.csReading, true);
-					(Borland.Delphi.Units.System.GetClassHelper(result, typeof(TComponentHelper)) as n).ReadState(this);
+					(Borland.Delphi.Units.System.GetClassHelper(result, typeof(TComponentHelper)) as IComponentHost).ReadState(this);
 					TComponentHelper.set_FComponentState(result, TComponentHelper.get_FComponentState(result) & ~TComponentState.csReading);
 					SetSubComponentState(SubComponents, TComponentState.csReading, false);
 					if ((Flags & TFilerFlags.ffChildPos) != 0)
-						(Borland.Delphi.Units.System.GetClassHelper(Parent, typeof(TComponentHelper)) as n).SetChildOrder(result, ChildPos);
+						(Borland.Delphi.Units.System.GetClassHelper(Parent, typeof(TComponentHelper)) as IComponentHost).SetChildOrder(result, ChildPos);
 					// Inherited or inline components may be read more than once, so they are only
 					// added to FLoaded on the first read. Otherwise Loaded would be called twice.
 					if (((Flags & TFilerFlags.ffInherited) != 0) || ((TComponentHelper.get_ComponentState(result) & TComponentState.csInline) != 0))
@@ -1491,7 +1491,7 @@ public class TReader : TFiler, System.IDisposable
 				if (Root == null)
 				{
 					result = CreateComponentFromType(Units.Classes.FindClass(ReadStr()), null);
-					(Borland.Delphi.Units.System.GetClassHelper(result, typeof(TComponentHelper)) as n).set_Name(ReadStr());
+					(Borland.Delphi.Units.System.GetClassHelper(result, typeof(TComponentHelper)) as IComponentHost).set_Name(ReadStr());
 				}
 				else
 				{
@@ -1502,7 +1502,7 @@ public class TReader : TFiler, System.IDisposable
 					else
 					{
 						TComponentHelper.set_FComponentState(result, TComponentHelper.get_ComponentState(result) | TComponentState.csLoading | TComponentState.csReading);
-						(Borland.Delphi.Units.System.GetClassHelper(result, typeof(TComponentHelper)) as n).set_Name(FindUniqueName(ReadStr()));
+						(Borland.Delphi.Units.System.GetClassHelper(result, typeof(TComponentHelper)) as IComponentHost).set_Name(FindUniqueName(ReadStr()));
 					}
 				}
 				FRoot = result;
@@ -1523,12 +1523,12 @@ public class TReader : TFiler, System.IDisposable
 							FLoaded.Add(FRoot);
 						FOwner = FRoot;
 						TComponentHelper.set_FComponentState(FRoot, TComponentHelper.get_ComponentState(FRoot) | TComponentState.csLoading | TComponentState.csReading);
-						(Borland.Delphi.Units.System.GetClassHelper(FRoot, typeof(TComponentHelper)) as n).ReadState(this);
+						(Borland.Delphi.Units.System.GetClassHelper(FRoot, typeof(TComponentHelper)) as IComponentHost).ReadState(this);
 						TComponentHelper.set_FComponentState(FRoot, TComponentHelper.get_ComponentState(FRoot) & ~TComponentState.csReading);
 						if (GlobalLoaded == null)
 						{
 							for (I = 0; I <= FLoaded.Count - 1; ++I)
-								(Borland.Delphi.Units.System.GetClassHelper(FLoaded[I] as System.ComponentModel.Component, typeof(TComponentHelper)) as n).Loaded();
+								(Borland.Delphi.Units.System.GetClassHelper(FLoaded[I] as System.ComponentModel.Component, typeof(TComponentHelper)) as IComponentHost).Loaded();
 						}
 					}
 					finally
@@ -1953,7 +1953,7 @@ public class TReader : TFiler, System.IDisposable
 	{
 		try
 		{
-			(Borland.Delphi.Units.System.GetClassHelper(Result, typeof(TComponentHelper)) as n).SetParentComponent(Parent);
+			(Borland.Delphi.Units.System.GetClassHelper(Result, typeof(TComponentHelper)) as IComponentHost).SetParentComponent(Parent);
 			SetName(Result, ref CompName);
 			// A designing component whose name resolves globally to itself is marked inline.
 			if (((TComponentHelper.get_ComponentState(Result) & TComponentState.csDesigning) != 0) && object.Equals(Units.Classes.FindGlobalComponent(CompName), Result))
@@ -1970,7 +1970,7 @@ public class TReader : TFiler, System.IDisposable
 		try
 		{
 			Result = FindAncestorComponent(CompName, FindComponentClass(CompClass));
-			Parent = (Borland.Delphi.Units.System.GetClassHelper(Result, typeof(TComponentHelper)) as n).GetParentComponent();
+			Parent = (Borland.Delphi.Units.System.GetClassHelper(Result, typeof(TComponentHelper)) as IComponentHost).GetParentComponent();
 			if (Parent == null)
 				Parent = Root;
 		}
@@ -2082,14 +2082,14 @@ public class TReader : TFiler, System.IDisposable
 	}
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	public class MetaTReader : TFiler.gy 
+	public class MetaTReader : TFiler.MetaTFiler 
 	{
 		public static TReader.MetaTReader Instance = new TReader.MetaTReader();
 				
 		public MetaTReader() : base()
 		{
 		FInstanceTypeHandle = typeof(TReader).TypeHandle;
-		FClassParent = TFiler.gy.apf;
+		FClassParent = TFiler.MetaTFiler.Instance;
 		}
 			
 	public virtual object CreateReader(TStream Stream, int BufSize)

@@ -179,9 +179,9 @@ namespace Borland.Vcl
                 Currency V = default(Currency);
                 if (GetValue(ref V))
                 {
-                    string Format = (DisplayText || (DelphiSystem.bek(EditFormat, "") == 0)) ? 
+                    string Format = (DisplayText || (DelphiSystem.CompareStrings(EditFormat, "") == 0)) ? 
                         DisplayFormat : EditFormat;
-                    if (DelphiSystem.bek(Format, "") == 0)
+                    if (DelphiSystem.CompareStrings(Format, "") == 0)
                     {
                         TFloatFormat Format2;
                         int Decimals;
@@ -210,7 +210,7 @@ namespace Borland.Vcl
             catch (Exception E)
             {
                 DelphiSystem.CurrentException = E;
-                Text = DelphiSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow");
+                Text = DelphiSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow");
                 DelphiSystem.CurrentException = null;
             }
         }
@@ -229,7 +229,7 @@ namespace Borland.Vcl
                 Result = GetData(out V, true);
                 if (Result)
                 {
-                    Value = VariantHelper.op_Implicit(V);
+                    Value = VariantHelper.ToCurrency(V);
                 }
             }
             else
@@ -301,20 +301,20 @@ namespace Borland.Vcl
         /// </summary>
         protected internal override void SetAsString([In] string Value)
         {
-            if (DelphiSystem.bek(Value, "") == 0)
+            if (DelphiSystem.CompareStrings(Value, "") == 0)
                 Clear();
             else 
             {
                 Currency V;
                 if (!SysUtils.TryStrToCurr(Value, out V))
-                    Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFloatValue"), new object[]{Value, DisplayName}, null);
+                    Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFloatValue"), new object[]{Value, DisplayName}, null);
                 SetAsCurrency(V);
             }
         }
         
         protected internal override void SetVarValue([In] [Variant] object Value)
         {
-            SetAsCurrency(VariantHelper.op_Implicit(Value));
+            SetAsCurrency(VariantHelper.ToCurrency(Value));
         }
         
         /// <summary>
@@ -324,13 +324,23 @@ namespace Borland.Vcl
         {
             bool Result = base.IsValidChar(InputChar);
             if (!Result)
-                Result = (DelphiSystem.bek(DelphiSystem.bey(InputChar), SysUtils.DecimalSeparator) == 0);
+                Result = (DelphiSystem.CompareStrings(DelphiSystem.CharToString(InputChar), SysUtils.DecimalSeparator) == 0);
             return Result;
         }
         
         /// <summary>
         /// Runs the Db unit's class constructor before this type is used.
         /// </summary>
+        /// <summary>
+        /// Size is the number of decimal places, 4 by default as in a currency value.
+        /// </summary>
+        public TBCDField(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+            SetDataType(TFieldType.ftBCD);
+            Size = 4;
+            ValidChars = Borland.Vcl.Units.Db.CharSet("+-0123456789");
+        }
+        
         static TBCDField()
         {
             global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
@@ -418,7 +428,7 @@ namespace Borland.Vcl
         }
         
         [global::System.Runtime.InteropServices.ComVisible(false), global::System.CLSCompliant(false)]
-        public class BcdFieldDescriptor : TNumericField.NumericFieldDescriptor
+        public class BcdFieldDescriptor : TNumericField.TNumericFieldMeta
         {
             public static BcdFieldDescriptor Descriptor;
             static BcdFieldDescriptor()
@@ -430,7 +440,7 @@ namespace Borland.Vcl
             public BcdFieldDescriptor()
             {
                 FInstanceTypeHandle = typeof(TBCDField).TypeHandle;
-                FClassParent = TNumericField.NumericFieldDescriptor.asu;
+                FClassParent = TNumericField.TNumericFieldMeta.Instance;
             }
             
             /// <summary>
@@ -439,10 +449,10 @@ namespace Borland.Vcl
             protected internal override void CheckTypeSize(int Value)
             {
                 if (Value > 32)
-                    Db.DatabaseError(DelphiSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
+                    Db.DatabaseError(DelphiSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
             }
             
-            public override object CreateField(Component AOwner)
+            public override object CreateInstance(Component AOwner)
             {
                 return new TBCDField(AOwner);
             }

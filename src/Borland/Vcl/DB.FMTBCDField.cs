@@ -21,7 +21,7 @@ namespace Borland.Vcl
         
         internal void BcdRangeError([Variant] object Value, string Max, string Min)
         {
-            Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdFieldRangeError"), new object[]{Value, FieldName, Max, Min}, null);
+            Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdFieldRangeError"), new object[]{Value, FieldName, Max, Min}, null);
         }
         
         /// <summary>
@@ -30,7 +30,7 @@ namespace Borland.Vcl
         internal void BcdRangeError(TBcd Value, string Max, string Min)
         {
             Value.UnshareFraction();
-            Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdFieldRangeError"), new object[]{Value.ToString(), FieldName, Max, Min}, null);
+            Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdFieldRangeError"), new object[]{Value.ToString(), FieldName, Max, Min}, null);
         }
         
         internal void SetCurrency(bool Value)
@@ -79,7 +79,7 @@ namespace Borland.Vcl
         /// </summary>
         internal void UpdateCheckRange()
         {
-            FCheckRange = (DelphiSystem.bek(FMinValue, "") != 0) || (DelphiSystem.bek(FMaxValue, "") != 0);
+            FCheckRange = (DelphiSystem.CompareStrings(FMinValue, "") != 0) || (DelphiSystem.CompareStrings(FMaxValue, "") != 0);
         }
         
         /// <summary>
@@ -181,9 +181,9 @@ namespace Borland.Vcl
                 V.__Initialize__();
                 if (GetValue(ref V))
                 {
-                    string Format = (DisplayText || (DelphiSystem.bek(EditFormat, "") == 0)) ? 
+                    string Format = (DisplayText || (DelphiSystem.CompareStrings(EditFormat, "") == 0)) ? 
                         DisplayFormat : EditFormat;
-                    if (DelphiSystem.bek(Format, "") == 0)
+                    if (DelphiSystem.CompareStrings(Format, "") == 0)
                     {
                         TFloatFormat Format2;
                         int Decimals;
@@ -211,7 +211,7 @@ namespace Borland.Vcl
             catch (Exception E)
             {
                 DelphiSystem.CurrentException = E;
-                Text = DelphiSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow");
+                Text = DelphiSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow");
                 DelphiSystem.CurrentException = null;
             }
         }
@@ -281,7 +281,7 @@ namespace Borland.Vcl
         /// </summary>
         protected internal override void SetAsString([In] string Value)
         {
-            if (DelphiSystem.bek(Value, "") == 0) 
+            if (DelphiSystem.CompareStrings(Value, "") == 0) 
                 Clear();
             else
             {
@@ -301,13 +301,58 @@ namespace Borland.Vcl
         {
             bool Result = base.IsValidChar(InputChar);
             if (!Result)
-                Result = (DelphiSystem.bek(DelphiSystem.bey(InputChar), SysUtils.DecimalSeparator) == 0);
+                Result = (DelphiSystem.CompareStrings(DelphiSystem.CharToString(InputChar), SysUtils.DecimalSeparator) == 0);
             return Result;
         }
         
         /// <summary>
         /// Runs the Db unit's class constructor before this type is used.
         /// </summary>
+        /// <summary>
+        /// Size is the number of decimal places, 8 by default.
+        /// </summary>
+        public TFMTBCDField(System.ComponentModel.Component AOwner) : base(AOwner)
+        {
+            SetDataType(TFieldType.ftFMTBcd);
+            Size = 8;
+            ValidChars = Borland.Vcl.Units.Db.CharSet("+-0123456789");
+        }
+        
+        /// <summary>
+        /// Returns false for a null field and leaves Value unchanged. Managed datasets hand back the
+        /// value itself; otherwise the record holds the 34 bytes of a TBcd.
+        /// </summary>
+        protected internal bool GetValue(ref TBcd Value)
+        {
+            bool Result;
+            if (IsManaged)
+            {
+                object V;
+                Result = GetData(out V, true);
+                if (Result)
+                    Value = TBcd.FromObject(V);
+            }
+            else
+            {
+                IntPtr Buffer = Marshal.AllocHGlobal(34);
+                try
+                {
+                    Result = GetData(Buffer, true);
+                    if (Result)
+                    {
+                        byte[] Bytes = new byte[34];
+                        Marshal.Copy(Buffer, Bytes, 0, 34);
+                        Value = TBcd.FromBytes(Bytes);
+                    }
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(Buffer);
+                }
+            }
+            return Result;
+        }
+        
         static TFMTBCDField()
         {
             global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
@@ -400,12 +445,12 @@ namespace Borland.Vcl
         }
         
         [global::System.CLSCompliant(false), global::System.Runtime.InteropServices.ComVisible(false)]
-        public class FmtBcdFieldDescriptor : TNumericField.NumericFieldDescriptor
+        public class FmtBcdFieldDescriptor : TNumericField.TNumericFieldMeta
         {
             public FmtBcdFieldDescriptor()
             {
                 FInstanceTypeHandle = typeof(TFMTBCDField).TypeHandle;
-                FClassParent = TNumericField.NumericFieldDescriptor.asu;
+                FClassParent = TNumericField.TNumericFieldMeta.Instance;
             }
             
             public static FmtBcdFieldDescriptor Descriptor;
@@ -421,10 +466,10 @@ namespace Borland.Vcl
             protected internal override void CheckTypeSize(int Value)
             {
                 if (Value > 64)
-                    Db.DatabaseError(DelphiSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
+                    Db.DatabaseError(DelphiSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
             }
             
-            public override object CreateField(Component AOwner)
+            public override object CreateInstance(Component AOwner)
             {
                 return new TFMTBCDField(AOwner);
             }

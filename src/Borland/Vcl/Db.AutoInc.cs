@@ -25,13 +25,13 @@ namespace Borland.Vcl
     }
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class _Class: Borland.Vcl.TIntegerField._Class
+    public class _Class: Borland.Vcl.TIntegerField.IntegerFieldClass
     {
       public static Borland.Vcl.TAutoIncField._Class Create = new Borland.Vcl.TAutoIncField._Class();
       public _Class() : base()
       {
         FInstanceTypeHandle = typeof(TAutoIncField).TypeHandle;
-        FClassParent = TIntegerField._Class.Create;
+        FClassParent = TIntegerField.IntegerFieldClass.IntegerFieldClassInstance;
       }
       static _Class()
       {

@@ -241,13 +241,13 @@ namespace Borland.Vcl
     }
     [System.Runtime.InteropServices.ComVisible(false)]
     [System.CLSCompliant(false)]
-    public class _Class: Borland.Vcl.TField._Class
+    public class _Class: Borland.Vcl.TField.TFieldClass
     {
       public static Borland.Vcl.TDateTimeField._Class Create = new Borland.Vcl.TDateTimeField._Class();
       public _Class() : base()
       {
         FInstanceTypeHandle = typeof(TDateTimeField).TypeHandle;
-        FClassParent = TField._Class.Create;
+        FClassParent = TField.TFieldClass.ClassRef;
       }
       static _Class()
       {

@@ -332,19 +332,29 @@ namespace Borland.Vcl
     }
     
     
+    /// <summary>
+    /// Fifteen significant digits by default; typing accepts signs, digits and an exponent.
+    /// </summary>
+    public TFloatField(System.ComponentModel.Component AOwner) : base(AOwner)
+    {
+      SetDataType(TFieldType.ftFloat);
+      FPrecision = 15;
+      ValidChars = Borland.Vcl.Units.Db.CharSet("+-0123456789Ee");
+    }
+
     static TFloatField()
     {
       System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
     }
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class _Class: Borland.Vcl.TNumericField._Class
+    public class _Class: Borland.Vcl.TNumericField.TNumericFieldMeta
     {
       public static Borland.Vcl.TFloatField._Class Create = new Borland.Vcl.TFloatField._Class();
       public _Class() : base()
       {
         FInstanceTypeHandle = typeof(TFloatField).TypeHandle;
-        FClassParent = TNumericField._Class.Create;
+        FClassParent = TNumericField.TNumericFieldMeta.Instance;
       }
       static _Class()
       {

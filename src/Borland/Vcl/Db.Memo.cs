@@ -51,13 +51,13 @@ namespace Borland.Vcl
     }
     [System.CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class _Class: Borland.Vcl.TBlobField._Class
+    public class _Class: Borland.Vcl.TBlobField.BlobFieldClass
     {
       public static Borland.Vcl.TMemoField._Class Create = new Borland.Vcl.TMemoField._Class();
       public _Class() : base()
       {
         FInstanceTypeHandle = typeof(TMemoField).TypeHandle;
-        FClassParent = TBlobField._Class.Create;
+        FClassParent = TBlobField.BlobFieldClass.BlobFieldClassInstance;
       }
       static _Class()
       {

@@ -32,13 +32,13 @@ namespace Borland.Vcl {
     }
 
     [ComVisible(false), CLSCompliant(false)]
-    public class MetaTFieldDefList : TFlatList.jz {
+    public class MetaTFieldDefList : TFlatList.MetaTFlatList {
       public static MetaTFieldDefList Instance;
 
       public MetaTFieldDefList()
       {
         FInstanceTypeHandle = typeof(TFieldDefList).TypeHandle;
-        FClassParent = TFlatList.jz.asc;
+        FClassParent = TFlatList.MetaTFlatList.FlatListClass;
       }
 
       public virtual object Create(TDataSet ADataSet)

@@ -242,9 +242,9 @@ namespace Borland.Vcl {
     {
       if ((Year + Month + Day + Hour + Minute + Second) > 0)
       {
-        if (((Year + Month + Day) > 0) && ((Year == 0) || ((Month == 0) || ((Day == 0) || ((Month > 12) || (Day > DateUtils.DaysInAMonth((ushort) Year, Month))))))) throw new EConvertError(SRResources.GetString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidSqlTimeStamp"));
+        if (((Year + Month + Day) > 0) && ((Year == 0) || ((Month == 0) || ((Day == 0) || ((Month > 12) || (Day > DateUtils.DaysInAMonth((ushort) Year, Month))))))) throw new EConvertError(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidSqlTimeStamp"));
         if (((Hour + Minute + Second) > 0) && ((Hour > 0x17) || ((Second > 0x3b) || (Minute > 0x3b))))
-          throw new EConvertError(SRResources.GetString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidSqlTimeStamp"));
+          throw new EConvertError(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidSqlTimeStamp"));
       }
     }
 
@@ -274,7 +274,7 @@ namespace Borland.Vcl {
       TSQLTimeStamp stamp = new TSQLTimeStamp();
       if (!TryParse(AText, ref stamp))
       {
-        throw new EConvertError(SRResources.GetString(typeof(DBConsts), "Borland.Vcl.DBConsts:SCouldNotParseTimeStamp"));
+        throw new EConvertError(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SCouldNotParseTimeStamp"));
       }
       return stamp;
     }
@@ -547,9 +547,12 @@ namespace Borland.Vcl {
 
     /// <summary>
     /// A TSQLTimeStamp is passed through unchanged. Any other value is converted to a variant
-    /// string and parsed, and a parse failure throws InvalidCastException.
+    /// string and parsed, and a parse failure throws InvalidCastException. C# allows no
+    /// conversion operator from object, so this is the op_Implicit method that variant casts
+    /// (VariantHelper.ConvertToType) find by name.
     /// </summary>
-    public static implicit operator TSQLTimeStamp([In, Variant] object AValue)
+    [SpecialName]
+    public static TSQLTimeStamp op_Implicit([In, Variant] object AValue)
     {
       object obj2 = AValue;
       TSQLTimeStamp stamp = new TSQLTimeStamp();
@@ -557,7 +560,7 @@ namespace Borland.Vcl {
       {
         stamp = (TSQLTimeStamp) obj2;
       }
-      else if (!TryParse(VariantHelper.op_Implicit(AValue), ref stamp))
+      else if (!TryParse(VariantHelper.ToString(AValue), ref stamp))
       {
         throw new InvalidCastException();
       }
@@ -644,7 +647,7 @@ namespace Borland.Vcl {
     /// </summary>
     public bool ToBoolean(IFormatProvider AProvider)
     {
-      return !Borland.Vcl.Units.Math.IsZero(this.ToDouble(AProvider), 0d);
+      return this.ToDouble(AProvider) != 0d;
     }
 
     public byte ToByte(IFormatProvider AProvider)

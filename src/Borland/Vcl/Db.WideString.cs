@@ -113,7 +113,7 @@ namespace Borland.Vcl
         // Text longer than Size is cut to its first Size characters so it fits the buffer.
         if (L > Size)
         {
-          string S = Borland.Delphi.Units.System.Copy(Value, 1, Size);
+          string S = Borland.Delphi.Units.System.CopyString(Value, 1, Size);
           D = Borland.Delphi.Units.System.WideBytesOf(S);
         }
         else
@@ -167,13 +167,13 @@ namespace Borland.Vcl
     }
     [System.Runtime.InteropServices.ComVisible(false)]
     [System.CLSCompliant(false)]
-    public class _Class: Borland.Vcl.TStringField._Class
+    public class _Class: Borland.Vcl.TStringField.jt
     {
       public static Borland.Vcl.TWideStringField._Class Create = new Borland.Vcl.TWideStringField._Class();
       public _Class() : base()
       {
         FInstanceTypeHandle = typeof(TWideStringField).TypeHandle;
-        FClassParent = TStringField._Class.Create;
+        FClassParent = TStringField.jt.arw;
       }
       static _Class()
       {

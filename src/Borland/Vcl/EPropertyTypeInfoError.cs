@@ -23,7 +23,7 @@ namespace Borland.Vcl
         #region types
 
         [System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-        public class MetaEPropertyTypeInfoError : EPropertyError.hi
+        public class MetaEPropertyTypeInfoError : EPropertyError.EPropertyErrorMeta
         {
             public static MetaEPropertyTypeInfoError Instance;
             public MetaEPropertyTypeInfoError()
@@ -31,7 +31,7 @@ namespace Borland.Vcl
                 this.FInstanceTypeHandle = typeof(EPropertyTypeInfoError).TypeHandle;
                 // This metaclass links to the metaclass of EPropertyError as its parent, so
                 // class-parent queries follow the exception hierarchy.
-                this.FClassParent = EPropertyError.hi.app;
+                this.FClassParent = EPropertyError.EPropertyErrorMeta.Instance;
             }
             static MetaEPropertyTypeInfoError()
             {

@@ -79,7 +79,7 @@ namespace Borland.Vcl
         
         #region MetaEUpdateError
         [CLSCompliant(false), ComVisible(false)]
-        public class MetaEUpdateError : EDatabaseError.MetaEDatabaseError
+        public class MetaEUpdateError : EDatabaseError.Meta
         {
             // Fields
             public static new MetaEUpdateError Instance;
@@ -88,7 +88,7 @@ namespace Borland.Vcl
             public MetaEUpdateError()
             {
                 FInstanceTypeHandle = typeof(EUpdateError).TypeHandle;
-                FClassParent = EDatabaseError.MetaEDatabaseError.Instance;
+                FClassParent = EDatabaseError.Meta.Instance;
             }
             
             static MetaEUpdateError()

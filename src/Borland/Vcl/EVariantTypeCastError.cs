@@ -76,5 +76,11 @@ namespace Borland.Vcl
 			: base(message, innerException)
 		{
 		}
+
+		/// <summary>Builds the cast error with Msg formatted by Args.</summary>
+		public static EVariantTypeCastError CreateFmt([In] string Msg, [In] params object[] Args)
+		{
+			return new EVariantTypeCastError(SysUtils.Format(Msg, Args));
+		}
 	}
 }

@@ -97,6 +97,131 @@ namespace Borland.Vcl {
 
 
 
+	/// <summary>
+	/// Storage size and sign of an ordinal type, as TTypeData.OrdType reports it.
+	/// </summary>
+	public enum TOrdType : byte {
+		otSByte = 0,
+		otUByte = 1,
+		otSWord = 2,
+		otUWord = 3,
+		otSLong = 4,
+		otULong = 5
+	};
+
+	/// <summary>
+	/// Kind of a floating-point type, as TTypeData.FloatType reports it; ordinals follow Delphi's
+	/// (ftExtended and ftComp sit between ftDouble and ftCurr).
+	/// </summary>
+	public enum TFloatType : byte {
+		ftSingle = 0,
+		ftDouble = 1,
+		ftCurr = 4
+	};
+
+	/// <summary>
+	/// Whether a method type returns a value.
+	/// </summary>
+	public enum TMethodKind : byte {
+		mkProcedure = 0,
+		mkFunction = 1
+	};
+
+	/// <summary>
+	/// How a parameter is passed; element type of TParamFlags.
+	/// </summary>
+	public enum TParamFlag : byte {
+		pfVar = 0,
+		pfConst = 1,
+		pfArray = 2,
+		pfOut = 5
+	};
+
+	[System.Serializable()]
+	[System.Flags()]
+	[Borland.Delphi.TSetElementType(typeof (TParamFlag))]
+	public enum TParamFlags : byte {
+		pfNone = 0,
+		pfVar = 0x1,
+		pfConst = 0x2,
+		pfArray = 0x4,
+		pfOut = 0x20
+	};
+
+	/// <summary>
+	/// What TTypeData has already worked out and cached: the ordinal range, the method
+	/// parameters.
+	/// </summary>
+	public enum TCachedDataBit : byte {
+		cdMinMaxValue = 0,
+		cdMethodParams = 1
+	};
+
+	[System.Serializable()]
+	[System.Flags()]
+	[Borland.Delphi.TSetElementType(typeof (TCachedDataBit))]
+	public enum TCachedDataBits : byte {
+		cdNone = 0,
+		cdMinMaxValue = 0x1,
+		cdMethodParams = 0x2
+	};
+
+	/// <summary>
+	/// The method-kind values that TMethodAttribute records: class (static) methods carry 4.
+	/// </summary>
+	public static class MethodKind {
+		public const uint StaticMethod = 4u;
+		public const uint mkClassProcedure = 4u;
+	}
+
+	/// <summary>
+	/// Whether a SysUtils string comparison or case mapping uses the invariant culture or the
+	/// user's current culture.
+	/// </summary>
+	public enum TLocaleOptions : byte {
+		loInvariantLocale = 0,
+		loUserLocale = 1
+	};
+
+	/// <summary>
+	/// What a character of an edit mask stands for.
+	/// </summary>
+	public enum TMaskCharType : byte {
+		mcNone = 0,
+		mcLiteral = 1,
+		mcIntlLiteral = 2,
+		mcDirective = 3,
+		mcMask = 4,
+		mcMaskOpt = 5,
+		mcFieldSeparator = 6,
+		mcField = 7
+	};
+
+	/// <summary>
+	/// The edit-mask directives in force at a position of the mask (Delphi's set of
+	/// TMaskDirective: mdReverseDir, mdUpperCase, mdLowerCase, mdLiteralChar).
+	/// </summary>
+	[System.Serializable()]
+	[System.Flags()]
+	public enum TMaskDirectives : byte {
+		mdNone = 0,
+		mdReverseDir = 0x1,
+		mdUpperCase = 0x2,
+		mdLowerCase = 0x4,
+		mdLiteralChar = 0x8
+	};
+
+	/// <summary>
+	/// The kinds of registry value TRegistry reads and writes; anything else is rdUnknown.
+	/// </summary>
+	public enum TRegDataType : byte {
+		rdUnknown = 0,
+		rdString = 1,
+		rdExpandString = 2,
+		rdInteger = 3,
+		rdBinary = 4
+	};
+
 	public delegate void TWriterProc(TWriter Writer);
 
 } // Borland.Vcl

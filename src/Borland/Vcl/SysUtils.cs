@@ -61,4 +61,21 @@ namespace Borland.Vcl
             LongDayNames = (String[])LongDayNames.Clone();
         }
     }
+
+    /// <summary>
+    /// One entry found by FindFirst/FindNext. Time is the last-write time as a DOS date (high
+    /// word) and time (low word); FindHandle and FindData belong to the search and are passed back
+    /// to FindNext and FindClose.
+    /// </summary>
+    [StructLayout(LayoutKind.Auto)]
+    public struct TSearchRec
+    {
+        public Int32 Time;
+        public Int64 Size;
+        public Int32 Attr;
+        public String Name;
+        public Int32 ExcludeAttr;
+        public IntPtr FindHandle;
+        public _WIN32_FIND_DATA FindData;
+    }
 }

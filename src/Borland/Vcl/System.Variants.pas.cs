@@ -116,12 +116,12 @@ namespace Borland.Vcl
 			}
 			catch (Exception e)
 			{
-				// The caught exception is stored as the value and is not rethrown. bdc is set only
+				// The caught exception is stored as the value and is not rethrown. CurrentException is set only
 				// for the duration of the assignment.
-				bdc = e;
+				CurrentException = e;
 				Exception AValue = e;
 				RES = AValue;
-				bdc = null;
+				CurrentException = null;
 			}
 			return RES;
 		}
@@ -206,7 +206,7 @@ namespace Borland.Vcl
 				else if (LSimpleType == TSimpleType.stDec)
 					RES = Decimal.Truncate(VariantHelper.ToDecimal(AValue));
 				else if ((TSimpleType.stDtm <= LSimpleType) && (LSimpleType <= TSimpleType.stStr))
-					RES = op_Implicit(bdf(VariantHelper.ToDouble(AValue)));
+					RES = op_Implicit(Trunc(VariantHelper.ToDouble(AValue)));
 				else if (LSimpleType == TSimpleType.stObj)
 				{
 					object ARES;
@@ -327,7 +327,7 @@ namespace Borland.Vcl
 						throw new OverflowException();
 				}
 				else if (LSimpleType == TSimpleType.stStr)
-					RES = VariantHelper.Variants.VarInvokeUnary(AValue, VariantHelper.Variants.op_UnaryNegation);
+					RES = VariantHelper.NegateVariant(AValue);
 				else if (LSimpleType == TSimpleType.stObj)
 				{
 					object ARES;
@@ -336,7 +336,7 @@ namespace Borland.Vcl
 					{
 						// An object without op_UnaryNegation falls back to the same invoker used
 						// for strings.
-						ARES = VariantHelper.Variants.VarInvokeUnary(AValue, VariantHelper.Variants.op_UnaryNegation);
+						ARES = VariantHelper.NegateVariant(AValue);
 					}
 					RES = ARES;
 				}
@@ -443,14 +443,14 @@ namespace Borland.Vcl
 						// hours.
 						RES = VariantHelper.ToDateTime(ALeft).AddDays(VariantHelper.ToDouble(ARight));
 					} catch(Exception ex) {
-						// RuntimeWrappedException is unwrapped so bdc holds the inner object when
+						// RuntimeWrappedException is unwrapped so CurrentException holds the inner object when
 						// it is an Exception.
 						Exception AX = (ex is RuntimeWrappedException) ? (ex as RuntimeWrappedException).WrappedException as Exception ?? ex : ex;
-						bdc = AX;
+						CurrentException = AX;
 						// If AddDays fails, for example when the result leaves the DateTime range,
 						// the sum is returned as a plain double instead.
 						RES = VariantHelper.ToDouble(ALeft) + VariantHelper.ToDouble(ARight);
-						bdc = null;
+						CurrentException = null;
 					}
 				}
 				else if ((LSimpleType == TSimpleType.stBoo) || (LSimpleType == TSimpleType.stDbl))
@@ -460,7 +460,7 @@ namespace Borland.Vcl
 					// Concatenation happens only when both type codes are 8 or 22. Otherwise a
 					// string takes part numerically, so "1" + 2 gives 3.0, not "12".
 					if ((ALeftType == 8 || ALeftType == 22) && (ARightType == 8 || ARightType == 22))
-						RES = VariantHelper.Strings.VarAdd(ALeft, ARight);
+						RES = VariantHelper.ConcatStrings(ALeft, ARight);
 					else
 						RES = VariantHelper.ToDouble(ALeft) + VariantHelper.ToDouble(ARight);
 				}
@@ -539,10 +539,10 @@ namespace Borland.Vcl
 							RES = VariantHelper.ToDateTime(ALeft).AddDays(-VariantHelper.ToDouble(ARight));
 						} catch(Exception ex) {
 							Exception AX = (ex is RuntimeWrappedException) ? (ex as RuntimeWrappedException).WrappedException as Exception ?? ex : ex;
-							bdc = AX;
+							CurrentException = AX;
 							// Same double fallback as in addition when the date arithmetic fails.
 							RES = VariantHelper.ToDouble(ALeft) - VariantHelper.ToDouble(ARight);
-							bdc = null;
+							CurrentException = null;
 						}
 					}
 				}

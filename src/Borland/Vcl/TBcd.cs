@@ -359,7 +359,7 @@ namespace Borland.Vcl
 
         private static void BcdDivZeroError()
         {
-            throw new EBcdDivByZero(RtlSystem.bdd(typeof(RtlSystem), "Borland.Delphi.System:SDivByZero"));
+            throw new EBcdDivByZero(RtlSystem.LoadTypeResString(typeof(RtlSystem), "Borland.Delphi.System:SDivByZero"));
         }
 
         private static void BcdError(string AMessage)
@@ -381,7 +381,7 @@ namespace Borland.Vcl
         {
             // Exponent format is rejected with an invalid-format error; the return is never
             // reached.
-            BcdError(RtlSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFormatType"));
+            BcdError(RtlSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFormatType"));
             return null;
         }
 
@@ -1069,7 +1069,7 @@ namespace Borland.Vcl
         {
             BcdIn.UnshareFraction();
             if (BcdIn[0] != 0)
-                BcdError(RtlSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow"));
+                BcdError(RtlSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow"));
             int size = BcdVal.Precision >> 1;
             byte carried = 0;
             for (int i = 0; i < size; i++)
@@ -1109,7 +1109,7 @@ namespace Borland.Vcl
             // A non-zero leading digit would be lost by the left shift, so it is reported as
             // overflow.
             if (BcdIn[0] >> 4 != 0)
-                BcdError(RtlSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow"));
+                BcdError(RtlSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow"));
             int precision = FMTBcd.BcdPrecision(BcdIn);
             int count = 0;
             int skip = BcdIn.Precision - BcdVal.Precision + (FMTBcd.BcdScale(BcdVal) - FMTBcd.BcdScale(BcdIn));
@@ -1528,7 +1528,7 @@ namespace Borland.Vcl
         {
             TBcd result = Empty();
             if ((AValue != null ? AValue.Length : 0) < 34)
-                throw new EConvertError(RtlSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBufferNotBCD"));
+                throw new EConvertError(RtlSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SBufferNotBCD"));
             result.FPrecision = AValue[0];
             result.FSignSpecialPlaces = AValue[1];
             System.Array.Copy(AValue, 2, result.FFraction, 0, 32);
@@ -1886,7 +1886,7 @@ namespace Borland.Vcl
         {
             TBcd result = Empty();
             if (!TryParse(AText, ref result))
-                BcdErrorFmt(RtlSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidBcdValue"), AText);
+                BcdErrorFmt(RtlSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidBcdValue"), AText);
             return result;
         }
 
@@ -1953,7 +1953,7 @@ namespace Borland.Vcl
                         if (decimalPos >= 0 && decimalPos <= 64)
                             length = 64;
                         else
-                            BcdError(RtlSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow"));
+                            BcdError(RtlSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow"));
                     }
                     if (length > 0)
                     {
@@ -2427,7 +2427,7 @@ namespace Borland.Vcl
             if (IsEmpty())
                 result = "0";
             else if (FPrecision == 0 || FPrecision > 64 || FMTBcd.BcdScale(this) > FPrecision)
-                OverflowError(RtlSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow"));
+                OverflowError(RtlSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SBcdOverflow"));
             else
             {
                 string separator = SysUtils.DecimalSeparator;

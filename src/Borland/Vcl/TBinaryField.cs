@@ -125,7 +125,7 @@ namespace Borland.Vcl
         
         #region MetaTBinaryField
         [CLSCompliant(false), ComVisible(false)]
-        public class MetaTBinaryField : TField.MetaTField
+        public class MetaTBinaryField : TField.TFieldClass
         {
             // Fields
             public static new MetaTBinaryField Instance;
@@ -134,7 +134,7 @@ namespace Borland.Vcl
             public MetaTBinaryField()
             {
                 FInstanceTypeHandle = typeof(TBinaryField).TypeHandle;
-                FClassParent = TField.MetaTField.Instance;
+                FClassParent = TField.TFieldClass.ClassRef;
             }
             
             static MetaTBinaryField()
@@ -153,7 +153,7 @@ namespace Borland.Vcl
                 }
             }
             
-            public override object Create(Component AOwner)
+            public override object CreateInstance(Component AOwner)
             {
                 return new TBinaryField(AOwner);
             }

@@ -55,7 +55,7 @@ namespace Borland.Vcl
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TBytesField).TypeHandle);
             }
             
-            public override object Create(Component AOwner)
+            public override object CreateInstance(Component AOwner)
             {
                 return new TBytesField(AOwner);
             }

@@ -140,19 +140,19 @@ namespace Borland.Vcl
         
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class MetaTCheckConstraint : hs
+        public class MetaTCheckConstraint : TCollectionItem.ItemFactory
         {
             public static MetaTCheckConstraint Instance = new MetaTCheckConstraint();
             public MetaTCheckConstraint()
             {
                 FInstanceTypeHandle = typeof(TCheckConstraint).TypeHandle;
-                FClassParent = hs.apy;
+                FClassParent = TCollectionItem.ItemFactory.Instance;
             }
             static MetaTCheckConstraint()
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCheckConstraint).TypeHandle);
             }
-            public override object anv(TCollection Collection)
+            public override object Create(TCollection Collection)
             {
                 return new TCheckConstraint(Collection);
             }

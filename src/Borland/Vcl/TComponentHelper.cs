@@ -18,8 +18,8 @@ namespace Borland.Vcl {
 	[TUnitName("Borland.Vcl.Classes")]
 	[ComVisible(false)]
 	[CLSCompliant(false)]
-	[TClassHelper(typeof(Component), typeof(IComponentHelper))]
-	public class TComponentHelper : TPersistentHelper, IComponentHelper, IPersistentHelper {
+	[TClassHelper(typeof(Component), typeof(IComponentHost))]
+	public class TComponentHelper : TPersistentHelper, IComponentHost, IPersistentNamed {
 		[TMethod(32u)]
 		public static Component GetComponents(Component Self, int Index) {
 			TComponentSite LSite;
@@ -27,7 +27,7 @@ namespace Borland.Vcl {
 			LSite = GetSiteObject(Self);
 			// An empty child list is kept as null, so any index is out of range here and raises
 			// the list index error instead of a null dereference.
-			if (LSite.FComponents == null) TList.Error(TList.TListMeta.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), Index);
+			if (LSite.FComponents == null) TList.Error(TList.gl.aos, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), Index);
 			return LSite.FComponents[Index] as Component;
 		}
 		
@@ -269,7 +269,7 @@ namespace Borland.Vcl {
 		public static void ChangeName(Component Self, [In][TComponentName] string NewName) {
 			// Stores the name with no validation, owner check or field-reference update. SetName
 			// wraps it with those steps.
-			GetSiteObject(Self).Name = NewName;
+			GetSiteObject(Self).set_Name(NewName);
 		}
 		
 		[TMethod(33u)]
@@ -338,7 +338,7 @@ namespace Borland.Vcl {
 			// Walks the list from the end and re-reads it each pass. Each opRemove notification
 			// calls RemoveFreeNotification, which shrinks the list and nulls it when it empties,
 			// so the loop ends when no subscribers remain.
-			if (get_FFreeNotifies(Self) != null) while (get_FFreeNotifies(Self) != null && get_FFreeNotifies(Self).Count > 0) (Borland.Delphi.Units.System.GetClassHelper(get_FFreeNotifies(Self)[get_FFreeNotifies(Self).Count - 1] as Component, typeof(TComponentHelper)) as IComponentHelper).Notification(Self, TOperation.opRemove);
+			if (get_FFreeNotifies(Self) != null) while (get_FFreeNotifies(Self) != null && get_FFreeNotifies(Self).Count > 0) (Borland.Delphi.Units.System.GetClassHelper(get_FFreeNotifies(Self)[get_FFreeNotifies(Self).Count - 1] as Component, typeof(TComponentHelper)) as IComponentHost).Notification(Self, TOperation.opRemove);
 			// Owned children are destroyed before this component leaves its own owner.
 			DestroyComponents(Self);
 			if (get_Owner(Self) != null) RemoveComponent(get_Owner(Self), Self);
@@ -366,7 +366,7 @@ namespace Borland.Vcl {
 				LIndex = LSite.FComponents.Count - 1;
 				if (LIndex >= 0) {
 					do {
-						(Borland.Delphi.Units.System.GetClassHelper(LSite.FComponents[LIndex] as Component, typeof(TComponentHelper)) as IComponentHelper).Notification(AComponent, Operation);
+						(Borland.Delphi.Units.System.GetClassHelper(LSite.FComponents[LIndex] as Component, typeof(TComponentHelper)) as IComponentHost).Notification(AComponent, Operation);
 						LIndex--;
 						if (LIndex >= LSite.FComponents.Count) LIndex = LSite.FComponents.Count - 1;
 					}
@@ -448,12 +448,12 @@ namespace Borland.Vcl {
 			if (Borland.Delphi.Units.System.CompareStrings(get_Name(Self), NewName) != 0) {
 				// An empty name is always accepted. Any other name must be a valid identifier or
 				// SInvalidName is raised.
-				if (Borland.Delphi.Units.System.CompareStrings(NewName, "") != 0 && !SysUtils.IsValidIdent(NewName, false)) throw EComponentError.CreateFmt(EComponentError.EComponentErrorMeta.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidName"), new object[] { NewName });
+				if (Borland.Delphi.Units.System.CompareStrings(NewName, "") != 0 && !SysUtils.IsValidIdent(NewName, false)) throw EComponentError.CreateFmt(EComponentError.MetaEComponentError.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidName"), new object[] { NewName });
 				// The owner validates the rename against its siblings. An unowned component
 				// validates through its own helper with no component, which skips the duplicate
 				// check.
-				if (get_Owner(Self) != null) (Borland.Delphi.Units.System.GetClassHelper(get_Owner(Self), typeof(TComponentHelper)) as IComponentHelper).ValidateRename(Self, get_Name(Self), NewName);
-				else (Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).ValidateRename(null, get_Name(Self), NewName);
+				if (get_Owner(Self) != null) (Borland.Delphi.Units.System.GetClassHelper(get_Owner(Self), typeof(TComponentHelper)) as IComponentHost).ValidateRename(Self, get_Name(Self), NewName);
+				else (Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHost).ValidateRename(null, get_Name(Self), NewName);
 				// The owner's field is cleared under the old name, the name is changed, and then
 				// the field under the new name is set. Doing it in another order would leave a
 				// field pointing at a renamed component.
@@ -483,7 +483,7 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(37u)]
-		public static void UpdateRegistry(TClass Self, bool Register, [In]string ClassID, [In]string ProgID) {
+		public static void UpdateRegistry(ClassReference Self, bool Register, [In]string ClassID, [In]string ProgID) {
 		}
 		
 		[TMethod(33u)]
@@ -494,15 +494,15 @@ namespace Borland.Vcl {
 			if ((object)AComponent != null)
 				if (!SysUtils.SameText(CurName, NewName, TLocaleOptions.loInvariantLocale))
 					if (object.Equals(get_Owner(AComponent), Self))
-						if (FindComponent(Self, NewName) != null) throw EComponentError.CreateFmt(EComponentError.EComponentErrorMeta.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SDuplicateName"), new object[] { NewName });
+						if (FindComponent(Self, NewName) != null) throw EComponentError.CreateFmt(EComponentError.MetaEComponentError.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SDuplicateName"), new object[] { NewName });
 			// At design time the rename is also passed up to this component's owner, so each level
 			// up the ownership chain gets a chance to reject it.
-			if ((get_ComponentState(Self) & TComponentState.csDesigning) != 0 && get_Owner(Self) != null) (Borland.Delphi.Units.System.GetClassHelper(get_Owner(Self), typeof(TComponentHelper)) as IComponentHelper).ValidateRename(AComponent, CurName, NewName);
+			if ((get_ComponentState(Self) & TComponentState.csDesigning) != 0 && get_Owner(Self) != null) (Borland.Delphi.Units.System.GetClassHelper(get_Owner(Self), typeof(TComponentHelper)) as IComponentHost).ValidateRename(AComponent, CurName, NewName);
 		}
 		
 		[TMethod(33u)]
 		public static void ValidateContainer(Component Self, Component AComponent) {
-			(Borland.Delphi.Units.System.GetClassHelper(AComponent, typeof(TComponentHelper)) as IComponentHelper).ValidateInsert(Self);
+			(Borland.Delphi.Units.System.GetClassHelper(AComponent, typeof(TComponentHelper)) as IComponentHost).ValidateInsert(Self);
 		}
 		
 		[TMethod(33u)]
@@ -652,23 +652,23 @@ namespace Borland.Vcl {
 		public static void InsertComponent(Component Self, Component AComponent) {
 			TComponentSite LSite;
 			
-			(Borland.Delphi.Units.System.GetClassHelper(AComponent, typeof(TComponentHelper)) as IComponentHelper).ValidateContainer(Self);
+			(Borland.Delphi.Units.System.GetClassHelper(AComponent, typeof(TComponentHelper)) as IComponentHost).ValidateContainer(Self);
 			LSite = GetSiteObject(AComponent);
 			// A component has at most one owner, so it leaves any previous owner first.
 			if (LSite.FOwner != null) RemoveComponent(LSite.FOwner, AComponent);
-			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).ValidateRename(AComponent, "", get_Name(AComponent));
+			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHost).ValidateRename(AComponent, "", get_Name(AComponent));
 			Insert(Self, AComponent);
 			SetReference(AComponent, true);
 			// A child inserted into a designing owner becomes designing too, along with all of its
 			// own children.
 			if ((get_ComponentState(Self) & TComponentState.csDesigning) != 0) SetDesigning(AComponent, true, true);
-			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).Notification(AComponent, TOperation.opInsert);
+			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHost).Notification(AComponent, TOperation.opInsert);
 		}
 		
 		[TMethod(32u)]
 		public static void RemoveComponent(Component Self, Component AComponent) {
-			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).ValidateRename(AComponent, get_Name(AComponent), "");
-			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHelper).Notification(AComponent, TOperation.opRemove);
+			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHost).ValidateRename(AComponent, get_Name(AComponent), "");
+			(Borland.Delphi.Units.System.GetClassHelper(Self, typeof(TComponentHelper)) as IComponentHost).Notification(AComponent, TOperation.opRemove);
 			SetReference(AComponent, false);
 			Remove(Self, AComponent);
 		}
@@ -716,7 +716,7 @@ namespace Borland.Vcl {
 		
 		[TMethod(38u)]
 		public static void SetComponentParent(Component Instance, Component Parent) {
-			(Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as IComponentHelper).SetParentComponent(Parent);
+			(Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as IComponentHost).SetParentComponent(Parent);
 		}
 		
 		[SpecialName]
@@ -791,16 +791,16 @@ namespace Borland.Vcl {
 			SetTag(Self, Value);
 		}
 		
-		public static Component CreateComponent(TClass Self, Component AOwner) {
+		public static Component CreateComponent(ClassReference Self, Component AOwner) {
 			// The base Component class, or a plain TClass, is built with a parameterless
 			// constructor and then attached through Create. Other classes are expected to have a
 			// constructor taking the owner.
-			if (object.Equals(Self, Borland.Delphi.Units.System.GetMetaClass(typeof(Component).TypeHandle)) || object.Equals(Self.GetType(), typeof(TClass))) return Create(Activator.CreateInstance(Self.InstanceType()) as Component, AOwner);
+			if (object.Equals(Self, Borland.Delphi.Units.System.GetMetaClass(typeof(Component).TypeHandle)) || object.Equals(Self.GetType(), typeof(ClassReference))) return Create(Activator.CreateInstance(Self.InstanceType()) as Component, AOwner);
 			else return Activator.CreateInstance(Self.InstanceType(), new object[] { AOwner }) as Component;
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.set_Name([In][TComponentName] string NewName) {
+		void IComponentHost.set_Name([In][TComponentName] string NewName) {
 			set_Name(FInstance as Component, NewName);
 		}
 		
@@ -815,7 +815,7 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(130u)]
-		bool IComponentHelper.UpdateAction(TBasicAction Action) {
+		bool IComponentHost.UpdateAction(TBasicAction Action) {
 			return UpdateAction(FInstance as Component, Action);
 		}
 		
@@ -825,7 +825,7 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.SetParentComponent(Component Value) {
+		void IComponentHost.SetParentComponent(Component Value) {
 			SetParentComponent(FInstance as Component, Value);
 		}
 		
@@ -840,17 +840,17 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(130u)]
-		bool IComponentHelper.HasParent() {
+		bool IComponentHost.HasParent() {
 			return HasParent(FInstance as Component);
 		}
 		
 		[TMethod(130u)]
-		string IPersistentHelper.GetNamePath() {
+		string IPersistentNamed.GetNamePath() {
 			return GetNamePath(FInstance as Component);
 		}
 		
 		[TMethod(130u)]
-		Component IComponentHelper.GetParentComponent() {
+		Component IComponentHost.GetParentComponent() {
 			return GetParentComponent(FInstance as Component);
 		}
 		
@@ -875,7 +875,7 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(130u)]
-		bool IComponentHelper.ExecuteAction(TBasicAction Action) {
+		bool IComponentHost.ExecuteAction(TBasicAction Action) {
 			return ExecuteAction(FInstance as Component, Action);
 		}
 		
@@ -890,32 +890,32 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.WriteState(TWriter Writer) {
+		void IComponentHost.WriteState(TWriter Writer) {
 			WriteState(FInstance as Component, Writer);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.ValidateInsert(Component AComponent) {
+		void IComponentHost.ValidateInsert(Component AComponent) {
 			ValidateInsert(FInstance as Component, AComponent);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.ValidateContainer(Component AComponent) {
+		void IComponentHost.ValidateContainer(Component AComponent) {
 			ValidateContainer(FInstance as Component, AComponent);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.ValidateRename(Component AComponent, [In]string CurName, [In]string NewName) {
+		void IComponentHost.ValidateRename(Component AComponent, [In]string CurName, [In]string NewName) {
 			ValidateRename(FInstance as Component, AComponent, CurName, NewName);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.Updated() {
+		void IComponentHost.Updated() {
 			Updated(FInstance as Component);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.Updating() {
+		void IComponentHost.Updating() {
 			Updating(FInstance as Component);
 		}
 		
@@ -925,12 +925,12 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.SetChildOrder(Component Child, int Order) {
+		void IComponentHost.SetChildOrder(Component Child, int Order) {
 			SetChildOrder(FInstance as Component, Child, Order);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.SetName([In][TComponentName] string NewName) {
+		void IComponentHost.SetName([In][TComponentName] string NewName) {
 			SetName(FInstance as Component, NewName);
 		}
 		
@@ -955,22 +955,22 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.ReadState(TReader Reader) {
+		void IComponentHost.ReadState(TReader Reader) {
 			ReadState(FInstance as Component, Reader);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.PaletteCreated() {
+		void IComponentHost.PaletteCreated() {
 			PaletteCreated(FInstance as Component);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.Notification(Component AComponent, TOperation Operation) {
+		void IComponentHost.Notification(Component AComponent, TOperation Operation) {
 			Notification(FInstance as Component, AComponent, Operation);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.Loaded() {
+		void IComponentHost.Loaded() {
 			Loaded(FInstance as Component);
 		}
 		
@@ -991,7 +991,7 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(130u)]
-		System.MarshalByRefObject IPersistentHelper.GetOwner() {
+		System.MarshalByRefObject IPersistentNamed.GetOwner() {
 			return GetOwner(FInstance as Component);
 		}
 		
@@ -1002,22 +1002,22 @@ namespace Borland.Vcl {
 		}
 		
 		[TMethod(130u)]
-		Component IComponentHelper.GetChildParent() {
+		Component IComponentHost.GetChildParent() {
 			return GetChildParent(FInstance as Component);
 		}
 		
 		[TMethod(130u)]
-		Component IComponentHelper.GetChildOwner() {
+		Component IComponentHost.GetChildOwner() {
 			return GetChildOwner(FInstance as Component);
 		}
 		
 		[TMethod(130u)]
-		void IComponentHelper.GetChildren(TGetChildProc Proc, Component Root) {
+		void IComponentHost.GetChildren(TGetChildProc Proc, Component Root) {
 			GetChildren(FInstance as Component, Proc, Root);
 		}
 		
 		[TMethod(130u)]
-		void IPersistentHelper.DefineProperties(TFiler Filer) {
+		void IPersistentNamed.DefineProperties(TFiler Filer) {
 			DefineProperties(FInstance as Component, Filer);
 		}
 		

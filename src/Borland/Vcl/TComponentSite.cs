@@ -67,7 +67,7 @@ namespace Borland.Vcl
 		protected internal void  Add(global::System.ComponentModel.IComponent Component, String  Name)
 		{
 			var c_ = Component as global::System.ComponentModel.Component;
-			(Borland.Delphi.Units.System.GetClassHelper(c_, typeof(TComponentHelper)) as Borland.Vcl.TComponent.TComponentHelper.Intf).set_Name(Name);
+			(Borland.Delphi.Units.System.GetClassHelper(c_, typeof(TComponentHelper)) as IComponentHost).set_Name(Name);
 			Add((global::System.ComponentModel.IComponent)Component);
 		}
 		
@@ -87,7 +87,7 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				var count_ = FComponents.Count;
+				var count_ = FComponents != null ? FComponents.Count : 0;
 				global::System.ComponentModel.IComponent[] result_ = new global::System.ComponentModel.IComponent[count_ < 0 ? 0 : count_];
 				for (Int32 i_ = 0; i_ < count_; i_++)
 					result_[i_] = (global::System.ComponentModel.IComponent)(FComponents[i_]);

@@ -99,7 +99,7 @@ namespace Borland.Vcl
 		internal TFilterRecordEvent FOnFilterRecord;
 		protected internal bool Disposed_;
 
-		private static string DbConst(string Name) => DelphiSystem.bdd(typeof(DBConsts), "Borland.Vcl.DBConsts:" + Name);
+		private static string DbConst(string Name) => DelphiSystem.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:" + Name);
 		private static string SDataSetReadOnly => DbConst("SDataSetReadOnly");
 		private static string SFieldRequired => DbConst("SFieldRequired");
 		private static string SProviderExecuteNotSupported => DbConst("SProviderExecuteNotSupported");
@@ -931,7 +931,7 @@ namespace Borland.Vcl
 				}
 				else
 				{
-					TimeStamp = SysUtils.MSecsToTimeStamp(DelphiSystem.bdf(BitConverter.Int64BitsToDouble(Marshal.ReadInt64(Source))));
+					TimeStamp = SysUtils.MSecsToTimeStamp(DelphiSystem.Trunc(BitConverter.Int64BitsToDouble(Marshal.ReadInt64(Source))));
 					Marshal.WriteInt64(Dest, BitConverter.DoubleToInt64Bits((double)SysUtils.TimeStampToDateTime(TimeStamp)));
 				}
 				break;
@@ -1264,10 +1264,10 @@ namespace Borland.Vcl
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TField.FieldClass))]
-		protected internal virtual TField.FieldClass GetFieldClass(TFieldType FieldType)
+		[return: TAliasType(typeof(TField.TFieldClass))]
+		protected internal virtual TField.TFieldClass GetFieldClass(TFieldType FieldType)
 		{
-			TField.FieldClass Result;
+			TField.TFieldClass Result;
 			Result = DefaultFieldClasses[(int)FieldType];
 			return Result;
 		}
@@ -1767,7 +1767,7 @@ namespace Borland.Vcl
 		{
 			var Field = (TField)Component;
 			if (FFields.IndexOf(Field) >= 0)
-				Field.Index = Order;
+				Field.set_Index(Order);
 		}
 
 		void IComponentHost.SetChildOrder(Component Component, int Order)
@@ -3100,7 +3100,7 @@ namespace Borland.Vcl
 				{
 					// Nested set fields are copied row by row into a cleared target. The source's
 					// nested set ends at EOF. The result counts the fields matched by name.
-					if (object.Equals(Field.ClassType(), TDataSetField.DataSetFieldClass.Instance))
+					if (object.Equals(Field.ClassType(), TDataSetField.TDataSetFieldClass.Instance))
 					{
 						while ((Field as TDataSetField).NestedDataSet.RecordCount > 0)
 							(Field as TDataSetField).NestedDataSet.Delete();
@@ -3860,7 +3860,7 @@ namespace Borland.Vcl
 				var Field = Fields[i];
 				if (object.Equals(TComponentHelper.get_Owner(Field), TComponentHelper.get_Owner(Self)))
 				{
-					OrgName = Field.Name;
+					OrgName = Field.get_Name();
 					Prefix = OrgName;
 					// At design time, fields whose names begin with the old set name (ignoring
 					// case) get the new name as prefix. Example: DataSet1Name becomes OrdersName.
@@ -3880,7 +3880,7 @@ namespace Borland.Vcl
 							StrInsert(ProcSetComponentName.Value, ref OrgName, 1);
 							try
 							{
-								Field.Name = OrgName;
+								Field.set_Name(OrgName);
 							}
 							catch (EComponentError)
 							{
@@ -4004,7 +4004,7 @@ namespace Borland.Vcl
 							if (FieldDef.InternalCalcField)
 								Self.FInternalCalcFields = true;
 							// For blob fields FOffset holds the blob's ordinal, not a byte offset.
-							if ((Field.ClassType() as TField.FieldClass).IsBlob())
+							if ((Field.ClassType() as TField.TFieldClass).IsBlob())
 							{
 								Field.FSize = FieldDef.Size;
 								Field.FOffset = Self.FBlobFieldCount;

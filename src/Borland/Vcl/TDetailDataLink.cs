@@ -14,22 +14,22 @@ namespace Borland.Vcl
     public class TDetailDataLink : TDataLink
     {
         [CLSCompliant(false), ComVisible(false)]
-        public class TDetailDataLinkMeta : kb
+        public class TDetailDataLinkMeta : TDataLink.MetaTDataLink
         {
             public static TDetailDataLinkMeta Instance = null;
             public TDetailDataLinkMeta()
             {
                 FInstanceTypeHandle = typeof(TDetailDataLink).TypeHandle;
-                // The class parent is set to ase, which links this metaclass into the parent
+                // The class parent is TDataLink's metaclass, which links this metaclass into the parent
                 // chain.
-                FClassParent = ase;
+                FClassParent = DataLinkClass;
             }
             static TDetailDataLinkMeta()
             {
                 Instance = new TDetailDataLinkMeta();
                 RuntimeHelpers.RunClassConstructor(typeof(TDetailDataLink).TypeHandle);
             }
-            public virtual object anv() => new TDetailDataLink();
+            public override object CreateInstance() => new TDetailDataLink();
         }
         /// <summary>
         /// The base link has no detail dataset, so this returns null. Subclasses override it to

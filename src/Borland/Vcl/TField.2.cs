@@ -13,7 +13,7 @@ namespace Borland.Vcl
 {
   [TUnitName("Borland.Vcl.Db")]
   [RootDesignerSerializer("", "", false)]
-  public partial class TField : Component, IDisposable, INotifyComponent, INotifyComponentTag
+  public partial class TField : Component, IDisposable, IComponentHost, IPersistentNamed
   {
     internal TAutoRefreshFlag FAutoGenerateValue;
     internal TDataSet FDataSet;
@@ -75,7 +75,7 @@ namespace Borland.Vcl
     /// </summary>
     internal string GetDisplayName()
     {
-      if (DelphiSystem.bek(FDisplayLabel, "") != 0)
+      if (DelphiSystem.CompareStrings(FDisplayLabel, "") != 0)
         return FDisplayLabel;
       else
         return FFieldName;
@@ -158,7 +158,7 @@ namespace Borland.Vcl
     [return: Variant]
     internal object GetOldValue() { return DataSet.GetStateFieldValue(TDataSetState.dsOldValue, this); }
 
-    internal bool IsDisplayLabelStored() { return DelphiSystem.bek(FDisplayLabel, "") != 0; }
+    internal bool IsDisplayLabelStored() { return DelphiSystem.CompareStrings(FDisplayLabel, "") != 0; }
 
     internal bool IsDisplayWidthStored() { return FDisplayWidth > 0; }
 
@@ -192,9 +192,9 @@ namespace Borland.Vcl
     /// </summary>
     internal void SetDisplayLabel(string Value)
     {
-      if (DelphiSystem.bek(Value, FFieldName) == 0)
+      if (DelphiSystem.CompareStrings(Value, FFieldName) == 0)
         Value = "";
-      if (DelphiSystem.bek(FDisplayLabel, Value) != 0)
+      if (DelphiSystem.CompareStrings(FDisplayLabel, Value) != 0)
       {
         FDisplayLabel = Value;
         PropertyChanged(true);
@@ -233,7 +233,7 @@ namespace Borland.Vcl
       }
       FFieldName = Value;
       // A label that now equals the new name is cleared, keeping the empty-means-FieldName rule.
-      if (DelphiSystem.bek(FDisplayLabel, Value) == 0)
+      if (DelphiSystem.CompareStrings(FDisplayLabel, Value) == 0)
         FDisplayLabel = "";
       if (FDataSet != null) FDataSet.FFields.Changed();
     }
@@ -253,7 +253,7 @@ namespace Borland.Vcl
     {
       CheckInactive();
       if (Value != null && Value.Equals(FDataSet))
-        Borland.Vcl.Units.Db.DatabaseError(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SCircularDataLink"), this);
+        Borland.Vcl.Units.Db.DatabaseError(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SCircularDataLink"), this);
       FLookupDataSet = Value;
     }
 
@@ -304,8 +304,8 @@ namespace Borland.Vcl
     /// </summary>
     internal void ValidateLookupInfo(bool All)
     {
-      if (All && (FLookupDataSet == null || DelphiSystem.bek(FLookupKeyFields, "") == 0 || DelphiSystem.bek(FLookupResultField, "") == 0) || DelphiSystem.bek(FKeyFields, "") == 0)
-        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SLookupInfoError"), new object[] { DisplayName}, null);
+      if (All && (FLookupDataSet == null || DelphiSystem.CompareStrings(FLookupKeyFields, "") == 0 || DelphiSystem.CompareStrings(FLookupResultField, "") == 0) || DelphiSystem.CompareStrings(FKeyFields, "") == 0)
+        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SLookupInfoError"), new object[] { DisplayName}, null);
       FFields.CheckFieldNames(FKeyFields);
       if (All)
       {
@@ -327,7 +327,7 @@ namespace Borland.Vcl
     /// </summary>
     protected internal virtual EDatabaseError AccessError([In] string TypeName)
     {
-      return new EDatabaseError(SysUtils.Format(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldAccessError"), 
+      return new EDatabaseError(SysUtils.Format(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldAccessError"), 
         new object[] { DisplayName, TypeName}));
     }
 
@@ -380,7 +380,16 @@ namespace Borland.Vcl
         IsLookupDefined(this, ref doFilerProperties));
     }
 
-    void INotifyComponentTag.DefineProperties(TFiler Filer) { DefineProperties(Filer); }
+    void IPersistentNamed.DefineProperties(TFiler Filer) { DefineProperties(Filer); }
+
+    /// <summary>
+    /// The frame DefineProperties shares with its nested stored-tests: the filer being used.
+    /// </summary>
+    [StructLayout(LayoutKind.Auto)]
+    private struct InterfaceHelper__DefineProperties_Filer
+    {
+      public TFiler Filer;
+    }
 
     /// <summary>
     /// Compared case-insensitively, so an inherited form does not re-store a value that differs
@@ -391,7 +400,7 @@ namespace Borland.Vcl
       if (FilerProperties.Filer.Ancestor != null)
         return SysUtils.CompareText(Self.FAttributeSet, ((TField)FilerProperties.Filer.Ancestor).FAttributeSet) != 0;
       else
-        return DelphiSystem.bek(Self.FAttributeSet, "") != 0;
+        return DelphiSystem.CompareStrings(Self.FAttributeSet, "") != 0;
     }
 
     private static bool IsCalculatedDefined(TField Self, ref InterfaceHelper__DefineProperties_Filer FilerProperties)
@@ -422,7 +431,7 @@ namespace Borland.Vcl
     {
       TBcd Result = default(TBcd);
       Result.__Initialize__();
-      Result = (TBcd) GetAsCurrency();  Result.aix(); return Result;
+      Result = (TBcd) GetAsCurrency();  Result.UnshareFraction(); return Result;
     }
 
     protected internal virtual bool GetAsBoolean() { throw AccessError("Boolean"); }
@@ -493,8 +502,8 @@ namespace Borland.Vcl
       string S = "";
       byte[] ShortName = new byte[64];
       byte[] LongName = new byte[256];
-      DelphiSystem.bff(ref LongName, 255, ClassName((TFieldClass) DelphiSystem.bdp(this)));
-      DelphiSystem.bel(ref ShortName, LongName, 63);
+      DelphiSystem.AssignStringToShortString(ref LongName, 255, ClassName((TFieldClass) DelphiSystem.GetMetaClassOf(this)));
+      DelphiSystem.AssignShortString(ref ShortName, LongName, 63);
       B = 1;
       // The first byte of the short-string buffer holds the length.
       E = (sbyte) ShortName[0];
@@ -502,17 +511,17 @@ namespace Borland.Vcl
       if (E - B >= 5)
       {
         byte[] Suffix = new byte[64];
-        DelphiSystem.beo(ref Suffix, 64, ShortName, E - 4, 5);
-        if (SysUtils.CompareText(DelphiSystem.bez(Suffix), "FIELD") == 0)
+        DelphiSystem.CopyShortString(ref Suffix, 64, ShortName, E - 4, 5);
+        if (SysUtils.CompareText(DelphiSystem.ShortStringToString(Suffix), "FIELD") == 0)
           E -= 5;
       }
       object[] Args = new object[1];
       byte[] Description = new byte[64];
-      DelphiSystem.beo(ref Description, 64, ShortName, B, E + 1 - B);
+      DelphiSystem.CopyShortString(ref Description, 64, ShortName, B, E + 1 - B);
       Args[0] = Description;
       SysUtils.FmtStr(ref S, "(%s)", Args);
       if (!IsNull)
-        S = DelphiSystem.bek(S, null) != 0 ? S.ToUpper() : "";
+        S = DelphiSystem.CompareStrings(S, null) != 0 ? S.ToUpper() : "";
       return S;
     }
 
@@ -538,7 +547,7 @@ namespace Borland.Vcl
     protected internal virtual int GetFieldNo()
     {
       int Result = FFieldNo;
-      if (FParentField != null && !((TFieldClass)DelphiSystem.bdp(this)).IsBlob() && FieldKind == TFieldKind.fkData)
+      if (FParentField != null && !((TFieldClass)DelphiSystem.GetMetaClassOf(this)).IsBlob() && FieldKind == TFieldKind.fkData)
       {
         if (Offset > 0)
           Result += Offset;
@@ -561,7 +570,7 @@ namespace Borland.Vcl
 
     protected internal virtual bool GetHasConstraints()
     {
-      return DelphiSystem.bek(CustomConstraint, "") != 0 || DelphiSystem.bek(ImportedConstraint, "") != 0 || DelphiSystem.bek(DefaultExpression, "") != 0;
+      return DelphiSystem.CompareStrings(CustomConstraint, "") != 0 || DelphiSystem.CompareStrings(ImportedConstraint, "") != 0 || DelphiSystem.CompareStrings(DefaultExpression, "") != 0;
     }
 
     /// <summary>
@@ -584,7 +593,7 @@ namespace Borland.Vcl
         FLookupDataSet = null;
     }
 
-    void INotifyComponent.Notification(Component AComponent, TOperation Operation) { Notification(AComponent, Operation); }
+    void IComponentHost.Notification(Component AComponent, TOperation Operation) { Notification(AComponent, Operation); }
 
     /// <summary>
     /// DataEvents index 1 is used when the layout is affected and index 0 otherwise. Nothing is
@@ -603,7 +612,7 @@ namespace Borland.Vcl
       else if (Reader.Parent is TDataSet) DataSet = (TDataSet) Reader.Parent;
     }
 
-    void INotifyComponent.ReadState(TReader Reader) { ReadState(Reader); }
+    void IComponentHost.ReadState(TReader Reader) { ReadState(Reader); }
 
     protected internal virtual void SetAsBCD([In] TBcd Value) { SetAsCurrency((Currency) Value); }
 
@@ -616,7 +625,7 @@ namespace Borland.Vcl
     protected internal virtual void SetAsByteArray([In] byte[] Value)
     {
       int L = Value == null ? 0 : Value.Length;
-      if (L > DataSize) Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidVarByteArray"), new object[] { DisplayName}, null);
+      if (L > DataSize) Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidVarByteArray"), new object[] { DisplayName}, null);
       if (DataSet.IsManaged)
         SetData(VariantHelper.op_Implicit(Value), true);
       else
@@ -654,7 +663,7 @@ namespace Borland.Vcl
       {
         try { SetVarValue(Value); }
         catch (EVariantError E) { DelphiSystem.CurrentException = E; 
-          Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldValueError"), new object[] { DisplayName}, null); DelphiSystem.CurrentException = null; }
+          Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldValueError"), new object[] { DisplayName}, null); DelphiSystem.CurrentException = null; }
       }
     }
 
@@ -759,7 +768,7 @@ namespace Borland.Vcl
     protected internal virtual void SetSize(int Value)
     {
       CheckInactive();
-      TFieldClass fc = (TFieldClass) DelphiSystem.bdp(this);
+      TFieldClass fc = (TFieldClass) DelphiSystem.GetMetaClassOf(this);
       fc.CheckTypeSize(Value);
       FSize = Value;
     }
@@ -851,7 +860,7 @@ namespace Borland.Vcl
           else if (Variants.VarType(Value) == FMTBcd.VarFMTBcd())
             AsBCD = TBcd.op_Implicit(Value);
           else
-            Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldValueError"), new object[] { DisplayName}, null);
+            Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SFieldValueError"), new object[] { DisplayName}, null);
           break;
       }
     }
@@ -884,7 +893,7 @@ namespace Borland.Vcl
     {
       bool Result;
       if (FDataSet == null)
-        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetMissing"), new object[] { DisplayName}, null);
+        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetMissing"), new object[] { DisplayName}, null);
       if (FValidating)
       {
         Result = FValueBuffer != IntPtr.Zero;
@@ -899,7 +908,7 @@ namespace Borland.Vcl
       bool Result = false;
       Buffer = null;
       if (FDataSet == null)
-        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetMissing"), new object[] { DisplayName}, null);
+        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetMissing"), new object[] { DisplayName}, null);
       // The variant overload cannot read the pending buffer, so reading while validating raises an
       // error.
       if (FValidating)
@@ -958,7 +967,7 @@ namespace Borland.Vcl
     public void SetData(IntPtr Buffer, [DefaultParameterValue(true)] bool NativeFormat)
     {
       if (FDataSet == null)
-        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetMissing"), new object[] { DisplayName}, null);
+        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetMissing"), new object[] { DisplayName}, null);
       FValueBuffer = Buffer;
       try { FDataSet.SetFieldData(this, Buffer, NativeFormat); }
       finally { FValueBuffer = IntPtr.Zero; }
@@ -967,7 +976,7 @@ namespace Borland.Vcl
     public void SetData([Variant] object Buffer, [DefaultParameterValue(true)] bool NativeFormat)
     {
       if (FDataSet == null)
-        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetMissing"), new object[] { DisplayName}, null);
+        Borland.Vcl.Units.Db.DatabaseErrorFmt(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SDataSetMissing"), new object[] { DisplayName}, null);
       FDataSet.SetFieldData(this, Buffer, NativeFormat);
     }
 
@@ -998,6 +1007,24 @@ namespace Borland.Vcl
         finally { FValidating = false; }
       }
     }
+
+    /// <summary>
+    /// A new field is visible, accepts every character from #0 to #255, and takes part in the
+    /// WHERE and UPDATE parts of resolved statements.
+    /// </summary>
+    public TField(Component AOwner)
+    {
+      TComponentHelper.Create(this, AOwner);
+      FVisible = true;
+      FValidChars = new byte[32];
+      for (int I = 0; I < FValidChars.Length; I++) FValidChars[I] = 0xFF;
+      FProviderFlags = TProviderFlags.pfInWhere | TProviderFlags.pfInUpdate;
+    }
+
+    /// <summary>
+    /// True when InputChar is in ValidChars; characters above #255 are outside that set.
+    /// </summary>
+    public virtual bool IsValidChar(char InputChar) { return DelphiSystem.InSet(FValidChars, (int) InputChar, 32); }
 
     static TField() { RuntimeHelpers.RunClassConstructor(typeof (Borland.Vcl.Units.Db).TypeHandle); }
   }

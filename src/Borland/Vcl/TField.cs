@@ -10,7 +10,7 @@ using DelphiSystem = Borland.Delphi.Units.System;
 
 namespace Borland.Vcl
 {
-  public partial class TField : Component, IDisposable, INotifyComponent, INotifyComponentTag
+  public partial class TField : Component, IDisposable, IComponentHost, IPersistentNamed
   {
     protected internal bool IsManaged { get { return GetIsManaged(); } }
     protected internal bool Disposed_;
@@ -66,7 +66,7 @@ namespace Borland.Vcl
     /// before returning, so callers always get a fully set-up record.
     /// </summary>
     [ Browsable(false) ]
-    public TBcd AsBCD { get { TBcd result = default(TBcd); result.__Initialize__(); result = GetAsBCD();  result.aix(); return result; } [param: In] set { SetAsBCD(value); } }
+    public TBcd AsBCD { get { TBcd result = default(TBcd); result.__Initialize__(); result = GetAsBCD();  result.UnshareFraction(); return result; } [param: In] set { SetAsBCD(value); } }
 
     [ Browsable(false) ]
     public bool AsBoolean { get { return GetAsBoolean(); } set { SetAsBoolean(value); } }
@@ -201,7 +201,7 @@ namespace Borland.Vcl
     /// and the field never share one array instance.
     /// </summary>
     [ Browsable(false) ]
-    public byte[] ValidChars { get { byte[] result = null; DelphiSystem.bdz(ref result, FValidChars, 32); return result; } set { DelphiSystem.bdz(ref FValidChars, value, 32); } }
+    public byte[] ValidChars { get { byte[] result = null; DelphiSystem.AssignSet(ref result, FValidChars, 32); return result; } set { DelphiSystem.AssignSet(ref FValidChars, value, 32); } }
 
     /// <summary>
     /// Same accessors as AsVariant; a null variant clears the field.
@@ -349,7 +349,7 @@ namespace Borland.Vcl
     /// </summary>
     protected internal virtual void SetName([ In, TComponentName ] string NewName) { TComponentHelper.SetName(this, NewName); }
 
-    void INotifyComponent.SetName(string NewName) { SetName(NewName); }
+    void IComponentHost.SetName(string NewName) { SetName(NewName); }
 
     public void set_Name([ In, TComponentName ] string NewName) { SetName(NewName); }
 
@@ -368,19 +368,19 @@ namespace Borland.Vcl
 
     protected internal virtual void GetChildren(TGetChildProc Proc, Component Root) { TComponentHelper.GetChildren(this, Proc, Root); }
 
-    void INotifyComponent.GetChildren(TGetChildProc Proc, Component Root) { GetChildren(Proc, Root); }
+    void IComponentHost.GetChildren(TGetChildProc Proc, Component Root) { GetChildren(Proc, Root); }
 
     protected internal virtual Component GetChildOwner() { return TComponentHelper.GetChildOwner(this); }
 
-    Component INotifyComponent.GetChildOwner() { return GetChildOwner(); }
+    Component IComponentHost.GetChildOwner() { return GetChildOwner(); }
 
     protected internal virtual Component GetChildParent() { return TComponentHelper.GetChildParent(this); }
 
-    Component INotifyComponent.GetChildParent() { return GetChildParent(); }
+    Component IComponentHost.GetChildParent() { return GetChildParent(); }
 
     protected internal virtual MarshalByRefObject GetOwner() { return TComponentHelper.GetOwner(this); }
 
-    MarshalByRefObject INotifyComponentTag.GetOwner() { return GetOwner(); }
+    MarshalByRefObject IPersistentNamed.GetOwner() { return GetOwner(); }
 
     protected internal TComponentSite GetSiteObject() { return TComponentHelper.GetSiteObject(this); }
 
@@ -388,11 +388,11 @@ namespace Borland.Vcl
 
     protected internal virtual void Loaded() { TComponentHelper.Loaded(this); }
 
-    void INotifyComponent.Loaded() { Loaded(); }
+    void IComponentHost.Loaded() { Loaded(); }
 
     protected internal virtual void PaletteCreated() { TComponentHelper.PaletteCreated(this); }
 
-    void INotifyComponent.PaletteCreated() { PaletteCreated(); }
+    void IComponentHost.PaletteCreated() { PaletteCreated(); }
 
     protected internal void SetAncestor(bool Value) { TComponentHelper.SetAncestor(this, Value); }
 
@@ -404,31 +404,31 @@ namespace Borland.Vcl
 
     protected internal virtual void SetChildOrder(Component Child, int Order) { TComponentHelper.SetChildOrder(this, Child, Order); }
 
-    void INotifyComponent.SetChildOrder(Component Child, int Order) { SetChildOrder(Child, Order); }
+    void IComponentHost.SetChildOrder(Component Child, int Order) { SetChildOrder(Child, Order); }
 
     protected internal virtual void Updating() { TComponentHelper.Updating(this); }
 
-    void INotifyComponent.Updating() { Updating(); }
+    void IComponentHost.Updating() { Updating(); }
 
     protected internal virtual void Updated() { TComponentHelper.Updated(this); }
 
-    void INotifyComponent.Updated() { Updated(); }
+    void IComponentHost.Updated() { Updated(); }
 
     protected internal virtual void ValidateRename(Component AComponent, [ In ] string CurName, [ In ] string NewName) { TComponentHelper.ValidateRename(this, AComponent, CurName, NewName); }
 
-    void INotifyComponent.ValidateRename(Component AComponent, string CurName, string NewName) { ValidateRename(AComponent, CurName, NewName); }
+    void IComponentHost.ValidateRename(Component AComponent, string CurName, string NewName) { ValidateRename(AComponent, CurName, NewName); }
 
     protected internal virtual void ValidateContainer(Component AComponent) { TComponentHelper.ValidateContainer(this, AComponent); }
 
-    void INotifyComponent.ValidateContainer(Component AComponent) { ValidateContainer(AComponent); }
+    void IComponentHost.ValidateContainer(Component AComponent) { ValidateContainer(AComponent); }
 
     protected internal virtual void ValidateInsert(Component AComponent) { TComponentHelper.ValidateInsert(this, AComponent); }
 
-    void INotifyComponent.ValidateInsert(Component AComponent) { ValidateInsert(AComponent); }
+    void IComponentHost.ValidateInsert(Component AComponent) { ValidateInsert(AComponent); }
 
     protected internal virtual void WriteState(TWriter Writer) { TComponentHelper.WriteState(this, Writer); }
 
-    void INotifyComponent.WriteState(TWriter Writer) { WriteState(Writer); }
+    void IComponentHost.WriteState(TWriter Writer) { WriteState(Writer); }
 
     public void DestroyComponents() { TComponentHelper.DestroyComponents(this); }
 
@@ -468,7 +468,7 @@ namespace Borland.Vcl
     /// </summary>
     protected internal virtual void AssignTo(MarshalByRefObject Dest) { TPersistentHelper.AssignTo(this, Dest); }
 
-    void INotifyComponentTag.AssignTo(MarshalByRefObject Dest) { AssignTo(Dest); }
+    void IPersistentNamed.AssignTo(MarshalByRefObject Dest) { AssignTo(Dest); }
 
     public virtual IDesignerNotify GetRootDesigner() { return TPersistentHelper.GetRootDesigner(this); }
 
@@ -532,7 +532,7 @@ namespace Borland.Vcl
       protected internal virtual void CheckTypeSize(int Value)
       {
         if ((Value != 0) && !IsBlob())
-          Borland.Vcl.Units.Db.DatabaseError(DelphiSystem.bdd(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
+          Borland.Vcl.Units.Db.DatabaseError(DelphiSystem.LoadTypeResString(typeof (Borland.Vcl.Units.DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
       }
 
       public virtual object CreateInstance(Component AOwner) { return new TField(AOwner); }

@@ -51,6 +51,40 @@ namespace Borland.Vcl
             }
         }
         
+        internal void SetCaseInsFields([In] string Value)
+        {
+            if (Borland.Delphi.Units.System.CompareStrings(Value, FCaseInsFields) != 0) {
+                FCaseInsFields = Value;
+                Changed(false);
+            }
+        }
+        
+        internal void SetDescFields([In] string Value)
+        {
+            if (Borland.Delphi.Units.System.CompareStrings(Value, FDescFields) != 0) {
+                FDescFields = Value;
+                Changed(false);
+            }
+        }
+        
+        /// <summary>
+        /// A non-empty expression turns ixExpression on; the text itself is kept in the same slot
+        /// as the field list.
+        /// </summary>
+        internal void SetExpression([In] string Value)
+        {
+            if (Borland.Delphi.Units.System.CompareStrings(Value, "") != 0) {
+                Options = Options | TIndexOptions.ixExpression;
+            }
+            SetFields(Value);
+        }
+        
+        internal void SetFields([In] string Value)
+        {
+            FFieldExpression = Value;
+            Changed(false);
+        }
+        
         internal void SetOptions(TIndexOptions Value)
         {
             // Change notification fires only on a real change, so repeated equal assignments do
@@ -200,7 +234,7 @@ namespace Borland.Vcl
         
         #region MetaTIndexDef
         [CLSCompliant(false), ComVisible(false)]
-        public class MetaTIndexDef : TNamedItem.MetaTNamedItem
+        public class MetaTIndexDef : TNamedItem.NamedItemMetaclass
         {
             // Fields
             public static new MetaTIndexDef Instance;
@@ -209,7 +243,7 @@ namespace Borland.Vcl
             public MetaTIndexDef()
             {
                 FInstanceTypeHandle = typeof(TIndexDef).TypeHandle;
-                FClassParent = TNamedItem.MetaTNamedItem.Instance;
+                FClassParent = TNamedItem.NamedItemMetaclass.Prototype;
             }
             
             static MetaTIndexDef()

@@ -155,7 +155,7 @@ namespace Borland.Vcl
         
         #region MetaTIndexDefs
         [CLSCompliant(false), ComVisible(false)]
-        public class MetaTIndexDefs : TDefCollection.MetaTDefCollection
+        public class MetaTIndexDefs : TDefCollection.DefCollectionMetaclass
         {
             // Fields
             public static new MetaTIndexDefs Instance;
@@ -164,7 +164,7 @@ namespace Borland.Vcl
             public MetaTIndexDefs()
             {
                 FInstanceTypeHandle = typeof(TIndexDefs).TypeHandle;
-                FClassParent = TDefCollection.MetaTDefCollection.Instance;
+                FClassParent = TDefCollection.DefCollectionMetaclass.Prototype2;
             }
             
             static MetaTIndexDefs()

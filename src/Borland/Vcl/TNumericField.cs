@@ -94,7 +94,7 @@ namespace Borland.Vcl
         static TNumericField() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
 
         [CLSCompliant(false), ComVisible(false)]
-        public class TNumericFieldMeta : TField.je
+        public class TNumericFieldMeta : TField.TFieldClass
         {
             public static TNumericFieldMeta Instance = null;
 
@@ -105,7 +105,7 @@ namespace Borland.Vcl
             public TNumericFieldMeta()
             {
                 FInstanceTypeHandle = typeof(TNumericField).TypeHandle;
-                FClassParent = TField.je.arh;
+                FClassParent = TField.TFieldClass.ClassRef;
             }
 
             static TNumericFieldMeta()
@@ -119,7 +119,7 @@ namespace Borland.Vcl
             /// <summary>
             /// Creates a field owned by AOwner from the metaclass alone.
             /// </summary>
-            public override object anv(Component AOwner) => new TNumericField(AOwner);
+            public override object CreateInstance(Component AOwner) => new TNumericField(AOwner);
         }
     }
 }

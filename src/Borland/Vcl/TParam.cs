@@ -991,7 +991,7 @@ namespace Borland.Vcl
             byte[] TempA = new byte[TempI > 0 ? TempI : 0];
             Stream.ReadBuffer(TempA, TempI);
             // Stored through Value; because FDataType is already set, no type inference happens.
-            Value = Borland.Delphi.Units.System.StringOf(Borland.Delphi.Units.System.AnsiEncoding.GetBytes(Borland.Delphi.Units.System.bfc(TempA)));
+            Value = Borland.Delphi.Units.System.StringOf(Borland.Delphi.Units.System.AnsiEncoding.GetBytes(Borland.Delphi.Units.System.AnsiBytesToString(TempA)));
         }
 
         /// <summary>
@@ -1074,7 +1074,7 @@ namespace Borland.Vcl
 
                 case TFieldType.ftDateTime:
                     {
-                        AsDateTime = Borland.Vcl.Units.SysUtils.TimeStampToDateTime(Borland.Vcl.Units.SysUtils.MSecsToTimeStamp(Borland.Delphi.Units.System.bdf(BitConverter.ToDouble(Buffer, 0))));
+                        AsDateTime = Borland.Vcl.Units.SysUtils.TimeStampToDateTime(Borland.Vcl.Units.SysUtils.MSecsToTimeStamp(Borland.Delphi.Units.System.Trunc(BitConverter.ToDouble(Buffer, 0))));
                         break;
                     }
 
@@ -1172,7 +1172,7 @@ namespace Borland.Vcl
 
                 case TFieldType.ftDateTime:
                     {
-                        AsDateTime = Borland.Vcl.Units.SysUtils.TimeStampToDateTime(Borland.Vcl.Units.SysUtils.MSecsToTimeStamp(Borland.Delphi.Units.System.bdf(BitConverter.Int64BitsToDouble(System.Runtime.InteropServices.Marshal.ReadInt64(Buffer)))));
+                        AsDateTime = Borland.Vcl.Units.SysUtils.TimeStampToDateTime(Borland.Vcl.Units.SysUtils.MSecsToTimeStamp(Borland.Delphi.Units.System.Trunc(BitConverter.Int64BitsToDouble(System.Runtime.InteropServices.Marshal.ReadInt64(Buffer)))));
                         break;
                     }
 
@@ -1449,11 +1449,11 @@ namespace Borland.Vcl
             public ParamFactory()
             {
                 FInstanceTypeHandle = typeof(TParam).TypeHandle;
-                FClassParent = TCollectionItem.ItemFactory.apy;
+                FClassParent = TCollectionItem.ItemFactory.Instance;
             }
 
 
-            public override object CreateItem(TCollection Collection)
+            public override object Create(TCollection Collection)
             {
                 return new TParam(Collection);
             }

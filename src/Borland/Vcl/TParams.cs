@@ -226,7 +226,19 @@ namespace Borland.Vcl
         {
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
         }
-        public TParams() : base(TParam.ki.asl)
+        public TParams() : base(TParam.ParamFactory.Instance)
+        {
+        }
+        
+        /// <summary>
+        /// Owner is the object the parameters belong to, usually a data set; GetOwner returns it.
+        /// </summary>
+        public TParams(MarshalByRefObject Owner) : base(TParam.ParamFactory.Instance)
+        {
+            FOwner = Owner;
+        }
+        
+        public TParams([TAliasType(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory ItemClass) : base(ItemClass)
         {
         }
         
@@ -437,13 +449,13 @@ namespace Borland.Vcl
         
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class MetaTParams : TCollection.hr
+        public class MetaTParams : TCollection.MetaTCollection
         {
             public static MetaTParams Instance = new MetaTParams();
             public MetaTParams()
             {
                 FInstanceTypeHandle = typeof(TParams).TypeHandle;
-                FClassParent = hr.apx;
+                FClassParent = TCollection.MetaTCollection.Instance;
             }
             static MetaTParams()
             {
@@ -457,7 +469,7 @@ namespace Borland.Vcl
             {
                 return new TParams();
             }
-            public virtual object anv([Borland.Delphi.TAliasType(typeof(TCollectionItem.hs))] TCollectionItem.hs ItemClass)
+            public virtual object anv([Borland.Delphi.TAliasType(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory ItemClass)
             {
                 return new TParams(ItemClass);
             }

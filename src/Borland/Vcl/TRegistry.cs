@@ -23,17 +23,17 @@ public class TRegistry : IDisposable
     // for inheritence
     [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
-        public class ne :  Borland.Delphi.ClassReference
+        public class TRegistryMetaclass :  Borland.Delphi.ClassReference
     {
-        public ne() { FInstanceTypeHandle = typeof(TRegistry).TypeHandle; }
-        public static ne avg;
-        static ne()
+        public TRegistryMetaclass() { FInstanceTypeHandle = typeof(TRegistry).TypeHandle; }
+        public static TRegistryMetaclass Instance;
+        static TRegistryMetaclass()
         {
-            avg = new TRegistry.ne();
+            Instance = new TRegistry.TRegistryMetaclass();
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TRegistry).TypeHandle);
         }
-        public virtual System.Object anv() { return new TRegistry(); }
-        public virtual System.Object anv(uint AAccess) { return new TRegistry(AAccess); }
+        public virtual System.Object CreateInstance() { return new TRegistry(); }
+        public virtual System.Object CreateInstance(uint AAccess) { return new TRegistry(AAccess); }
     }
 
     public TRegistry() 
@@ -55,6 +55,8 @@ public class TRegistry : IDisposable
             Disposed_ = true;
         }
     }
+    public void Free() => Borland.Delphi.TObjectHelper.Free(this);
+
     public void CloseKey() 
     {
         if (CurrentKey != IntPtr.Zero)
@@ -83,7 +85,7 @@ public class TRegistry : IDisposable
                                                  KEY_ALL_ACCESS, IntPtr.Zero, out Handle, out Disp) == ERROR_SUCCESS);
      
         if (Result) Borland.Vcl.Units.Windows.RegCloseKey(Handle);
-        else throw ERegistryException.CreateFmt(ERegistryException.ng.avi, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegCreateFailed"), new object[] { Key });
+        else throw ERegistryException.CreateFmt(ERegistryException.ERegistryExceptionMetaclass.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegCreateFailed"), new object[] { Key });
    
         return Result;
     }
@@ -637,7 +639,8 @@ public class TRegistry : IDisposable
     public void WriteString(string Name, string Value)
         {
             byte[] pt;
-            pt = Borland.Delphi.Units.System.PlatformBytesOf(Value);
+            // The terminating null is stored with the text, as ReadString expects it.
+            pt = Borland.Delphi.Units.System.PlatformBytesOf(Value + "\0");
             // A null byte array writes a zero-length value.
             PutData(Name, pt,(pt!= null)?pt.Length:0,TRegDataType.rdString);
         }
@@ -645,7 +648,7 @@ public class TRegistry : IDisposable
     public void WriteExpandString(string Name, string Value)
         { 
            byte[] pt;
-            pt = Borland.Delphi.Units.System.PlatformBytesOf(Value);
+            pt = Borland.Delphi.Units.System.PlatformBytesOf(Value + "\0");
             PutData(Name, pt, (pt!= null)?pt.Length:0, TRegDataType.rdExpandString);
         }
 
@@ -765,7 +768,7 @@ public class TRegistry : IDisposable
         // the method returns.
         if (Borland.Vcl.Units.Windows.RegQueryValueEx(CurrentKey, Name, IntPtr.Zero,
                           out DataType, Buffer, ref BufSize) != ERROR_SUCCESS)
-            throw ERegistryException.CreateFmt(ERegistryException.ng.avi, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegGetDataFailed"), new object[] { Name });
+            throw ERegistryException.CreateFmt(ERegistryException.ERegistryExceptionMetaclass.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegGetDataFailed"), new object[] { Name });
         Result = (int)BufSize;
         RegData = Borland.Vcl.Units.Registry.DataTypeToRegData((int)DataType);
         return Result;
@@ -794,7 +797,7 @@ public class TRegistry : IDisposable
 		
         if (Borland.Vcl.Units.Windows.RegSetValueEx(CurrentKey, Name, 0, (uint)DataType, Buffer,
           (uint)BufSize) != ERROR_SUCCESS)
-            throw ERegistryException.CreateFmt(ERegistryException.ng.avi, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegSetDataFailed"), new object[] { Name });
+            throw ERegistryException.CreateFmt(ERegistryException.ERegistryExceptionMetaclass.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SRegSetDataFailed"), new object[] { Name });
     }
 
     /// <summary>

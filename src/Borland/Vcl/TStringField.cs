@@ -14,7 +14,7 @@ namespace Borland.Vcl
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class jt : je
+		public class jt : TField.TFieldClass
 		{
 			public static TStringField.jt arw;
 
@@ -26,7 +26,7 @@ namespace Borland.Vcl
 			public jt()
 			{
 				base.FInstanceTypeHandle = typeof(TStringField).TypeHandle;
-				base.FClassParent = je.arh;
+				base.FClassParent = TField.TFieldClass.ClassRef;
 			}
 			protected internal override void CheckTypeSize(int Value)
 			{
@@ -36,13 +36,60 @@ namespace Borland.Vcl
 					Db.DatabaseError(Borland.Delphi.Units.System.LoadTypeResString(typeof(DBConsts), "Borland.Vcl.DBConsts:SInvalidFieldSize"), null);
 				}
 			}
-			public override object anv(Component AOwner)
+			public override object CreateInstance(Component AOwner)
 			{
 				return new TStringField(AOwner);
 			}
 		}
 		internal bool FFixedChar;
 		internal bool FTransliterate;
+		/// <summary>
+		/// Returns false for a null field and leaves Value unchanged. Managed datasets hand back the
+		/// string itself; otherwise the record holds a zero-terminated byte string, as SetAsString
+		/// writes it.
+		/// </summary>
+		internal bool GetValue(ref string Value)
+		{
+			bool result;
+			if (this.IsManaged)
+			{
+				object obj;
+				result = this.GetData(out obj, true);
+				if (result)
+				{
+					Value = VariantHelper.ToString(obj);
+				}
+				return result;
+			}
+			IntPtr buffer = Marshal.AllocHGlobal(this.Size + 1);
+			try
+			{
+				result = this.GetData(buffer, true);
+				if (result)
+				{
+					byte[] bytes = new byte[this.Size + 1];
+					Marshal.Copy(buffer, bytes, 0, bytes.Length);
+					int length = Array.IndexOf(bytes, (byte)0);
+					if (length < 0)
+					{
+						length = bytes.Length;
+					}
+					Array.Resize(ref bytes, length);
+					Value = Borland.Delphi.Units.System.StringOf(bytes);
+					if (this.Transliterate && !string.IsNullOrEmpty(Value))
+					{
+						string translated = null;
+						this.DataSet.Translate(Value, ref translated, false);
+						Value = translated;
+					}
+				}
+			}
+			finally
+			{
+				Marshal.FreeHGlobal(buffer);
+			}
+			return result;
+		}
 		static TStringField()
 		{
 			RuntimeHelpers.RunClassConstructor(typeof(Db).TypeHandle);
@@ -52,7 +99,7 @@ namespace Borland.Vcl
 			TBcd TBcd = default(TBcd);
 			TBcd.__Initialize__();
 			TBcd = TBcd.Parse(this.GetAsString());
-			TBcd.aix();
+			TBcd.UnshareFraction();
 			return TBcd;
 		}
 		protected internal override bool GetAsBoolean()
@@ -145,7 +192,7 @@ namespace Borland.Vcl
 		}
 		protected internal override void SetAsBoolean(bool Value)
 		{
-			this.SetAsString(Borland.Delphi.Units.System.bez(Db.BoolValues[Value ? 1 : 0]));
+			this.SetAsString(Borland.Delphi.Units.System.ShortStringToString(Db.BoolValues[Value ? 1 : 0]));
 		}
 		protected internal override void SetAsDateTime(TDateTime Value)
 		{
@@ -228,7 +275,7 @@ namespace Borland.Vcl
 		}
 		protected internal override void SetVarValue([In] [Variant] object Value)
 		{
-			this.SetAsString(VariantHelper.op_Implicit(Value));
+			this.SetAsString(VariantHelper.ToString(Value));
 		}
 		public TStringField(Component AOwner) : base(AOwner)
 		{

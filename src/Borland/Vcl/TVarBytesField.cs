@@ -128,7 +128,7 @@ namespace Borland.Vcl
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TVarBytesField).TypeHandle);
             }
             
-            public override object Create(Component AOwner)
+            public override object CreateInstance(Component AOwner)
             {
                 return new TVarBytesField(AOwner);
             }

@@ -37,7 +37,7 @@ namespace Borland.Vcl
             return null;
         }
 
-        private static void WritePropInfoName(ref ae Data, TWriter Self)
+        private static void WritePropInfoName(ref PropertyAncestorState Data, TWriter Self)
         {
             Self.WritePropName(Data.PropInfo.Name);
         }
@@ -51,7 +51,7 @@ namespace Borland.Vcl
             else Self.WriteInteger(Value);
         }
 
-        private static void WriteCollectionProp(TWriter Self, ref ae Data, TCollection Collection)
+        private static void WriteCollectionProp(TWriter Self, ref PropertyAncestorState Data, TCollection Collection)
         {
             string PropPath;
             WritePropInfoName(ref Data, Self);
@@ -73,7 +73,7 @@ namespace Borland.Vcl
         /// A set is written as the names of its set bits, lowest first, and ends with an empty
         /// string. For example, 5 writes the names for bits 0 and 2.
         /// </summary>
-        private static void WriteSetProp(ref ae Data, TWriter Self, int Value)
+        private static void WriteSetProp(ref PropertyAncestorState Data, TWriter Self, int Value)
         {
             int I;
             Self.WriteValue(TValueType.vaSet);
@@ -89,7 +89,7 @@ namespace Borland.Vcl
             Self.WriteStr("");
         }
 
-        private static void WriteOrdProp(TWriter Self, ref ae Data)
+        private static void WriteOrdProp(TWriter Self, ref PropertyAncestorState Data)
         {
             int Value;
             Value = TypInfo.GetOrdProp(Data.Instance, Data.PropInfo);
@@ -116,7 +116,7 @@ namespace Borland.Vcl
             };
         }
 
-        private static void WriteFloatProp(TWriter Self, ref ae Data)
+        private static void WriteFloatProp(TWriter Self, ref PropertyAncestorState Data)
         {
             double Value;
             Value = TypInfo.GetFloatProp(Data.Instance, Data.PropInfo);
@@ -124,7 +124,7 @@ namespace Borland.Vcl
             Self.WriteFloat(Value);
         }
 
-        private static void WriteInt64Prop(TWriter Self, ref ae Data)
+        private static void WriteInt64Prop(TWriter Self, ref PropertyAncestorState Data)
         {
             long Value;
             Value = TypInfo.GetInt64Prop(Data.Instance, Data.PropInfo);
@@ -132,7 +132,7 @@ namespace Borland.Vcl
             Self.WriteInt64(Value);
         }
 
-        private static void WriteWideStrProp(TWriter Self, ref ae Data)
+        private static void WriteWideStrProp(TWriter Self, ref PropertyAncestorState Data)
         {
             string Value;
             Value = TypInfo.GetWideStrProp(Data.Instance, Data.PropInfo);
@@ -163,7 +163,7 @@ namespace Borland.Vcl
             return Result;
         }
 
-        private static void WriteComponentProp(TWriter Self, ref ae Data)
+        private static void WriteComponentProp(TWriter Self, ref PropertyAncestorState Data)
         {
             MarshalByRefObject Save;
             string SavePath;
@@ -215,7 +215,7 @@ namespace Borland.Vcl
             };
         }
 
-        private static void WriteInterfaceProp(TWriter Self, ref ae Data)
+        private static void WriteInterfaceProp(TWriter Self, ref PropertyAncestorState Data)
         {
             Component Component;
             string IdentToWrite;
@@ -237,7 +237,7 @@ namespace Borland.Vcl
             };
         }
 
-        private static void WriteMethodProp(TWriter Self, ref ae Data)
+        private static void WriteMethodProp(TWriter Self, ref PropertyAncestorState Data)
         {
             TMethod Method;
             Method = TypInfo.GetMethodProp(Data.Instance, Data.PropInfo);
@@ -247,7 +247,7 @@ namespace Borland.Vcl
             else Self.WriteIdent(TObjectHelper.MethodName(Borland.Delphi.Units.System.GetMetaClassOf(Self.FLookupRoot), Method.Code));
         }
 
-        private static void WriteVariantProp(TWriter Self, ref ae Data)
+        private static void WriteVariantProp(TWriter Self, ref PropertyAncestorState Data)
         {
             object Value;
             Value = TypInfo.GetVariantProp(Data.Instance, Data.PropInfo);

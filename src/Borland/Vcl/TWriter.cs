@@ -26,14 +26,14 @@ namespace Borland.Vcl
 
         [CLSCompliant(false)]
         [ComVisible(false)]
-        public class MetaClass : TFiler.gy
+        public class MetaClass : TFiler.MetaTFiler
         {
             public static MetaClass Instance;
 
             public MetaClass() : base()
             {
                 FInstanceTypeHandle = typeof(TWriter).TypeHandle;
-                FClassParent = TFiler.gy.apf;
+                FClassParent = TFiler.MetaTFiler.Instance;
             }
 
             public virtual object CreateInstance(TStream Stream, int BufSize)
@@ -224,13 +224,13 @@ namespace Borland.Vcl
                             if ((Ancestor is Component) && ((TComponentHelper.get_ComponentState(Ancestor as Component) & TComponentState.csInline) != 0))
                                 FRootAncestor = Ancestor as Component;
                             FAncestorList = new TList();
-                            (Borland.Delphi.Units.System.GetClassHelper(Ancestor as Component, typeof(TComponentHelper)) as n).GetChildren(AddAncestor, FRootAncestor);
+                            (Borland.Delphi.Units.System.GetClassHelper(Ancestor as Component, typeof(TComponentHelper)) as IComponentHost).GetChildren(AddAncestor, FRootAncestor);
                         };
                         // An inline instance becomes the root for its own children, so GetChildren
                         // reports the children it owns.
                         if ((TComponentHelper.get_ComponentState(Instance) & TComponentState.csInline) != 0)
                             FRoot = Instance;
-                        (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as n).GetChildren(WriteComponent, FRoot);
+                        (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TComponentHelper)) as IComponentHost).GetChildren(WriteComponent, FRoot);
                     }
                     finally
                     {
@@ -359,7 +359,7 @@ namespace Borland.Vcl
 
         protected internal void WriteProperty(MarshalByRefObject Instance, MemberInfo PropInfo)
         {
-            ae f = default(ae);
+            PropertyAncestorState f = default(PropertyAncestorState);
 
             f.PropInfo = PropInfo;
             f.Instance = Instance;
@@ -430,7 +430,7 @@ namespace Borland.Vcl
                         WriteProperty(Instance, PropInfo);
                 }
             }
-            (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TPersistentHelper)) as z).DefineProperties(this);
+            (Borland.Delphi.Units.System.GetClassHelper(Instance, typeof(TPersistentHelper)) as IPersistentNamed).DefineProperties(this);
         }
 
         protected internal void WritePropName([In] string PropName)
@@ -714,7 +714,7 @@ namespace Borland.Vcl
                         FRootAncestor);
                         Ancestor = tempref_Ancestor;
                     };
-                (Borland.Delphi.Units.System.GetClassHelper(Component, typeof(TComponentHelper)) as n).WriteState(this);
+                (Borland.Delphi.Units.System.GetClassHelper(Component, typeof(TComponentHelper)) as IComponentHost).WriteState(this);
                 TComponentHelper.set_FComponentState(Component, TComponentHelper.get_FComponentState(Component) & ~TComponentState.csWriting);
                 {
                     int stop = TComponentHelper.get_ComponentCount(Component) - 1;
@@ -735,7 +735,7 @@ namespace Borland.Vcl
 
         public void WriteChar(AnsiChar Value)
         {
-            WriteString(Borland.Delphi.Units.System.bew(Value));
+            WriteString(Borland.Delphi.Units.System.AnsiCharToString(Value));
         }
 
         public void WriteChar(char Value)

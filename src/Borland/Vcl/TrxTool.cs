@@ -250,7 +250,7 @@ namespace Borland.Vcl
 
 
 	[TUnitName("Borland.Vcl.Db")]
-	public class TDataLink : MarshalByRefObject, IDisposable, z
+	public class TDataLink : MarshalByRefObject, IDisposable, IPersistentNamed
 	{
 		internal TDataSource FDataSource;
 		internal TDataLink FNext;
@@ -731,19 +731,19 @@ namespace Borland.Vcl
 
 		#region Interface methods
 
-		void z.AssignTo(MarshalByRefObject Dest)
+		void IPersistentNamed.AssignTo(MarshalByRefObject Dest)
 		{
 			AssignTo(Dest);
 		}
 
 
-		void z.DefineProperties(TFiler Filer)
+		void IPersistentNamed.DefineProperties(TFiler Filer)
 		{
 			DefineProperties(Filer);
 		}
 
 
-		MarshalByRefObject z.GetOwner()
+		MarshalByRefObject IPersistentNamed.GetOwner()
 		{
 			return GetOwner();
 		}

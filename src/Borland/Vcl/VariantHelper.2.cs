@@ -4,11 +4,6 @@ using Borland.Vcl.Units;
 using Borland.Delphi;
 using Borland.Delphi.Units;
 using static Borland.Delphi.Helpers.VariantHelper;
-using static Borland.Delphi.Helpers.ArrayHelper;
-using static Borland.Delphi.Helpers.ClassHelper;
-using static Borland.Delphi.Helpers.TypeHelper;
-using static Borland.Delphi.Helpers.SetHelper;
-using static Borland.Delphi.Helpers.ConsoleHelper;
 using Variant = System.Object;
 using static Borland.Vcl.Units.Variants;
 using static Borland.Vcl.Units.SysConst;
@@ -21,12 +16,12 @@ namespace Borland.Vcl
         /// NullStrictConvert is false; otherwise it raises a cast error. Any other failure goes to
         /// UnhandledConversionException with the string type as the target.
         /// </summary>
-        public static string ToString([In] Variant AObject)
+        public static string ToString([In, Variant] object AObject)
         {
             var Result = "";
             try
             {
-                switch (VarTypeInfo(AObject))
+                switch (VarType(AObject))
                 {
                     case VT_EMPTY:
                         break;
@@ -116,21 +111,21 @@ namespace Borland.Vcl
             {
                 // Reports the source type and VT_UNICODE as the target. If this returns instead of
                 // throwing, the method returns whatever Result held when the failure happened.
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_UNICODE);
+                UnhandledConversionException(E, VarType(AObject), VT_UNICODE);
             }
             return Result;
         }
 
         /// <summary>
         /// Numbers, dates and currency are true when non-zero. Text and single characters are
-        /// parsed by StringToBoolean. Empty is false.
+        /// parsed by StrToBoolean. Empty is false.
         /// </summary>
-        public static bool ToBoolean([In] Variant AObject)
+        public static bool ToBoolean([In, Variant] object AObject)
         {
             var Result = false;
             try
             {
-                switch (VarTypeInfo(AObject))
+                switch (VarType(AObject))
                 {
                     case VT_EMPTY:
                         Result = false;
@@ -157,7 +152,7 @@ namespace Borland.Vcl
                         Result = AObject.As<TDateTime>() != 0;
                         break;
                     case VT_UNICODE:
-                        Result = StringToBoolean(AObject.As<System.String>());
+                        Result = StrToBoolean(AObject.As<System.String>());
                         break;
                     case VT_BOOLEAN:
                         Result = AObject.As<System.Boolean>();
@@ -187,7 +182,7 @@ namespace Borland.Vcl
                         Result = AObject.As<UInt64>() != 0;
                         break;
                     case VT_UNICODECHAR:
-                        Result = StringToBoolean(AObject.As<System.Char>().ToString());
+                        Result = StrToBoolean(AObject.As<System.Char>().ToString());
                         break;
 
                     case VT_DATE_TIME:
@@ -202,7 +197,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_BOOLEAN);
+                UnhandledConversionException(E, VarType(AObject), VT_BOOLEAN);
             }
             return Result;
         }
@@ -210,12 +205,12 @@ namespace Borland.Vcl
         /// <summary>
         /// Converts to decimal. Empty gives 0. Null gives 0 only when NullStrictConvert is false.
         /// </summary>
-        public static decimal ToDecimal([In] Variant AObject)
+        public static decimal ToDecimal([In, Variant] object AObject)
         {
             var Result = (decimal)0;
             try
             {
-                switch (VarTypeInfo(AObject))
+                switch (VarType(AObject))
                 {
                     case VT_EMPTY:
                         Result = 0;
@@ -245,7 +240,7 @@ namespace Borland.Vcl
                         Result = new Decimal((double)AObject.As<TDateTime>());
                         break;
                     case VT_UNICODE:
-                        Result = StringToDecimal(AObject.As<System.String>());
+                        Result = StrToDecimal(AObject.As<System.String>());
                         break;
                     case VT_BOOLEAN:
                         // Gives whatever ordinal BooleanAsInteger assigns to true, so the result
@@ -277,7 +272,7 @@ namespace Borland.Vcl
                         Result = AObject.As<UInt64>();
                         break;
                     case VT_UNICODECHAR:
-                        Result = StringToDecimal(AObject.As<System.Char>().ToString());
+                        Result = StrToDecimal(AObject.As<System.Char>().ToString());
                         break;
                     case VT_DATE_TIME:
                         Result = (decimal)AObject.As<System.DateTime>().ToOADate();
@@ -289,7 +284,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_DECIMAL);
+                UnhandledConversionException(E, VarType(AObject), VT_DECIMAL);
             }
             return Result;
         }
@@ -298,7 +293,7 @@ namespace Borland.Vcl
         /// Narrows through ToInt32, then range-checks against -128..127. For example, 200 converts
         /// fine to Int32 and then raises OverflowException here.
         /// </summary>
-        public static SByte ToSByte([In] Variant AObject)
+        public static SByte ToSByte([In, Variant] object AObject)
         {
             SByte Result = default;
             try
@@ -309,7 +304,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_I1);
+                UnhandledConversionException(E, VarType(AObject), VT_I1);
                 // Falls back to 0 if the error handler returns without throwing.
                 Result = 0;
             }
@@ -320,7 +315,7 @@ namespace Borland.Vcl
         /// Narrows through ToUInt32, so negatives are already rejected there. Only the upper bound
         /// of 255 needs checking here. For example, 256 raises OverflowException.
         /// </summary>
-        public static Byte ToByte([In] Variant AObject)
+        public static Byte ToByte([In, Variant] object AObject)
         {
             Byte Result = default;
             try
@@ -331,7 +326,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_UI1);
+                UnhandledConversionException(E, VarType(AObject), VT_UI1);
                 Result = 0;
             }
             return Result;
@@ -340,7 +335,7 @@ namespace Borland.Vcl
         /// <summary>
         /// Same scheme as ToByte, with an upper bound of 65535.
         /// </summary>
-        public static UInt16 ToUInt16([In] Variant AObject)
+        public static UInt16 ToUInt16([In, Variant] object AObject)
         {
             UInt16 Result = default;
             try
@@ -351,7 +346,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_UI2);
+                UnhandledConversionException(E, VarType(AObject), VT_UI2);
                 Result = 0;
             }
             return Result;
@@ -361,12 +356,12 @@ namespace Borland.Vcl
         /// Converts to an unsigned 32-bit value. Negatives and values above 4294967295 raise
         /// OverflowException, which is then reported with VT_UI4 as the target.
         /// </summary>
-        public static UInt32 ToUInt32([In] Variant AObject)
+        public static UInt32 ToUInt32([In, Variant] object AObject)
         {
             var Result = (UInt32)0;
             try
             {
-                switch (VarTypeInfo(AObject))
+                switch (VarType(AObject))
                 {
                     case VT_EMPTY:
                         Result = 0;
@@ -398,17 +393,17 @@ namespace Borland.Vcl
                         Result = (UInt32)doubleValue;
                         break;
                     case VT_CURRENCY:
-                        var currencyValue = AObject.As<Currency>().Round();
+                        var currencyValue = Currency.op_Round(AObject.As<Currency>());
                         if (currencyValue < 0 || currencyValue > UInt32.MaxValue) throw new OverflowException();
                         Result = (UInt32)currencyValue;
                         break;
                     case VT_DATE:
-                        var dateValue = (long)AObject.As<TDateTime>().Round();
+                        var dateValue = (long)TDateTime.op_Round(AObject.As<TDateTime>());
                         if (dateValue < 0 || dateValue > UInt32.MaxValue) throw new OverflowException();
                         Result = (UInt32)dateValue;
                         break;
                     case VT_UNICODE:
-                        Result = StringToUInt32(AObject.As<String>());
+                        Result = StrToCardinal(AObject.As<String>());
                         break;
                     case VT_BOOLEAN:
                         // Math.Abs lets a negative ordinal for true, such as the default
@@ -454,7 +449,7 @@ namespace Borland.Vcl
                         Result = Convert.ToUInt32(AObject.As<UInt64>());
                         break;
                     case VT_UNICODECHAR:
-                        Result = StringToUInt32(AObject.As<Char>().ToString());
+                        Result = StrToCardinal(AObject.As<Char>().ToString());
                         break;
                     case VT_DATE_TIME:
                         // Rounds the OLE Automation day number. For example, noon on day 1.5
@@ -470,7 +465,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_UI4);
+                UnhandledConversionException(E, VarType(AObject), VT_UI4);
             }
             return Result;
         }
@@ -480,12 +475,12 @@ namespace Borland.Vcl
         /// rounding. A value out of range raises OverflowException, which is reported with VT_I8 as
         /// the target.
         /// </summary>
-        public static Int64 ToInt64([In] Variant AObject)
+        public static Int64 ToInt64([In, Variant] object AObject)
         {
             var Result = (long)0;
             try
             {
-                switch (VarTypeInfo(AObject))
+                switch (VarType(AObject))
                 {
                     case VT_EMPTY:
                         Result = 0;
@@ -506,13 +501,13 @@ namespace Borland.Vcl
                         Result = checked((long)Math.Round(AObject.As<Double>()));
                         break;
                     case VT_CURRENCY:
-                        Result = AObject.As<Currency>().Round();
+                        Result = Currency.op_Round(AObject.As<Currency>());
                         break;
                     case VT_DATE:
-                        Result = AObject.As<TDateTime>().Round();
+                        Result = TDateTime.op_Round(AObject.As<TDateTime>());
                         break;
                     case VT_UNICODE:
-                        Result = StringToInt64(AObject.As<String>());
+                        Result = StrToInt64(AObject.As<String>());
                         break;
                     case VT_BOOLEAN:
                         Result = BooleanAsInteger(AObject.As<Boolean>());
@@ -544,7 +539,7 @@ namespace Borland.Vcl
                         Result = Convert.ToInt64(AObject.As<UInt64>());
                         break;
                     case VT_UNICODECHAR:
-                        Result = StringToInt64(AObject.As<Char>().ToString());
+                        Result = StrToInt64(AObject.As<Char>().ToString());
                         break;
                     case VT_DATE_TIME:
                         Result = checked((long)Math.Round(AObject.As<System.DateTime>().ToOADate()));
@@ -556,7 +551,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_I8);
+                UnhandledConversionException(E, VarType(AObject), VT_I8);
             }
             return Result;
         }
@@ -565,12 +560,12 @@ namespace Borland.Vcl
         /// Converts to an unsigned 64-bit value. Signed inputs below zero make Convert.ToUInt64
         /// throw OverflowException, which is reported with VT_UI8 as the target.
         /// </summary>
-        public static UInt64 ToUInt64([In] Variant AObject)
+        public static UInt64 ToUInt64([In, Variant] object AObject)
         {
             var Result = (ulong)0;
             try
             {
-                switch (VarTypeInfo(AObject))
+                switch (VarType(AObject))
                 {
                     case VT_EMPTY:
                         Result = 0;
@@ -585,19 +580,19 @@ namespace Borland.Vcl
                         Result = Convert.ToUInt64(AObject.As<Int32>());
                         break;
                     case VT_R4:
-                        Result = Round(AObject.As<Single>());
+                        Result = RoundToUInt64(AObject.As<Single>());
                         break;
                     case VT_R8:
-                        Result = Round(AObject.As<Double>());
+                        Result = RoundToUInt64(AObject.As<Double>());
                         break;
                     case VT_CURRENCY:
-                        Result = Round((double)AObject.As<Currency>());
+                        Result = RoundToUInt64((double)AObject.As<Currency>());
                         break;
                     case VT_DATE:
-                        Result = Round((double)AObject.As<TDateTime>());
+                        Result = RoundToUInt64((double)AObject.As<TDateTime>());
                         break;
                     case VT_UNICODE:
-                        Result = StringToUInt64(AObject.As<String>());
+                        Result = StrToUInt64(AObject.As<String>());
                         break;
                     case VT_BOOLEAN:
                         // Math.Abs maps a negative ordinal for true to a positive one before the
@@ -632,10 +627,10 @@ namespace Borland.Vcl
                         Result = AObject.As<UInt64>();
                         break;
                     case VT_UNICODECHAR:
-                        Result = StringToUInt64(AObject.As<Char>().ToString());
+                        Result = StrToUInt64(AObject.As<Char>().ToString());
                         break;
                     case VT_DATE_TIME:
-                        Result = Round(AObject.As<System.DateTime>().ToOADate());
+                        Result = RoundToUInt64(AObject.As<System.DateTime>().ToOADate());
                         break;
                     default:
                         Result = Convert.ToUInt64(AObject);
@@ -644,7 +639,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_UI8);
+                UnhandledConversionException(E, VarType(AObject), VT_UI8);
             }
             return Result;
         }
@@ -656,7 +651,7 @@ namespace Borland.Vcl
         /// IndexOutOfRangeException, and that exception is not routed through
         /// UnhandledConversionException.
         /// </summary>
-        public static System.Char ToChar([In] Variant AObject)
+        public static System.Char ToChar([In, Variant] object AObject)
         {
             return ((AObject as System.Char?) == null) ? ToString(AObject)[0] : (System.Char)AObject;
         }
@@ -664,14 +659,14 @@ namespace Borland.Vcl
         /// <summary>
         /// Converts to currency. Empty and non-strict null leave the initial 0.
         /// </summary>
-        public static Currency ToCurrency([In] Variant AObject)
+        public static Currency ToCurrency([In, Variant] object AObject)
         {
             double floatSValue = default;
 
             var Result = (Currency)0;
             try
             {
-                switch (VarTypeInfo(AObject))
+                switch (VarType(AObject))
                 {
                     case VT_EMPTY:
                         break;
@@ -697,7 +692,7 @@ namespace Borland.Vcl
                         Result = (double)AObject.As<TDateTime>();
                         break;
                     case VT_UNICODE:
-                        Result = StringToCurrency(AObject.As<System.String>());
+                        Result = StrToCurrency(AObject.As<System.String>());
                         break;
                     case VT_BOOLEAN:
                         Result = BooleanAsInteger(AObject.As<Boolean>());
@@ -732,7 +727,7 @@ namespace Borland.Vcl
                         Result = floatSValue;
                         break;
                     case VT_UNICODECHAR:
-                        Result = StringToCurrency(AObject.As<System.Char>().ToString());
+                        Result = StrToCurrency(AObject.As<System.Char>().ToString());
                         break;
                     case VT_DATE_TIME:
                         Result = (Currency)AObject.As<System.DateTime>().ToOADate();
@@ -744,7 +739,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_CURRENCY);
+                UnhandledConversionException(E, VarType(AObject), VT_CURRENCY);
             }
             return Result;
         }
@@ -753,14 +748,14 @@ namespace Borland.Vcl
         /// Converts to a date held as a day count. Numbers are taken as day numbers, so 1.5 is day
         /// one at noon. Null is reported with VT_R8 as the target type rather than VT_DATE.
         /// </summary>
-        public static TDateTime ToTDateTime([In] Variant AObject)
+        public static TDateTime ToTDateTime([In, Variant] object AObject)
         {
             double floatSValue = default;
 
             var Result = (TDateTime)0;
             try
             {
-                switch (VarTypeInfo(AObject))
+                switch (VarType(AObject))
                 {
                     case VT_EMPTY:
                         break;
@@ -787,7 +782,7 @@ namespace Borland.Vcl
                         break;
                     case VT_UNICODE:
                         // Text is parsed as a number, not as a formatted date.
-                        Result = (TDateTime)StringToFloat(AObject.As<String>());
+                        Result = (TDateTime)StrToVariantFloat(AObject.As<String>());
                         break;
                     case VT_BOOLEAN:
                         Result = BooleanAsInteger(AObject.As<Boolean>());
@@ -820,7 +815,7 @@ namespace Borland.Vcl
                         Result = floatSValue;
                         break;
                     case VT_UNICODECHAR:
-                        Result = (TDateTime)StringToFloat(AObject.As<System.Char>().ToString());
+                        Result = (TDateTime)StrToVariantFloat(AObject.As<System.Char>().ToString());
                         break;
                     case VT_DATE_TIME:
                         Result = AObject.As<System.DateTime>();
@@ -834,7 +829,7 @@ namespace Borland.Vcl
             }
             catch (Exception E)
             {
-                UnhandledConversionException(E, VarTypeInfo(AObject), VT_DATE);
+                UnhandledConversionException(E, VarType(AObject), VT_DATE);
             }
             return Result;
         }
@@ -843,13 +838,13 @@ namespace Borland.Vcl
         /// Accepts only a byte array tagged exactly VT_UI1 | VT_ARRAY. Every other type, including
         /// other arrays, raises a cast error. No element conversion is attempted.
         /// </summary>
-        public static Byte[] ToBytes([In] Variant AObject)
+        public static Byte[] ToBytes([In, Variant] object AObject)
         {
             Byte[] Result = default;
-            if (VarTypeInfo(AObject) == (VT_UI1 | VT_ARRAY))
+            if (VarType(AObject) == (VT_UI1 | VT_ARRAY))
                 Result = AObject as Byte[];
             else
-                VarTypeCastError(VarTypeInfo(AObject), VT_UI1 | VT_ARRAY);
+                VarTypeCastError(VarType(AObject), VT_UI1 | VT_ARRAY);
             return Result;
         }
 
@@ -879,18 +874,18 @@ namespace Borland.Vcl
         /// calling them.
         /// </summary>
         public static void VarInvalidOpError() =>
-            throw new EVariantInvalidOpError(SInvalidVarOp);
+            throw new EVariantInvalidOpError(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidVarOp"));
 
         public static void VarInvalidOpError([In] int ASourceType)
         {
             // Formats the source type as readable text for the message.
-            throw EVariantInvalidOpError.CreateFmt(SVariantInvalidOpOn1,
+            throw EVariantInvalidOpError.CreateFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SVariantInvalidOpOn1"),
                     new[] { VarTypeAsText(ASourceType) });
         }
 
         public static void VarInvalidOpError([In] int ASourceType, [In] int ADestType)
         {
-            throw EVariantInvalidOpError.CreateFmt(SVariantInvalidOpOn2, new[]
+            throw EVariantInvalidOpError.CreateFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SVariantInvalidOpOn2"), new[]
             {
                 VarTypeAsText(ASourceType),
                 VarTypeAsText(ADestType)
@@ -899,7 +894,7 @@ namespace Borland.Vcl
 
         public static void VarInvalidOpError([In] string AOperation, [In] int ASourceType)
         {
-            throw EVariantInvalidOpError.CreateFmt(SVariantInvalidOpXOn1, new[]
+            throw EVariantInvalidOpError.CreateFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SVariantInvalidOpXOn1"), new[]
             {
                 AOperation,
                 VarTypeAsText(ASourceType)
@@ -908,7 +903,7 @@ namespace Borland.Vcl
 
         public static void VarInvalidOpError([In] string AOperation, [In] int ASourceType, [In] int ADestType)
         {
-            throw EVariantInvalidOpError.CreateFmt(SVariantInvalidOpXOn2, new[]
+            throw EVariantInvalidOpError.CreateFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SVariantInvalidOpXOn2"), new[]
             {
                 AOperation,
                 VarTypeAsText(ASourceType),
@@ -918,13 +913,13 @@ namespace Borland.Vcl
 
         public static void VarInvalidNullOpError([In] string AOperation)
         {
-            throw EVariantInvalidNullOpError.CreateFmt(SInvalidVarNullOp,
+            throw EVariantInvalidNullOpError.CreateFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidVarNullOp"),
                 new[] { AOperation });
         }
 
         public static void VarInvalidInvokeError([In] string AMethod, [In] int ASourceType)
         {
-            throw EVariantInvalidInvokeError.CreateFmt(SVariantInvalidInvoke, new[]
+            throw EVariantInvalidInvokeError.CreateFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SVariantInvalidInvoke"), new[]
             {
                 AMethod,
                 VarTypeAsText(ASourceType)
@@ -933,7 +928,7 @@ namespace Borland.Vcl
 
         public static void VarInvalidInvokeError([In] string AMethod, [In] int ASourceType, [In] int ADestType)
         {
-            throw EVariantInvalidInvokeError.CreateFmt(SVariantInvalidInvoke, new[]
+            throw EVariantInvalidInvokeError.CreateFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SVariantInvalidInvoke"), new[]
             {
                 AMethod,
                 VarTypeAsText(ASourceType),
@@ -942,7 +937,7 @@ namespace Borland.Vcl
         }
 
         public static void VarInvalidArgError() =>
-            throw new EVariantInvalidArgError(SVarInvalid);
+            throw new EVariantInvalidArgError(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SVarInvalid"));
 
         /// <summary>
         /// Passes the raw type code rather than its text form, since the code is by definition not
@@ -950,12 +945,12 @@ namespace Borland.Vcl
         /// </summary>
         public static void VarInvalidVarTypeError([In] int ASourceType)
         {
-            throw EVariantInvalidVarTypeError.CreateFmt(SVariantInvalidVarType,
+            throw EVariantInvalidVarTypeError.CreateFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SVariantInvalidVarType"),
                 new object[] { ASourceType });
         }
 
         public static void VarTypeCastError() =>
-            throw new EVariantTypeCastError(SInvalidVarCast);
+            throw new EVariantTypeCastError(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidVarCast"));
 
         /// <summary>
         /// Reports only the source type. ToBytes uses the two-argument form, which also names the
@@ -963,7 +958,7 @@ namespace Borland.Vcl
         /// </summary>
         public static void VarTypeCastError([In] int ASourceType)
         {
-            throw EVariantTypeCastError.CreateFmt(SVariantTypeCastOn,
+            throw EVariantTypeCastError.CreateFmt(Borland.Delphi.Units.System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SVariantTypeCastOn"),
                     new[] { VarTypeAsText(ASourceType) });
         }
     }

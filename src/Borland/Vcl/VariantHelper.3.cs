@@ -52,7 +52,7 @@ namespace Borland.Vcl
                 // wrapper.
                 object E = (Caught is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)Caught).WrappedException : Caught;
 
-                // bdc holds the caught exception only while the fallback runs. The finally below
+                // CurrentException holds the caught exception only while the fallback runs. The finally below
                 // clears it whether the fallback returns or throws. A nested fallback sets and
                 // clears it again, so it is already null when the inner call returns.
                 Borland.Delphi.Units.System.CurrentException = E;

@@ -27,7 +27,7 @@ namespace Borland.Vcl
 				// The current exception object is set only while the fallback comparison runs, and
 				// is cleared again after it returns.
 				Borland.Delphi.Units.System.CurrentException = wrappedException;
-				result = LessThanOrEqualDecimal(ALeft, ARight);
+				result = IsLessThanOrEqualDecimal(ALeft, ARight);
 				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
@@ -48,7 +48,7 @@ namespace Borland.Vcl
 			{
 				object wrappedException = (obj is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)obj).WrappedException : obj;
 				Borland.Delphi.Units.System.CurrentException = wrappedException;
-				result = LessThanOrEqualDecimal(ALeft, ARight);
+				result = IsLessThanOrEqualDecimal(ALeft, ARight);
 				Borland.Delphi.Units.System.CurrentException = null;
 			}
 			return result;
@@ -105,7 +105,7 @@ namespace Borland.Vcl
 			bool result;
 			try
 			{
-				result = Borland.Delphi.Units.System.@__CompareStr(ToString(ALeft), ToString(ARight)) > 0;
+				result = Borland.Delphi.Units.System.CompareStrings(ToString(ALeft), ToString(ARight)) > 0;
 			}
 			catch (Exception obj)
 			{
@@ -248,7 +248,7 @@ namespace Borland.Vcl
 			bool result;
 			try
 			{
-				result = Borland.Delphi.Units.System.@__CompareStr(ToString(ALeft), ToString(ARight)) >= 0;
+				result = Borland.Delphi.Units.System.CompareStrings(ToString(ALeft), ToString(ARight)) >= 0;
 			}
 			catch (Exception obj)
 			{

@@ -190,7 +190,7 @@ namespace Borland.Vcl
                 }
                 catch (Exception exception)
                 {
-                    DelphiSystem.ExceptObject = exception;
+                    DelphiSystem.CurrentException = exception;
                     // With arguments, a failed call is handed to UnhandledInvokeException along
                     // with the first argument; with none, the exception propagates to the caller.
                     if (num > 0)
@@ -210,12 +210,12 @@ namespace Borland.Vcl
                     {
                         throw;
                     }
-                    DelphiSystem.ExceptObject = null;
+                    DelphiSystem.CurrentException = null;
                 }
                 catch
                 {
                     flag = false;
-                    DelphiSystem.ExceptObject = null;
+                    DelphiSystem.CurrentException = null;
                 }
             }
             return flag;
@@ -244,7 +244,7 @@ namespace Borland.Vcl
             {
                 // The reflection result is converted to bool through the variant implicit
                 // conversion.
-                AResult = op_Implicit(obj2);
+                AResult = ToBoolean(obj2);
             }
             return flag2;
         }
@@ -265,7 +265,7 @@ namespace Borland.Vcl
             bool flag2 = FindAndInvoke(AValue, AValue, ANames, AParams, out obj2);
             if (flag2)
             {
-                AResult = op_Implicit(obj2);
+                AResult = ToBoolean(obj2);
             }
             return flag2;
         }
@@ -300,7 +300,7 @@ namespace Borland.Vcl
                     {
                         obj4 = ((System.Runtime.CompilerServices.RuntimeWrappedException) exception1).WrappedException;
                     }
-                    DelphiSystem.ExceptObject = obj4;
+                    DelphiSystem.CurrentException = obj4;
                     try
                     {
                         // The reverse direction is only tried after the first conversion threw.
@@ -314,15 +314,15 @@ namespace Borland.Vcl
                         {
                             obj5 = ((System.Runtime.CompilerServices.RuntimeWrappedException) exception2).WrappedException;
                         }
-                        DelphiSystem.ExceptObject = obj5;
+                        DelphiSystem.CurrentException = obj5;
                         // When neither direction converts, both outputs are null and the method
                         // returns false.
                         obj2 = null;
                         obj3 = null;
                         AUnifiedType = null;
-                        DelphiSystem.ExceptObject = null;
+                        DelphiSystem.CurrentException = null;
                     }
-                    DelphiSystem.ExceptObject = null;
+                    DelphiSystem.CurrentException = null;
                 }
             }
             ANewLeft = obj2;
@@ -369,9 +369,9 @@ namespace Borland.Vcl
                     {
                         obj4 = ((System.Runtime.CompilerServices.RuntimeWrappedException) exception1).WrappedException;
                     }
-                    DelphiSystem.ExceptObject = obj4;
+                    DelphiSystem.CurrentException = obj4;
                     flag = false;
-                    DelphiSystem.ExceptObject = null;
+                    DelphiSystem.CurrentException = null;
                 }
                 return flag;
             }
@@ -419,7 +419,7 @@ namespace Borland.Vcl
                             // returned.
                             AResult = CopyAsSystemType(ARight, parameters[1].ParameterType, true);
                             info2 = info;
-                            DelphiSystem.ExceptObject = null;
+                            DelphiSystem.CurrentException = null;
                         }
                         catch (Exception exception2)
                         {
@@ -428,8 +428,8 @@ namespace Borland.Vcl
                             {
                                 obj4 = ((System.Runtime.CompilerServices.RuntimeWrappedException) exception2).WrappedException;
                             }
-                            DelphiSystem.ExceptObject = obj4;
-                            DelphiSystem.ExceptObject = null;
+                            DelphiSystem.CurrentException = obj4;
+                            DelphiSystem.CurrentException = null;
                             continue;
                         }
                     }
@@ -443,7 +443,7 @@ namespace Borland.Vcl
                         {
                             AResult = CopyAsSystemType(ALeft, parameters[0].ParameterType, true);
                             info2 = info;
-                            DelphiSystem.ExceptObject = null;
+                            DelphiSystem.CurrentException = null;
                         }
                         catch (Exception exception1)
                         {
@@ -452,8 +452,8 @@ namespace Borland.Vcl
                             {
                                 obj3 = ((System.Runtime.CompilerServices.RuntimeWrappedException) exception1).WrappedException;
                             }
-                            DelphiSystem.ExceptObject = obj3;
-                            DelphiSystem.ExceptObject = null;
+                            DelphiSystem.CurrentException = obj3;
+                            DelphiSystem.CurrentException = null;
                             continue;
                         }
                     }
@@ -528,17 +528,17 @@ namespace Borland.Vcl
                 }
                 catch (Exception exception)
                 {
-                    DelphiSystem.ExceptObject = exception;
+                    DelphiSystem.CurrentException = exception;
                     Exception exception2 = exception;
                     // A failing operator is reported with both operands, and the result stays
                     // false unless the handler returns normally.
                     UnhandledInvokeException(exception2, info.Name, ALeft, ARight);
-                    DelphiSystem.ExceptObject = null;
+                    DelphiSystem.CurrentException = null;
                 }
                 catch
                 {
                     flag2 = false;
-                    DelphiSystem.ExceptObject = null;
+                    DelphiSystem.CurrentException = null;
                 }
             }
             return flag2;
@@ -552,7 +552,7 @@ namespace Borland.Vcl
             bool flag2 = FindBinaryMethodInvoke(ALeft, ARight, ANames, out obj2);
             if (flag2)
             {
-                AResult = op_Implicit(obj2);
+                AResult = ToBoolean(obj2);
             }
             return flag2;
         }
@@ -599,11 +599,11 @@ namespace Borland.Vcl
             }
             catch (Exception exception1)
             {
-                DelphiSystem.ExceptObject = exception1;
+                DelphiSystem.CurrentException = exception1;
                 Exception exception = exception1;
-                UnhandledConversionException(exception, GetSimpleType(AObject), TSimpleType.simpInt16);
+                UnhandledConversionException(exception, VarType(AObject), Variants.VT_I2);
                 num = 0;
-                DelphiSystem.ExceptObject = null;
+                DelphiSystem.CurrentException = null;
             }
             return num;
         }
@@ -615,13 +615,13 @@ namespace Borland.Vcl
             int num = 0;
             try
             {
-                switch (GetSimpleType(AObject))
+                switch (VarType(AObject))
                 {
                     // Empty gives 0 without error.
-                    case TSimpleType.simpEmpty:
+                    case Variants.VT_EMPTY:
                         break;
 
-                    case TSimpleType.simpNull:
+                    case Variants.VT_NULL:
                         // Null gives 0 unless strict null conversion is on.
                         if (NullStrictConvert)
                         {
@@ -629,15 +629,15 @@ namespace Borland.Vcl
                         }
                         break;
 
-                    case TSimpleType.simpInt16:
+                    case Variants.VT_I2:
                         num = (short) AObject;
                         break;
 
-                    case TSimpleType.simpInt32:
+                    case Variants.VT_I4:
                         num = (int) AObject;
                         break;
 
-                    case TSimpleType.simpSingle:
+                    case Variants.VT_R4:
                     {
                         // The value is rounded before the range test, and the checked cast makes a
                         // value beyond the Int64 range throw OverflowException rather than wrap;
@@ -653,7 +653,7 @@ namespace Borland.Vcl
                         num = (int) num3;
                         break;
                     }
-                    case TSimpleType.simpDouble:
+                    case Variants.VT_R8:
                     {
                         long num4 = checked((long) Math.Round((double) AObject));
                         if (((ulong) (num4 + 0x80000000L)) > 0xffffffffUL)
@@ -663,7 +663,7 @@ namespace Borland.Vcl
                         num = (int) num4;
                         break;
                     }
-                    case TSimpleType.simpCurrency:
+                    case Variants.VT_CURRENCY:
                     {
                         // Currency and dates are rounded by their own rounding operators before
                         // the same range test.
@@ -675,7 +675,7 @@ namespace Borland.Vcl
                         num = (int) num5;
                         break;
                     }
-                    case TSimpleType.simpDate:
+                    case Variants.VT_DATE:
                     {
                         long num6 = TDateTime.op_Round((TDateTime) AObject);
                         if (((ulong) (num6 + 0x80000000L)) > 0xffffffffUL)
@@ -685,37 +685,37 @@ namespace Borland.Vcl
                         num = (int) num6;
                         break;
                     }
-                    case TSimpleType.simpString:
-                        // Text is parsed by StringToInt32; a parse failure is reported through the
+                    case Variants.VT_UNICODE:
+                        // Text is parsed by StrToInteger; a parse failure is reported through the
                         // catch below as a cast error from string.
-                        num = StringToInt32(AObject as string);
+                        num = StrToInteger(AObject as string);
                         break;
 
-                    case TSimpleType.simpBoolean:
+                    case Variants.VT_BOOLEAN:
                         num = BooleanAsInteger((bool) AObject);
                         break;
 
-                    case TSimpleType.simpObject:
+                    case Variants.VT_VARIANT:
                         num = Convert.ToInt32(AObject);
                         break;
 
-                    case TSimpleType.simpDecimal:
+                    case Variants.VT_DECIMAL:
                         num = decimal.ToInt32((decimal) AObject);
                         break;
 
-                    case TSimpleType.simpSByte:
+                    case Variants.VT_I1:
                         num = (sbyte) AObject;
                         break;
 
-                    case TSimpleType.simpByte:
+                    case Variants.VT_UI1:
                         num = (byte) AObject;
                         break;
 
-                    case TSimpleType.simpUInt16:
+                    case Variants.VT_UI2:
                         num = (ushort) AObject;
                         break;
 
-                    case TSimpleType.simpUInt32:
+                    case Variants.VT_UI4:
                     {
                         uint num7 = (uint) AObject;
                         // Reading the bits as a signed int gives a negative number exactly when
@@ -728,7 +728,7 @@ namespace Borland.Vcl
                         num = (int) num7;
                         break;
                     }
-                    case TSimpleType.simpInt64:
+                    case Variants.VT_I8:
                     {
                         long num8 = (long) AObject;
                         if (((ulong) (num8 + 0x80000000L)) > 0xffffffffUL)
@@ -738,19 +738,19 @@ namespace Borland.Vcl
                         num = (int) num8;
                         break;
                     }
-                    case TSimpleType.simpUInt64:
+                    case Variants.VT_UI8:
                         // A UInt64 first passes through Convert, which throws OverflowException
                         // for anything above int.MaxValue.
                         num = Convert.ToInt32(Convert.ToUInt64(AObject));
                         break;
 
-                    case TSimpleType.simpChar:
+                    case Variants.VT_UNICODECHAR:
                         // A single character is parsed as a one-character string, so '7' gives 7,
                         // not the character code.
-                        num = StringToInt32(DelphiSystem.CharToString((char) AObject));
+                        num = StrToInteger(DelphiSystem.CharToString((char) AObject));
                         break;
 
-                    case TSimpleType.simpDateTime:
+                    case Variants.VT_DATE_TIME:
                     {
                         // A DateTime becomes its OLE Automation day number, rounded; noon on a
                         // given day rounds up to the next whole day.
@@ -769,12 +769,12 @@ namespace Borland.Vcl
             }
             catch (Exception exception1)
             {
-                DelphiSystem.ExceptObject = exception1;
+                DelphiSystem.CurrentException = exception1;
                 exception = exception1;
                 // Any failure is turned into a cast or overflow error naming the source simple
                 // type and Int32; if that handler returns, the result stays 0.
-                UnhandledConversionException(exception, GetSimpleType(AObject), TSimpleType.simpInt32);
-                DelphiSystem.ExceptObject = null;
+                UnhandledConversionException(exception, VarType(AObject), Variants.VT_I4);
+                DelphiSystem.CurrentException = null;
             }
             return num;
         }
@@ -797,11 +797,11 @@ namespace Borland.Vcl
             }
             catch (Exception exception1)
             {
-                DelphiSystem.ExceptObject = exception1;
+                DelphiSystem.CurrentException = exception1;
                 Exception exception = exception1;
-                UnhandledConversionException(exception, GetSimpleType(AObject), TSimpleType.simpSingle);
+                UnhandledConversionException(exception, VarType(AObject), Variants.VT_R4);
                 num = 0f;
-                DelphiSystem.ExceptObject = null;
+                DelphiSystem.CurrentException = null;
             }
             return num;
         }
@@ -814,75 +814,75 @@ namespace Borland.Vcl
             double num = 0.0;
             try
             {
-                switch (GetSimpleType(AObject))
+                switch (VarType(AObject))
                 {
-                    case TSimpleType.simpEmpty:
+                    case Variants.VT_EMPTY:
                         break;
 
-                    case TSimpleType.simpNull:
+                    case Variants.VT_NULL:
                         if (NullStrictConvert)
                         {
                             VarTypeNullCastError(5);
                         }
                         break;
 
-                    case TSimpleType.simpInt16:
+                    case Variants.VT_I2:
                         num = (short) AObject;
                         break;
 
-                    case TSimpleType.simpInt32:
+                    case Variants.VT_I4:
                         num = (int) AObject;
                         break;
 
-                    case TSimpleType.simpSingle:
+                    case Variants.VT_R4:
                         num = (float) AObject;
                         break;
 
-                    case TSimpleType.simpDouble:
+                    case Variants.VT_R8:
                         num = (double) AObject;
                         break;
 
-                    case TSimpleType.simpCurrency:
+                    case Variants.VT_CURRENCY:
                         num = (double) ((Currency) AObject);
                         break;
 
-                    case TSimpleType.simpDate:
+                    case Variants.VT_DATE:
                         num = (double) ((TDateTime) AObject);
                         break;
 
-                    case TSimpleType.simpString:
-                        num = StringToDouble(AObject as string);
+                    case Variants.VT_UNICODE:
+                        num = StrToFloat(AObject as string);
                         break;
 
-                    case TSimpleType.simpBoolean:
+                    case Variants.VT_BOOLEAN:
                         num = BooleanAsInteger((bool) AObject);
                         break;
 
-                    case TSimpleType.simpObject:
+                    case Variants.VT_VARIANT:
                         num = Convert.ToDouble(AObject);
                         break;
 
-                    case TSimpleType.simpDecimal:
+                    case Variants.VT_DECIMAL:
                         num = decimal.ToDouble((decimal) AObject);
                         break;
 
-                    case TSimpleType.simpSByte:
+                    case Variants.VT_I1:
                         num = (sbyte) AObject;
                         break;
 
-                    case TSimpleType.simpByte:
+                    case Variants.VT_UI1:
                         num = (byte) AObject;
                         break;
 
-                    case TSimpleType.simpUInt16:
+                    case Variants.VT_UI2:
                         num = (ushort) AObject;
                         break;
 
-                    case TSimpleType.simpUInt32:
+                    case Variants.VT_UI4:
                         num = (uint) AObject;
                         break;
 
-                    case TSimpleType.simpInt64:
+                    case Variants.VT_I8:
                         num6 = (long) AObject;
                         // A long always converts to a finite double, so this check never throws;
                         // precision beyond 2^53 is rounded away.
@@ -893,7 +893,7 @@ namespace Borland.Vcl
                         num = num6;
                         break;
 
-                    case TSimpleType.simpUInt64:
+                    case Variants.VT_UI8:
                         num7 = (ulong) AObject;
                         if (double.IsNaN(num7) || double.IsInfinity(num7))
                         {
@@ -902,11 +902,11 @@ namespace Borland.Vcl
                         num = num7;
                         break;
 
-                    case TSimpleType.simpChar:
-                        num = StringToDouble(DelphiSystem.CharToString((char) AObject));
+                    case Variants.VT_UNICODECHAR:
+                        num = StrToFloat(DelphiSystem.CharToString((char) AObject));
                         break;
 
-                    case TSimpleType.simpDateTime:
+                    case Variants.VT_DATE_TIME:
                     {
                         // The OLE Automation date keeps the time of day as a fraction, so 6 in the
                         // morning adds 0.25.
@@ -920,12 +920,12 @@ namespace Borland.Vcl
             }
             catch (Exception exception1)
             {
-                DelphiSystem.ExceptObject = exception1;
+                DelphiSystem.CurrentException = exception1;
                 exception = exception1;
                 // Failures become a cast or overflow error naming the source type and Double; if
                 // the handler returns, 0.0 is returned.
-                UnhandledConversionException(exception, GetSimpleType(AObject), TSimpleType.simpDouble);
-                DelphiSystem.ExceptObject = null;
+                UnhandledConversionException(exception, VarType(AObject), Variants.VT_R8);
+                DelphiSystem.CurrentException = null;
             }
             return num;
         }

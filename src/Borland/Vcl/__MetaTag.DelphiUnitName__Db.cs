@@ -30,7 +30,7 @@ namespace Borland.Vcl
 		internal TField CreateFieldComponent(System.ComponentModel.Component Owner, [DefaultParameterValue(null)] TObjectField ParentField, [DefaultParameterValue("")] string FieldName)
 		{
 			TField Field;
-			TField.je iClass;
+			TField.TFieldClass iClass;
 			System.Reflection.MemberInfo LPropInfo;
 			iClass = this.GetFieldClass();
 			if (iClass == null)
@@ -40,7 +40,7 @@ namespace Borland.Vcl
 			}
 			// The field class comes from the dataset; when it is null the error raised above stops
 			// execution before this cast.
-			Field = (iClass.anv(Owner) as TField);
+			Field = (iClass.CreateInstance(Owner) as TField);
 			try
 			{
 				Field.Size = Size;
@@ -125,10 +125,10 @@ namespace Borland.Vcl
 			return RESULT;
 		}
 
-		[return: Borland.Delphi.TAliasType(typeof(TField.je))]
-		internal TField.je GetFieldClass()
+		[return: Borland.Delphi.TAliasType(typeof(TField.TFieldClass))]
+		internal TField.TFieldClass GetFieldClass()
 		{
-			TField.je RESULT;
+			TField.TFieldClass RESULT;
 			// Without a TFieldDefs collection there is no dataset to ask, and the result is null.
 			if (Collection is TFieldDefs)
 			{
@@ -233,7 +233,7 @@ namespace Borland.Vcl
 
 		internal void SetSize(int Value)
 		{
-			TField.je LFieldClass;
+			TField.TFieldClass LFieldClass;
 			// Size is ignored for a def with child defs unless it is an array: for other
 			// structured types the size comes from the child count in GetSize, while an array
 			// keeps its element count here.
@@ -381,14 +381,14 @@ namespace Borland.Vcl
 			return RESULT;
 		}
 
-		[Borland.Delphi.TAliasType(typeof(TField.je))]
+		[Borland.Delphi.TAliasType(typeof(TField.TFieldClass))]
 		[Browsable(false)]
-		public TField.je FieldClass
+		public TField.TFieldClass FieldClass
 		{
-			[return: Borland.Delphi.TAliasType(typeof(TField.je))]
+			[return: Borland.Delphi.TAliasType(typeof(TField.TFieldClass))]
 			get
 			{
-				TField.je RESULT;
+				TField.TFieldClass RESULT;
 				RESULT = GetFieldClass();
 				return RESULT;
 			}
@@ -540,16 +540,29 @@ namespace Borland.Vcl
 		{
 		}
 
+		/// <summary>
+		/// Adds a definition to Owner with its name, type, size, required flag and field number set.
+		/// </summary>
+		public TFieldDef(TFieldDefs Owner, [In] string Name, TFieldType DataType, int Size, bool Required, int FieldNo) : base(Owner)
+		{
+			FFieldNo = FieldNo;
+			this.Name = Name;
+			FDataType = DataType;
+			FSize = Size;
+			if (Required)
+				FAttributes |= TFieldAttributes.faRequired;
+		}
+
 		[System.CLSCompliant(false)]
 		[ComVisible(false)]
-		public class jo : TNamedItem.jn
+		public class jo : TNamedItem.NamedItemMetaclass
 		{
 			public static TFieldDef.jo arr;
 
 			public jo()
 			{
 				this.FInstanceTypeHandle = typeof(TFieldDef).TypeHandle;
-				this.FClassParent = TNamedItem.jn.arq;
+				this.FClassParent = TNamedItem.NamedItemMetaclass.Prototype;
 			}
 
 			static jo()
@@ -563,7 +576,7 @@ namespace Borland.Vcl
 				return new TFieldDef(Owner, Name, DataType, Size, Required, FieldNo);
 			}
 
-			public override object anv(TCollection Collection)
+			public override object Create(TCollection Collection)
 			{
 				return new TFieldDef(Collection);
 			}

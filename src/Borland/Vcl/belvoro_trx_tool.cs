@@ -8,14 +8,14 @@ namespace Borland.Vcl
 {
 	[TUnitName("Borland.Vcl.Db")] public class TBlobField : TField
 	{
-		[CLSCompliant(false), ComVisible(false)] public class BlobFieldClass : TField.je
+		[CLSCompliant(false), ComVisible(false)] public class BlobFieldClass : TField.TFieldClass
 		{
 			public static BlobFieldClass BlobFieldClassInstance;
 
 			public BlobFieldClass()
 			{
 				base.FInstanceTypeHandle = typeof(global::Borland.Vcl.TBlobField).TypeHandle;
-				base.FClassParent = TField.je.arh;
+				base.FClassParent = TField.TFieldClass.ClassRef;
 			}
 
 			static BlobFieldClass()
@@ -24,7 +24,7 @@ namespace Borland.Vcl
 				RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Vcl.TBlobField).TypeHandle);
 			}
 
-			public override object anv(Component AOwner)
+			public override object CreateInstance(Component AOwner)
 			{
 				return new global::Borland.Vcl.TBlobField(AOwner);
 			}
@@ -607,7 +607,7 @@ namespace Borland.Vcl
 				RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Vcl.TSmallintField).TypeHandle);
 			}
 
-			public override object anv(Component AOwner)
+			public override object CreateInstance(Component AOwner)
 			{
 				return new global::Borland.Vcl.TSmallintField(AOwner);
 			}
@@ -701,14 +701,14 @@ namespace Borland.Vcl
 
 	[TUnitName("Borland.Vcl.Db")] public class TIntegerField : TNumericField
 	{
-		[CLSCompliant(false), ComVisible(false)] public class IntegerFieldClass : TNumericField.kr
+		[CLSCompliant(false), ComVisible(false)] public class IntegerFieldClass : TNumericField.TNumericFieldMeta
 		{
 			public static IntegerFieldClass IntegerFieldClassInstance;
 
 			public IntegerFieldClass()
 			{
 				base.FInstanceTypeHandle = typeof(global::Borland.Vcl.TIntegerField).TypeHandle;
-				base.FClassParent = TNumericField.kr.asu;
+				base.FClassParent = TNumericField.TNumericFieldMeta.Instance;
 			}
 
 			static IntegerFieldClass()
@@ -717,7 +717,7 @@ namespace Borland.Vcl
 				RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Vcl.TIntegerField).TypeHandle);
 			}
 
-			public override object anv(Component AOwner)
+			public override object CreateInstance(Component AOwner)
 			{
 				return new global::Borland.Vcl.TIntegerField(AOwner);
 			}
@@ -969,6 +969,17 @@ namespace Borland.Vcl
 			}
 		}
 
+		/// <summary>
+		/// The range check bounds start at the full Int32 range; typing accepts signs and digits.
+		/// </summary>
+		public TIntegerField(Component AOwner) : base(AOwner)
+		{
+			SetDataType(TFieldType.ftInteger);
+			FMinRange = int.MinValue;
+			FMaxRange = int.MaxValue;
+			ValidChars = Borland.Vcl.Units.Db.CharSet("+-0123456789");
+		}
+
 		static TIntegerField()
 		{
 			RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Vcl.Units.Db).TypeHandle);
@@ -993,7 +1004,7 @@ namespace Borland.Vcl
 				RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Vcl.TWordField).TypeHandle);
 			}
 
-			public override object anv(Component AOwner)
+			public override object CreateInstance(Component AOwner)
 			{
 				return new global::Borland.Vcl.TWordField(AOwner);
 			}
@@ -1085,14 +1096,14 @@ namespace Borland.Vcl
 
 	[TUnitName("Borland.Vcl.Db")] public class TBooleanField : TField
 	{
-		[CLSCompliant(false), ComVisible(false)] public class BooleanFieldClass : TField.je
+		[CLSCompliant(false), ComVisible(false)] public class BooleanFieldClass : TField.TFieldClass
 		{
 			public static BooleanFieldClass BooleanFieldClassInstance;
 
 			public BooleanFieldClass()
 			{
 				base.FInstanceTypeHandle = typeof(global::Borland.Vcl.TBooleanField).TypeHandle;
-				base.FClassParent = TField.je.arh;
+				base.FClassParent = TField.TFieldClass.ClassRef;
 			}
 
 			static BooleanFieldClass()
@@ -1101,7 +1112,7 @@ namespace Borland.Vcl
 				RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Vcl.TBooleanField).TypeHandle);
 			}
 
-			public override object anv(Component AOwner)
+			public override object CreateInstance(Component AOwner)
 			{
 				return new global::Borland.Vcl.TBooleanField(AOwner);
 			}

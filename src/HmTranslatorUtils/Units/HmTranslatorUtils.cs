@@ -114,7 +114,7 @@ namespace HmTranslatorUtils.Units
 	        if (Node.Attributes["tnt-trx-ref-value"] != null)
 	            Result = Node.Attributes["tnt-trx-ref-value"].Value;
 	        // An empty attribute counts as absent and falls back to the default.
-	        if (DelphiSystem.bek(Result, "") == 0)
+	        if (DelphiSystem.CompareStrings(Result, "") == 0)
 	            Result = Default;
 	        return Result;
 	    }
@@ -123,7 +123,7 @@ namespace HmTranslatorUtils.Units
 	    {
 	        bool Result = false;
 	        if (Node.Attributes["tnt-trx-translated"] != null)
-	            Result = DelphiSystem.bek(Node.Attributes["tnt-trx-translated"].Value, "true") == 0;
+	            Result = DelphiSystem.CompareStrings(Node.Attributes["tnt-trx-translated"].Value, "true") == 0;
 
 	        return Result;
 	    }
@@ -143,9 +143,9 @@ namespace HmTranslatorUtils.Units
 	        RefValue = GetNode_RefValue(Node, RefValue);
 	        RefValue = SysUtils.Trim(RefValue);
 	        if (PureXml == true)
-	            return !(DelphiSystem.bek(RefValue, "") != 0 && !(StringIsPunctuation(RefValue.Trim())));
+	            return !(DelphiSystem.CompareStrings(RefValue, "") != 0 && !(StringIsPunctuation(RefValue.Trim())));
 	        else
-	            return !((DelphiSystem.bek(RefValue, "") != 0 && !(StringIsPunctuation(RefValue.Trim())) && DelphiSystem.bek(RefValue, "DalmeRex") != 0 && DelphiSystem.bek(RefValue, "IxdaRo") != 0 && RefValue.IndexOf('\r') == -1 && RefValue.IndexOf('\n') == -1) && (DelphiSystem.Pos("<%", RefValue) != 1 || DelphiSystem.Pos("%>", RefValue) != (RefValue != null ? RefValue.Length : 0) - 1) && (DelphiSystem.bek(Node.Name, "caption") != 0 || DelphiSystem.bek(RefValue, "home") != 0) && (DelphiSystem.bek(Node.Name, "config-value") != 0 || DelphiSystem.bek(RefValue, "en-us") != 0) && (DelphiSystem.bek(Node.Name, "config-value") != 0 || DelphiSystem.bek(RefValue, "ANSI_CHARSET") != 0) && (DelphiSystem.bek(Node.Name, "config-value") != 0 || DelphiSystem.bek(RefValue, "English.lng") != 0));
+	            return !((DelphiSystem.CompareStrings(RefValue, "") != 0 && !(StringIsPunctuation(RefValue.Trim())) && DelphiSystem.CompareStrings(RefValue, "DalmeRex") != 0 && DelphiSystem.CompareStrings(RefValue, "IxdaRo") != 0 && RefValue.IndexOf('\r') == -1 && RefValue.IndexOf('\n') == -1) && (DelphiSystem.Pos("<%", RefValue) != 1 || DelphiSystem.Pos("%>", RefValue) != (RefValue != null ? RefValue.Length : 0) - 1) && (DelphiSystem.CompareStrings(Node.Name, "caption") != 0 || DelphiSystem.CompareStrings(RefValue, "home") != 0) && (DelphiSystem.CompareStrings(Node.Name, "config-value") != 0 || DelphiSystem.CompareStrings(RefValue, "en-us") != 0) && (DelphiSystem.CompareStrings(Node.Name, "config-value") != 0 || DelphiSystem.CompareStrings(RefValue, "ANSI_CHARSET") != 0) && (DelphiSystem.CompareStrings(Node.Name, "config-value") != 0 || DelphiSystem.CompareStrings(RefValue, "English.lng") != 0));
 
 	    }
 
@@ -156,10 +156,10 @@ namespace HmTranslatorUtils.Units
 	        {
 	            // An empty prefix and divider match any start, and an empty suffix and divider
 	            // match any end; the first pattern matching both ends wins, case-insensitive.
-	            bool B1 = (DelphiSystem.bek(Pattern.Prefix, "") == 0 && DelphiSystem.bek(Pattern.Prefix_Div, "") == 0);
+	            bool B1 = (DelphiSystem.CompareStrings(Pattern.Prefix, "") == 0 && DelphiSystem.CompareStrings(Pattern.Prefix_Div, "") == 0);
 	            if (! B1)
 	                B1 = RefValue.StartsWith(Pattern.Prefix + Pattern.Prefix_Div, StringComparison.InvariantCultureIgnoreCase);
-	            bool B2 = (DelphiSystem.bek(Pattern.Suffix_Div, "") == 0 && DelphiSystem.bek(Pattern.Suffix, "") == 0);
+	            bool B2 = (DelphiSystem.CompareStrings(Pattern.Suffix_Div, "") == 0 && DelphiSystem.CompareStrings(Pattern.Suffix, "") == 0);
 	            if (! B2)
 	                B2 = RefValue.EndsWith(Pattern.Suffix_Div + Pattern.Suffix, StringComparison.InvariantCultureIgnoreCase);
 	            if (B1 && B2)
@@ -175,7 +175,7 @@ namespace HmTranslatorUtils.Units
 	    internal static string GetTrxContext(XmlNode Node, string TopicName, TStrings Titles, bool PureXml)
 	    {
 	        if (Node == null)
-	            DelphiSystem.bde("Assertion failure", "C:\\dev\\source\\IxdaRo\\lib\\TntTrx.NET\\TelraDor\\HmTranslatorUtils.pas", 196);
+	            DelphiSystem.RaiseAssertionFailed("Assertion failure", "C:\\dev\\source\\IxdaRo\\lib\\TntTrx.NET\\TelraDor\\HmTranslatorUtils.pas", 196);
 
 	        string Result = "";
 
@@ -184,23 +184,23 @@ namespace HmTranslatorUtils.Units
 	        {
 	            while (Node != null && Node.ParentNode != null)
 	            {
-	                if (DelphiSystem.bek(Result, "") == 0)
+	                if (DelphiSystem.CompareStrings(Result, "") == 0)
 	                    Result = Node.Name;
 	                else
 	                    Result = Node.Name + "_" + Result;
 	                Node = Node.ParentNode;
 	            }
 
-	            if (DelphiSystem.bek(TopicName, "") != 0 && DelphiSystem.bek(Result, "") != 0)
+	            if (DelphiSystem.CompareStrings(TopicName, "") != 0 && DelphiSystem.CompareStrings(Result, "") != 0)
 	            {
 	                // The topic name is lower-cased, then an "-en" ending and then a
 	                // "viewcontroller" ending are dropped before it prefixes the path, so a topic
 	                // file root that differs only in these endings maps to the same context.
 	                TopicName = TopicName.ToLowerInvariant();
 	                if (TopicName.EndsWith("-en"))
-	                    TopicName = DelphiSystem.beq(TopicName, 1, (TopicName != null ? TopicName.Length : 0) - 3);
+	                    TopicName = DelphiSystem.CopyString(TopicName, 1, (TopicName != null ? TopicName.Length : 0) - 3);
 	                if (TopicName.EndsWith("viewcontroller"))
-	                    TopicName = DelphiSystem.beq(TopicName, 1, (TopicName != null ? TopicName.Length : 0) - 14);
+	                    TopicName = DelphiSystem.CopyString(TopicName, 1, (TopicName != null ? TopicName.Length : 0) - 14);
 	                Result = TopicName + "_" + Result;
 	            }
 	        }
@@ -213,15 +213,15 @@ namespace HmTranslatorUtils.Units
 	            string RefValue = GetNode_RefValue(Node, GetNodeText(Node));
 	            // A prefix or suffix pattern takes priority over the title and keyword checks, so
 	            // "Tip: Foo" gets context "tip" even when it sits in a title element.
-	            if (DelphiSystem.bek(GetTrxContext_FromPattern(RefValue), "") != 0)
+	            if (DelphiSystem.CompareStrings(GetTrxContext_FromPattern(RefValue), "") != 0)
 	            {
 	                Result = GetTrxContext_FromPattern(RefValue);
 	            }
-	            else if (Titles.IndexOf(RefValue) != -1 || (Node != null && DelphiSystem.bek(Node.Name, "title") == 0))
+	            else if (Titles.IndexOf(RefValue) != -1 || (Node != null && DelphiSystem.CompareStrings(Node.Name, "title") == 0))
 	            {
 	                Result = "title";
 	            }
-	            else if (Node != null && DelphiSystem.bek(Node.Name, "keyword") == 0)
+	            else if (Node != null && DelphiSystem.CompareStrings(Node.Name, "keyword") == 0)
 	            {
 	                Result = "keyword";
 	            }
@@ -230,9 +230,9 @@ namespace HmTranslatorUtils.Units
 	                // Walks up from the node, building the context from element names until a
 	                // topic, config-group or topicref ends the walk, or the helpproject root is
 	                // reached.
-	                while (Node != null && DelphiSystem.bek(Node.Name, "helpproject") != 0)
+	                while (Node != null && DelphiSystem.CompareStrings(Node.Name, "helpproject") != 0)
 	                {
-	                    if (DelphiSystem.bek(Node.Name, "topic") == 0)
+	                    if (DelphiSystem.CompareStrings(Node.Name, "topic") == 0)
 	                    {
 	                        if (Node.Attributes["id"] != null)
 	                            Result = "topic_" + Node.Attributes["id"].Value;
@@ -243,16 +243,16 @@ namespace HmTranslatorUtils.Units
 
 	                    // A config-value replaces what was built below it with its own name, which
 	                    // the enclosing config-group then wraps as "config_<group>_<value>".
-	                    if (DelphiSystem.bek(Node.Name, "config-value") == 0)
+	                    if (DelphiSystem.CompareStrings(Node.Name, "config-value") == 0)
 	                        Result = Node.Attributes["name"].Value;
-	                    else if (DelphiSystem.bek(Node.Name, "config-group") == 0)
+	                    else if (DelphiSystem.CompareStrings(Node.Name, "config-group") == 0)
 	                    {
 	                        // Stops here, so every project setting context starts with "config_",
 	                        // which both the sort order and the filter type depend on.
 	                        Result = "config_" + Node.Attributes["name"].Value + "_" + Result;
 	                        break;
 	                    }
-	                    else if (DelphiSystem.bek(Node.Name, "topicref") == 0)
+	                    else if (DelphiSystem.CompareStrings(Node.Name, "topicref") == 0)
 	                    {
 	                        Result = "title";
 	                        break;
@@ -321,20 +321,20 @@ namespace HmTranslatorUtils.Units
 	        {
 	            foreach (var Pattern in Patterns)
 	            {
-	                if (DelphiSystem.bek(Pattern.Context, Context) == 0)
+	                if (DelphiSystem.CompareStrings(Pattern.Context, Context) == 0)
 	                {
 	                    Result = Pattern.Filter;
 	                    break;
 	                }
 	            }
 
-	            if (DelphiSystem.bek(Result, "") == 0)
+	            if (DelphiSystem.CompareStrings(Result, "") == 0)
 	            {
-	                if (DelphiSystem.bek(Context, "keyword") == 0)
+	                if (DelphiSystem.CompareStrings(Context, "keyword") == 0)
 	                    Result = "Keyword";
 	                else if (Context.StartsWith("config_"))
 	                    Result = "Project Setting";
-	                else if (DelphiSystem.bek(Context, "title") == 0)
+	                else if (DelphiSystem.CompareStrings(Context, "title") == 0)
 	                    Result = "Topic Title";
 	                else
 	                    Result = "Topic Text";
@@ -391,7 +391,7 @@ namespace HmTranslatorUtils.Units
 	            Result.TranValue = GetNodeText(Node);
 	            // Titles are trimmed before hashing so titles differing only in surrounding spaces
 	            // share an ID and match the entries in Titles.
-	            if (DelphiSystem.bek(Result.Context, "title") == 0)
+	            if (DelphiSystem.CompareStrings(Result.Context, "title") == 0)
 	                Result.TranValue = SysUtils.Trim(Result.TranValue);
 	            Result.RefValue = GetNode_RefValue(Node, Result.TranValue);
 
@@ -405,7 +405,7 @@ namespace HmTranslatorUtils.Units
 	                    // The reference text is normalised to prefix + divider + trimmed variable
 	                    // + divider + suffix, e.g. "Press the <  OK> button." becomes "Press the
 	                    // <OK> button.", so spacing differences do not change the ID.
-	                    if (DelphiSystem.bek(Result.Context, Pattern.Context) == 0)
+	                    if (DelphiSystem.CompareStrings(Result.Context, Pattern.Context) == 0)
 	                    {
 	                        Drop_Start_PatternIfExists(ref Result.RefValue, (Pattern.Prefix + Pattern.Prefix_Div));
 	                        Drop_End_PatternIfExists(ref Result.RefValue, (Pattern.Suffix_Div + Pattern.Suffix));
@@ -422,7 +422,7 @@ namespace HmTranslatorUtils.Units
 	            Result.TranID = Result.Context + "_" + TntLXCRC32.Units.TntLXCRC32.CalcStringCRC32(Result.RefValue).ToString("X");
 
 	            // 2021-02-22 Titles stringlist collects all topic titles
-	            if (DelphiSystem.bek(Result.Context, "title") == 0 && Titles.IndexOf(Result.RefValue) == -1)
+	            if (DelphiSystem.CompareStrings(Result.Context, "title") == 0 && Titles.IndexOf(Result.RefValue) == -1)
 	                Titles.Add(Result.RefValue);
 
 	            // coarse context name is used to dual-layer filter the list
@@ -444,7 +444,7 @@ namespace HmTranslatorUtils.Units
 	            THmTrxItem TrxItem = CreateHmTrxItem(ContextOrders, Titles, NodeItem, TopicName, SortKeys, PureXml);
 	            // Texts with the same ID are listed once, so the same text in one context across
 	            // many topics becomes a single translation entry.
-	            if (DelphiSystem.bek(TrxItem.TranID, "") != 0 && IDs.IndexOf(TrxItem.TranID) == -1)
+	            if (DelphiSystem.CompareStrings(TrxItem.TranID, "") != 0 && IDs.IndexOf(TrxItem.TranID) == -1)
 	            {
 	                TrxList.Add(TrxItem);
 	                IDs.Add(TrxItem.TranID);
@@ -467,7 +467,7 @@ namespace HmTranslatorUtils.Units
 	            int loopTo = Node1.Attributes.Count - 1;
 	            for (I_ = 0; I_ <= loopTo; I_++)
 	            {
-	                if (DelphiSystem.bek(Node1.Attributes[I_].Name, Node2.Attributes[I_].Name) != 0 || DelphiSystem.bek(Node1.Attributes[I_].Value, Node2.Attributes[I_].Value) != 0)
+	                if (DelphiSystem.CompareStrings(Node1.Attributes[I_].Name, Node2.Attributes[I_].Name) != 0 || DelphiSystem.CompareStrings(Node1.Attributes[I_].Value, Node2.Attributes[I_].Value) != 0)
 	                {
 	                    Result = false;
 	                    break;
@@ -515,7 +515,7 @@ namespace HmTranslatorUtils.Units
 	                SaveNode = NodeItem.PreviousSibling;
 	                // Siblings merge only when the element name and every attribute name and value
 	                // match in the same order, so differently formatted runs stay separate.
-	                if (SaveNode != null && DelphiSystem.bek(SaveNode.Name, NodeItem.Name) == 0 && AttributesAreEqual(NodeItem, SaveNode))
+	                if (SaveNode != null && DelphiSystem.CompareStrings(SaveNode.Name, NodeItem.Name) == 0 && AttributesAreEqual(NodeItem, SaveNode))
 	                {
 	                    SaveNode.InnerText = SaveNode.InnerText + NodeItem.InnerText;
 
@@ -614,7 +614,7 @@ namespace HmTranslatorUtils.Units
 	        foreach (THmTrxItem Item in Items)
 	        {
 	            // The ID match ignores case; with duplicate IDs the first item in the list wins.
-	            if (DelphiSystem.bek(Item.TranID.ToUpperInvariant(), TranID.ToUpperInvariant()) == 0)
+	            if (DelphiSystem.CompareStrings(Item.TranID.ToUpperInvariant(), TranID.ToUpperInvariant()) == 0)
 	            {
 	                Result = Item;
 	                break;
@@ -646,13 +646,13 @@ namespace HmTranslatorUtils.Units
 	            // the IDs list is passed as the titles list, so title matching here starts from an
 	            // empty list and grows while the file is processed.
 	            Context = CreateHmTrxItem(null, IDs, NodeItem, TopicName, null, PureXml).TranID;
-	            if (DelphiSystem.bek(Context, "") != 0)
+	            if (DelphiSystem.CompareStrings(Context, "") != 0)
 	            {
 	                Item = FindItemByTranID(Items, Context);
 	                // Note: Just because translations exist in the csv does not make them
 	                // useful to transfer to corresponding xml node if the reference value
 	                // is the same
-	                if (Item != null && DelphiSystem.bek(Item.RefValue, Item.TranValue) != 0)
+	                if (Item != null && DelphiSystem.CompareStrings(Item.RefValue, Item.TranValue) != 0)
 	                {
 	                    SetNodeText(NodeItem, Item.TranValue);
 	                    // The original text is stored in tnt-trx-ref-value so a later extraction
@@ -666,7 +666,7 @@ namespace HmTranslatorUtils.Units
 	                        attr.Value = "true";
 	                        NodeItem.Attributes.Append(attr);
 	                    }
-	                    if (DelphiSystem.bek(Item.Comment, "") != 0)
+	                    if (DelphiSystem.CompareStrings(Item.Comment, "") != 0)
 	                    {
 	                        attr = NodeItem.OwnerDocument.CreateAttribute("tnt-trx-comment");
 	                        attr.Value = Item.Comment;
@@ -698,12 +698,12 @@ namespace HmTranslatorUtils.Units
 	    internal static void FindTranslatedPrefixOrSuffix(THmTrxItem Item, ref TPrefixSuffix[] Trx_PrefixSuffix)
 	    {
 	        // remember translated prefix and suffix patterns from the config items in the csv
-	        if (Item.Context.StartsWith("config") && DelphiSystem.bek(Item.RefValue, "") != 0)
+	        if (Item.Context.StartsWith("config") && DelphiSystem.CompareStrings(Item.RefValue, "") != 0)
 	        {
 	            foreach (var Pattern in Patterns)
 	            {
 
-	                if (DelphiSystem.bek(Item.RefValue, Pattern.Prefix) == 0)
+	                if (DelphiSystem.CompareStrings(Item.RefValue, Pattern.Prefix) == 0)
 	                {
 	                    // A translation ending in "_suffix" means the translated prefix word
 	                    // belongs after the text: the current suffix moves to the prefix slot, the
@@ -718,7 +718,7 @@ namespace HmTranslatorUtils.Units
 	                    else
 	                        Trx_PrefixSuffix[(byte)Pattern.Typ].Prefix = Item.TranValue;
 	                }
-	                if (DelphiSystem.bek(Item.RefValue, Pattern.Suffix) == 0)
+	                if (DelphiSystem.CompareStrings(Item.RefValue, Pattern.Suffix) == 0)
 	                {
 	                    // Mirror case: a suffix word translated with a "_prefix" marker is moved
 	                    // in front of the text.
@@ -743,13 +743,13 @@ namespace HmTranslatorUtils.Units
 	        {
 
 	            // remove translated pattern and non-translated pattern
-	            if (DelphiSystem.bek(Item.Context, Pattern.Context) == 0)
+	            if (DelphiSystem.CompareStrings(Item.Context, Pattern.Context) == 0)
 	            {
 	                PrefixSuffix = Trx_PrefixSuffix[(byte)Pattern.Typ];
 	                // The translated prefix and suffix are stripped only when the translation
 	                // differs from the reference; the English pattern is stripped from both
 	                // afterwards.
-	                if (DelphiSystem.bek(Item.TranValue, Item.RefValue) != 0)
+	                if (DelphiSystem.CompareStrings(Item.TranValue, Item.RefValue) != 0)
 	                {
 	                    Drop_Start_PatternIfExists(ref Item.TranValue, (PrefixSuffix.Prefix + Pattern.Prefix_Div));
 	                    Drop_End_PatternIfExists(ref Item.TranValue, (Pattern.Suffix_Div + PrefixSuffix.Suffix));
@@ -774,7 +774,7 @@ namespace HmTranslatorUtils.Units
 	        {
 
 	            // expand trx match item
-	            if (DelphiSystem.bek(Item.Context, Pattern.Context) == 0)
+	            if (DelphiSystem.CompareStrings(Item.Context, Pattern.Context) == 0)
 	            {
 	                PrefixSuffix = Trx_PrefixSuffix[(byte)Pattern.Typ];
 	                // The reference is always rebuilt with the English pattern so its CRC matches
@@ -789,6 +789,66 @@ namespace HmTranslatorUtils.Units
 	                    Item.TranValue = PrefixSuffix.Prefix + Pattern.Prefix_Div + SysUtils.Trim(Item.TranValue) + Pattern.Suffix_Div + PrefixSuffix.Suffix;
 	            }
 	        }
+	    }
+
+	    // One CSV cell: quoted when it holds a delimiter, a quote or a line break, with quotes
+	    // doubled inside, so TTntCSVParser reads back the exact text (multi-line values included).
+	    internal static string CSVCell(string Value)
+	    {
+	        if (Value == null)
+	            Value = "";
+	        if (Value.IndexOfAny(new char[] { ',', ';', '"', '\r', '\n' }) == -1)
+	            return Value;
+	        return "\"" + Value.Replace("\"", "\"\"") + "\"";
+	    }
+
+	    // Takes in some English project XML (or the XML a translation was applied to) and writes
+	    // the translation CSV that ApplyTransCSVToXml reads back: a header row, then one row per
+	    // distinct text (TranID), sorted by SortKey so the config rows come first. Pattern rows
+	    // carry only the variable part of the text; rows that a title will recreate on import
+	    // are left out.
+	    public static void ExportHmXmlToTranCSV(string ProjectXML, string TransCSV, bool PureXml = false)
+	    {
+	        TTntStringList Titles = new TTntStringList();
+	        List<THmTrxItem> Items = GetHmTrxItems(ProjectXML, Titles, PureXml);
+
+	        // Sorted by SortKey; items with equal keys (all config rows share the context order
+	        // 0, and in pure xml a topic's contexts share the topic name) keep the order in which
+	        // they were read.
+	        int[] Order = new int[Items.Count];
+	        for (int I = 0; I < Order.Length; I++)
+	            Order[I] = I;
+	        Array.Sort(Order, (A, B) =>
+	        {
+	            int C = THmTrxItem.CompareSortKeys(THmTrxItem.ItemClass.Singleton, Items[A], Items[B]);
+	            return C != 0 ? C : A - B;
+	        });
+
+	        TPrefixSuffix[] Trx_PrefixSuffix = new TPrefixSuffix[15];
+	        if (PureXml == false)
+	            InitializePrefixSuffixes(out Trx_PrefixSuffix);
+
+	        System.Text.StringBuilder CSV = new System.Text.StringBuilder();
+	        CSV.Append("Context,RefValue,TranValue,TranID,FilterType,Translated,Comment\r\n");
+	        foreach (int Index in Order)
+	        {
+	            THmTrxItem Item = Items[Index];
+	            bool Skip = false;
+	            // Config rows come first, so translated pattern words are known before the
+	            // pattern rows are stripped, as on import.
+	            if (PureXml == false)
+	            {
+	                FindTranslatedPrefixOrSuffix(Item, ref Trx_PrefixSuffix);
+	                PrepareItemFromTrxPatterns(Item, Trx_PrefixSuffix, Titles, ref Skip);
+	            }
+	            if (Skip == true)
+	                continue;
+	            CSV.Append(CSVCell(Item.Context) + "," + CSVCell(Item.RefValue) + "," + CSVCell(Item.TranValue) + "," + CSVCell(Item.TranID) + "," + CSVCell(Item.FilterType) + "," + (Item.Translated ? "True" : "False") + "," + CSVCell(Item.Comment) + "\r\n");
+	        }
+
+	        // UTF-8 with a byte order mark, which TTntStringList.LoadFromFile (and spreadsheet
+	        // programs) recognise.
+	        File.WriteAllText(TransCSV, CSV.ToString(), new System.Text.UTF8Encoding(true));
 	    }
 
 	    // Takes in some English project XML (_en.xml) and a translation CSV
@@ -809,7 +869,7 @@ namespace HmTranslatorUtils.Units
 	        NewRoot = SysUtils.ExtractFilePath(ToXml);
 	        // Non-pure output writes Maps, Topics and Baggage folders beside the output file and
 	        // deletes the existing ones first, so the input and output folders must differ.
-	        if (PureXml == false && DelphiSystem.bek(RootDir.ToUpper(), NewRoot.ToUpper()) == 0)
+	        if (PureXml == false && DelphiSystem.CompareStrings(RootDir.ToUpper(), NewRoot.ToUpper()) == 0)
 	            throw new Exception("The input XML and output XML cannot be on the same file path.");
 
 	        Items = new List<THmTrxItem>();
@@ -860,7 +920,7 @@ namespace HmTranslatorUtils.Units
 	                    {
 	                        FindTranslatedPrefixOrSuffix(Item, ref Trx_PrefixSuffix);
 	                        ExpandItemFromTrxPatterns(Item, Trx_PrefixSuffix);
-	                        if (DelphiSystem.bek(Item.Context, "title") == 0)
+	                        if (DelphiSystem.CompareStrings(Item.Context, "title") == 0)
 	                            NewTopicTitles.Add(Item);
 	                    }
 
@@ -924,7 +984,7 @@ namespace HmTranslatorUtils.Units
 	                    TopicName = VeldeTec.Units.VeldeTec.ExtractFileRoot(Item_);
 	                    // The output path keeps the file's path relative to the source root, so
 	                    // subfolders are recreated under the new root.
-	                    NewTopicName = NewRoot + DelphiSystem.beq(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
+	                    NewTopicName = NewRoot + DelphiSystem.CopyString(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
 	                    VeldeTec.Units.VeldeTec.TntForceDirectories(SysUtils.ExtractFilePath(NewTopicName));
 	                    SaveHmTrxItems(Item_, Items, NewTopicName, TopicName, PureXml);
 	                }
@@ -942,7 +1002,7 @@ namespace HmTranslatorUtils.Units
 	                foreach (string Item_ in PathTopics) // file or directory
 	                {
 	                    TopicName = VeldeTec.Units.VeldeTec.ExtractFileRoot(Item_);
-	                    NewTopicName = NewRoot + DelphiSystem.beq(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
+	                    NewTopicName = NewRoot + DelphiSystem.CopyString(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
 	                    VeldeTec.Units.VeldeTec.TntForceDirectories(SysUtils.ExtractFilePath(NewTopicName));
 	                    SaveHmTrxItems(Item_, Items, NewTopicName, TopicName, PureXml);
 	                }
@@ -957,7 +1017,7 @@ namespace HmTranslatorUtils.Units
 	                foreach (string Item_ in PathTopics) // file or directory
 	                {
 	                    TopicName = VeldeTec.Units.VeldeTec.ExtractFileRoot(Item_);
-	                    NewTopicName = NewRoot + DelphiSystem.beq(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
+	                    NewTopicName = NewRoot + DelphiSystem.CopyString(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
 	                    VeldeTec.Units.VeldeTec.TntForceDirectories(SysUtils.ExtractFilePath(NewTopicName));
 	                    SaveHmTrxItems(Item_, Items, NewTopicName, TopicName, PureXml);
 	                }
@@ -972,7 +1032,7 @@ namespace HmTranslatorUtils.Units
 	                VeldeTec.Units.VeldeTec.GetFilesInPath(RootDir + "Baggage", PathTopics, "*.*", true);
 	                foreach (string Item_ in PathTopics) // file or directory
 	                {
-	                    NewTopicName = NewRoot + DelphiSystem.beq(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
+	                    NewTopicName = NewRoot + DelphiSystem.CopyString(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
 	                    VeldeTec.Units.VeldeTec.TntForceDirectories(SysUtils.ExtractFilePath(NewTopicName));
 	                    // Attachments are copied without overwrite, which relies on the folder
 	                    // having been deleted above.
@@ -992,7 +1052,7 @@ namespace HmTranslatorUtils.Units
 	        for (I_ = TPatternType.ptMenuPath; I_ <= TPatternType.ptButtonPress; I_ = (TPatternType)((byte)I_ + 1))
 	        {
 	            if (Patterns[(byte)I_].Typ != I_)
-	                DelphiSystem.bde("Invalid Patterns in HmTranslatorUtils", "C:\\dev\\source\\IxdaRo\\lib\\TntTrx.NET\\TelraDor\\HmTranslatorUtils.pas", 921);
+	                DelphiSystem.RaiseAssertionFailed("Invalid Patterns in HmTranslatorUtils", "C:\\dev\\source\\IxdaRo\\lib\\TntTrx.NET\\TelraDor\\HmTranslatorUtils.pas", 921);
 	        }
 	    }
 	}

@@ -980,7 +980,10 @@ namespace Borland.Delphi.Units
                         if (i >= 0)
                             Name = Name.Substring(0, i);
                     }
-                    MetaType = MetaType.GetNestedType("@Meta" + Name, BindingFlags.Public | BindingFlags.NonPublic);
+                    // The metaclass is the nested ClassReference subclass (named @Meta<Name> by the
+                    // Delphi compiler, other names in this source) whose static instance stands for
+                    // this type.
+                    MetaType = Array.Find(MetaType.GetNestedTypes(BindingFlags.Public | BindingFlags.NonPublic), t => t.IsSubclassOf(typeof(ClassReference)) && (t.Name == "@Meta" + Name || MetaInstanceField(t) != null));
                     if (MetaType != null && MetaType.IsGenericType)
                     {
                         // The nested meta type is open generic, so it is closed over the same type
@@ -990,7 +993,7 @@ namespace Borland.Delphi.Units
                     }
                 }
                 if (MetaType != null)
-                    Result = MetaType.GetField("@Instance").GetValue(null) as ClassReference;
+                    Result = MetaInstanceField(MetaType)?.GetValue(null) as ClassReference;
                 else
                 {
                     Type BaseType = Type.BaseType;
@@ -1016,6 +1019,12 @@ namespace Borland.Delphi.Units
                 System.AddtoMetaTypeMap(ATypeHandle, Result);
             }
             return Result;
+        }
+
+        /// <summary>The metaclass's static field that holds its one instance (@Instance).</summary>
+        internal static FieldInfo MetaInstanceField(Type MetaType)
+        {
+            return Array.Find(MetaType.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly), f => f.FieldType == MetaType);
         }
 
         public static ClassReference GetMetaClassOf(object Obj)
@@ -1704,6 +1713,15 @@ namespace Borland.Delphi.Units
             LMainThread = global::System.Threading.Thread.CurrentThread;
         }
 
+
+        /// <summary>
+        /// The exception an overflow-checked conversion raises; callers throw what this returns,
+        /// as with CreateRangeError.
+        /// </summary>
+        public static object @__RaiseOverflowException()
+        {
+            return new global::System.OverflowException();
+        }
 
     }
 

@@ -68,7 +68,7 @@ namespace Borland.Vcl.Units
 
         internal static Borland.Vcl.Units.TDragImageList DragImageList;
 
-        internal static Borland.Vcl.Units.TList DockSiteList;
+        internal static Borland.Vcl.TList DockSiteList;
 
         internal static Borland.Vcl.Units.TSiteList QualifyingSites;
 
@@ -280,7 +280,7 @@ namespace Borland.Vcl.Units
         {
             if (Site != null)
             {
-                if (DockSiteList == null) DockSiteList = new Borland.Vcl.Units.TList();
+                if (DockSiteList == null) DockSiteList = new Borland.Vcl.TList();
                 int Index = DockSiteList.IndexOf(Site);
                 if (DoRegister)
                 {
@@ -745,13 +745,13 @@ namespace Borland.Vcl.Units
         /// <summary>
         /// Creates the list on first add.
         /// </summary>
-        internal static void ListAdd(ref Borland.Vcl.Units.TList List, object Item) { if (List == null) List = new Borland.Vcl.Units.TList(); List.Add(Item); }
+        internal static void ListAdd(ref Borland.Vcl.TList List, object Item) { if (List == null) List = new Borland.Vcl.TList(); List.Add(Item); }
 
         /// <summary>
         /// Frees the list and sets the reference to null when it becomes empty, so the next ListAdd
         /// recreates it. The list must not be null when this is called.
         /// </summary>
-        internal static void ListRemove(ref Borland.Vcl.Units.TList List, object Item) { List.Remove(Item); if (List.Count == 0) { List.Free(); List = null; } }
+        internal static void ListRemove(ref Borland.Vcl.TList List, object Item) { List.Remove(Item); if (List.Count == 0) { List.Free(); List = null; } }
 
         /// <summary>
         /// Moves the drawing origin so output shifts by (DX, DY). Example: origin (0,0) with DX=10
@@ -766,7 +766,7 @@ namespace Borland.Vcl.Units
         /// </summary>
         internal static void FreeDeviceContext()
         {
-            Borland.Vcl.Units.TList List = CanvasList.LockList();
+            Borland.Vcl.TList List = CanvasList.LockList();
             try
             {
                 for (int I = 0; I < List.Count; I++)
@@ -799,7 +799,7 @@ namespace Borland.Vcl.Units
         /// </summary>
         internal static void FreeDeviceContexts()
         {
-            Borland.Vcl.Units.TList List = CanvasList.LockList();
+            Borland.Vcl.TList List = CanvasList.LockList();
             try
             {
                 for (int I = List.Count - 1; I >= 0; I--)

@@ -252,7 +252,7 @@ namespace Borland.Vcl.Units
 
 		public static string UpperCase([In] string S)
 		{
-			if (System.bek(S, null) != 0)
+			if (System.CompareStrings(S, null) != 0)
 			{
 				return S.ToUpper();
 			}
@@ -261,7 +261,7 @@ namespace Borland.Vcl.Units
 
 		public static string UpperCase([In] string S, TLocaleOptions LocaleOptions)
 		{
-			if (System.bek(S, null) != 0)
+			if (System.CompareStrings(S, null) != 0)
 			{
 				if (LocaleOptions == TLocaleOptions.loUserLocale)
 				{
@@ -315,7 +315,7 @@ namespace Borland.Vcl.Units
 
 		public static string WideLowerCase([In] string S)
 		{
-			if (System.bek(S, null) != 0)
+			if (System.CompareStrings(S, null) != 0)
 			{
 				return S.ToLower();
 			}
@@ -351,7 +351,7 @@ namespace Borland.Vcl.Units
 			// The input instance is returned unchanged when there was nothing to trim.
 			if (first != 1 || last != length)
 			{
-				return System.beq(S, first, last - first + 1);
+				return System.CopyString(S, first, last - first + 1);
 			}
 			return S;
 		}
@@ -370,7 +370,7 @@ namespace Borland.Vcl.Units
 			}
 			if (first != 1)
 			{
-				return System.beq(S, first, int.MaxValue);
+				return System.CopyString(S, first, int.MaxValue);
 			}
 			return S;
 		}
@@ -385,7 +385,7 @@ namespace Borland.Vcl.Units
 			}
 			if (last != length)
 			{
-				return System.beq(S, 1, last);
+				return System.CopyString(S, 1, last);
 			}
 			return S;
 		}
@@ -409,7 +409,7 @@ namespace Borland.Vcl.Units
 
 		public static string DequotedStr([In] string S, char QuoteChar, ref int p)
 		{
-			if (System.bek(S, "") != 0 && S[p - 1] == QuoteChar)
+			if (System.CompareStrings(S, "") != 0 && S[p - 1] == QuoteChar)
 			{
 				int length = ((S == null) ? 0 : S.Length);
 				StringBuilder stringBuilder = new StringBuilder();
@@ -425,13 +425,13 @@ namespace Borland.Vcl.Units
 						// quote.
 						if (p == length || S[p + 1 - 1] != QuoteChar)
 						{
-							stringBuilder.Append(System.beq(S, start, p - start));
+							stringBuilder.Append(System.CopyString(S, start, p - start));
 							finished = true;
 						}
 						else
 						{
 							p++;
-							stringBuilder.Append(System.beq(S, start, p - start));
+							stringBuilder.Append(System.CopyString(S, start, p - start));
 							start = p + 1;
 						}
 					}
@@ -527,10 +527,10 @@ namespace Borland.Vcl.Units
 		public static int StrToInt([In] string S)
 		{
 			int code = 0;
-			int result = System.bdg(S, ref code);
+			int result = System.ValInt32(S, ref code);
 			if (code != 0)
 			{
-				SysUtils.ConvertErrorFmt(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidInteger"), new object[]
+				SysUtils.ConvertErrorFmt(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidInteger"), new object[]
 				{
 					S
 				});
@@ -551,24 +551,24 @@ namespace Borland.Vcl.Units
 		public static bool TryStrToInt([In] string S, out int Value)
 		{
 			int code = 0;
-			Value = System.bdg(S, ref code);
+			Value = System.ValInt32(S, ref code);
 			return code == 0;
 		}
 
 		public static bool TryStrToLongWord([In] string S, out uint Value)
 		{
 			int code = 0;
-			Value = System.bdh(S, ref code);
+			Value = System.ValUInt32(S, ref code);
 			return code == 0;
 		}
 
 		public static long StrToInt64([In] string S)
 		{
 			int code = 0;
-			long result = System.bdi(S, ref code);
+			long result = System.ValInt64(S, ref code);
 			if (code != 0)
 			{
-				SysUtils.ConvertErrorFmt(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidInteger"), new object[]
+				SysUtils.ConvertErrorFmt(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidInteger"), new object[]
 				{
 					S
 				});
@@ -579,17 +579,17 @@ namespace Borland.Vcl.Units
 		public static bool TryStrToInt64([In] string S, out long Value)
 		{
 			int code = 0;
-			Value = System.bdi(S, ref code);
+			Value = System.ValInt64(S, ref code);
 			return code == 0;
 		}
 
 		public static ulong StrToUInt64([In] string S)
 		{
 			int code = 0;
-			ulong result = System.bdj(S, ref code);
+			ulong result = System.ValUInt64(S, ref code);
 			if (code != 0)
 			{
-				SysUtils.ConvertErrorFmt(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidInteger"), new object[]
+				SysUtils.ConvertErrorFmt(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidInteger"), new object[]
 				{
 					S
 				});
@@ -600,7 +600,7 @@ namespace Borland.Vcl.Units
 		public static bool TryStrToUInt64([In] string S, out ulong Value)
 		{
 			int code = 0;
-			Value = System.bdj(S, ref code);
+			Value = System.ValUInt64(S, ref code);
 			return code == 0;
 		}
 
@@ -610,8 +610,8 @@ namespace Borland.Vcl.Units
 			string pattern;
 			if ((Flags & TReplaceFlags.rfIgnoreCase) != 0)
 			{
-				searchText = ((System.bek(S, null) != 0) ? S.ToUpper() : "");
-				pattern = ((System.bek(OldPattern, null) != 0) ? OldPattern.ToUpper() : "");
+				searchText = ((System.CompareStrings(S, null) != 0) ? S.ToUpper() : "");
+				pattern = ((System.CompareStrings(OldPattern, null) != 0) ? OldPattern.ToUpper() : "");
 			}
 			else
 			{
@@ -620,7 +620,7 @@ namespace Borland.Vcl.Units
 			}
 			string remainder = S;
 			StringBuilder stringBuilder = new StringBuilder();
-			while (System.bek(searchText, "") != 0)
+			while (System.CompareStrings(searchText, "") != 0)
 			{
 				int offset = System.Pos(pattern, searchText);
 				if (offset == 0)
@@ -632,7 +632,7 @@ namespace Borland.Vcl.Units
 				stringBuilder.Append(NewPattern);
 				// The cut is made on the original text with the original pattern length. The
 				// upper-cased copy is cut in step so that offsets stay aligned.
-				remainder = System.beq(remainder, offset + ((OldPattern == null) ? 0 : OldPattern.Length), int.MaxValue);
+				remainder = System.CopyString(remainder, offset + ((OldPattern == null) ? 0 : OldPattern.Length), int.MaxValue);
 				// Without rfReplaceAll, only the first match is replaced and the rest is copied
 				// unchanged.
 				if ((Flags & TReplaceFlags.rfReplaceAll) == 0)
@@ -640,7 +640,7 @@ namespace Borland.Vcl.Units
 					stringBuilder.Append(remainder);
 					break;
 				}
-				searchText = System.beq(searchText, offset + ((pattern == null) ? 0 : pattern.Length), int.MaxValue);
+				searchText = System.CopyString(searchText, offset + ((pattern == null) ? 0 : pattern.Length), int.MaxValue);
 			}
 			return stringBuilder.ToString();
 		}
@@ -667,7 +667,7 @@ namespace Borland.Vcl.Units
 				}
 				SysUtils.TrueBoolStrs = newStrs;
 				SysUtils.TrueBoolStrs[0] = "True";
-				SysUtils.TrueBoolStrs[1] = System.bey("True"[0]);
+				SysUtils.TrueBoolStrs[1] = System.CharToString("True"[0]);
 			}
 			if (((SysUtils.FalseBoolStrs != null) ? SysUtils.FalseBoolStrs.Length : 0) == 0)
 			{
@@ -687,7 +687,7 @@ namespace Borland.Vcl.Units
 				}
 				SysUtils.FalseBoolStrs = newStrs;
 				SysUtils.FalseBoolStrs[0] = "False";
-				SysUtils.FalseBoolStrs[1] = System.bey("False"[0]);
+				SysUtils.FalseBoolStrs[1] = System.CharToString("False"[0]);
 			}
 		}
 
@@ -696,7 +696,7 @@ namespace Borland.Vcl.Units
 			bool result;
 			if (!SysUtils.TryStrToBool(S, out result, StrOnlyTest))
 			{
-				SysUtils.ConvertErrorFmt(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidBoolean"), new object[]
+				SysUtils.ConvertErrorFmt(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidBoolean"), new object[]
 				{
 					S
 				});
@@ -798,25 +798,25 @@ namespace Borland.Vcl.Units
 		/// </summary>
 		internal static void AdjustFormatProvider(NumberFormatInfo AFormat, bool AdjustCurrencyFormat)
 		{
-			if (System.bek(AFormat.CurrencyDecimalSeparator, SysUtils.DecimalSeparator) != 0)
+			if (System.CompareStrings(AFormat.CurrencyDecimalSeparator, SysUtils.DecimalSeparator) != 0)
 			{
 				AFormat.CurrencyDecimalSeparator = SysUtils.DecimalSeparator;
 			}
-			if (System.bek(AFormat.CurrencyGroupSeparator, SysUtils.ThousandSeparator) != 0)
+			if (System.CompareStrings(AFormat.CurrencyGroupSeparator, SysUtils.ThousandSeparator) != 0)
 			{
 				AFormat.CurrencyGroupSeparator = SysUtils.ThousandSeparator;
 			}
-			if (System.bek(AFormat.NumberDecimalSeparator, SysUtils.DecimalSeparator) != 0)
+			if (System.CompareStrings(AFormat.NumberDecimalSeparator, SysUtils.DecimalSeparator) != 0)
 			{
 				AFormat.NumberDecimalSeparator = SysUtils.DecimalSeparator;
 			}
-			if (System.bek(AFormat.NumberGroupSeparator, SysUtils.ThousandSeparator) != 0)
+			if (System.CompareStrings(AFormat.NumberGroupSeparator, SysUtils.ThousandSeparator) != 0)
 			{
 				AFormat.NumberGroupSeparator = SysUtils.ThousandSeparator;
 			}
 			if (AdjustCurrencyFormat)
 			{
-				if (System.bek(AFormat.CurrencySymbol, SysUtils.CurrencyString) != 0)
+				if (System.CompareStrings(AFormat.CurrencySymbol, SysUtils.CurrencyString) != 0)
 				{
 					AFormat.CurrencySymbol = SysUtils.CurrencyString;
 				}
@@ -842,7 +842,7 @@ namespace Borland.Vcl.Units
 
 		internal static void RaiseInvalidFormat()
 		{
-			throw new FormatException(System.bdd(typeof(System), "Borland.Delphi.System:SInvalidFormatString"));
+			throw new FormatException(System.LoadTypeResString(typeof(System), "Borland.Delphi.System:SInvalidFormatString"));
 		}
 
 		public static uint FormatBuf(ref StringBuilder Buffer, [In] string Format, uint FmtLen, [In] object[] Args, IFormatProvider Provider)
@@ -1060,7 +1060,7 @@ namespace Borland.Vcl.Units
 			double result;
 			if (!SysUtils.TryStrToFloat(S, out result))
 			{
-				SysUtils.ConvertErrorFmt(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidFloat"), new object[]
+				SysUtils.ConvertErrorFmt(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidFloat"), new object[]
 				{
 					S
 				});
@@ -1324,7 +1324,7 @@ namespace Borland.Vcl.Units
 					useExponent = false;
 					// The number of decimals left after the integer digits. With Precision 7 and
 					// value 12345.6, trunc(4.09) = 4 and 7 - 4 - 1 = 2 decimals.
-					decimals = (int)(Precision - System.bdf(magnitude) - 1L);
+					decimals = (int)(Precision - System.Trunc(magnitude) - 1L);
 					if (Format == TFloatFormat.ffGeneral)
 					{
 						fmt = System.StringOfChar('#', decimals);
@@ -1471,7 +1471,7 @@ namespace Borland.Vcl.Units
 		{
 			if (ATimeStamp.Time < 0 || ATimeStamp.Date <= 0)
 			{
-				SysUtils.ConvertErrorFmt(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidTimeStamp"), new object[]
+				SysUtils.ConvertErrorFmt(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidTimeStamp"), new object[]
 				{
 					ATimeStamp.Date,
 					ATimeStamp.Time
@@ -1615,12 +1615,12 @@ namespace Borland.Vcl.Units
 		internal static bool ScanString([In] string S, ref int Pos, [In] string Symbol)
 		{
 			bool result = false;
-			if (System.bek(Symbol, "") != 0)
+			if (System.CompareStrings(Symbol, "") != 0)
 			{
 				SysUtils.ScanBlanks(S, ref Pos);
 				// The comparison is case-insensitive, so "am" matches "AM". An empty Symbol never
 				// matches, which stops an empty locale separator from matching anywhere.
-				string strB = System.beq(S, Pos, (Symbol == null) ? 0 : Symbol.Length);
+				string strB = System.CopyString(S, Pos, (Symbol == null) ? 0 : Symbol.Length);
 				int comparison = SysUtils.WideCompareText(Symbol, strB);
 				if (comparison == 0)
 				{
@@ -1801,7 +1801,7 @@ namespace Borland.Vcl.Units
 			TDateTime result;
 			if (!SysUtils.TryStrToDate(S, out result))
 			{
-				SysUtils.ConvertErrorFmt(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidDate"), new object[]
+				SysUtils.ConvertErrorFmt(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidDate"), new object[]
 				{
 					S
 				});
@@ -1827,7 +1827,7 @@ namespace Borland.Vcl.Units
 			TDateTime result;
 			if (!SysUtils.TryStrToTime(S, out result))
 			{
-				SysUtils.ConvertErrorFmt(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidTime"), new object[]
+				SysUtils.ConvertErrorFmt(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidTime"), new object[]
 				{
 					S
 				});
@@ -1851,12 +1851,37 @@ namespace Borland.Vcl.Units
 			TDateTime result;
 			if (!SysUtils.TryStrToDateTime(S, out result))
 			{
-				SysUtils.ConvertErrorFmt(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidDateTime"), new object[]
+				SysUtils.ConvertErrorFmt(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SInvalidDateTime"), new object[]
 				{
 					S
 				});
 			}
 			return result;
+		}
+
+		public static bool TryStrToDateTime([In] string S, out TDateTime Value)
+		{
+			int position = 1;
+			TDateTime date = default(TDateTime);
+			TDateTime time = default(TDateTime);
+			Value = default(TDateTime);
+			// A date may be followed by a time. When no date can be read, the whole string is
+			// tried as a time on its own.
+			if (!SysUtils.ScanDate(S, ref position, ref date) || !(position > ((S == null) ? 0 : S.Length) || SysUtils.ScanTime(S, ref position, ref time)))
+			{
+				return SysUtils.TryStrToTime(S, out Value);
+			}
+			// Before 30 Dec 1899 the day part is negative while the time part still counts
+			// forward, so the time is subtracted.
+			if ((double)date >= 0.0)
+			{
+				Value = (double)date + (double)time;
+			}
+			else
+			{
+				Value = (double)date - (double)time;
+			}
+			return true;
 		}
 
 		internal static int AddStringToFormat(StringBuilder SB, int I, string S)
@@ -1960,7 +1985,7 @@ namespace Borland.Vcl.Units
 					}
 					else
 					{
-						i = SysUtils.AddStringToFormat(stringBuilder, i, System.bey(c));
+						i = SysUtils.AddStringToFormat(stringBuilder, i, System.CharToString(c));
 					}
 					if (hourIndex != -1)
 					{
@@ -1990,7 +2015,7 @@ namespace Borland.Vcl.Units
 					break;
 				case '"':
 				case '\'':
-					i = SysUtils.AddStringToFormat(stringBuilder, i, System.bey(c));
+					i = SysUtils.AddStringToFormat(stringBuilder, i, System.CharToString(c));
 					count = 0;
 					// Quoted text is copied unchanged up to the matching quote. An unclosed quote
 					// copies to the end of the format.
@@ -2002,7 +2027,7 @@ namespace Borland.Vcl.Units
 					i += count;
 					if (i <= length)
 					{
-						i = SysUtils.AddStringToFormat(stringBuilder, i, System.bey(c));
+						i = SysUtils.AddStringToFormat(stringBuilder, i, System.CharToString(c));
 					}
 					break;
 				case 'Z':
@@ -2031,7 +2056,7 @@ namespace Borland.Vcl.Units
 					i = SysUtils.AddStringToFormat(stringBuilder, i, "s");
 					break;
 				default:
-					i = SysUtils.AddStringToFormat(stringBuilder, i, System.bey(c));
+					i = SysUtils.AddStringToFormat(stringBuilder, i, System.CharToString(c));
 					break;
 				}
 			}
@@ -2120,7 +2145,7 @@ namespace Borland.Vcl.Units
 						i = SysUtils.AddStringToFormat(stringBuilder, i, "'");
 						while (i <= length && Format[i - 1] != '\'')
 						{
-							i = SysUtils.AddStringToFormat(stringBuilder, i, System.bey(Format[i - 1]));
+							i = SysUtils.AddStringToFormat(stringBuilder, i, System.CharToString(Format[i - 1]));
 						}
 						if (i <= length)
 						{
@@ -2132,7 +2157,7 @@ namespace Borland.Vcl.Units
 						{
 							// A .NET backslash escape becomes a single quoted character, as in \h
 							// becoming 'h'.
-							stringBuilder.Append(SysUtils.QuotedStr(System.bey(Format[i + 1 - 1]), '\''));
+							stringBuilder.Append(SysUtils.QuotedStr(System.CharToString(Format[i + 1 - 1]), '\''));
 							i += 2;
 						}
 						else
@@ -2177,7 +2202,7 @@ namespace Borland.Vcl.Units
 						}
 						break;
 					default:
-						i = SysUtils.AddStringToFormat(stringBuilder, i, System.bey(c));
+						i = SysUtils.AddStringToFormat(stringBuilder, i, System.CharToString(c));
 						break;
 					}
 				}
@@ -2251,11 +2276,11 @@ namespace Borland.Vcl.Units
 				object[] array = new object[2];
 				array[0] = LastError;
 				array[1] = SysUtils.SysErrorMessage(LastError);
-				error = (EOSError.CreateFmt(EOSError.gi.aop, System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SOSError"), array) as EOSError);
+				error = (EOSError.CreateFmt(EOSError.MetaEOSError.Instance, System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SOSError"), array) as EOSError);
 			}
 			else
 			{
-				error = new EOSError(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SUnkOSError"));
+				error = new EOSError(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SUnkOSError"));
 			}
 			// ErrorCode is set even for the unknown-error case, where it is 0.
 			error.ErrorCode = (uint)LastError;
@@ -2293,9 +2318,9 @@ namespace Borland.Vcl.Units
 					{
 						break;
 					}
-					if (System.bek(text, "") != 0 && text[((text == null) ? 0 : text.Length) - 1] == '.')
+					if (System.CompareStrings(text, "") != 0 && text[((text == null) ? 0 : text.Length) - 1] == '.')
 					{
-						System.bet(ref text, ((text == null) ? 0 : text.Length) - 1, ':');
+						System.SetChar(ref text, ((text == null) ? 0 : text.Length) - 1, ':');
 					}
 					text = SysUtils.Format("%s\r\n%s", new object[]
 					{
@@ -2304,7 +2329,7 @@ namespace Borland.Vcl.Units
 					});
 					current = exception;
 				}
-				return SysUtils.Format(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SException"), new object[]
+				return SysUtils.Format(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SException"), new object[]
 				{
 					text,
 					current.StackTrace
@@ -2312,7 +2337,7 @@ namespace Borland.Vcl.Units
 			}
 			object[] array = new object[1];
 			array[0] = AExceptObject.ToString();
-			return SysUtils.Format(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SNonstandardException"), array);
+			return SysUtils.Format(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SNonstandardException"), array);
 		}
 
 		public static void ShowException(object AExceptObject, IntPtr ExceptAddr)
@@ -2321,11 +2346,11 @@ namespace Borland.Vcl.Units
 			if (System.IsConsole)
 			{
 				TextOutput.Output.WriteWideString(text, 0).WriteLn();
-				System.bdk();
+				System.CheckInOutRes();
 				return;
 			}
 			// Without a console, the text is shown as a message box with no owner window.
-			Windows.MessageBox(IntPtr.Zero, text, System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SExceptTitle"), 8208u);
+			Windows.MessageBox(IntPtr.Zero, text, System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SExceptTitle"), 8208u);
 		}
 
 		internal static void InitSysLocale()
@@ -2524,8 +2549,8 @@ namespace Borland.Vcl.Units
 
 		public static string ExtractFilePath([In] string FileName)
 		{
-			int count = SysUtils.LastDelimiter(System.bey(SysUtils.PathDelim) + System.bey(SysUtils.DriveDelim), FileName);
-			return System.beq(FileName, 1, count);
+			int count = SysUtils.LastDelimiter(System.CharToString(SysUtils.PathDelim) + System.CharToString(SysUtils.DriveDelim), FileName);
+			return System.CopyString(FileName, 1, count);
 		}
 
 		public static bool ForceDirectories(string Dir)
@@ -2565,7 +2590,7 @@ namespace Borland.Vcl.Units
 		public static int LastDelimiter([In] string Delimiters, [In] string S)
 		{
 			int result;
-			if (System.bek(S, null) != 0)
+			if (System.CompareStrings(S, null) != 0)
 			{
 				result = S.LastIndexOfAny(StrUtils.CharArrayOf(Delimiters)) + 1;
 			}
@@ -2617,7 +2642,7 @@ namespace Borland.Vcl.Units
 					// Format does not.
 					if (!inIntegerPart || hasGrouping || i == 1 || (Format[i - 1 - 1] != '0' && Format[i - 1 - 1] != '#') || i == Format.Length || (Format[i + 1 - 1] != '0' && Format[i + 1 - 1] != '#'))
 					{
-						System.ber(ref text, i - removed, 1);
+						System.DeleteString(ref text, i - removed, 1);
 						removed++;
 					}
 					else
@@ -2628,7 +2653,7 @@ namespace Borland.Vcl.Units
 				case '%':
 					// A percent sign is escaped so that .NET prints it literally instead of
 					// multiplying the value by 100.
-					System.beu("\\", ref text, i);
+					System.InsertString("\\", ref text, i);
 					i++;
 					break;
 				}
@@ -2644,7 +2669,7 @@ namespace Borland.Vcl.Units
 				}
 				else
 				{
-					System.beu("#,#", ref text, commaPos);
+					System.InsertString("#,#", ref text, commaPos);
 				}
 			}
 			return text;
@@ -2676,7 +2701,7 @@ namespace Borland.Vcl.Units
 
 		public static void Abort()
 		{
-			throw new EAbort(System.bdd(typeof(SysConst), "Borland.Vcl.SysConst:SOperationAborted"));
+			throw new EAbort(System.LoadTypeResString(typeof(SysConst), "Borland.Vcl.SysConst:SOperationAborted"));
 		}
 
 		internal static void InitPlatformId()
@@ -2746,7 +2771,7 @@ namespace Borland.Vcl.Units
 				Type type = Type.GetTypeFromHandle(IID);
 				if (!type.IsInstanceOfType(Instance))
 				{
-					throw (Exception)System.bdq(Instance, type);
+					throw (Exception)System.CreateInvalidCastError(Instance, type);
 				}
 				Intf = Instance;
 			}
@@ -2757,7 +2782,7 @@ namespace Borland.Vcl.Units
 		{
 			// A three-letter value matches a specific culture's Windows language name exactly.
 			// Other values match a neutral culture on the first two letters, case-insensitively.
-			if (System.bek(Lang, "") != 0)
+			if (System.CompareStrings(Lang, "") != 0)
 			{
 				if (((Lang == null) ? 0 : Lang.Length) == 3)
 				{
@@ -2801,10 +2826,11 @@ namespace Borland.Vcl.Units
 					{
 						// The per-user setting wins over the machine-wide one. Within the key, a
 						// value named after the program's own path wins over the default value.
-						RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Borland\\Locales", false);
+						// Where the host has no registry the roots are null and nothing is read.
+						RegistryKey registryKey = Microsoft.Win32.Registry.CurrentUser?.OpenSubKey("Software\\Borland\\Locales", false);
 						if (registryKey == null)
 						{
-							registryKey = Registry.LocalMachine.OpenSubKey("Software\\Borland\\Locales", false);
+							registryKey = Microsoft.Win32.Registry.LocalMachine?.OpenSubKey("Software\\Borland\\Locales", false);
 						}
 						if (registryKey != null)
 						{
@@ -2823,7 +2849,7 @@ namespace Borland.Vcl.Units
 							{
 								value = registryKey.GetValue(string.Empty);
 							}
-							if (value is string && System.bek(value as string, "") != 0)
+							if (value is string && System.CompareStrings(value as string, "") != 0)
 							{
 								if (noEntryAssembly)
 								{

@@ -62,17 +62,17 @@ namespace Borland.Vcl.Units
                 if (LName != null)
                     AResult = LName as string;
                 else
-                    AResult = TObjectHelper.ClassName(DelphiSystem.bdo(ATypeInfo.TypeHandle));
+                    AResult = TObjectHelper.ClassName(DelphiSystem.GetMetaClass(ATypeInfo.TypeHandle));
 
                 // ATypeInfo has already been replaced by its element type here, so for an element
                 // type that is not itself by-ref this branch does not run.
                 if (ATypeInfo.IsByRef && StrUtils.EndsStr("&", AResult))
-                    AResult = DelphiSystem.beq(AResult, 1, (AResult == null ? 0 : AResult.Length) - 1);
+                    AResult = DelphiSystem.CopyString(AResult, 1, (AResult == null ? 0 : AResult.Length) - 1);
 
                 if (ATypeInfo.IsArray || ATypeInfo.IsByRef && ATypeInfo.HasElementType && ATypeInfo.GetElementType().IsArray)
                 {
                     if (StrUtils.EndsStr("[]", AResult))
-                        AResult = DelphiSystem.beq(AResult, 1, (AResult == null ? 0 : AResult.Length) - 2);
+                        AResult = DelphiSystem.CopyString(AResult, 1, (AResult == null ? 0 : AResult.Length) - 2);
                 }
             }
 
@@ -90,7 +90,7 @@ namespace Borland.Vcl.Units
 
         internal static void PropertyNotRightType([In] string AName)
         {
-            throw EPropertyError.CreateFmt(EPropertyConvertError.hh.apo, DelphiSystem.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidPropertyType"), new object[] { AName });
+            throw EPropertyError.CreateFmt(EPropertyConvertError.EPropertyConvertErrorMeta.Instance, DelphiSystem.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidPropertyType"), new object[] { AName });
         }
 
         /// <summary>
@@ -98,15 +98,15 @@ namespace Borland.Vcl.Units
         /// </summary>
         internal static void EnumerationNotFound([In] string AElement)
         {
-            if (DelphiSystem.bek(AElement, "") != 0)
-                throw EPropertyError.CreateFmt(EEnumerationError.hq.apw, DelphiSystem.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SUnknownEnumName"), new object[] { AElement });
+            if (DelphiSystem.CompareStrings(AElement, "") != 0)
+                throw EPropertyError.CreateFmt(EEnumerationError.MetaEEnumerationError.Instance, DelphiSystem.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SUnknownEnumName"), new object[] { AElement });
             else
-                throw EPropertyError.CreateFmt(EEnumerationError.hq.apw, DelphiSystem.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SUnknownEnumName"), new object[] { "(None)" });
+                throw EPropertyError.CreateFmt(EEnumerationError.MetaEEnumerationError.Instance, DelphiSystem.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SUnknownEnumName"), new object[] { "(None)" });
         }
 
         internal static void EnumerationNotFound([In] int AElement)
         {
-            throw EPropertyError.CreateFmt(EEnumerationError.hq.apw, DelphiSystem.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SUnknownEnumValue"), new object[] { AElement });
+            throw EPropertyError.CreateFmt(EEnumerationError.MetaEEnumerationError.Instance, DelphiSystem.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SUnknownEnumValue"), new object[] { AElement });
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace Borland.Vcl.Units
                 while (LPos + LLen <= LCount && !IsSetDelimiter(ANames[LPos + LLen - 1]))
                     LLen++;
 
-                LName = DelphiSystem.beq(ANames, LPos, LLen);
+                LName = DelphiSystem.CopyString(ANames, LPos, LLen);
                 // Enum.Parse throws on an unknown name and does not return null, so an unknown
                 // member surfaces as the framework's exception.
                 LElement = Enum.Parse(ATypeInfo, LName);
@@ -304,7 +304,7 @@ namespace Borland.Vcl.Units
         {
             System.Type AResult;
 
-            if (TObjectHelper.InheritsFrom(DelphiSystem.bdo(ATypeInfo.TypeHandle), TUniqueTypeModifier.fy.aof))
+            if (TObjectHelper.InheritsFrom(DelphiSystem.GetMetaClass(ATypeInfo.TypeHandle), TUniqueTypeModifier.UniqueTypeModifierFactory.Instance))
             {
                 try
                 {
@@ -318,7 +318,7 @@ namespace Borland.Vcl.Units
                     DelphiSystem.CurrentException = null;
                 }
             }
-            else if (TObjectHelper.InheritsFrom(DelphiSystem.bdo(ATypeInfo.TypeHandle), TAliasTypeBase.fp.anw))
+            else if (TObjectHelper.InheritsFrom(DelphiSystem.GetMetaClass(ATypeInfo.TypeHandle), TAliasTypeBase.AliasTypeBaseMetaclass.Instance))
             {
                 try
                 {
@@ -1092,7 +1092,7 @@ namespace Borland.Vcl.Units
         {
             Borland.Delphi.ClassReference AResult = null;
             if (TPropInfoHelper.TypeInfo(APropInfo) != null)
-                AResult = DelphiSystem.bdo(TPropInfoHelper.TypeInfo(APropInfo).TypeHandle);
+                AResult = DelphiSystem.GetMetaClass(TPropInfoHelper.TypeInfo(APropInfo).TypeHandle);
             return AResult;
         }
 
@@ -1112,7 +1112,7 @@ namespace Borland.Vcl.Units
 
         public static void SetAnsiStrProp([In] object AInstance, [In] MemberInfo APropInfo, [In] AnsiString Value)
         {
-            SetObjectProp(AInstance, APropInfo, (AnsiString)(DelphiSystem.bfb(Value.Data)), false);
+            SetObjectProp(AInstance, APropInfo, (AnsiString)(DelphiSystem.BytesToString(Value.Data)), false);
         }
 
         internal static float GetSingleProp([In] object AInstance, [In] MemberInfo APropInfo)
@@ -1342,20 +1342,20 @@ namespace Borland.Vcl.Units
             if (ProxyTypInfoSupport == null || !ProxyTypInfoSupport.GetMethodProp(AInstance, APropInfo, out AResult))
             {
                 if (!(APropInfo is EventInfo))
-                    throw EPropertyError.CreateFmt(EMethodPropertyError.hu.aqa, DelphiSystem.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidPropertyType"), new object[] { APropInfo.Name });
+                    throw EPropertyError.CreateFmt(EMethodPropertyError.EMethodPropertyErrorMeta.Instance, DelphiSystem.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidPropertyType"), new object[] { APropInfo.Name });
 
                 GetMthdInfo =
-                    TObjectHelper.ClassInfo(DelphiSystem.bdp(AInstance)).GetMethod(
+                    TObjectHelper.ClassInfo(DelphiSystem.GetMetaClassOf(AInstance)).GetMethod(
                         "get_" + APropInfo.Name, System.Reflection.BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod);
                 // With no public get_ accessor, an event that exists reads as an empty method
                 // rather than failing.
                 if (GetMthdInfo == null)
                 {
-                    GetEvtInfo = TObjectHelper.ClassInfo(DelphiSystem.bdp(AInstance)).GetEvent(APropInfo.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod);
+                    GetEvtInfo = TObjectHelper.ClassInfo(DelphiSystem.GetMetaClassOf(AInstance)).GetEvent(APropInfo.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod);
                     if (GetEvtInfo != null)
                         AResult = (TMethod)(Delegate)null;
                     else
-                        throw EPropertyError.CreateFmt(EMethodPropertyAccessError.hw.aqc, DelphiSystem.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidMethodPropertyAccessor"), new object[] { APropInfo.Name });
+                        throw EPropertyError.CreateFmt(EMethodPropertyAccessError.EMethodPropertyAccessErrorMeta.Instance, DelphiSystem.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidMethodPropertyAccessor"), new object[] { APropInfo.Name });
                 }
                 else
                     AResult = (TMethod)(GetMthdInfo.Invoke(AInstance, new object[] { }) as Delegate);
@@ -1371,7 +1371,7 @@ namespace Borland.Vcl.Units
                 Delegate LDelegate;
 
                 if (!(APropInfo is EventInfo))
-                    throw EPropertyError.CreateFmt(EMethodPropertyError.hu.aqa, DelphiSystem.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidPropertyType"), new object[] { APropInfo.Name });
+                    throw EPropertyError.CreateFmt(EMethodPropertyError.EMethodPropertyErrorMeta.Instance, DelphiSystem.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidPropertyType"), new object[] { APropInfo.Name });
                 // An empty method gives a null delegate, which is passed to AddEventHandler.
                 if (Value.IsEmpty())
                     LDelegate = null;
@@ -1381,16 +1381,16 @@ namespace Borland.Vcl.Units
                         (APropInfo as System.Reflection.EventInfo).EventHandlerType,
                         Value.Data, Value.Code.Name);
                     if (LDelegate == null)
-                        throw EPropertyError.CreateFmt(EMethodPropertyDelegateError.hv.aqb, DelphiSystem.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidMethodPropertyDelegate"), new object[] { APropInfo.Name });
+                        throw EPropertyError.CreateFmt(EMethodPropertyDelegateError.EMethodPropertyDelegateErrorMeta.Instance, DelphiSystem.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidMethodPropertyDelegate"), new object[] { APropInfo.Name });
                 }
 
-                LSetEvtInfo = TObjectHelper.ClassInfo(DelphiSystem.bdp(AInstance)).GetEvent(APropInfo.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod);
+                LSetEvtInfo = TObjectHelper.ClassInfo(DelphiSystem.GetMetaClassOf(AInstance)).GetEvent(APropInfo.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod);
                 // AddEventHandler adds to the handlers already attached rather than replacing
                 // them.
                 if (LSetEvtInfo != null)
                     LSetEvtInfo.AddEventHandler(AInstance, LDelegate);
                 else
-                    throw EPropertyError.CreateFmt(EMethodPropertyAccessError.hw.aqc, DelphiSystem.bdd(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidMethodPropertyAccessor"), new object[] { APropInfo.Name });
+                    throw EPropertyError.CreateFmt(EMethodPropertyAccessError.EMethodPropertyAccessErrorMeta.Instance, DelphiSystem.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SInvalidMethodPropertyAccessor"), new object[] { APropInfo.Name });
             }
         }
 

@@ -8,11 +8,38 @@ using PChar = System.IntPtr;
 namespace Borland.Vcl.Units 
 {
 public sealed class Variants {
+  // Variant type codes: the index into CVarTypeToSimpleTypeArray, CVarTypeToClass and
+  // CVarTypeAsText, as VariantHelper.VarType returns them. VT_ARRAY is the flag combined with the
+  // element code of an array (VT_UI1 | VT_ARRAY is a byte array).
+  public const int VT_EMPTY = 0;
+  public const int VT_NULL = 1;
+  public const int VT_I2 = 2;
+  public const int VT_I4 = 3;
+  public const int VT_R4 = 4;
+  public const int VT_R8 = 5;
+  public const int VT_CURRENCY = 6;
+  public const int VT_DATE = 7;
+  public const int VT_UNICODE = 8;
+  public const int VT_BOOLEAN = 11;
+  public const int VT_VARIANT = 12;
+  public const int VT_DECIMAL = 14;
+  public const int VT_I1 = 16;
+  public const int VT_UI1 = 17;
+  public const int VT_UI2 = 18;
+  public const int VT_UI4 = 19;
+  public const int VT_I8 = 20;
+  public const int VT_UI8 = 21;
+  public const int VT_UNICODECHAR = 22;
+  public const int VT_DATE_TIME = 23;
+  public const int VT_ARRAY = 0x2000;
   internal static readonly int[] CTypeCodeToVarTypeArray;
   internal static readonly TSimpleType[] CVarTypeToSimpleTypeArray;
   internal static readonly TSimpleType[,] CCoercionMatrix;
   internal static readonly System.Type[] CVarTypeToClass;
   internal static readonly string[] CVarTypeAsText;
+  // Indexed by a boolean as 0/1: a true test means the two values are equal, a false one only
+  // that they differ (no ordering is known).
+  internal static readonly TVariantRelationship[] CBooleanToRelationship = new TVariantRelationship[] {TVariantRelationship.vrNotEqual, TVariantRelationship.vrEqual};
   static Variants() {
     // Indexed by TypeCode; each entry is the variant type code for that TypeCode, and -1 marks
     // TypeCodes with no variant mapping. For example TypeCode 18 (String) maps to 8, the string
