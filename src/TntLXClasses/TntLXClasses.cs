@@ -485,6 +485,14 @@ namespace TntLXClasses
 		}
 		
 		/// <summary>
+		/// Replaces Values with a new array holding a copy of the items in list order.
+		/// </summary>
+		public void SaveToArray(ref T[] Values)
+		{
+			Values = FList.ToArray();
+		}
+		
+		/// <summary>
 		/// Overwrites List with a copy of this list's items; List's own Sorted setting then
 		/// applies.
 		/// </summary>

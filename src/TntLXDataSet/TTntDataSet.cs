@@ -97,7 +97,7 @@ namespace TntLXDataSet
         LastIndex = ((GetFields.Count - 1));
         for (int I = 0; I <= LastIndex; I ++)
         {
-          Result[I] = GetFieldValue(Bookmark, ((((GetFields[I])) as TField)).Index);
+          Result[I] = GetFieldValue(Bookmark, ((((GetFields[I])) as TField)).get_Index());
         }
       }
       return Result;
@@ -276,7 +276,7 @@ namespace TntLXDataSet
           }
           finally
           {
-            SortFields.Free();
+            SortFields?.Free();
           }
         }
         finally

@@ -11,14 +11,14 @@ namespace TntLXRegistry
         /// The trailing delimiter is dropped so that MakeDescendPath can append a delimiter and a
         /// key without doubling it.
         /// </summary>
-        internal string NormalizedPath() => Borland.Vcl.Units.SysUtils.ExcludeTrailingPathDelimiter(TntLXRegistry.Units.TntLXRegistry.RegAbsolutePath(this.CurrentPath));
+        internal string NormalizedPath() => TntLXRegistry.Units.TntLXRegistry.ExcludeTrailingRegPathDelim(TntLXRegistry.Units.TntLXRegistry.RegAbsolutePath(this.CurrentPath));
 
         internal string MakeDescendPath(string Key)
         {
             // Key must be a single path segment, and a delimiter anywhere in it throws. For
             // example, path \Software plus Foo gives \Software\Foo.
-            if (Borland.Delphi.Units.System.Pos(Borland.Delphi.Units.System.CharToString(Borland.Vcl.Units.SysUtils.PathDelim), Key) > 0) throw new TntSysUtils.ETntInternalError(("Internal Error: Key contains a backslash: " + Key + "\r\n  Path = ") + this.NormalizedPath());
-            return this.NormalizedPath() + Borland.Delphi.Units.System.CharToString(Borland.Vcl.Units.SysUtils.PathDelim) + Key;
+            if (Borland.Delphi.Units.System.Pos(Borland.Delphi.Units.System.CharToString(TntLXRegistry.Units.TntLXRegistry.RegPathDelim), Key) > 0) throw new TntSysUtils.ETntInternalError(("Internal Error: Key contains a backslash: " + Key + "\r\n  Path = ") + this.NormalizedPath());
+            return this.NormalizedPath() + Borland.Delphi.Units.System.CharToString(TntLXRegistry.Units.TntLXRegistry.RegPathDelim) + Key;
         }
 
         public void GotoKey(string Key, bool CanCreate)
@@ -62,7 +62,7 @@ namespace TntLXRegistry
             s = this.NormalizedPath();
             // LastDelimiter is 1-based, and 0 means no delimiter. For example, \Software\Foo gives
             // i = 10 and x = 9, so the parent is \Software.
-            i = Borland.Vcl.Units.SysUtils.LastDelimiter(Borland.Delphi.Units.System.CharToString(Borland.Vcl.Units.SysUtils.PathDelim), s);
+            i = Borland.Vcl.Units.SysUtils.LastDelimiter(Borland.Delphi.Units.System.CharToString(TntLXRegistry.Units.TntLXRegistry.RegPathDelim), s);
             if (i == 0) throw new TntSysUtils.ETntInternalError("Internal Error: Cannot ascend any more.");
             int x = i - 1;
             s = ((s == null) ? string.Empty : s);
@@ -106,8 +106,8 @@ namespace TntLXRegistry
                 this.FInstanceTypeHandle = typeof( TTntRegistryLX ).TypeHandle;
                 this.FClassParent = TRegistry.TRegistryMetaclass.Instance;
             }
-            public virtual object CreateInstance() => new TTntRegistryLX();
-            public virtual object CreateInstance(uint AAccess) => new TTntRegistryLX(AAccess);
+            public override object CreateInstance() => new TTntRegistryLX();
+            public override object CreateInstance(uint AAccess) => new TTntRegistryLX(AAccess);
         }
 
         static TTntRegistryLX() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TntLXRegistry.Units.TntLXRegistry).TypeHandle);

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using TntClasses;
 using TntDB;
-using TntLXCDS;
 using TntLXClasses;
 using TntLXDataSet;
 using VeldeTec;

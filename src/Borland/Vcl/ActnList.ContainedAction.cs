@@ -11,14 +11,14 @@ namespace Borland.Vcl
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class ContainedActionFactory : TBasicAction.gv
+		public class ContainedActionFactory : TBasicAction.MetaTBasicAction
 		{
 			public static ContainedActionFactory Instance = new ContainedActionFactory();
 			
 			public ContainedActionFactory(): base()
 			{
 				FInstanceTypeHandle = typeof(TContainedAction).TypeHandle;
-				FClassParent = TBasicAction.gv.apc;
+				FClassParent = TBasicAction.MetaTBasicAction.Instance;
 			}
 			
 			static ContainedActionFactory()
@@ -26,7 +26,7 @@ namespace Borland.Vcl
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TContainedAction).TypeHandle);
 			}
 			
-			public override object anv(Component AOwner) => new TContainedAction(AOwner);
+			public override object Create(Component AOwner) => new TContainedAction(AOwner);
 		}
 		
 		/// <summary>

@@ -11,7 +11,7 @@ namespace Borland.Vcl
 {
 	[RootDesignerSerializer("", "", false)]
 	[TUnitName("Borland.Vcl.ActnList")]
-	public class TCustomActionList : System.ComponentModel.Component, IDisposable, n, z
+	public class TCustomActionList : System.ComponentModel.Component, IDisposable, IComponentHost, IPersistentNamed
 	{
 		internal TList FActions;
 		internal TChangeLink FImageChangeLink;
@@ -130,7 +130,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		void n.Notification(System.ComponentModel.Component AComponent, TOperation Operation)
+		void IComponentHost.Notification(System.ComponentModel.Component AComponent, TOperation Operation)
 		{
 			this.Notification(AComponent, Operation);
 		}
@@ -142,10 +142,10 @@ namespace Borland.Vcl
 		protected internal virtual void SetChildOrder(System.ComponentModel.Component Component, int Order)
 		{
 			if (FActions.IndexOf(Component) >= 0)
-				((TContainedAction)Component).Index = Order;
+				((TContainedAction)Component).set_Index(Order);
 		}
 
-		void n.SetChildOrder(System.ComponentModel.Component Component, int Order)
+		void IComponentHost.SetChildOrder(System.ComponentModel.Component Component, int Order)
 		{
 			this.SetChildOrder(Component, Order);
 		}
@@ -493,7 +493,7 @@ namespace Borland.Vcl
 			TComponentHelper.SetName(this, NewName);
 		}
 
-		void n.SetName(string NewName)
+		void IComponentHost.SetName(string NewName)
 		{
 			this.SetName(NewName);
 		}
@@ -539,7 +539,7 @@ namespace Borland.Vcl
 			TComponentHelper.DefineProperties(this, Filer);
 		}
 
-		void z.DefineProperties(TFiler Filer)
+		void IPersistentNamed.DefineProperties(TFiler Filer)
 		{
 			this.DefineProperties(Filer);
 		}
@@ -549,7 +549,7 @@ namespace Borland.Vcl
 			return TComponentHelper.GetChildOwner(this);
 		}
 
-		System.ComponentModel.Component n.GetChildOwner()
+		System.ComponentModel.Component IComponentHost.GetChildOwner()
 		{
 			return this.GetChildOwner();
 		}
@@ -559,7 +559,7 @@ namespace Borland.Vcl
 			return TComponentHelper.GetChildParent(this);
 		}
 
-		System.ComponentModel.Component n.GetChildParent()
+		System.ComponentModel.Component IComponentHost.GetChildParent()
 		{
 			return this.GetChildParent();
 		}
@@ -569,7 +569,7 @@ namespace Borland.Vcl
 			return TComponentHelper.GetOwner(this);
 		}
 
-		System.MarshalByRefObject z.GetOwner()
+		System.MarshalByRefObject IPersistentNamed.GetOwner()
 		{
 			return this.GetOwner();
 		}
@@ -589,7 +589,7 @@ namespace Borland.Vcl
 			TComponentHelper.Loaded(this);
 		}
 
-		void n.Loaded()
+		void IComponentHost.Loaded()
 		{
 			this.Loaded();
 		}
@@ -599,7 +599,7 @@ namespace Borland.Vcl
 			TComponentHelper.PaletteCreated(this);
 		}
 
-		void n.PaletteCreated()
+		void IComponentHost.PaletteCreated()
 		{
 			this.PaletteCreated();
 		}
@@ -609,7 +609,7 @@ namespace Borland.Vcl
 			TComponentHelper.ReadState(this, Reader);
 		}
 
-		void n.ReadState(TReader Reader)
+		void IComponentHost.ReadState(TReader Reader)
 		{
 			this.ReadState(Reader);
 		}
@@ -639,7 +639,7 @@ namespace Borland.Vcl
 			TComponentHelper.Updating(this);
 		}
 
-		void n.Updating()
+		void IComponentHost.Updating()
 		{
 			this.Updating();
 		}
@@ -649,7 +649,7 @@ namespace Borland.Vcl
 			TComponentHelper.Updated(this);
 		}
 
-		void n.Updated()
+		void IComponentHost.Updated()
 		{
 			this.Updated();
 		}
@@ -660,7 +660,7 @@ namespace Borland.Vcl
 			TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
 		}
 
-		void n.ValidateRename(System.ComponentModel.Component AComponent, string CurName,
+		void IComponentHost.ValidateRename(System.ComponentModel.Component AComponent, string CurName,
 			string NewName)
 		{
 			this.ValidateRename(AComponent, CurName, NewName);
@@ -671,7 +671,7 @@ namespace Borland.Vcl
 			TComponentHelper.ValidateContainer(this, AComponent);
 		}
 
-		void n.ValidateContainer(System.ComponentModel.Component AComponent)
+		void IComponentHost.ValidateContainer(System.ComponentModel.Component AComponent)
 		{
 			this.ValidateContainer(AComponent);
 		}
@@ -681,7 +681,7 @@ namespace Borland.Vcl
 			TComponentHelper.ValidateInsert(this, AComponent);
 		}
 
-		void n.ValidateInsert(System.ComponentModel.Component AComponent)
+		void IComponentHost.ValidateInsert(System.ComponentModel.Component AComponent)
 		{
 			this.ValidateInsert(AComponent);
 		}
@@ -691,7 +691,7 @@ namespace Borland.Vcl
 			TComponentHelper.WriteState(this, Writer);
 		}
 
-		void n.WriteState(TWriter Writer)
+		void IComponentHost.WriteState(TWriter Writer)
 		{
 			this.WriteState(Writer);
 		}
@@ -782,7 +782,7 @@ namespace Borland.Vcl
 			TPersistentHelper.AssignTo(this, Dest);
 		}
 
-		void z.AssignTo(System.MarshalByRefObject Dest)
+		void IPersistentNamed.AssignTo(System.MarshalByRefObject Dest)
 		{
 			this.AssignTo(Dest);
 		}

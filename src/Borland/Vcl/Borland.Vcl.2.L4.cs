@@ -29,9 +29,9 @@ namespace Borland.Vcl {
             FClasses = new TList();
             FFormats = new TList();
             // Two format codes map to TMetafile and one to TBitmap.
-            Add(3, TMetafile.TMetafileClass.InstanceRef);
-            Add(14, TMetafile.TMetafileClass.InstanceRef);
-            Add(2, TBitmap.TBitmapClass.InstanceRef);
+            Add(3, TMetafile.MetafileClass.Instance5);
+            Add(14, TMetafile.MetafileClass.Instance5);
+            Add(2, TBitmap.MetaTBitmap.BitmapInstance);
         }
         public virtual void Dispose()
         {
@@ -43,7 +43,7 @@ namespace Borland.Vcl {
                 Disposed_ = true;
             }
         }
-        public void Add(ushort Fmt, [TAliasType(typeof(TGraphic.TGraphicClass))] TGraphic.TGraphicClass AClass)
+        public void Add(ushort Fmt, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AClass)
         {
             // The class is added first. If adding its format fails, the class entry is removed
             // again before rethrowing, so the lists keep equal length.
@@ -60,15 +60,15 @@ namespace Borland.Vcl {
                 throw;
             }
         }
-        [return: TAliasType(typeof(TGraphic.TGraphicClass))]
-        public TGraphic.TGraphicClass FindFormat(ushort Fmt)
+        [return: TAliasType(typeof(TGraphic.GraphicClass))]
+        public TGraphic.GraphicClass FindFormat(ushort Fmt)
         {
             // The scan runs from the end, so the most recently added class for a format wins over
             // older ones.
             int f = FFormats.Count - 1;
             if (f >= 0) do
                 {
-                    if ((int)FFormats[f] == Fmt) return (object)Borland.Delphi.Units.System.AsClassRef(FClasses[f]) as TGraphic.TGraphicClass;
+                    if ((int)FFormats[f] == Fmt) return FClasses[f] as TGraphic.GraphicClass;
                     f--;
                 } while (f != -1);
             return null;
@@ -76,14 +76,14 @@ namespace Borland.Vcl {
         /// <summary>
         /// Removes every entry whose class is AClass or a descendant of it.
         /// </summary>
-        public void Remove([TAliasType(typeof(TGraphic.TGraphicClass))] TGraphic.TGraphicClass AClass)
+        public void Remove([TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AClass)
         {
             int f = FClasses.Count - 1;
             // Walking backwards keeps the lower indexes valid while entries are deleted from both
             // lists.
             if (f >= 0) do
                 {
-                    if (TGraphic.InheritsFrom((object)Borland.Delphi.Units.System.AsClassRef(FClasses[f]) as TGraphic.TGraphicClass, AClass))
+                    if (TGraphic.InheritsFrom(FClasses[f] as TGraphic.GraphicClass, AClass))
                     {
                         FClasses.Delete(f);
                         FFormats.Delete(f);

@@ -236,5 +236,28 @@ namespace Borland.Vcl
 			global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Vcl.Units.ComObj).TypeHandle);
 		}
 		
+		/// <summary>
+		/// An empty Message is replaced by the system's text for ErrorCode, or, when the system
+		/// has none, by the SOleError text formatted with the code.
+		/// </summary>
+		public EOleSysError([global::System.Runtime.InteropServices.In] string Message, [HRESULT] int ErrorCode, int HelpContext)
+			: base(EOleSysError.ErrorMessage(Message, ErrorCode))
+		{
+			FErrorCode = ErrorCode;
+			ExceptionHelper.set_HelpContext(this, HelpContext);
+		}
+		
+		private static string ErrorMessage(string Message, int ErrorCode)
+		{
+			string S = Message;
+			if (string.IsNullOrEmpty(S))
+			{
+				S = Borland.Vcl.Units.SysUtils.SysErrorMessage(ErrorCode);
+				if (string.IsNullOrEmpty(S))
+					S = Borland.Vcl.Units.SysUtils.Format(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.ComConst), Borland.Vcl.Units.ComConst.SOleError), new object[] { ErrorCode });
+			}
+			return S;
+		}
+		
 	}
 }

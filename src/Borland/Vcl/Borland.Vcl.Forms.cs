@@ -3767,13 +3767,13 @@ namespace Borland.Vcl
 
 		protected internal void UpdateWindowState()
 		{
-			tagWINDOWPLACEMENT tagWINDOWPLACEMENT = default(tagWINDOWPLACEMENT);
+			tagWINDOWPLACEMENT placement = default(tagWINDOWPLACEMENT);
 			if (HandleAllocated())
 			{
-				tagWINDOWPLACEMENT.length = (uint)Marshal.SizeOf(typeof(tagWINDOWPLACEMENT));
-				Windows.GetWindowPlacement(Handle, out tagWINDOWPLACEMENT);
+				placement.length = (uint)Marshal.SizeOf(typeof(tagWINDOWPLACEMENT));
+				Windows.GetWindowPlacement(Handle, out placement);
 				// showCmd 2 is minimized and 3 is maximized; all others count as normal.
-				switch (tagWINDOWPLACEMENT.showCmd)
+				switch (placement.showCmd)
 				{
 				case 2:
 					FWindowState = TWindowState.wsMinimized;

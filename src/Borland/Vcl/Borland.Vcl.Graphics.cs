@@ -9,6 +9,8 @@ using Borland.Vcl.Units;
 
 namespace Borland.Vcl
 {
+	using Windows = Borland.Vcl.Units.Windows;
+
 	[Borland.Delphi.TUnitName("Borland.Vcl.Graphics")]
 	public partial class TBitmap : Borland.Vcl.TGraphic, IDisposable
 	{
@@ -1126,6 +1128,208 @@ namespace Borland.Vcl
 			Changed(this);
 		}
 		
+		/// <summary>
+		/// Replaces the image by a new, unshared one made of the given handle, palette, description,
+		/// format and saved bytes. A handle whose description has bits is a DIB section and is
+		/// also kept as FDIBHandle. The old image is released under the global lock, so handles
+		/// moved out of it must be cleared there first.
+		/// </summary>
+		internal void NewImage([THandle] IntPtr NewHandle, [THandle] IntPtr NewPalette, tagDIBSECTION NewDIB, System.Drawing.Imaging.ImageFormat NewImageFormat, TMemoryStream NewSaveStream)
+		{
+			TBitmapImage Image = new TBitmapImage();
+			Image.FDIB = NewDIB;
+			Image.FDIB.MakeUnique();
+			Image.FHandle = NewHandle;
+			if (NewHandle != IntPtr.Zero && NewDIB.dsBm.bmBits != IntPtr.Zero)
+				Image.FDIBHandle = NewHandle;
+			Image.FPalette = NewPalette;
+			Image.FImageFormat = NewImageFormat;
+			Image.FSaveStream = NewSaveStream;
+			System.Threading.Monitor.Enter(Graphics.BitmapImageLock);
+			try
+			{
+				FImage.Release();
+				FImage = Image;
+				FImage.Reference();
+			}
+			finally
+			{
+				System.Threading.Monitor.Exit(Graphics.BitmapImageLock);
+			}
+			FMaskValid = false;
+		}
+		
+		/// <summary>
+		/// Makes sure a DIB section holds the pixels: a device-dependent bitmap is copied into a
+		/// new DIB section of its size and depth, kept beside it as FDIBHandle.
+		/// </summary>
+		internal unsafe void DIBNeeded()
+		{
+			TBitmapImage i = FImage;
+			if (i.FHandle == IntPtr.Zero || i.FDIBHandle != IntPtr.Zero)
+				return;
+			PaletteNeeded();
+			tagDIBSECTION DIB = i.FDIB;
+			DIB.MakeUnique();
+			if (DIB.dsBmih.biSize == 0)
+			{
+				DIB.dsBmih.biSize = (uint)sizeof(tagBITMAPINFOHEADER);
+				DIB.dsBmih.biWidth = DIB.dsBm.bmWidth;
+				DIB.dsBmih.biHeight = DIB.dsBm.bmHeight;
+				DIB.dsBmih.biPlanes = 1;
+				DIB.dsBmih.biBitCount = (ushort)(DIB.dsBm.bmBitsPixel * DIB.dsBm.bmPlanes);
+			}
+			FreeContext();
+			i.FDIBHandle = Graphics.CopyBitmap(i.FHandle, i.FPalette, i.FPalette, ref DIB, null);
+			i.FDIB = DIB;
+		}
+		
+		/// <summary>
+		/// Takes the pixels of a .NET bitmap as a new bitmap handle, described in DIB. An indexed
+		/// bitmap also gives a palette of its colours; other bitmaps leave APalette zero.
+		/// </summary>
+		internal void InternalLoadFromBitmap(System.Drawing.Bitmap Bitmap, [THandle] ref IntPtr ABitmap, [THandle] ref IntPtr APalette, ref tagDIBSECTION DIB)
+		{
+			ABitmap = Bitmap.GetHbitmap();
+			APalette = IntPtr.Zero;
+			try
+			{
+				Windows.GetObject(ABitmap, Marshal.SizeOf(DIB.GetType()), out DIB);
+				System.Drawing.Color[] Entries = Bitmap.Palette != null ? Bitmap.Palette.Entries : null;
+				if (Entries != null && Entries.Length > 0)
+				{
+					TMaxLogPalette Pal = default(TMaxLogPalette);
+					Pal.__Initialize__();
+					Pal.palVersion = 0x300;
+					Pal.palNumEntries = (ushort)Math.Min(Entries.Length, 256);
+					// PALETTEENTRY order: red in the low byte, then green, then blue.
+					for (int n = 0; n < Pal.palNumEntries; n++)
+						Pal.palPalEntry[n] = (uint)(Entries[n].R | (Entries[n].G << 8) | (Entries[n].B << 16));
+					APalette = Windows.CreatePalette(ref Pal);
+				}
+			}
+			catch
+			{
+				if (ABitmap != IntPtr.Zero)
+					Windows.DeleteObject(ABitmap);
+				ABitmap = IntPtr.Zero;
+				throw;
+			}
+		}
+		
+		/// <summary>
+		/// Converts the image to 1 bit per pixel, or back to the screen's depth, as a
+		/// device-dependent bitmap.
+		/// </summary>
+		internal void SetMonochrome(bool Value)
+		{
+			if (Value != Monochrome)
+			{
+				HandleNeeded();
+				tagDIBSECTION DIB = FImage.FDIB;
+				DIB.MakeUnique();
+				DIB.dsBmih.biSize = 0;
+				DIB.dsBm.bmBits = IntPtr.Zero;
+				DIB.dsBm.bmPlanes = 1;
+				if (Value)
+					DIB.dsBm.bmBitsPixel = 1;
+				else
+				{
+					IntPtr DC = Windows.GetDC(IntPtr.Zero);
+					// 12 is BITSPIXEL and 14 is PLANES.
+					DIB.dsBm.bmBitsPixel = (ushort)(Windows.GetDeviceCaps(DC, 12) * Windows.GetDeviceCaps(DC, 14));
+					Windows.ReleaseDC(IntPtr.Zero, DC);
+				}
+				CopyImage(FImage.FHandle, FImage.FPalette, DIB);
+				Changed(this);
+			}
+		}
+		
+		/// <summary>
+		/// A device-dependent bitmap is pfDevice. A DIB section gives its depth; at 16 bits, BI_RGB
+		/// (0) is 5-5-5 (pf15bit) and bit fields with a 6-bit green mask are 5-6-5 (pf16bit). Any
+		/// other layout is pfCustom.
+		/// </summary>
+		internal TPixelFormat GetPixelFormat()
+		{
+			TPixelFormat Result = TPixelFormat.pfCustom;
+			if (HandleType == TBitmapHandleType.bmDDB)
+				return TPixelFormat.pfDevice;
+			tagBITMAPINFOHEADER Header = FImage.FDIB.dsBmih;
+			switch (Header.biBitCount)
+			{
+				case 1:
+					Result = TPixelFormat.pf1bit;
+					break;
+				case 4:
+					Result = TPixelFormat.pf4bit;
+					break;
+				case 8:
+					Result = TPixelFormat.pf8bit;
+					break;
+				case 16:
+					if (Header.biCompression == 0)
+						Result = TPixelFormat.pf15bit;
+					else if (Header.biCompression == 3 && FImage.FDIB.dsBitfields != null && FImage.FDIB.dsBitfields[1] == 0x7E0)
+						Result = TPixelFormat.pf16bit;
+					break;
+				case 24:
+					Result = TPixelFormat.pf24bit;
+					break;
+				case 32:
+					if (Header.biCompression == 0)
+						Result = TPixelFormat.pf32bit;
+					break;
+			}
+			return Result;
+		}
+		
+		/// <summary>
+		/// pfDevice makes a device-dependent bitmap; the other formats copy the pixels into a DIB
+		/// section of that depth. pfCustom cannot be asked for.
+		/// </summary>
+		internal unsafe void SetPixelFormat(TPixelFormat Value)
+		{
+			if (Value == GetPixelFormat())
+				return;
+			if (Value == TPixelFormat.pfDevice)
+			{
+				HandleType = TBitmapHandleType.bmDDB;
+				return;
+			}
+			if (Value == TPixelFormat.pfCustom)
+				Graphics.InvalidGraphic(Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SInvalidPixelFormat"));
+			ushort[] BitCounts = new ushort[] { 0, 1, 4, 8, 16, 16, 24, 32 };
+			tagDIBSECTION DIB = FImage.FDIB;
+			DIB.MakeUnique();
+			DIB.dsBmih.biSize = (uint)sizeof(tagBITMAPINFOHEADER);
+			DIB.dsBmih.biWidth = DIB.dsBm.bmWidth;
+			DIB.dsBmih.biHeight = DIB.dsBm.bmHeight;
+			DIB.dsBmih.biPlanes = 1;
+			DIB.dsBmih.biBitCount = BitCounts[(int)Value];
+			DIB.dsBmih.biClrUsed = 0;
+			DIB.dsBmih.biClrImportant = 0;
+			DIB.dsBmih.biSizeImage = 0;
+			DIB.dsBitfields[0] = 0;
+			DIB.dsBitfields[1] = 0;
+			DIB.dsBitfields[2] = 0;
+			if (Value == TPixelFormat.pf16bit)
+			{
+				// BI_BITFIELDS with the 5-6-5 masks.
+				DIB.dsBmih.biCompression = 3;
+				DIB.dsBitfields[0] = 0xF800;
+				DIB.dsBitfields[1] = 0x7E0;
+				DIB.dsBitfields[2] = 0x1F;
+			}
+			else
+				DIB.dsBmih.biCompression = 0;
+			DIB.dsBm.bmPlanes = 1;
+			DIB.dsBm.bmBitsPixel = DIB.dsBmih.biBitCount;
+			HandleNeeded();
+			CopyImage(FImage.FHandle, FImage.FPalette, DIB);
+			Changed(this);
+		}
+		
 		[Browsable(false)]
 		public TCanvas Canvas
 		{
@@ -1180,16 +1384,10 @@ namespace Borland.Vcl
 			set { SetPixelFormat(value); }
 		}
 		
-		[SpecialName]
-		public TColor get_TransparentColor()
+		public TColor TransparentColor
 		{
-			return GetTransparentColor();
-		}
-
-		[SpecialName]
-		public void set_TransparentColor(TColor Value)
-		{
-			SetTransparentColor(Value);
+			get { return GetTransparentColor(); }
+			set { SetTransparentColor(value); }
 		}
 
 		public bool		 stored_TransparentColor()
@@ -1219,7 +1417,7 @@ namespace Borland.Vcl
 		}
 		
 		[ComVisible(false), CLSCompliant(false)]
-		public class MetaTBitmap : TGraphic.MetaTGraphic
+		public class MetaTBitmap : TGraphic.GraphicClass
 		{
 			
 			public static TBitmap.MetaTBitmap BitmapInstance;
@@ -1233,7 +1431,7 @@ namespace Borland.Vcl
 			public MetaTBitmap() : base()
 			{
 				FInstanceTypeHandle = typeof(TBitmap).TypeHandle;
-				FClassParent = TGraphic.MetaTGraphic.GraphicInstance;
+				FClassParent = TGraphic.GraphicClass.Instance;
 			}
 			public override System.Object CreateInstance()
 			{

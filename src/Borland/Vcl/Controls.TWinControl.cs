@@ -3128,7 +3128,7 @@ public partial class TWinControl : TControl, IWinControl
         Params.WndProc = Controls.WindowProcDelegate;
         // The class name comes from the control's class, so each control class gets its own window
         // class.
-        Params.WinClassName = ClassName(DelphiSystem.bdp(this) as TWinControl.WinControlClass);
+        Params.WinClassName = ClassName(DelphiSystem.GetMetaClassOf(this) as TWinControl.WinControlClass);
     }
     void IWinControl.CreateParams(ref TCreateParams Params)
     {
@@ -3170,8 +3170,8 @@ public partial class TWinControl : TControl, IWinControl
                 TComponentHelper.get_Owner(this) is TWinControl)
                 Params.WndParent = (TComponentHelper.get_Owner(this) as TWinControl).Handle;
             else throw EInvalidOperation.CreateFmt(
-                EInvalidOperation.InvalidOperationKind.auq,
-                DelphiSystem.bdd(typeof(Consts), "Borland.Vcl.Consts:SParentRequired"),
+                EInvalidOperation.mo.auq,
+                DelphiSystem.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SParentRequired"),
                 new object[] { Name });
         }
         if (Params.WndProc != null)
@@ -4488,7 +4488,7 @@ public partial class TWinControl : TControl, IWinControl
         }
         if (Result == default) throw EOutOfResources.CreateRes(
             EOutOfResources.OutOfResourcesKind.aur,
-            DelphiSystem.bdd(typeof(Consts), "Borland.Vcl.Consts:SWindowDCError"));
+            DelphiSystem.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SWindowDCError"));
         WindowHandle = FHandle;
         return Result;
     }

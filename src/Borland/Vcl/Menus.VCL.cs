@@ -170,7 +170,7 @@ namespace Borland.Vcl
 			byte Flag;
 			byte[] S;
 			int SLen;
-			Count=Windows.GetMenuItemCount(Menu);
+			Count=Borland.Vcl.Units.Windows.GetMenuItemCount(Menu);
 			for(I=0; I<=Count-1; I++)
 			{
 				string s=DoGetMenuString(Menu,(uint)I,1024);
@@ -187,7 +187,7 @@ namespace Borland.Vcl
 				}
 				Array.Copy(S,0,Buffer,Len,SLen);
 				Len+=SLen;
-				Flag=(byte)Windows.GetMenuState(Menu,(uint)I,1024);
+				Flag=(byte)Borland.Vcl.Units.Windows.GetMenuState(Menu,(uint)I,1024);
 				if((Flag&2)!=0)
 				{
 					Buffer[Len]=36;
@@ -256,7 +256,7 @@ namespace Borland.Vcl
 				Mii.dwTypeData=System.Runtime.InteropServices.Marshal.AllocHGlobal(80);
 				try
 				{
-					if((int)Windows.GetMenuItemInfo(MenuHandle,0,(LongBool)(-1),ref Mii)!=0)
+					if((int)Borland.Vcl.Units.Windows.GetMenuItemInfo(MenuHandle,0,(LongBool)(-1),ref Mii)!=0)
 					{
 						// Nothing is written, and the menu bar is not redrawn, when the first
 						// item's flags already agree with IsRightToLeft.
@@ -267,8 +267,8 @@ namespace Borland.Vcl
 						}
 						Mii.fType=Mii.fType&0xFFFF9FFF|24576u*(uint)(IsRightToLeft()?1:0);
 						Mii.fMask=16;
-						if((int)Windows.SetMenuItemInfo(MenuHandle,0,(LongBool)(-1),ref Mii)!=0)
-							Windows.DrawMenuBar(WindowHandle);
+						if((int)Borland.Vcl.Units.Windows.SetMenuItemInfo(MenuHandle,0,(LongBool)(-1),ref Mii)!=0)
+							Borland.Vcl.Units.Windows.DrawMenuBar(WindowHandle);
 					}
 				}
 				finally
@@ -348,15 +348,15 @@ namespace Borland.Vcl
 			if(IsOwnerDraw())
 			{
 				Item=null;
-				State=(ushort)Windows.GetMenuState(Menu,ItemID,Flag);
+				State=(ushort)Borland.Vcl.Units.Windows.GetMenuState(Menu,ItemID,Flag);
 				if((State&16)!=0)
 				{
-					Menu=Windows.GetSubMenu(Menu,(int)ItemID);
+					Menu=Borland.Vcl.Units.Windows.GetSubMenu(Menu,(int)ItemID);
 					Item=FindItem((int)Menu,TFindItemKind.fkHandle);
 				}
 				else
 				{
-					ItemID=Windows.GetMenuItemID(Menu,(int)ItemID);
+					ItemID=Borland.Vcl.Units.Windows.GetMenuItemID(Menu,(int)ItemID);
 					if(ItemID!=uint.MaxValue)
 					{
 						Item=FindItem((int)ItemID,TFindItemKind.fkCommand);
@@ -374,7 +374,7 @@ namespace Borland.Vcl
 			else
 			{
 				Buffer=new System.Text.StringBuilder(1024);
-				Windows.GetMenuString(Menu,ItemID,Buffer,Buffer.Capacity,Flag);
+				Borland.Vcl.Units.Windows.GetMenuString(Menu,ItemID,Buffer,Buffer.Capacity,Flag);
 				Result=Buffer.ToString();
 			}
 			return Result;
@@ -489,9 +489,9 @@ namespace Borland.Vcl
 					// from the MDI client to message 0x234 leads to a redraw of the form's menu
 					// bar.
 					if(AForm.FormStyle==TFormStyle.fsMDIForm&&object.Equals(AForm.WindowMenu,Item)&&
-						(long)Windows.SendMessage(AForm.ClientHandle,0x234,IntPtr.Zero,IntPtr.Zero)!=0)
+						(long)Borland.Vcl.Units.Windows.SendMessage(AForm.ClientHandle,0x234,IntPtr.Zero,IntPtr.Zero)!=0)
 					{
-						Windows.DrawMenuBar(AForm.Handle);
+						Borland.Vcl.Units.Windows.DrawMenuBar(AForm.Handle);
 					}
 				}
 				Result=true;
@@ -508,7 +508,7 @@ namespace Borland.Vcl
 		/// </summary>
 		public TMenuItem FindItem(int Value, TFindItemKind Kind)
 		{
-			co LocalClass=new co();
+			MenuItemFinder LocalClass=new MenuItemFinder();
 			LocalClass.@Value=Value;
 			LocalClass.Kind=Kind;
 			Menus.IterateMenus(LocalClass.@Find,Items.FMerged,Items);
@@ -637,10 +637,10 @@ namespace Borland.Vcl
 			ushort Flag;
 			int HotKeyIndex=-1;
 			int NearestSeparator=-1, NearestGrayed=-1;
-			Count=Windows.GetMenuItemCount(Message.Menu);
+			Count=Borland.Vcl.Units.Windows.GetMenuItemCount(Message.Menu);
 			for(I=0; I<=Count-1; I++)
 			{
-				Flag=(ushort)Windows.GetMenuState(Message.Menu,(uint)I,1024);
+				Flag=(ushort)Borland.Vcl.Units.Windows.GetMenuState(Message.Menu,(uint)I,1024);
 				if(IsAccelMatch(this,Message.Menu,Flag,I,Message.User))
 				{
 					if((Flag&2)!=0)
@@ -686,7 +686,7 @@ namespace Borland.Vcl
 				{
 					for(I=0; I<=Count-1; I++)
 					{
-						Flag=(ushort)Windows.GetMenuState(Message.Menu,(uint)I,1024);
+						Flag=(ushort)Borland.Vcl.Units.Windows.GetMenuState(Message.Menu,(uint)I,1024);
 						if(IsFirstLetterMatch(this,Message.Menu,Flag,I,Message.User))
 						{
 							if((Flag&2)!=0)
@@ -1049,12 +1049,12 @@ namespace Borland.Vcl
 			uint ID;
 			if((State&16)!=0)
 			{
-				Menu=Windows.GetSubMenu(Menu,I);
+				Menu=Borland.Vcl.Units.Windows.GetSubMenu(Menu,I);
 				Item=Self.FindItem((int)Menu,TFindItemKind.fkHandle);
 			}
 			else
 			{
-				ID=Windows.GetMenuItemID(Menu,I);
+				ID=Borland.Vcl.Units.Windows.GetMenuItemID(Menu,I);
 				if(ID!=uint.MaxValue)
 				{
 					Item=Self.FindItem((int)ID,TFindItemKind.fkCommand);
@@ -1082,7 +1082,7 @@ namespace Borland.Vcl
 			TMenuItem Item;
 			if((State&16)!=0)
 			{
-				Menu=Windows.GetSubMenu(Menu,I);
+				Menu=Borland.Vcl.Units.Windows.GetSubMenu(Menu,I);
 				Item=Self.FindItem((int)Menu,TFindItemKind.fkHandle);
 			}
 			else

@@ -12,11 +12,10 @@ namespace Borland.Vcl
     using Borland.Delphi;
     using Borland.Vcl.Units;
 
-    using THandle = System.IntPtr;
 
     [TUnitName("Borland.Vcl.Forms")]
     [RootDesignerSerializerAttribute("", "", false)]
-    public partial class TApplication : Component, IDisposable, INamePath, IPersistentNotify
+    public partial class TApplication : Component, IDisposable, IComponentHost, IPersistentNamed
     {
         #region Constants
 
@@ -151,12 +150,12 @@ namespace Borland.Vcl
         internal bool FTerminate;
         internal bool FActive;
         internal bool FAllowTesting;
-        internal THandle FTestLib;
+        internal IntPtr FTestLib;
         internal bool FHandleCreated;
         internal bool FRunning;
         internal TList FWindowHooks;
         internal object FWindowList;
-        internal THandle FDialogHandle;
+        internal IntPtr FDialogHandle;
         internal bool FAutoDragDocking;
         internal int FActionUpdateDelay;
         internal int FModalLevel;
@@ -166,8 +165,8 @@ namespace Borland.Vcl
         internal bool FCreatingMainForm;
         internal bool FEnumAllWindowsOnActivateHint;
         internal bool FMainFormOnTaskBar;
-        internal THandle FLastActivePopup;
-        internal THandle[] FOwnedAppWnds;
+        internal IntPtr FLastActivePopup;
+        internal IntPtr[] FOwnedAppWnds;
         internal TWindowState FInitialMainFormState;
         internal TActionEvent FOnActionExecute;
         internal TActionEvent FOnActionUpdate;
@@ -362,7 +361,7 @@ namespace Borland.Vcl
         }
 
         [return: THandle()]
-        internal THandle GetDialogHandle()
+        internal IntPtr GetDialogHandle()
         {
             System.IntPtr Result;
             if (!FHandleCreated)
@@ -382,9 +381,9 @@ namespace Borland.Vcl
         /// thread, then the last active popup of the application window.
         /// </summary>
         [return: THandle()]
-        internal THandle GetActiveFormHandle()
+        internal IntPtr GetActiveFormHandle()
         {
-            THandle Result = IntPtr.Zero;
+            IntPtr Result = IntPtr.Zero;
             if (FOnGetActiveFormHandle != null)
                 FOnGetActiveFormHandle(ref Result);
             if (Result == IntPtr.Zero)
@@ -399,9 +398,9 @@ namespace Borland.Vcl
         /// used, which creates that handle if it does not exist yet.
         /// </summary>
         [return: THandle()]
-        internal THandle GetMainFormHandle()
+        internal IntPtr GetMainFormHandle()
         {
-            THandle Result = IntPtr.Zero;
+            IntPtr Result = IntPtr.Zero;
             if (FOnGetMainFormHandle != null)
                 FOnGetMainFormHandle(ref Result);
             if ((Result == IntPtr.Zero) && (FMainForm != null))
@@ -419,9 +418,9 @@ namespace Borland.Vcl
         /// Falls back to the standard application icon when no icon is loaded.
         /// </summary>
         [return: THandle()]
-        internal THandle GetIconHandle()
+        internal IntPtr GetIconHandle()
         {
-            THandle Result = Icon.Handle;
+            IntPtr Result = Icon.Handle;
             if (Result == IntPtr.Zero)
                 Result = Windows.LoadIcon(IntPtr.Zero, IDI_APPLICATION);
             return Result;
@@ -676,7 +675,7 @@ namespace Borland.Vcl
         /// Before the application window exists, the handle is also passed through CM_DIALOGHANDLE.
         /// In both cases the local field is updated.
         /// </summary>
-        internal void SetDialogHandle([THandle()] THandle Value)
+        internal void SetDialogHandle([THandle()] IntPtr Value)
         {
             if (!FHandleCreated)
                 Windows.SendMessage(Handle, CM_DIALOGHANDLE, IntPtr.Zero, Value);
@@ -1100,7 +1099,7 @@ namespace Borland.Vcl
                                 // saved control. Without this the form would see a spurious focus
                                 // change.
                                 Forms.FocusMessages = false;
-                                THandle SaveFocus = Windows.GetFocus();
+                                IntPtr SaveFocus = Windows.GetFocus();
                                 Windows.SetFocus(Form.Handle);
                                 Form.Perform(WM_SYSCOMMAND, Message.WParam, Message.LParam);
                                 Windows.SetFocus(SaveFocus);
@@ -1117,7 +1116,7 @@ namespace Borland.Vcl
                         // the focus and is not minimized.
                         if (((int)Forms.IsIconic(Handle) == 0) && (Windows.GetFocus() == Handle))
                         {
-                            THandle TopWindow = Forms.FindTopMostWindow(IntPtr.Zero);
+                            IntPtr TopWindow = Forms.FindTopMostWindow(IntPtr.Zero);
                             if (TopWindow != IntPtr.Zero)
                                 Windows.SetFocus(TopWindow);
                         }
@@ -1245,7 +1244,7 @@ namespace Borland.Vcl
         }
 
         [return: THandle()]
-        internal THandle GetPopupControlWnd()
+        internal IntPtr GetPopupControlWnd()
         {
             if (FResources != null) return FResources.FPopupControlWnd; else return IntPtr.Zero;
         }
@@ -1280,7 +1279,7 @@ namespace Borland.Vcl
             bool Result = false;
             if ((Msg.message >= WM_KEYFIRST) && (Msg.message <= WM_KEYLAST))
             {
-                THandle W = Windows.GetCapture();
+                IntPtr W = Windows.GetCapture();
                 if (W == IntPtr.Zero)
                 {
                     W = Msg.hwnd;
@@ -1350,10 +1349,10 @@ namespace Borland.Vcl
         {
             TWinControl Control;
             bool Result = false;
-            THandle W = Windows.GetCapture();
+            IntPtr W = Windows.GetCapture();
             if (W == IntPtr.Zero)
             {
-                THandle WH = Msg.hwnd;
+                IntPtr WH = Msg.hwnd;
                 if ((MainForm != null) && (WH == MainForm.ClientHandle))
                     Control = MainForm;
                 else
@@ -1406,10 +1405,10 @@ namespace Borland.Vcl
             {
                 UnhookSynchronizeWakeup();
                 if (Classes.ApplicationHandleException != null && 
-                  Classes.DelegatesEqual(Classes.ApplicationHandleException as Delegate, new ej(HandleException) as Delegate))
+                  Classes.DelegatesEqual(Classes.ApplicationHandleException as Delegate, new InternalNotifyEvent(HandleException) as Delegate))
                   Classes.ApplicationHandleException = null;
                 if (Classes.ApplicationShowException != null && 
-                  Classes.DelegatesEqual(Classes.ApplicationShowException as Delegate, new ek(ShowException) as Delegate))
+                  Classes.DelegatesEqual(Classes.ApplicationShowException as Delegate, new InternalExceptionEvent(ShowException) as Delegate))
                   Classes.ApplicationShowException = null;
                 FActive = false;
                 {
@@ -1576,7 +1575,7 @@ namespace Borland.Vcl
         Window = UIPermissionWindow.SafeTopLevelWindows)]
         public void BringToFront()
         {
-            THandle W, WA;
+            IntPtr W, WA;
             if (MainFormOnTaskBar && FMainForm != null)
                 WA = FMainForm.Handle;
             else
@@ -1640,7 +1639,7 @@ namespace Borland.Vcl
 
             try
             {
-                Instance = TComponentHelper.afu(InstanceClass, this);
+                Instance = TComponentHelper.CreateComponent(InstanceClass, this);
                 Reference = Instance;
                 if ((FMainForm == null) && (Instance is TForm))
                 {
@@ -2224,9 +2223,9 @@ namespace Borland.Vcl
         public int MessageBox([In()] string Text, [In()]string Caption, [DefaultParameterValue(0)] int Flags)
         {
             int Result;
-            THandle HwndOwner;
+            IntPtr HwndOwner;
             object Dummy;
-            THandle ActiveWindow = ActiveFormHandle;
+            IntPtr ActiveWindow = ActiveFormHandle;
             if (ActiveWindow == IntPtr.Zero)
                 HwndOwner = Handle;
             else
@@ -2285,7 +2284,7 @@ namespace Borland.Vcl
 
         [Browsable(false)]
         [THandle()]
-        public THandle ActiveFormHandle
+        public IntPtr ActiveFormHandle
         {
             [return: THandle()]
             get { return GetActiveFormHandle(); }
@@ -2320,7 +2319,7 @@ namespace Borland.Vcl
 
         [Browsable(false)]
         [THandle()]
-        public THandle DialogHandle
+        public IntPtr DialogHandle
         {
             [return: THandle()]
             get { return GetDialogHandle(); } 
@@ -2406,7 +2405,7 @@ namespace Borland.Vcl
 
         [Browsable(false)]
         [THandle()]
-        public THandle MainFormHandle
+        public IntPtr MainFormHandle
         {
             [return: THandle()]
             get { return GetMainFormHandle(); }
@@ -2862,7 +2861,7 @@ namespace Borland.Vcl
 
         [THandle()]
         [Browsable(false)]
-        public THandle Handle
+        public IntPtr Handle
         {
             [return: THandle()]
             get { return GetHandle(); }
@@ -2873,7 +2872,7 @@ namespace Borland.Vcl
 
         [THandle()]
         [Browsable(false)]
-        public THandle PopupControlWnd
+        public IntPtr PopupControlWnd
         {
             [return: THandle()]
             get { return GetPopupControlWnd(); }
@@ -2899,7 +2898,7 @@ namespace Borland.Vcl
             remove { }
         }
 
-        #region INamePath-specific
+        #region IComponentHost-specific
 
         [return: TComponentName()]
         protected internal string GetName()
@@ -2919,7 +2918,7 @@ namespace Borland.Vcl
             TComponentHelper.SetName(this, NewName);
         }
 
-        void INamePath.SetName(string NewName)
+        void IComponentHost.SetName(string NewName)
         {
             this.SetName(NewName);
         }
@@ -2966,7 +2965,7 @@ namespace Borland.Vcl
             TComponentHelper.DefineProperties(this, Filer);
         }
 
-        void IPersistentNotify.DefineProperties(TFiler Filer)
+        void IPersistentNamed.DefineProperties(TFiler Filer)
         {
             this.DefineProperties(Filer);
         }
@@ -2976,7 +2975,7 @@ namespace Borland.Vcl
             TComponentHelper.GetChildren(this, Proc, Root);
         }
 
-        void INamePath.GetChildren(TGetChildProc Proc, System.ComponentModel.Component Root)
+        void IComponentHost.GetChildren(TGetChildProc Proc, System.ComponentModel.Component Root)
         {
             this.GetChildren(Proc, Root);
         }
@@ -2986,7 +2985,7 @@ namespace Borland.Vcl
             return TComponentHelper.GetChildOwner(this);
         }
 
-        System.ComponentModel.Component INamePath.GetChildOwner()
+        System.ComponentModel.Component IComponentHost.GetChildOwner()
         {
             return this.GetChildOwner();
         }
@@ -2996,7 +2995,7 @@ namespace Borland.Vcl
             return TComponentHelper.GetChildParent(this);
         }
 
-        System.ComponentModel.Component INamePath.GetChildParent()
+        System.ComponentModel.Component IComponentHost.GetChildParent()
         {
             return this.GetChildParent();
         }
@@ -3006,7 +3005,7 @@ namespace Borland.Vcl
             return TComponentHelper.GetOwner(this);
         }
 
-        System.MarshalByRefObject IPersistentNotify.GetOwner()
+        System.MarshalByRefObject IPersistentNamed.GetOwner()
         {
             return this.GetOwner();
         }
@@ -3026,7 +3025,7 @@ namespace Borland.Vcl
             TComponentHelper.Loaded(this);
         }
 
-        void INamePath.Loaded()
+        void IComponentHost.Loaded()
         {
             this.Loaded();
         }
@@ -3036,7 +3035,7 @@ namespace Borland.Vcl
             TComponentHelper.Notification(this, AComponent, Operation);
         }
 
-        void INamePath.Notification(System.ComponentModel.Component AComponent, TOperation Operation)
+        void IComponentHost.Notification(System.ComponentModel.Component AComponent, TOperation Operation)
         {
             this.Notification(AComponent, Operation);
         }
@@ -3046,7 +3045,7 @@ namespace Borland.Vcl
             TComponentHelper.PaletteCreated(this);
         }
 
-        void INamePath.PaletteCreated()
+        void IComponentHost.PaletteCreated()
         {
             this.PaletteCreated();
         }
@@ -3056,7 +3055,7 @@ namespace Borland.Vcl
             TComponentHelper.ReadState(this, Reader);
         }
 
-        void INamePath.ReadState(TReader Reader)
+        void IComponentHost.ReadState(TReader Reader)
         {
             this.ReadState(Reader);
         }
@@ -3086,7 +3085,7 @@ namespace Borland.Vcl
             TComponentHelper.SetChildOrder(this, Child, Order);
         }
 
-        void INamePath.SetChildOrder(System.ComponentModel.Component Child, int Order)
+        void IComponentHost.SetChildOrder(System.ComponentModel.Component Child, int Order)
         {
             this.SetChildOrder(Child, Order);
         }
@@ -3096,7 +3095,7 @@ namespace Borland.Vcl
             TComponentHelper.Updating(this);
         }
 
-        void INamePath.Updating()
+        void IComponentHost.Updating()
         {
             this.Updating();
         }
@@ -3106,7 +3105,7 @@ namespace Borland.Vcl
             TComponentHelper.Updated(this);
         }
 
-        void INamePath.Updated()
+        void IComponentHost.Updated()
         {
             this.Updated();
         }
@@ -3116,7 +3115,7 @@ namespace Borland.Vcl
             TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
         }
 
-        void INamePath.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName)
+        void IComponentHost.ValidateRename(System.ComponentModel.Component AComponent, string CurName, string NewName)
         {
             this.ValidateRename(AComponent, CurName, NewName);
         }
@@ -3126,7 +3125,7 @@ namespace Borland.Vcl
             TComponentHelper.ValidateContainer(this, AComponent);
         }
 
-        void INamePath.ValidateContainer(System.ComponentModel.Component AComponent)
+        void IComponentHost.ValidateContainer(System.ComponentModel.Component AComponent)
         {
             this.ValidateContainer(AComponent);
         }
@@ -3136,7 +3135,7 @@ namespace Borland.Vcl
             TComponentHelper.ValidateInsert(this, AComponent);
         }
 
-        void INamePath.ValidateInsert(System.ComponentModel.Component AComponent)
+        void IComponentHost.ValidateInsert(System.ComponentModel.Component AComponent)
         {
             this.ValidateInsert(AComponent);
         }
@@ -3146,12 +3145,12 @@ namespace Borland.Vcl
             TComponentHelper.WriteState(this, Writer);
         }
 
-        void INamePath.WriteState(TWriter Writer)
+        void IComponentHost.WriteState(TWriter Writer)
         {
             this.WriteState(Writer);
         }
 
-        #endregion // INamePath
+        #endregion // IComponentHost
         #region TComponent-specific
 
         public void DestroyComponents()
@@ -3247,7 +3246,7 @@ namespace Borland.Vcl
             TPersistentHelper.AssignTo(this, Dest);
         }
 
-        void IPersistentNotify.AssignTo(System.MarshalByRefObject Dest)
+        void IPersistentNamed.AssignTo(System.MarshalByRefObject Dest)
         {
             this.AssignTo(Dest);
         }
@@ -3382,7 +3381,7 @@ namespace Borland.Vcl
         /// A null class falls back to the registered default. The hint window is replaced only when
         /// its class differs from the requested one.
         /// </summary>
-        private static void ValidateHintWindow([In()] TApplication Self, [TAliasType(typeof(THintWindow.tz))] THintWindow.tz HintClass)
+        private static void ValidateHintWindow([In()] TApplication Self, [TAliasType(typeof(THintWindow.THintWindowClass))] THintWindow.THintWindowClass HintClass)
         {
             if (HintClass == null)
                 HintClass = Forms.HintWindowClass;

@@ -1,7 +1,6 @@
 namespace Borland.Vcl
 {
     using Borland.Delphi;
-    using Borland.Vcl.Design;
     using Borland.Vcl.Units;
     using System;
     using System.Drawing;
@@ -75,14 +74,14 @@ namespace Borland.Vcl
         }
 
         [ComVisible(false), CLSCompliant(false)]
-        public class TBrushDataClass : TPaletteColoredData.me
+        public class TBrushDataClass : TPaletteColoredData.PaletteColoredDataMetaClass
         {
             public static TBrushData.TBrushDataClass Instance;
 
             public TBrushDataClass()
             {
                 FInstanceTypeHandle = typeof(TBrushData).TypeHandle;
-                FClassParent = TPaletteColoredData.me.auh;
+                FClassParent = TPaletteColoredData.PaletteColoredDataMetaClass.Instance;
             }
 
             static TBrushDataClass()

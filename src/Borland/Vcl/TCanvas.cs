@@ -5,7 +5,7 @@ namespace Borland.Vcl
    using Borland.Vcl.Units;
    
    [Borland.Delphi.TUnitName("Borland.Vcl.Graphics")]
-   public partial class TCanvas : MarshalByRefObject, IDisposable, Borland.Vcl.IPersistent
+   public partial class TCanvas : MarshalByRefObject, IDisposable, Borland.Vcl.IPersistentNamed
    {
       internal IntPtr FHandle;
       internal TCanvasState State;
@@ -131,6 +131,79 @@ namespace Borland.Vcl
       internal void SetFont(TFont Value)
       {
          FFont.Assign(Value);
+      }
+      
+      /// <summary>
+      /// The R2_* raster operation of each TPenMode, by ordinal.
+      /// </summary>
+      internal static readonly int[] PenModes = new int[] {
+         1, 16, 11, 6, 13, 4, 14, 5, 12, 3, 15, 2, 9, 8, 7, 10 };
+      
+      /// <summary>
+      /// FLOODFILLSURFACE for fsSurface and FLOODFILLBORDER for fsBorder.
+      /// </summary>
+      internal static readonly uint[] FillStyles = new uint[] { 1, 0 };
+      
+      /// <summary>
+      /// The DT_* flag of each TTextFormats member, by ordinal.
+      /// </summary>
+      internal static readonly int[] cTextFormats = new int[] {
+         0x8, 0x400, 0x1, 0x2000, 0x8000, 0x4000, 0x40, 0x200, 0x0,
+         0x10000, 0x100, 0x800, 0x2, 0x20000, 0x20, 0x0, 0x4, 0x10 };
+      
+      /// <summary>
+      /// A changed font, pen or brush is deselected (the stock object takes its place) and its
+      /// valid bit cleared, so the next drawing call selects the new one.
+      /// </summary>
+      internal void FontChanged(object AFont)
+      {
+         if ((State & TCanvasState.csFontValid) != 0)
+         {
+            State = State & ~TCanvasState.csFontValid;
+            Windows.SelectObject(FHandle, Borland.Vcl.Units.Graphics.StockFont);
+         }
+      }
+      
+      internal void PenChanged(object APen)
+      {
+         if ((State & TCanvasState.csPenValid) != 0)
+         {
+            State = State & ~TCanvasState.csPenValid;
+            Windows.SelectObject(FHandle, Borland.Vcl.Units.Graphics.StockPen);
+         }
+      }
+      
+      internal void BrushChanged(object ABrush)
+      {
+         if ((State & TCanvasState.csBrushValid) != 0)
+         {
+            State = State & ~TCanvasState.csBrushValid;
+            Windows.SelectObject(FHandle, Borland.Vcl.Units.Graphics.StockBrush);
+         }
+      }
+      
+      /// <summary>
+      /// Leaving a context deselects this canvas's objects and keeps the pen position, which is
+      /// moved to again in the next context.
+      /// </summary>
+      internal void SetHandle([Borland.Vcl.THandle()] IntPtr Value)
+      {
+         if (FHandle != Value)
+         {
+            if (FHandle != (IntPtr) 0)
+            {
+               DeselectHandles();
+               FPenPos = GetPenPos();
+               FHandle = (IntPtr) 0;
+               State = State & ~TCanvasState.csHandleValid;
+            }
+            if (Value != (IntPtr) 0)
+            {
+               State = State | TCanvasState.csHandleValid;
+               FHandle = Value;
+               SetPenPos(FPenPos);
+            }
+         }
       }
       
       internal void SetPen(TPen Value)
@@ -536,15 +609,15 @@ namespace Borland.Vcl
          // call fills it.
          RequiredState(TCanvasState.csHandleValid | TCanvasState.csFontValid);
          TSize result = new TSize();
-         result.cx = 0;
-         result.cy = 0;
+         result.Width = 0;
+         result.Height = 0;
          Windows.GetTextExtentPoint32(FHandle, Text, Text?.Length ?? 0, out result);
          return result;
       }
       
       public int TextHeight(string Text)
       {
-         return TextExtent(Text).cy;
+         return TextExtent(Text).Height;
       }
       
       public void TextOut(int X, int Y, string Text)
@@ -622,7 +695,7 @@ namespace Borland.Vcl
       
       public int TextWidth(string Text)
       {
-         return TextExtent(Text).cx;
+         return TextExtent(Text).Width;
       }
       
       /// <summary>
@@ -835,7 +908,7 @@ namespace Borland.Vcl
          TPersistentHelper.AssignTo(this, Dest);
       }
 
-      void Borland.Vcl.IPersistent.AssignTo(MarshalByRefObject Dest)
+      void Borland.Vcl.IPersistentNamed.AssignTo(MarshalByRefObject Dest)
       {
          AssignTo(Dest);
       }
@@ -845,7 +918,7 @@ namespace Borland.Vcl
          TPersistentHelper.DefineProperties(this, Filer);
       }
 
-      void Borland.Vcl.IPersistent.DefineProperties(TFiler Filer)
+      void Borland.Vcl.IPersistentNamed.DefineProperties(TFiler Filer)
       {
          DefineProperties(Filer);
       }
@@ -855,7 +928,7 @@ namespace Borland.Vcl
          return TPersistentHelper.GetOwner(this);
       }
 
-      MarshalByRefObject Borland.Vcl.IPersistent.GetOwner()
+      MarshalByRefObject Borland.Vcl.IPersistentNamed.GetOwner()
       {
          return GetOwner();
       }

@@ -13,9 +13,10 @@ using TAliasTypeAttribute = Borland.Delphi.TAliasTypeAttribute;
 using TMethodAttribute = Borland.Delphi.TMethodAttribute;
 namespace Borland.Vcl
 {
+    using Windows = Borland.Vcl.Units.Windows;
     [TUnitName("Borland.Vcl.Clipbrd")]
     [UIPermissionAttribute(SecurityAction.LinkDemand, Clipboard = UIPermissionClipboard.AllClipboard)]
-    public class TClipboard : MarshalByRefObject, IDisposable, z
+    public class TClipboard : MarshalByRefObject, IDisposable, IPersistentNamed
     {
         #region Fields
         internal int FOpenRefCount;
@@ -224,7 +225,7 @@ namespace Borland.Vcl
             else if (Dest is TMetafile) AssignToMetafile(Dest as TMetafile);
             else TPersistentHelper.AssignTo(this, Dest);
         }
-        void z.AssignTo(MarshalByRefObject Dest)
+        void IPersistentNamed.AssignTo(MarshalByRefObject Dest)
         {
             AssignTo(Dest);
         }
@@ -290,12 +291,12 @@ namespace Borland.Vcl
             }
         }
         protected internal virtual void DefineProperties(TFiler Filer) => TPersistentHelper.DefineProperties(this, Filer);
-        void z.DefineProperties(TFiler Filer)
+        void IPersistentNamed.DefineProperties(TFiler Filer)
         {
             DefineProperties(Filer);
         }
         protected internal virtual MarshalByRefObject GetOwner() => TPersistentHelper.GetOwner(this);
-        MarshalByRefObject z.GetOwner()
+        MarshalByRefObject IPersistentNamed.GetOwner()
         {
             return GetOwner();
         }

@@ -15,11 +15,20 @@ namespace Borland.Vcl
     using Borland.Vcl.Units;
 
     [TUnitName("Borland.Vcl.ImgList"), RootDesignerSerializer("", "", false)]
-    public class TCustomImageList : Component, IDisposable, INameNotifier, IChangeNotifier
+    public class TCustomImageList : Component, IDisposable, IComponentHost, IPersistentNamed
     {
         internal int FHeight;
         internal int FWidth;
         internal int FAllocBy;
+        /// <summary>
+        /// The frame DefineProperties shares with DoWrite: the filer being used.
+        /// </summary>
+        [StructLayout(LayoutKind.Auto)]
+        private struct DefinePropertiesFrame
+        {
+            public TFiler Filer;
+        }
+
         internal TImageListHandle FHandle;
         internal TDrawingStyle FDrawingStyle;
         internal bool FMasked;
@@ -187,7 +196,7 @@ namespace Borland.Vcl
         /// </summary>
         internal void CreateImageList()
         {
-            this.FHandle.Handle = Borland.Vcl.Units.CommCtrl.ImageList_Create(this.Width, this.Height, (uint) (254 | ci.Mask[this.Masked ? 1 : 0]), this.AllocBy, this.AllocBy);
+            this.FHandle.Handle = Borland.Vcl.Units.CommCtrl.ImageList_Create(this.Width, this.Height, (uint) (254 | ImgList.Masks[this.Masked ? 1 : 0]), this.AllocBy, this.AllocBy);
             if (!this.HandleAllocated())
             {
                 throw new EInvalidOperation(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SInvalidImageList"));
@@ -707,7 +716,7 @@ namespace Borland.Vcl
                 // leaves the list silently empty.
                 if (!this.HandleAllocated())
                 {
-                    throw EStreamError.CreateRes(EReadError.ha.aph, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageReadFail"));
+                    throw EStreamError.CreateRes(EReadError.MetaEReadError.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageReadFail"));
                 }
             }
         }
@@ -750,11 +759,11 @@ namespace Borland.Vcl
             // method.
             if (!string.IsNullOrEmpty(Name))
             {
-                hInst = Borland.Vcl.Units.CommCtrl.ImageList_LoadImage(Instance, Name, Width, this.AllocBy, (uint) ((int) MaskColor), (uint) cj.ResMap[(byte) ResType], (uint) num);
+                hInst = Borland.Vcl.Units.CommCtrl.ImageList_LoadImage(Instance, Name, Width, this.AllocBy, (uint) ((int) MaskColor), (uint) ImgList.ResMap[(byte) ResType], (uint) num);
             }
             else
             {
-                hInst = Borland.Vcl.Units.CommCtrl.ImageList_LoadImage(Instance, ResID, Width, this.AllocBy, (uint) ((int) MaskColor), (uint) cj.ResMap[(byte) ResType], (uint) num);
+                hInst = Borland.Vcl.Units.CommCtrl.ImageList_LoadImage(Instance, ResID, Width, this.AllocBy, (uint) ((int) MaskColor), (uint) ImgList.ResMap[(byte) ResType], (uint) num);
             }
             if (hInst.Equals(IntPtr.Zero))
             {
@@ -800,7 +809,7 @@ namespace Borland.Vcl
             }
         }
 
-        void IChangeNotifier.AssignTo(MarshalByRefObject Dest)
+        void IPersistentNamed.AssignTo(MarshalByRefObject Dest)
         {
             this.AssignTo(Dest);
         }
@@ -846,13 +855,13 @@ namespace Borland.Vcl
         /// </summary>
         protected internal virtual void DefineProperties(TFiler Filer)
         {
-            ck y;
+            DefinePropertiesFrame y;
             y.Filer = Filer;
             TComponentHelper.DefineProperties(this, y.Filer);
             y.Filer.DefineBinaryProperty("Bitmap", new TStreamProc(this.ReadData), new TStreamProc(this.WriteData), DoWrite(this, ref y));
         }
 
-        void IChangeNotifier.DefineProperties(TFiler Filer)
+        void IPersistentNamed.DefineProperties(TFiler Filer)
         {
             this.DefineProperties(Filer);
         }
@@ -862,7 +871,7 @@ namespace Borland.Vcl
         /// add nothing to the form. With an ancestor list, they are skipped when its saved data
         /// compares equal to this list's.
         /// </summary>
-        private static bool DoWrite([In] TCustomImageList Self, [In] ref ck y)
+        private static bool DoWrite([In] TCustomImageList Self, [In] ref DefinePropertiesFrame y)
         {
             if (y.Filer.Ancestor == null)
             {
@@ -1060,12 +1069,12 @@ namespace Borland.Vcl
                         // passed unchanged from the value given here.
                         if (Borland.Vcl.Units.ImgList.ImageListWriteExProc(this.Handle, 1, adapter) != 0)
                         {
-                            throw EStreamError.CreateRes(EWriteError.hb.api, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageWriteFail"));
+                            throw EStreamError.CreateRes(EWriteError.MetaEWriteError.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageWriteFail"));
                         }
                     }
                     else if (Borland.Vcl.Units.CommCtrl.ImageList_Write(this.Handle, adapter) == 0)
                     {
-                        throw EStreamError.CreateRes(EWriteError.hb.api, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageWriteFail"));
+                        throw EStreamError.CreateRes(EWriteError.MetaEWriteError.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SImageWriteFail"));
                     }
                 }
                 finally
@@ -1960,7 +1969,7 @@ namespace Borland.Vcl
             TComponentHelper.SetName(this, NewName);
         }
 
-        void INameNotifier.SetName(string NewName)
+        void IComponentHost.SetName(string NewName)
         {
             this.SetName(NewName);
         }
@@ -2011,7 +2020,7 @@ namespace Borland.Vcl
             TComponentHelper.GetChildren(this, Proc, Root);
         }
 
-        void INameNotifier.GetChildren(TGetChildProc Proc, Component Root)
+        void IComponentHost.GetChildren(TGetChildProc Proc, Component Root)
         {
             this.GetChildren(Proc, Root);
         }
@@ -2021,7 +2030,7 @@ namespace Borland.Vcl
             return TComponentHelper.GetChildOwner(this);
         }
 
-        Component INameNotifier.GetChildOwner()
+        Component IComponentHost.GetChildOwner()
         {
             return this.GetChildOwner();
         }
@@ -2031,7 +2040,7 @@ namespace Borland.Vcl
             return TComponentHelper.GetChildParent(this);
         }
 
-        Component INameNotifier.GetChildParent()
+        Component IComponentHost.GetChildParent()
         {
             return this.GetChildParent();
         }
@@ -2041,7 +2050,7 @@ namespace Borland.Vcl
             return TComponentHelper.GetOwner(this);
         }
 
-        MarshalByRefObject IChangeNotifier.GetOwner()
+        MarshalByRefObject IPersistentNamed.GetOwner()
         {
             return this.GetOwner();
         }
@@ -2061,7 +2070,7 @@ namespace Borland.Vcl
             TComponentHelper.Loaded(this);
         }
 
-        void INameNotifier.Loaded()
+        void IComponentHost.Loaded()
         {
             this.Loaded();
         }
@@ -2071,7 +2080,7 @@ namespace Borland.Vcl
             TComponentHelper.Notification(this, AComponent, Operation);
         }
 
-        void INameNotifier.Notification(Component AComponent, TOperation Operation)
+        void IComponentHost.Notification(Component AComponent, TOperation Operation)
         {
             this.Notification(AComponent, Operation);
         }
@@ -2081,7 +2090,7 @@ namespace Borland.Vcl
             TComponentHelper.PaletteCreated(this);
         }
 
-        void INameNotifier.PaletteCreated()
+        void IComponentHost.PaletteCreated()
         {
             this.PaletteCreated();
         }
@@ -2091,7 +2100,7 @@ namespace Borland.Vcl
             TComponentHelper.ReadState(this, Reader);
         }
 
-        void INameNotifier.ReadState(TReader Reader)
+        void IComponentHost.ReadState(TReader Reader)
         {
             this.ReadState(Reader);
         }
@@ -2121,7 +2130,7 @@ namespace Borland.Vcl
             TComponentHelper.SetChildOrder(this, Child, Order);
         }
 
-        void INameNotifier.SetChildOrder(Component Child, int Order)
+        void IComponentHost.SetChildOrder(Component Child, int Order)
         {
             this.SetChildOrder(Child, Order);
         }
@@ -2131,7 +2140,7 @@ namespace Borland.Vcl
             TComponentHelper.Updating(this);
         }
 
-        void INameNotifier.Updating()
+        void IComponentHost.Updating()
         {
             this.Updating();
         }
@@ -2141,7 +2150,7 @@ namespace Borland.Vcl
             TComponentHelper.Updated(this);
         }
 
-        void INameNotifier.Updated()
+        void IComponentHost.Updated()
         {
             this.Updated();
         }
@@ -2151,7 +2160,7 @@ namespace Borland.Vcl
             TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
         }
 
-        void INameNotifier.ValidateRename(Component AComponent, string CurName, string NewName)
+        void IComponentHost.ValidateRename(Component AComponent, string CurName, string NewName)
         {
             this.ValidateRename(AComponent, CurName, NewName);
         }
@@ -2161,7 +2170,7 @@ namespace Borland.Vcl
             TComponentHelper.ValidateContainer(this, AComponent);
         }
 
-        void INameNotifier.ValidateContainer(Component AComponent)
+        void IComponentHost.ValidateContainer(Component AComponent)
         {
             this.ValidateContainer(AComponent);
         }
@@ -2171,7 +2180,7 @@ namespace Borland.Vcl
             TComponentHelper.ValidateInsert(this, AComponent);
         }
 
-        void INameNotifier.ValidateInsert(Component AComponent)
+        void IComponentHost.ValidateInsert(Component AComponent)
         {
             this.ValidateInsert(AComponent);
         }
@@ -2181,7 +2190,7 @@ namespace Borland.Vcl
             TComponentHelper.WriteState(this, Writer);
         }
 
-        void INameNotifier.WriteState(TWriter Writer)
+        void IComponentHost.WriteState(TWriter Writer)
         {
             this.WriteState(Writer);
         }

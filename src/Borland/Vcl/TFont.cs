@@ -556,7 +556,7 @@ namespace Borland.Vcl
 
 		#region TGraphicsObject
 		[TUnitName("Borland.Vcl.Graphics")]
-		public class TGraphicsObject : System.MarshalByRefObject, TPersistent
+		public class TGraphicsObject : System.MarshalByRefObject, IPersistentNamed
 		{
 		#region Types
 		[System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
@@ -632,7 +632,7 @@ namespace Borland.Vcl
 			TPersistentHelper.AssignTo( this, Dest );
 		}
 
-		void TPersistent.AssignTo(MarshalByRefObject Dest)
+		void IPersistentNamed.AssignTo(MarshalByRefObject Dest)
 		{
 			AssignTo(Dest);
 		}
@@ -642,7 +642,7 @@ namespace Borland.Vcl
 			TPersistentHelper.DefineProperties( this, Filer );
 		}
 
-		void TPersistent.DefineProperties(TFiler Filer)
+		void IPersistentNamed.DefineProperties(TFiler Filer)
 		{
 			DefineProperties(Filer);
 		}
@@ -652,7 +652,7 @@ namespace Borland.Vcl
 			return TPersistentHelper.GetOwner( this );
 		}
 
-		MarshalByRefObject TPersistent.GetOwner()
+		MarshalByRefObject IPersistentNamed.GetOwner()
 		{
 			return GetOwner();
 		}

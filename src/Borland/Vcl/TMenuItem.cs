@@ -139,18 +139,18 @@ namespace Borland.Vcl
 			}
 			// When the low byte of GetVersion is below 4, the older InsertMenu path is used. That
 			// path passes no radio, default, owner-draw or right-to-left flags.
-			if ((Windows.GetVersion() & 0xFF) < 4)
+			if ((Borland.Vcl.Units.Windows.GetVersion() & 0xFF) < 4)
 			{
 				int item = (int)(Menus.Breaks[(byte)FBreak] | Menus.Checks[FChecked ? 1 : 0] | Menus.Enables[FEnabled ? 1 : 0] | Menus.Separators[(Borland.Delphi.Units.System.CompareStrings(FCaption, "-") == 0) ? 1 : 0]) | 0x400;
 				if (GetCount() > 0)
 				{
 					// With sub-items, the sub-menu handle goes in place of the command id,
 					// together with the plain caption.
-					Windows.InsertMenu(Menu, uint.MaxValue, 0x10u | (uint)item, GetHandle(), FCaption);
+					Borland.Vcl.Units.Windows.InsertMenu(Menu, uint.MaxValue, 0x10u | (uint)item, GetHandle(), FCaption);
 				}
 				else
 				{
-					Windows.InsertMenu(Menu, uint.MaxValue, (uint)item, (IntPtr)Command, text);
+					Borland.Vcl.Units.Windows.InsertMenu(Menu, uint.MaxValue, (uint)item, (IntPtr)Command, text);
 				}
 				return;
 			}
@@ -182,8 +182,8 @@ namespace Borland.Vcl
 					flag = true;
 				}
 			}
-			mii.fType = MenuFlagTables.IRadios[FRadioItem ? 1 : 0] | MenuFlagTables.IBreaks[(byte)FBreak] | MenuFlagTables.ISeparators[(Borland.Delphi.Units.System.CompareStrings(FCaption, "-") == 0) ? 1 : 0] | MenuFlagTables.IRTL[ARightToLeft ? 1 : 0] | MenuFlagTables.IOwnerDraw[flag ? 1 : 0];
-			mii.fState = MenuFlagTables.IChecks[FChecked ? 1 : 0] | MenuFlagTables.IEnables[FEnabled ? 1 : 0] | MenuFlagTables.IDefaults[FDefault ? 1 : 0];
+			mii.fType = MenuFlagTables.IRadios[FRadioItem ? 1 : 0] | Menus.Breaks[(byte)FBreak] | Menus.Separators[(Borland.Delphi.Units.System.CompareStrings(FCaption, "-") == 0) ? 1 : 0] | MenuFlagTables.IRTL[ARightToLeft ? 1 : 0] | MenuFlagTables.IOwnerDraw[flag ? 1 : 0];
+			mii.fState = Menus.Checks[FChecked ? 1 : 0] | Menus.Enables[FEnabled ? 1 : 0] | MenuFlagTables.IDefaults[FDefault ? 1 : 0];
 			mii.wID = Command;
 			mii.hSubMenu = IntPtr.Zero;
 			mii.hbmpChecked = IntPtr.Zero;
@@ -198,7 +198,7 @@ namespace Borland.Vcl
 			try
 			{
 				mii.dwTypeData = intPtr;
-				Windows.InsertMenuItem(Menu, uint.MaxValue, (global::Borland.Delphi.LongBool)(-1), ref mii);
+				Borland.Vcl.Units.Windows.InsertMenuItem(Menu, uint.MaxValue, (global::Borland.Delphi.LongBool)(-1), ref mii);
 			}
 			finally
 			{
@@ -273,7 +273,7 @@ namespace Borland.Vcl
 				FMergedWith.RebuildHandle();
 				return;
 			}
-			int num = Windows.GetMenuItemCount(Handle);
+			int num = Borland.Vcl.Units.Windows.GetMenuItemCount(Handle);
 			bool flag = num == 0;
 			if (num > 0)
 			{
@@ -282,9 +282,9 @@ namespace Borland.Vcl
 				// removed.
 				do
 				{
-					if ((Windows.GetMenuState(Handle, (uint)(num - 1), 0x400u) & 4) == 0L)
+					if ((Borland.Vcl.Units.Windows.GetMenuState(Handle, (uint)(num - 1), 0x400u) & 4) == 0L)
 					{
-						Windows.RemoveMenu(Handle, (uint)(num - 1), 1024u);
+						Borland.Vcl.Units.Windows.RemoveMenu(Handle, (uint)(num - 1), 1024u);
 						flag = true;
 					}
 					num--;
@@ -299,9 +299,9 @@ namespace Borland.Vcl
 			}
 			// A main menu's root left with no native items gives up its handle. The next read of
 			// Handle creates and fills a fresh one.
-			if (FParent == null && typeof(TMainMenu).IsInstanceOfType(FMenu) && Windows.GetMenuItemCount(Handle) == 0)
+			if (FParent == null && typeof(TMainMenu).IsInstanceOfType(FMenu) && Borland.Vcl.Units.Windows.GetMenuItemCount(Handle) == 0)
 			{
-				Windows.DestroyMenu(FHandle.Value);
+				Borland.Vcl.Units.Windows.DestroyMenu(FHandle.Value);
 				FHandle.Value = IntPtr.Zero;
 			}
 			else
@@ -685,7 +685,7 @@ namespace Borland.Vcl
 							// before that letter.
 							for (int k = 1; k <= (text?.Length ?? 0); k++)
 							{
-								string letter = Borland.Delphi.Units.System.Copy(text, k, 1);
+								string letter = Borland.Delphi.Units.System.CopyString(text, k, 1);
 								hotkey = (Borland.Delphi.Units.System.CompareStrings(letter, null) != 0) ? letter.ToUpper() : "";
 								if (ClaimHotkey(ref data, hotkey))
 								{
@@ -746,7 +746,7 @@ namespace Borland.Vcl
 					bool noHotkey = SysUtils.SysLocale.FarEast ? Borland.Delphi.Units.System.Pos("&", text) == 0 : false;
 					if (noHotkey && Borland.Delphi.Units.System.CompareStrings(data.LBestAvailable, "") != 0 && Borland.Delphi.Units.System.Pos("&", text) == 0)
 					{
-						InsertHotkey(ref text, Borland.Delphi.Units.System.Copy(data.LBestAvailable, data.LBestAvailable?.Length ?? 0, 1), 0);
+						InsertHotkey(ref text, Borland.Delphi.Units.System.CopyString(data.LBestAvailable, data.LBestAvailable?.Length ?? 0, 1), 0);
 						Borland.Delphi.Units.System.DeleteString(ref data.LBestAvailable, data.LBestAvailable?.Length ?? 0, 1);
 					}
 					(data.LBest.get_Objects(j) as TMenuItem).FCaption = text;
@@ -1042,7 +1042,7 @@ namespace Borland.Vcl
 				{
 					TRect rect = Rect;
 					rect.Top += 4;
-					Windows.DrawEdge(ACanvas.Handle, ref rect, 6u, 2u);
+					Borland.Vcl.Units.Windows.DrawEdge(ACanvas.Handle, ref rect, 6u, 2u);
 				}
 				return;
 			}
@@ -1059,14 +1059,14 @@ namespace Borland.Vcl
 			{
 				if (!Selected)
 				{
-					Windows.OffsetRect(ref Rect, 1, 1);
+					Types.OffsetRect(ref Rect, 1, 1);
 					ACanvas.Font.Color = (TColor)(-16777196);
-					Windows.DrawText(ACanvas.Handle, text, (text?.Length ?? 0), ref Rect, (uint)Flags);
-					Windows.OffsetRect(ref Rect, -1, -1);
+					Borland.Vcl.Units.Windows.DrawText(ACanvas.Handle, text, (text?.Length ?? 0), ref Rect, (uint)Flags);
+					Types.OffsetRect(ref Rect, -1, -1);
 				}
 				ACanvas.Font.Color = (Selected && Graphics.ColorToRGB((TColor)(-16777203)) == Graphics.ColorToRGB((TColor)(-16777200))) ? (TColor)(-16777196) : (TColor)(-16777200);
 			}
-			Windows.DrawText(ACanvas.Handle, text, (text?.Length ?? 0), ref Rect, (uint)Flags);
+			Borland.Vcl.Units.Windows.DrawText(ACanvas.Handle, text, (text?.Length ?? 0), ref Rect, (uint)Flags);
 		}
 
 		protected internal virtual void DrawItem(TCanvas ACanvas, TRect ARect, bool Selected)
@@ -1096,11 +1096,11 @@ namespace Borland.Vcl
 			{
 				if (typeof(TPopupMenu).IsInstanceOfType(TComponentHelper.get_Owner(this)))
 				{
-					FHandle.Value = Windows.CreatePopupMenu();
+					FHandle.Value = Borland.Vcl.Units.Windows.CreatePopupMenu();
 				}
 				else
 				{
-					FHandle.Value = Windows.CreateMenu();
+					FHandle.Value = Borland.Vcl.Units.Windows.CreateMenu();
 				}
 				if (FHandle.Value == IntPtr.Zero)
 				{
@@ -1296,7 +1296,7 @@ namespace Borland.Vcl
 				{
 					data.Text = Caption;
 				}
-				data.DrawStyle = MenuMeasureAlignments.Alignments[(byte)data.Alignment] | 0x40 | 0x20 | 0x100 | 0x400;
+				data.DrawStyle = MenuDrawTables.Alignments[(byte)data.Alignment] | 0x40 | 0x20 | 0x100 | 0x400;
 				DoDrawText(data.ACanvas, data.Text, ref data.R, false, data.DrawStyle);
 				Width += data.R.Right - data.R.Left + 7;
 			}
@@ -1408,7 +1408,7 @@ namespace Borland.Vcl
 				FChecked = Value;
 				if (FParent != null && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
 				{
-					Windows.CheckMenuItem(FParent.Handle, FCommand, 0u | Menus.Checks[Value ? 1 : 0]);
+					Borland.Vcl.Units.Windows.CheckMenuItem(FParent.Handle, FCommand, 0u | Menus.Checks[Value ? 1 : 0]);
 				}
 				if (Value && FRadioItem)
 				{
@@ -1470,7 +1470,7 @@ namespace Borland.Vcl
 				}
 				if (FParent != null && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
 				{
-					Windows.EnableMenuItem(FParent.Handle, FCommand, 0u | Menus.Enables[Value ? 1 : 0]);
+					Borland.Vcl.Units.Windows.EnableMenuItem(FParent.Handle, FCommand, 0u | Menus.Enables[Value ? 1 : 0]);
 				}
 				MenuChanged(false);
 			}
@@ -2436,6 +2436,11 @@ namespace Borland.Vcl
 			this.SetName(NewName);
 		}
 
+		void IComponentHost.set_Name(string NewName)
+		{
+			this.SetName(NewName);
+		}
+
 		public bool stored_Name()
 		{
 			return TComponentHelper.stored_Name(this);
@@ -2794,7 +2799,7 @@ namespace Borland.Vcl
 			{
 				UxTheme.DrawThemeBackground(Themes.ThemeServices()[TThemedElement.teMenu], f.ACanvas.Handle, 9, 0, f.ARect, IntPtr.Zero);
 				uint pColor;
-				UxTheme.GetThemeColor(Themes.ThemeServices()[TThemedElement.teMenu], 14, (int)MenuThemeStates.ItemStates[Self.Enabled ? 1 : 0], 3803, out pColor);
+				UxTheme.GetThemeColor(Themes.ThemeServices()[TThemedElement.teMenu], 14, (int)Menus.MenuPartStates[Self.Enabled ? 1 : 0], 3803, out pColor);
 				f.ACanvas.Font.Color = (TColor)(int)pColor;
 			}
 			TSize checkSize;
@@ -2822,7 +2827,7 @@ namespace Borland.Vcl
 						f.GlyphRect.Left -= f.ImageList.Width - checkSize.ExtentX;
 					}
 				}
-				Windows.OffsetRect(ref checkRect, (f.GlyphRect.Right - checkRect.Right) / 2, (f.GlyphRect.Bottom - checkRect.Bottom) / 2);
+				Types.OffsetRect(ref checkRect, (f.GlyphRect.Right - checkRect.Right) / 2, (f.GlyphRect.Bottom - checkRect.Bottom) / 2);
 			}
 			TRect gutterRect = f.GlyphRect;
 			if (RightToLeft)
@@ -2869,7 +2874,7 @@ namespace Borland.Vcl
 						// to the bitmap when the bitmap is smaller than the check mark. Example: a
 						// bitmap 10 pixels wide moves in by (16 - 10) / 2 = 3.
 						TRect r = Types.Rect(0, 0, 16, 16);
-						Windows.OffsetRect(ref r, f.GlyphRect.Left + ((f.GlyphRect.Right - f.GlyphRect.Left - 16) / 2), f.GlyphRect.Top + ((f.GlyphRect.Bottom - f.GlyphRect.Top - 16) / 2));
+						Types.OffsetRect(ref r, f.GlyphRect.Left + ((f.GlyphRect.Right - f.GlyphRect.Left - 16) / 2), f.GlyphRect.Top + ((f.GlyphRect.Bottom - f.GlyphRect.Top - 16) / 2));
 						if (Self.FBitmap.Width < checkSize.ExtentX)
 						{
 							r.Left += (r.Right - r.Left - Self.FBitmap.Width) / 2;
@@ -2950,7 +2955,7 @@ namespace Borland.Vcl
 					f.ARect.Left = f.SaveRect.Left;
 					f.ARect.Right = f.SaveRect.Right;
 				}
-				Windows.OffsetRect(ref f.ARect, 0, (f.SaveRect.Bottom - f.SaveRect.Top - (f.ARect.Bottom - f.ARect.Top)) / 2);
+				Types.OffsetRect(ref f.ARect, 0, (f.SaveRect.Bottom - f.SaveRect.Top - (f.ARect.Bottom - f.ARect.Top)) / 2);
 				Menus.DoDrawVistaText(Self, f.ACanvas, Self.Caption, ref f.ARect, f.Selected, f.DrawStyle);
 				// Shortcut text is drawn only for drop-down items without sub-items.
 				if (Self.ShortCut != 0 && !f.TopLevel && Self.FItems == null)
@@ -3070,7 +3075,7 @@ namespace Borland.Vcl
 							try
 							{
 								f.Glyph.Transparent = true;
-								f.Glyph.Handle = Windows.LoadBitmap(IntPtr.Zero, 32760);
+								f.Glyph.Handle = Borland.Vcl.Units.Windows.LoadBitmap(IntPtr.Zero, 32760);
 								f.OldBrushColor = f.ACanvas.Font.Color;
 								f.ACanvas.Font.Color = (TColor)(-16777198);
 								f.ACanvas.Draw(f.GlyphRect.Left + ((f.GlyphRect.Right - f.GlyphRect.Left - f.Glyph.Width) / 2) + 1, f.GlyphRect.Top + ((f.GlyphRect.Bottom - f.GlyphRect.Top - f.Glyph.Height) / 2) + 1, f.Glyph);
@@ -3136,7 +3141,7 @@ namespace Borland.Vcl
 			f.GlyphRect.Bottom += 2;
 			if ((Self.Checked || (f.Selected && f.DrawGlyph)) && !f.WinXP)
 			{
-				Windows.DrawEdge(f.ACanvas.Handle, ref f.GlyphRect, (uint)MenuDrawTables.EdgeStyle[Self.Checked ? 1 : 0], 15u);
+				Borland.Vcl.Units.Windows.DrawEdge(f.ACanvas.Handle, ref f.GlyphRect, (uint)MenuDrawTables.EdgeStyle[Self.Checked ? 1 : 0], 15u);
 			}
 			if (f.Selected)
 			{
@@ -3156,15 +3161,15 @@ namespace Borland.Vcl
 			{
 				if (f.Selected)
 				{
-					Windows.DrawEdge(f.ACanvas.Handle, ref f.ARect, 2u, 15u);
+					Borland.Vcl.Units.Windows.DrawEdge(f.ACanvas.Handle, ref f.ARect, 2u, 15u);
 				}
 				else if ((f.State & TOwnerDrawState.odHotLight) != 0)
 				{
-					Windows.DrawEdge(f.ACanvas.Handle, ref f.ARect, 4u, 15u);
+					Borland.Vcl.Units.Windows.DrawEdge(f.ACanvas.Handle, ref f.ARect, 4u, 15u);
 				}
 				if (!f.Selected)
 				{
-					Windows.OffsetRect(ref f.ARect, 0, -1);
+					Types.OffsetRect(ref f.ARect, 0, -1);
 				}
 			}
 			// Text starts one pixel right of the glyph column, except for a selected item with a
@@ -3186,11 +3191,11 @@ namespace Borland.Vcl
 				f.ACanvas.Font.Style = TFontStyles.fsBold;
 			}
 			Self.DoDrawText(f.ACanvas, Self.Caption, ref f.ARect, f.Selected, f.DrawStyle | 0x400 | 0x100);
-			Windows.OffsetRect(ref f.ARect, 0, (f.SaveRect.Bottom - f.SaveRect.Top - (f.ARect.Bottom - f.ARect.Top)) / 2);
+			Types.OffsetRect(ref f.ARect, 0, (f.SaveRect.Bottom - f.SaveRect.Top - (f.ARect.Bottom - f.ARect.Top)) / 2);
 			// Before XP, a selected bar item's text shifts one pixel to the right.
 			if (f.TopLevel && f.Selected && f.Win98Plus && !f.WinXP)
 			{
-				Windows.OffsetRect(ref f.ARect, 1, 0);
+				Types.OffsetRect(ref f.ARect, 1, 0);
 			}
 			Self.DoDrawText(f.ACanvas, Self.Caption, ref f.ARect, f.Selected, f.DrawStyle);
 			// The shortcut ends 10 pixels before the item's right edge. On version 6.0 or later it
@@ -3283,7 +3288,7 @@ namespace Borland.Vcl
 							try
 							{
 								f.Glyph.Transparent = true;
-								f.Glyph.Handle = Windows.LoadBitmap(IntPtr.Zero, 32760);
+								f.Glyph.Handle = Borland.Vcl.Units.Windows.LoadBitmap(IntPtr.Zero, 32760);
 								f.OldBrushColor = f.ACanvas.Font.Color;
 								f.ACanvas.Font.Color = (TColor)(-16777198);
 								f.ACanvas.Draw(f.GlyphRect.Left + ((f.GlyphRect.Right - f.GlyphRect.Left - f.Glyph.Width) / 2) + 1, f.GlyphRect.Top + ((f.GlyphRect.Bottom - f.GlyphRect.Top - f.Glyph.Height) / 2) + 1, f.Glyph);
@@ -3345,7 +3350,7 @@ namespace Borland.Vcl
 			f.GlyphRect.Bottom += 2;
 			if (Self.Checked || (f.Selected && f.DrawGlyph && !f.WinXP))
 			{
-				Windows.DrawEdge(f.ACanvas.Handle, ref f.GlyphRect, (uint)MenuDrawTables.EdgeStyle[Self.Checked ? 1 : 0], 15u);
+				Borland.Vcl.Units.Windows.DrawEdge(f.ACanvas.Handle, ref f.GlyphRect, (uint)MenuDrawTables.EdgeStyle[Self.Checked ? 1 : 0], 15u);
 			}
 			if (f.Selected)
 			{
@@ -3363,15 +3368,15 @@ namespace Borland.Vcl
 			{
 				if (f.Selected)
 				{
-					Windows.DrawEdge(f.ACanvas.Handle, ref f.ARect, 2u, 15u);
+					Borland.Vcl.Units.Windows.DrawEdge(f.ACanvas.Handle, ref f.ARect, 2u, 15u);
 				}
 				else if ((f.State & TOwnerDrawState.odHotLight) != 0)
 				{
-					Windows.DrawEdge(f.ACanvas.Handle, ref f.ARect, 4u, 15u);
+					Borland.Vcl.Units.Windows.DrawEdge(f.ACanvas.Handle, ref f.ARect, 4u, 15u);
 				}
 				if (!f.Selected)
 				{
-					Windows.OffsetRect(ref f.ARect, 0, -1);
+					Types.OffsetRect(ref f.ARect, 0, -1);
 				}
 			}
 			if (!f.Selected || !f.DrawGlyph)
@@ -3393,10 +3398,10 @@ namespace Borland.Vcl
 			Self.DoDrawText(f.ACanvas, Self.Caption, ref f.ARect, f.Selected, f.DrawStyle | 0x400 | 0x100);
 			f.ARect.Left = f.SaveRect.Left;
 			f.ARect.Right = f.SaveRect.Right;
-			Windows.OffsetRect(ref f.ARect, 0, (f.SaveRect.Bottom - f.SaveRect.Top - (f.ARect.Bottom - f.ARect.Top)) / 2);
+			Types.OffsetRect(ref f.ARect, 0, (f.SaveRect.Bottom - f.SaveRect.Top - (f.ARect.Bottom - f.ARect.Top)) / 2);
 			if (f.TopLevel && f.Selected && f.Win98Plus)
 			{
-				Windows.OffsetRect(ref f.ARect, 1, 0);
+				Types.OffsetRect(ref f.ARect, 1, 0);
 			}
 			Self.DoDrawText(f.ACanvas, Self.Caption, ref f.ARect, f.Selected, f.DrawStyle);
 			if (Self.ShortCut != 0 && !f.TopLevel && (!f.WinVista || Self.FItems == null))
@@ -3416,7 +3421,7 @@ namespace Borland.Vcl
 		{
 			tagNONCLIENTMETRICS pvParam = default(tagNONCLIENTMETRICS);
 			pvParam.cbSize = (uint)Marshal.SizeOf(typeof(tagNONCLIENTMETRICS));
-			if ((int)Windows.SystemParametersInfo(41u, 0u, ref pvParam, 0u) != 0)
+			if ((int)Borland.Vcl.Units.Windows.SystemParametersInfo(41u, 0u, ref pvParam, 0u) != 0)
 			{
 				Width = pvParam.iMenuWidth;
 				Height = pvParam.iMenuHeight;
@@ -3436,7 +3441,7 @@ namespace Borland.Vcl
 			_MARGINS pMargins;
 			TSize partSize;
 			TSize checkSize;
-			UxTheme.GetThemePartSize(f.LTheme, Self.Handle, 11, (int)MenuMeasureTables.CheckMarkStates[Self.Enabled ? 1 : 0, Self.RadioItem ? 1 : 0], IntPtr.Zero, THEMESIZE.TS_TRUE, out checkSize);
+			UxTheme.GetThemePartSize(f.LTheme, Self.Handle, 11, (int)MenuThemeStates.CheckMarkStates[Self.Enabled ? 1 : 0, Self.RadioItem ? 1 : 0], IntPtr.Zero, THEMESIZE.TS_TRUE, out checkSize);
 			if (f.ImageList != null && f.ImageList.Height > checkSize.ExtentY)
 			{
 				checkSize.ExtentY = f.ImageList.Height;
@@ -3458,7 +3463,7 @@ namespace Borland.Vcl
 			{
 				Height += checkSize.ExtentY;
 				Width += checkSize.ExtentX;
-				UxTheme.GetThemeMargins(f.LTheme, Self.Handle, 11, (int)MenuMeasureTables.CheckMarkStates[Self.Enabled ? 1 : 0, Self.RadioItem ? 1 : 0], 3602, IntPtr.Zero, out pMargins);
+				UxTheme.GetThemeMargins(f.LTheme, Self.Handle, 11, (int)MenuThemeStates.CheckMarkStates[Self.Enabled ? 1 : 0, Self.RadioItem ? 1 : 0], 3602, IntPtr.Zero, out pMargins);
 				Height += pMargins.cyTopHeight + pMargins.cyBottomHeight;
 				Width += pMargins.cxLeftWidth + pMargins.cxRightWidth;
 				UxTheme.GetThemePartSize(f.LTheme, Self.Handle, 13, 0, IntPtr.Zero, THEMESIZE.TS_TRUE, out partSize);
@@ -3486,7 +3491,7 @@ namespace Borland.Vcl
 			{
 				f.Text = Self.Caption;
 			}
-			f.DrawStyle = MenuMeasureAlignments.Alignments[(byte)f.Alignment] | 0x40 | 0x20 | 0x100 | 0x400;
+			f.DrawStyle = MenuDrawTables.Alignments[(byte)f.Alignment] | 0x40 | 0x20 | 0x100 | 0x400;
 			Menus.DoDrawVistaText(Self, f.ACanvas, f.Text, ref f.R, false, f.DrawStyle);
 			Width += f.R.Right - f.R.Left;
 		}

@@ -446,6 +446,162 @@ namespace Borland.Vcl
 			}
 		}
 		
+		/// <summary>
+		/// Reads an enhanced metafile that starts at the current position; its header gives the
+		/// byte count. The frame in the header (0.01 mm) becomes the size.
+		/// </summary>
+		protected internal unsafe void ReadEMFStream(TStream Stream)
+		{
+			int Size = sizeof(tagENHMETAHEADER);
+			byte[] HeaderBytes = new byte[Size];
+			Stream.Read(ref HeaderBytes, Size);
+			Stream.Seek(-Size, TSeekOrigin.soCurrent);
+			tagENHMETAHEADER Header = (tagENHMETAHEADER) Borland.Vcl.Units.WinUtils.BytesToStructure(HeaderBytes, typeof(tagENHMETAHEADER));
+			int Length = (int) Header.nBytes;
+			byte[] Buffer = new byte[Length];
+			Stream.Read(ref Buffer, Length);
+			nint Handle = Borland.Vcl.Units.Windows.SetEnhMetaFileBits((uint) Length, Buffer);
+			if (Handle == System.IntPtr.Zero) {
+				Borland.Vcl.Units.Graphics.InvalidMetafile();
+			}
+			this.NewImage();
+			this.FImage.FHandle = Handle;
+			this.FImage.FWidth = Header.rclFrame.Right - Header.rclFrame.Left;
+			this.FImage.FHeight = Header.rclFrame.Bottom - Header.rclFrame.Top;
+			this.FImage.FInch = 0;
+			this.FEnhanced = true;
+		}
+		
+		/// <summary>
+		/// Reads Length bytes of a placeable Windows metafile: the 22-byte header (key and
+		/// checksum checked), then the metafile records. The box in the header, in 1/Inch inch,
+		/// becomes the size in 0.01 mm.
+		/// </summary>
+		protected internal unsafe void ReadWMFStream(TStream Stream, int Length)
+		{
+			TMetafileHeader WMF;
+			int Size = sizeof(TMetafileHeader);
+			if (Length < Size) {
+				Borland.Vcl.Units.Graphics.InvalidMetafile();
+			}
+			byte[] HeaderBytes = new byte[Size];
+			Stream.Read(ref HeaderBytes, Size);
+			WMF = (TMetafileHeader) Borland.Vcl.Units.WinUtils.BytesToStructure(HeaderBytes, typeof(TMetafileHeader));
+			if (WMF.Key != TMetafileHeader.AldusKey || WMF.Inch == 0 || Borland.Vcl.Units.Graphics.ComputeAldusChecksum(ref WMF) != WMF.CheckSum) {
+				Borland.Vcl.Units.Graphics.InvalidMetafile();
+			}
+			byte[] Bits = new byte[Length - Size];
+			Stream.Read(ref Bits, Length - Size);
+			nint Handle = Borland.Vcl.Units.Windows.SetWinMetaFileBits((uint) Bits.Length, Bits, System.IntPtr.Zero, System.IntPtr.Zero);
+			if (Handle == System.IntPtr.Zero) {
+				Borland.Vcl.Units.Graphics.InvalidMetafile();
+			}
+			this.NewImage();
+			this.FImage.FHandle = Handle;
+			this.FImage.FWidth = Borland.Vcl.Units.Windows.MulDiv(WMF.Box.Right - WMF.Box.Left, 2540, WMF.Inch);
+			this.FImage.FHeight = Borland.Vcl.Units.Windows.MulDiv(WMF.Box.Bottom - WMF.Box.Top, 2540, WMF.Inch);
+			this.FImage.FInch = WMF.Inch;
+			this.FEnhanced = false;
+		}
+		
+		/// <summary>
+		/// Writes the picture as a placeable Windows metafile. Without an Inch of its own, the box
+		/// is given in 0.01 mm (2540 to the inch).
+		/// </summary>
+		protected internal void WriteWMFStream(TStream Stream)
+		{
+			TMetafileHeader WMF = default(TMetafileHeader);
+			byte[] Bits;
+			int Length;
+			if (this.FImage == null) {
+				return;
+			}
+			WMF.Key = TMetafileHeader.AldusKey;
+			WMF.Inch = (this.FImage.FInch != 0) ? this.FImage.FInch : (ushort) 2540;
+			WMF.Box.Right = (short) Borland.Vcl.Units.Windows.MulDiv(this.FImage.FWidth, WMF.Inch, 2540);
+			WMF.Box.Bottom = (short) Borland.Vcl.Units.Windows.MulDiv(this.FImage.FHeight, WMF.Inch, 2540);
+			WMF.CheckSum = Borland.Vcl.Units.Graphics.ComputeAldusChecksum(ref WMF);
+			// 8 is MM_ANISOTROPIC. The first call only asks for the size.
+			Length = (int) Borland.Vcl.Units.Windows.GetWinMetaFileBits(this.FImage.FHandle, 0, null, 8, System.IntPtr.Zero);
+			Bits = new byte[Length];
+			if (Length != 0) {
+				Borland.Vcl.Units.Windows.GetWinMetaFileBits(this.FImage.FHandle, (uint) Length, Bits, 8, System.IntPtr.Zero);
+			}
+			byte[] HeaderBytes = Borland.Vcl.Units.WinUtils.StructureToBytes(WMF);
+			Stream.WriteBuffer(HeaderBytes, HeaderBytes.Length);
+			if (Length != 0) {
+				Stream.WriteBuffer(Bits, Length);
+			}
+		}
+		
+		/// <summary>
+		/// Takes ownership of an enhanced-metafile handle; its header frame (0.01 mm) becomes the
+		/// size. A handle the host cannot describe is not a metafile.
+		/// </summary>
+		internal void SetHandle([THandle()] nint Value)
+		{
+			tagENHMETAHEADER Header = default(tagENHMETAHEADER);
+			if (Value != System.IntPtr.Zero && Borland.Vcl.Units.Windows.GetEnhMetaFileHeader(Value, (uint) System.Runtime.InteropServices.Marshal.SizeOf(Header), out Header) == 0) {
+				Borland.Vcl.Units.Graphics.InvalidMetafile();
+			}
+			this.UniqueImage();
+			if (this.FImage.FHandle != System.IntPtr.Zero) {
+				Borland.Vcl.Units.Windows.DeleteEnhMetaFile(this.FImage.FHandle);
+			}
+			Borland.Vcl.Units.Graphics.InternalDeletePalette(this.FImage.FPalette);
+			this.FImage.FPalette = System.IntPtr.Zero;
+			this.FImage.FHandle = Value;
+			this.FImage.FTempWidth = 0;
+			this.FImage.FTempHeight = 0;
+			if (Value != System.IntPtr.Zero) {
+				this.FImage.FWidth = Header.rclFrame.Right - Header.rclFrame.Left;
+				this.FImage.FHeight = Header.rclFrame.Bottom - Header.rclFrame.Top;
+			}
+			this.PaletteModified = this.Palette != System.IntPtr.Zero;
+			this.Changed(this);
+		}
+		
+		/// <summary>
+		/// Format 14 (CF_ENHMETAFILE) gives an enhanced-metafile handle, which is copied. Format 3
+		/// (CF_METAFILEPICT) gives global memory holding a METAFILEPICT, whose Windows metafile is
+		/// converted. Any other format is not a metafile.
+		/// </summary>
+		public override void LoadFromClipboardFormat(ushort AFormat, [THandle()] nint AData, [THandle()] nint APalette)
+		{
+			nint Handle = System.IntPtr.Zero;
+			if (AFormat == 14 && AData != System.IntPtr.Zero) {
+				Handle = Borland.Vcl.Units.Windows.CopyEnhMetaFile(AData, System.IntPtr.Zero);
+			}
+			else if (AFormat == 3 && AData != System.IntPtr.Zero) {
+				nint Data = Borland.Vcl.Units.Windows.GlobalLock(AData);
+				if (Data != System.IntPtr.Zero) {
+					try
+					{
+						tagMETAFILEPICT Pict = (tagMETAFILEPICT) System.Runtime.InteropServices.Marshal.PtrToStructure(Data, typeof(tagMETAFILEPICT));
+						int Length = (int) Borland.Vcl.Units.Windows.GetMetaFileBitsEx(Pict.hMF, 0, null);
+						if (Length != 0) {
+							byte[] Bits = new byte[Length];
+							Borland.Vcl.Units.Windows.GetMetaFileBitsEx(Pict.hMF, (uint) Length, Bits);
+							Handle = Borland.Vcl.Units.Windows.SetWinMetaFileBits((uint) Length, Bits, System.IntPtr.Zero, Data);
+						}
+					}
+					finally
+					{
+						Borland.Vcl.Units.Windows.GlobalUnlock(AData);
+					}
+				}
+			}
+			else {
+				Borland.Vcl.Units.Graphics.InvalidGraphic(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SUnknownClipboardFormat"));
+			}
+			if (Handle == System.IntPtr.Zero) {
+				Borland.Vcl.Units.Graphics.InvalidMetafile();
+			}
+			this.NewImage();
+			this.FEnhanced = true;
+			this.SetHandle(Handle);
+		}
+		
 		public TMetafile(): base()
 		{
 			this.FEnhanced = true;

@@ -8,8 +8,16 @@ using Borland.Delphi;
 namespace Borland.Vcl
 {
 	[TUnitName("Borland.Vcl.Graphics")]
-	public class TPicture : MarshalByRefObject, IStreamPersist, IDisposable, z
+	public class TPicture : MarshalByRefObject, IStreamPersist, IDisposable, IPersistentNamed
 	{
+		/// <summary>
+		/// The state DefineProperties shares with ShouldWriteData: the filer asking.
+		/// </summary>
+		private struct DefinePropertiesFrame
+		{
+			public TFiler Filer;
+		}
+
 		[CLSCompliant(false)]
 		[ComVisible(false)]
 		public class ub : ClassReference
@@ -51,13 +59,13 @@ namespace Borland.Vcl
 		/// Replaces the graphic with a fresh, empty instance of GraphicType unless the current one
 		/// already is that type or a subclass. The old image content is discarded, not converted.
 		/// </summary>
-		internal void ForceType([TAliasType(typeof(TGraphic.lt))] TGraphic.lt GraphicType)
+		internal void ForceType([TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass GraphicType)
 		{
 			if (!GraphicType.InstanceType().IsInstanceOfType(Graphic))
 			{
 				FGraphic.Free();
 				FGraphic = null;
-				FGraphic = GraphicType.anv() as TGraphic;
+				FGraphic = GraphicType.CreateInstance() as TGraphic;
 				FGraphic.OnChange += Changed;
 				FGraphic.OnProgress += Progress;
 				Changed(this);
@@ -69,7 +77,7 @@ namespace Borland.Vcl
 		/// </summary>
 		internal TBitmap GetBitmap()
 		{
-			ForceType(TBitmap.mh.auk);
+			ForceType(TBitmap.MetaTBitmap.BitmapInstance);
 			return Graphic as TBitmap;
 		}
 
@@ -85,13 +93,13 @@ namespace Borland.Vcl
 
 		internal TIcon GetIcon()
 		{
-			ForceType(TIcon.mv.aux);
+			ForceType(TIcon.MetaTIcon.Instance);
 			return Graphic as TIcon;
 		}
 
 		internal TMetafile GetMetafile()
 		{
-			ForceType(TMetafile.ls.atv);
+			ForceType(TMetafile.MetafileClass.Instance5);
 			return Graphic as TMetafile;
 		}
 
@@ -120,10 +128,10 @@ namespace Borland.Vcl
 			string Str = Borland.Delphi.Units.System.StringOf(Value);
 			// An unregistered name also yields no class. Then the old graphic is still freed and
 			// the picture becomes empty, and the graphic's data is left unread in the stream.
-			TGraphic.lt lt = Borland.Vcl.Units.Graphics.FileFormats.FindClassName(Str);
+			TGraphic.GraphicClass lt = Borland.Vcl.Units.Graphics.FileFormats.FindClassName(Str);
 			if (lt != null)
 			{
-				graphic = lt.anv() as TGraphic;
+				graphic = lt.CreateInstance() as TGraphic;
 				// The new graphic is freed if its data fails to load, so a failed read leaves the
 				// current graphic in place.
 				try
@@ -163,7 +171,7 @@ namespace Borland.Vcl
 			TGraphic graphic = null;
 			if (Value != null)
 			{
-				graphic = ((Value.ClassType() as TGraphic.lt).anv() as TGraphic);
+				graphic = ((Value.ClassType() as TGraphic.GraphicClass).CreateInstance() as TGraphic);
 				graphic.Assign(Value);
 				graphic.OnChange += Changed;
 				graphic.OnProgress += Progress;
@@ -200,7 +208,7 @@ namespace Borland.Vcl
 			// Mirror of ReadData. The name length is written as a single byte, so the class name
 			// must stay within 255 bytes. An empty picture writes only a zero length byte and no
 			// graphic data.
-			string Str = ((Graphic == null) ? "" : TGraphic.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(Graphic) as TGraphic.lt));
+			string Str = ((Graphic == null) ? "" : TGraphic.ClassName(Borland.Delphi.Units.System.GetMetaClassOf(Graphic) as TGraphic.GraphicClass));
 			byte[] Bytes = Borland.Delphi.Units.System.BytesOf(Str);
 			num = ((Bytes != null) ? Bytes.Length : 0);
 			Stream.Write(num, 1);
@@ -217,7 +225,7 @@ namespace Borland.Vcl
 			// Otherwise the default persistent assignment runs.
 			if (TObjectHelper.ClassType(Dest).InstanceType().IsInstanceOfType(Graphic))
 			{
-				(Borland.Delphi.Units.System.GetClassHelper(Dest, typeof(TPersistentHelper)) as z).Assign(Graphic);
+				(Borland.Delphi.Units.System.GetClassHelper(Dest, typeof(TPersistentHelper)) as IPersistentNamed).Assign(Graphic);
 			}
 			else
 			{
@@ -225,7 +233,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		void z.AssignTo(MarshalByRefObject Dest)
+		void IPersistentNamed.AssignTo(MarshalByRefObject Dest)
 		{
 			AssignTo(Dest);
 		}
@@ -249,12 +257,12 @@ namespace Borland.Vcl
 		[SecurityPermission(SecurityAction.Assert, UnmanagedCode = true)]
 		protected internal virtual void DefineProperties(TFiler Filer)
 		{
-			fl frame = default(fl);
+			DefinePropertiesFrame frame = default(DefinePropertiesFrame);
 			frame.Filer = Filer;
 			frame.Filer.DefineBinaryProperty("Data", ReadData, WriteData, ShouldWriteData(this, ref frame));
 		}
 
-		void z.DefineProperties(TFiler Filer)
+		void IPersistentNamed.DefineProperties(TFiler Filer)
 		{
 			DefineProperties(Filer);
 		}
@@ -321,10 +329,10 @@ namespace Borland.Vcl
 		{
 			string ext = System.IO.Path.GetExtension(Filename);
 			Borland.Delphi.Units.System.DeleteString(ref ext, 1, 1);
-			TGraphic.lt graphicType = Borland.Vcl.Units.Graphics.FileFormats.FindExt(ext);
+			TGraphic.GraphicClass graphicType = Borland.Vcl.Units.Graphics.FileFormats.FindExt(ext);
 			if (graphicType == null)
 			{
-				EInvalidGraphic.mq eInvalidGraphic = EInvalidGraphic.mq.aus;
+				EInvalidGraphic.MetaEInvalidGraphic eInvalidGraphic = EInvalidGraphic.MetaEInvalidGraphic.Instance;
 				string msg = Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SUnknownExtension");
 				object[] args = new object[1] { ext };
 				throw EInvalidGraphic.CreateFmt(eInvalidGraphic, msg, args);
@@ -332,7 +340,7 @@ namespace Borland.Vcl
 			// The graphic is created and loaded before the current one is freed, so a failed load
 			// leaves the picture unchanged.
 			TGraphic graphic = null;
-			graphic = graphicType.anv() as TGraphic;
+			graphic = graphicType.CreateInstance() as TGraphic;
 			try
 			{
 				// Progress is hooked before loading so listeners see load progress. OnChange is
@@ -366,12 +374,12 @@ namespace Borland.Vcl
 		[UIPermission(SecurityAction.LinkDemand, Clipboard = UIPermissionClipboard.AllClipboard)]
 		public void LoadFromClipboardFormat(ushort AFormat, [THandle] IntPtr AData, [THandle] IntPtr APalette)
 		{
-			TGraphic.lt lt = Borland.Vcl.Units.Graphics.ClipboardFormats.FindFormat(AFormat);
+			TGraphic.GraphicClass lt = Borland.Vcl.Units.Graphics.ClipboardFormats.FindFormat(AFormat);
 			if (lt == null)
 			{
 				Borland.Vcl.Units.Graphics.InvalidGraphic(Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SUnknownClipboardFormat"));
 			}
-			TGraphic graphic = lt.anv() as TGraphic;
+			TGraphic graphic = lt.CreateInstance() as TGraphic;
 			try
 			{
 				// Same ordering as LoadFromFile: progress during the load, then one Changed once
@@ -433,19 +441,19 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static void RegisterFileFormat(ub Self, [In] string AExtension, [In] string ADescription, [TAliasType(typeof(TGraphic.lt))] TGraphic.lt AGraphicClass)
+		public static void RegisterFileFormat(ub Self, [In] string AExtension, [In] string ADescription, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AGraphicClass)
 		{
 			Borland.Vcl.Units.Graphics.GetFileFormats().Add(AExtension, ADescription, "", AGraphicClass);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static void RegisterClipboardFormat(ub Self, ushort AFormat, [TAliasType(typeof(TGraphic.lt))] TGraphic.lt AGraphicClass)
+		public static void RegisterClipboardFormat(ub Self, ushort AFormat, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AGraphicClass)
 		{
 			Borland.Vcl.Units.Graphics.GetClipboardFormats().Add(AFormat, AGraphicClass);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static void UnregisterGraphicClass(ub Self, [TAliasType(typeof(TGraphic.lt))] TGraphic.lt AClass)
+		public static void UnregisterGraphicClass(ub Self, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AClass)
 		{
 			if (Borland.Vcl.Units.Graphics.FileFormats != null)
 			{
@@ -458,7 +466,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static void RegisterFileFormatRes(ub Self, [In] string AExtension, string ADescriptionResID, [TAliasType(typeof(TGraphic.lt))] TGraphic.lt AGraphicClass)
+		public static void RegisterFileFormatRes(ub Self, [In] string AExtension, string ADescriptionResID, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AGraphicClass)
 		{
 			Borland.Vcl.Units.Graphics.GetFileFormats().Add(AExtension, "", ADescriptionResID, AGraphicClass);
 		}
@@ -589,7 +597,7 @@ namespace Borland.Vcl
 		/// With no ancestor, data is stored only when a graphic exists. With an ancestor picture,
 		/// data is stored only when the graphics differ. Any other ancestor always stores the data.
 		/// </summary>
-		private static bool ShouldWriteData([In] TPicture Self, [In] ref fl frame)
+		private static bool ShouldWriteData([In] TPicture Self, [In] ref DefinePropertiesFrame frame)
 		{
 			if (frame.Filer.Ancestor != null)
 			{
@@ -618,7 +626,7 @@ namespace Borland.Vcl
 			return TPersistentHelper.GetOwner(this);
 		}
 
-		MarshalByRefObject z.GetOwner()
+		MarshalByRefObject IPersistentNamed.GetOwner()
 		{
 			return GetOwner();
 		}

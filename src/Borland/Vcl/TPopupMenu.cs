@@ -144,11 +144,11 @@ namespace Borland.Vcl
 			// handle.
 			AdjustBiDiBehavior();
 
-			// Combines three parts into one flag word: a row of dj.Flags picked by right-to-left
-			// (1) or left-to-right (0) and a column by Alignment, the entry of dj.Buttons for
+			// Combines three parts into one flag word: a row of PopupFlags picked by right-to-left
+			// (1) or left-to-right (0) and a column by Alignment, the entry of PopupButtons for
 			// TrackButton, and MenuAnimation shifted left by 10 bits. For example, animation value
 			// 2 adds 2 << 10 = 2048.
-			int Flags = dj.Flags[(( UseRightToLeftAlignment() ) ? 1 : 0), (int) ((byte) ( FAlignment ))] | dj.Buttons[(int) ((byte) ( FTrackButton ))] | ((byte) ( FMenuAnimation ) << 10);
+			int Flags = PopupFlags[(( UseRightToLeftAlignment() ) ? 1 : 0), (int) ((byte) ( FAlignment ))] | PopupButtons[(int) ((byte) ( FTrackButton ))] | ((byte) ( FMenuAnimation ) << 10);
 			// The menu is shown at the screen point given and owned by the PopupList window, so
 			// menu messages go to that window and not to a form.
 			Borland.Vcl.Units.Windows.TrackPopupMenu(FItems.Handle, (uint) Flags, X, Y, 0, Borland.Vcl.Units.Menus.PopupList.Window, System.IntPtr.Zero);
@@ -245,12 +245,12 @@ namespace Borland.Vcl
 		{
 			get
 			{
-				return base.BiDiMode;
+				return base.get_BiDiMode();
 			}
 
 			set
 			{
-				base.BiDiMode = value;
+				base.set_BiDiMode(value);
 			}
 		}
 
@@ -407,20 +407,31 @@ namespace Borland.Vcl
 		/// Runs the Menus unit's class constructor first, so PopupList and FindPopupControl are
 		/// ready before any menu is built.
 		/// </summary>
+		/// <summary>
+		/// TrackPopupMenu alignment flags, indexed [right-to-left, Alignment]: TPM_LEFTALIGN 0,
+		/// TPM_RIGHTALIGN 8 and TPM_CENTERALIGN 4, with left and right swapped for right-to-left.
+		/// </summary>
+		internal static readonly int[,] PopupFlags = new int[,] { { 0, 8, 4 }, { 8, 0, 4 } };
+
+		/// <summary>
+		/// TrackPopupMenu button flags by TrackButton: TPM_RIGHTBUTTON 2, TPM_LEFTBUTTON 0.
+		/// </summary>
+		internal static readonly int[] PopupButtons = new int[] { 2, 0 };
+
 		static TPopupMenu()
 		{
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Menus).TypeHandle);
 		}
 
 		[System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]public class TPopupMenuClass : 
-			TMenu.pr
+			TMenu.MenuMetaclass
 		{
 			public static TPopupMenuClass Instance = new TPopupMenuClass();
 
 			public TPopupMenuClass()
 			{
 				FInstanceTypeHandle = typeof(TPopupMenu).TypeHandle;
-				FClassParent = TMenu.pr.axt;
+				FClassParent = TMenu.MenuMetaclass.Instance;
 
 			} // Create 
 
@@ -428,7 +439,7 @@ namespace Borland.Vcl
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TPopupMenu).TypeHandle);
 			}
-			public override System.Object anv(System.ComponentModel.Component AOwner)
+			public override object CreateMenu(System.ComponentModel.Component AOwner)
 			{
 				TPopupMenu Result = new TPopupMenu(AOwner);
 

@@ -15,7 +15,7 @@ namespace Borland.Vcl
     /// </summary>
     [TUnitName("Borland.Vcl.Forms")]
     [System.ComponentModel.Design.Serialization.RootDesignerSerializer("", "", false)]
-    public partial class TScreen : Component, IDisposable, IComponentMembers, IPersistentMembers
+    public partial class TScreen : Component, IDisposable, IComponentHost, IPersistentNamed
     {
 	    internal TStrings FFonts;
         internal TStrings FImes;
@@ -1303,7 +1303,7 @@ namespace Borland.Vcl
             TComponentHelper.SetName(this, NewName);
         }
 
-        void IComponentMembers.SetName(string NewName)
+        void IComponentHost.SetName(string NewName)
         {
             this.SetName(NewName);
         }
@@ -1360,7 +1360,7 @@ namespace Borland.Vcl
             TComponentHelper.DefineProperties(this, Filer);
         }
 
-        void IPersistentMembers.DefineProperties(TFiler Filer)
+        void IPersistentNamed.DefineProperties(TFiler Filer)
         {
             this.DefineProperties(Filer);
         }
@@ -1370,7 +1370,7 @@ namespace Borland.Vcl
             TComponentHelper.GetChildren(this, Proc, Root);
         }
 
-        void IComponentMembers.GetChildren(TGetChildProc Proc, Component Root)
+        void IComponentHost.GetChildren(TGetChildProc Proc, Component Root)
         {
             this.GetChildren(Proc, Root);
         }
@@ -1380,7 +1380,7 @@ namespace Borland.Vcl
             return TComponentHelper.GetChildOwner(this);
         }
 
-        Component IComponentMembers.GetChildOwner()
+        Component IComponentHost.GetChildOwner()
         {
             return this.GetChildOwner();
         }
@@ -1390,7 +1390,7 @@ namespace Borland.Vcl
             return TComponentHelper.GetChildParent(this);
         }
 
-        Component IComponentMembers.GetChildParent()
+        Component IComponentHost.GetChildParent()
         {
             return this.GetChildParent();
         }
@@ -1400,7 +1400,7 @@ namespace Borland.Vcl
             return TComponentHelper.GetOwner(this);
         }
 
-        MarshalByRefObject IPersistentMembers.GetOwner()
+        MarshalByRefObject IPersistentNamed.GetOwner()
         {
             return this.GetOwner();
         }
@@ -1420,7 +1420,7 @@ namespace Borland.Vcl
             TComponentHelper.Loaded(this);
         }
 
-        void IComponentMembers.Loaded()
+        void IComponentHost.Loaded()
         {
             this.Loaded();
         }
@@ -1430,7 +1430,7 @@ namespace Borland.Vcl
             TComponentHelper.Notification(this, AComponent, Operation);
         }
 
-        void IComponentMembers.Notification(Component AComponent, TOperation Operation)
+        void IComponentHost.Notification(Component AComponent, TOperation Operation)
         {
             this.Notification(AComponent, Operation);
         }
@@ -1440,7 +1440,7 @@ namespace Borland.Vcl
             TComponentHelper.PaletteCreated(this);
         }
 
-        void IComponentMembers.PaletteCreated()
+        void IComponentHost.PaletteCreated()
         {
             this.PaletteCreated();
         }
@@ -1450,7 +1450,7 @@ namespace Borland.Vcl
             TComponentHelper.ReadState(this, Reader);
         }
 
-        void IComponentMembers.ReadState(TReader Reader)
+        void IComponentHost.ReadState(TReader Reader)
         {
             this.ReadState(Reader);
         }
@@ -1480,7 +1480,7 @@ namespace Borland.Vcl
             TComponentHelper.SetChildOrder(this, Child, Order);
         }
 
-        void IComponentMembers.SetChildOrder(Component Child, int Order)
+        void IComponentHost.SetChildOrder(Component Child, int Order)
         {
             this.SetChildOrder(Child, Order);
         }
@@ -1490,7 +1490,7 @@ namespace Borland.Vcl
             TComponentHelper.Updating(this);
         }
 
-        void IComponentMembers.Updating()
+        void IComponentHost.Updating()
         {
             this.Updating();
         }
@@ -1500,7 +1500,7 @@ namespace Borland.Vcl
             TComponentHelper.Updated(this);
         }
 
-        void IComponentMembers.Updated()
+        void IComponentHost.Updated()
         {
             this.Updated();
         }
@@ -1510,7 +1510,7 @@ namespace Borland.Vcl
             TComponentHelper.ValidateRename(this, AComponent, CurName, NewName);
         }
 
-        void IComponentMembers.ValidateRename(Component AComponent, string CurName, string NewName)
+        void IComponentHost.ValidateRename(Component AComponent, string CurName, string NewName)
         {
             this.ValidateRename(AComponent, CurName, NewName);
         }
@@ -1520,7 +1520,7 @@ namespace Borland.Vcl
             TComponentHelper.ValidateContainer(this, AComponent);
         }
 
-        void IComponentMembers.ValidateContainer(Component AComponent)
+        void IComponentHost.ValidateContainer(Component AComponent)
         {
             this.ValidateContainer(AComponent);
         }
@@ -1530,7 +1530,7 @@ namespace Borland.Vcl
             TComponentHelper.ValidateInsert(this, AComponent);
         }
 
-        void IComponentMembers.ValidateInsert(Component AComponent)
+        void IComponentHost.ValidateInsert(Component AComponent)
         {
             this.ValidateInsert(AComponent);
         }
@@ -1540,7 +1540,7 @@ namespace Borland.Vcl
             TComponentHelper.WriteState(this, Writer);
         }
 
-        void IComponentMembers.WriteState(TWriter Writer)
+        void IComponentHost.WriteState(TWriter Writer)
         {
             this.WriteState(Writer);
         }
@@ -1650,7 +1650,7 @@ namespace Borland.Vcl
             TPersistentHelper.AssignTo(this, Dest);
         }
 
-        void IPersistentMembers.AssignTo(MarshalByRefObject Dest)
+        void IPersistentNamed.AssignTo(MarshalByRefObject Dest)
         {
             this.AssignTo(Dest);
         }

@@ -6,7 +6,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Borland.Vcl.Units;
 
 namespace Borland.Vcl
@@ -1191,7 +1190,7 @@ namespace Borland.Vcl
           break;
         default:
           result.Part = 0;
-          Base = (sbyte)((byte)TThemedTrayNotify.ttnNotifyDontCare);
+          Base = (sbyte)((byte)TThemedTrayNotify.ttnTrayNotifyDontCare);
           break;
       }
       result.State = (sbyte)((sbyte)((byte)Detail) - Base + 1);

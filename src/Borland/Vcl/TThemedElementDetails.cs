@@ -1,9 +1,6 @@
 using Borland.Vcl;
-using Borland.Vcl.Controls;
-using Borland.Vcl.Comctrls;
-using Borland.Vcl.Units.Img;
-using Borland.Vcl.Units.Graphics;
-using Borland.Vcl.Units.Types;
+using static Borland.Vcl.Units.Graphics;
+using static Borland.Vcl.Units.Types;
 
 namespace Borland.Vcl {
 	/// <summary>

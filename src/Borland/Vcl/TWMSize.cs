@@ -39,12 +39,12 @@ namespace Borland.Vcl
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TWMSize).TypeHandle);
 			}
 
-			public virtual Object anv()
+			public override Object Create()
 			{
 				return new TWMSize();
 			}
 
-			public virtual Object anv(TMessage Message)
+			public override Object Create(TMessage Message)
 			{
 				return new TWMSize(Message);
 			}

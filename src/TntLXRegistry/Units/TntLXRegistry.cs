@@ -14,6 +14,22 @@ namespace TntLXRegistry.Units
         }
 
         /// <summary>
+        /// Registry paths are delimited by a backslash whatever the host's PathDelim is (a slash
+        /// on Linux and macOS), so the registry code uses this instead of PathDelim.
+        /// </summary>
+        internal const char RegPathDelim = '\\';
+
+        /// <summary>
+        /// ExcludeTrailingPathDelimiter for registry paths: drops one trailing backslash.
+        /// </summary>
+        internal static string ExcludeTrailingRegPathDelim(string RegPath)
+        {
+            if (!string.IsNullOrEmpty(RegPath) && RegPath[RegPath.Length - 1] == RegPathDelim)
+                return RegPath.Substring(0, RegPath.Length - 1);
+            return RegPath;
+        }
+
+        /// <summary>
         /// Returns the path with the path delimiter prefixed when the input is null, empty or lacks
         /// a leading delimiter.
         /// </summary>
@@ -21,10 +37,10 @@ namespace TntLXRegistry.Units
         {
             string path = RegPath;
             // A null or empty path fails the length test first, so path[0] is never read on it.
-            if ((path?.Length ?? 0) == 0 || path[0] != Borland.Vcl.Units.SysUtils.PathDelim)
-                path = System.String.Concat(Borland.Delphi.Units.System.CharToString(Borland.Vcl.Units.SysUtils.PathDelim), path);
-            if (Borland.Delphi.Units.System.CompareStrings(path, Borland.Delphi.Units.System.CharToString(Borland.Vcl.Units.SysUtils.PathDelim)) != 0)
-                path = Borland.Vcl.Units.SysUtils.ExcludeTrailingPathDelimiter(path);
+            if ((path?.Length ?? 0) == 0 || path[0] != RegPathDelim)
+                path = System.String.Concat(Borland.Delphi.Units.System.CharToString(RegPathDelim), path);
+            if (Borland.Delphi.Units.System.CompareStrings(path, Borland.Delphi.Units.System.CharToString(RegPathDelim)) != 0)
+                path = ExcludeTrailingRegPathDelim(path);
             return path;
         }
 

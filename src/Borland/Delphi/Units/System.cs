@@ -52,7 +52,15 @@ namespace Borland.Delphi.Units
 					t.Add(a, rm);
 				ResourceManagers = t;
 			}
-			return rm.GetString(ID);
+			try
+			{
+				return rm.GetString(ID);
+			}
+			catch (MissingManifestResourceException)
+			{
+				// The assembly carries no "_ResourceStrings" table: the ID stands for its text.
+				return ID;
+			}
         }
 
         public static string LoadTypeResString(Type AType, string ID)
@@ -86,7 +94,15 @@ namespace Borland.Delphi.Units
 					t.Add(a, rm);
 				ResourceManagers = t;
 			}
-			return rm.GetString(ID);
+			try
+			{
+				return rm.GetString(ID);
+			}
+			catch (MissingManifestResourceException)
+			{
+				// The assembly carries no "_ResourceStrings" table: the ID stands for its text.
+				return ID;
+			}
 		}
 
 

@@ -23,9 +23,9 @@ namespace Borland.Vcl.Units
         internal static IntPtr StockIcon;
         internal static object BitmapImageLock;
         internal static TResHandleWrapper SystemPalette16;
-        internal static ba FontManager;
-        internal static ba PenManager;
-        internal static ba BrushManager;
+        internal static TResourceManager FontManager;
+        internal static TResourceManager PenManager;
+        internal static TResourceManager BrushManager;
         internal static TThreadList CanvasList;
         internal static readonly TIdentMapEntry[] Colors;
         internal static readonly TIdentMapEntry[] FontCharsets;
@@ -40,8 +40,8 @@ namespace Borland.Vcl.Units
             TPenStyle.psUserStyle,
             TPenStyle.psAlternate
          };
-        internal static ay ClipboardFormats = null;
-        internal static bk FileFormats = null;
+        internal static TClipboardFormats ClipboardFormats = null;
+        internal static TFileFormatsList FileFormats = null;
         internal static TThreadList BitmapCanvasList = null;
 
         internal static readonly TColor[] SystemPaletteEntries = new[] {
@@ -62,7 +62,7 @@ namespace Borland.Vcl.Units
             (TColor)16776960,
             (TColor)16777215
         };
-        internal static bm PatternManager;
+        internal static TPatternManager PatternManager;
 
         /// <summary>
         /// The static constructor fills the ident tables first, then forces the dependent units'
@@ -135,7 +135,7 @@ namespace Borland.Vcl.Units
             return Result;
         }
 
-        internal static void ReleaseSystemColorHandles(ba ResMan)
+        internal static void ReleaseSystemColorHandles(TResourceManager ResMan)
         {
             ResMan.Lock();
             try
@@ -291,7 +291,7 @@ namespace Borland.Vcl.Units
                                 if (Windows.GetObject(Pen, Size, Source) != 0)
                                 {
                                     Border2 = (tagEXTLOGPEN)Marshal.PtrToStructure(Source, typeof(tagEXTLOGPEN));
-                                    Border2.ajh();
+                                    Border2.__Initialize__();
                                     // Only the low 4 bits select the dash style. The higher bits
                                     // carry the type, end cap and join flags, which have no
                                     // mapping in TPenStylesMap.
@@ -720,7 +720,7 @@ namespace Borland.Vcl.Units
         /// XOR of the ten 16-bit words of the placeable metafile header that come before the
         /// checksum field. The 32-bit Key and Reserved fields each add both of their halves.
         /// </summary>
-        internal static unsafe ushort ComputeAldusChecksum(ref bj WMF)
+        internal static unsafe ushort ComputeAldusChecksum(ref TMetafileHeader WMF)
         {
             ushort Result = 0;
             fixed (_SMALL_RECT* pBorder = &WMF.Box)
@@ -816,24 +816,24 @@ namespace Borland.Vcl.Units
             return Result;
         }
 
-        internal static bk GetFileFormats()
+        internal static TFileFormatsList GetFileFormats()
         {
             if (FileFormats == null)
-                FileFormats = new bk();
+                FileFormats = new TFileFormatsList();
             return FileFormats;
         }
 
-        internal static ay GetClipboardFormats()
+        internal static TClipboardFormats GetClipboardFormats()
         {
             if (ClipboardFormats == null)
-                ClipboardFormats = new ay();
+                ClipboardFormats = new TClipboardFormats();
             return Graphics.ClipboardFormats;
         }
 
         public static void FreeMemoryContexts()
         {
             int i;
-            bd Canvas;
+            TBitmapCanvas Canvas;
             TList CanvasList;
             CanvasList = BitmapCanvasList.LockList();
             try
@@ -843,7 +843,7 @@ namespace Borland.Vcl.Units
                 // rather than waited on.
                 for (i = (CanvasList.Count - 1); i >= 0; i--)
                 {
-                    Canvas = CanvasList[i] as bd;
+                    Canvas = CanvasList[i] as TBitmapCanvas;
                     if (Canvas.TryLock())
                     {
                         try
@@ -865,7 +865,7 @@ namespace Borland.Vcl.Units
 
         internal static void DeselectBitmap(IntPtr AHandle)
         {
-            bd Canvas;
+            TBitmapCanvas Canvas;
             int i;
             TList CanvasList;
             if (AHandle != IntPtr.Zero)
@@ -875,7 +875,7 @@ namespace Borland.Vcl.Units
                 {
                     for (i = (CanvasList.Count - 1); i >= 0; i--)
                     {
-                        Canvas = CanvasList[i] as bd;
+                        Canvas = CanvasList[i] as TBitmapCanvas;
                         if (Canvas.FBitmap != null && Canvas.FBitmap.FImage.FHandle == AHandle)
                             Canvas.FreeContext();
                     }
@@ -1023,6 +1023,277 @@ namespace Borland.Vcl.Units
                 return null;
         }
 
+        /// <summary>
+        /// The settings of an existing font handle; a handle the host cannot describe gives the
+        /// default font. The result holds the handle, so it is not created again.
+        /// </summary>
+        internal static TFontData GetHandleFontData(IntPtr Font)
+        {
+            TFontData Result = DefFontData.Clone();
+            tagLOGFONT LogFont;
+            if ((Font != IntPtr.Zero) && (Windows.GetObject(Font, Marshal.SizeOf(typeof(tagLOGFONT)), out LogFont) != 0))
+            {
+                Result.Height = LogFont.lfHeight;
+                Result.Style = (TFontStyles)0;
+                // 700 is FW_BOLD; anything at least that heavy counts as bold.
+                if (LogFont.lfWeight >= 700)
+                    Result.Style |= TFontStyles.fsBold;
+                if (LogFont.lfItalic != 0)
+                    Result.Style |= TFontStyles.fsItalic;
+                if (LogFont.lfUnderline != 0)
+                    Result.Style |= TFontStyles.fsUnderline;
+                if (LogFont.lfStrikeOut != 0)
+                    Result.Style |= TFontStyles.fsStrikeOut;
+                Result.Charset = (TFontCharset)LogFont.lfCharSet;
+                Result.Name = LogFont.lfFaceName;
+                // The low bits of lfPitchAndFamily are the pitch: 2 variable, 1 fixed.
+                switch (LogFont.lfPitchAndFamily & 0xF)
+                {
+                    case 2:
+                        Result.Pitch = TFontPitch.fpVariable;
+                        break;
+                    case 1:
+                        Result.Pitch = TFontPitch.fpFixed;
+                        break;
+                    default:
+                        Result.Pitch = TFontPitch.fpDefault;
+                        break;
+                }
+                Result.Orientation = LogFont.lfOrientation;
+                Result.FontHandle = Font;
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// Fills BI with the DIB header that describes Bitmap. Colors, when it is 2 to 256, asks
+        /// for a colour table of that many entries at 1, 4 or 8 bits per pixel; otherwise the
+        /// bitmap's own depth is kept. A handle the host does not know is an invalid bitmap.
+        /// </summary>
+        internal static void InitializeBitmapInfoHeader(IntPtr Bitmap, ref tagBITMAPINFOHEADER BI, int Colors)
+        {
+            tagDIBSECTION DS;
+            int Bytes = Windows.GetObject(Bitmap, Marshal.SizeOf(typeof(tagDIBSECTION)), out DS);
+            if (Bytes == 0)
+                InvalidBitmap();
+            // Only a DIB section reports a header of its own; a DDB gets one built from its size.
+            if ((Bytes >= Marshal.SizeOf(typeof(tagBITMAP)) + Marshal.SizeOf(typeof(tagBITMAPINFOHEADER))) && (DS.dsBmih.biSize >= (uint)Marshal.SizeOf(typeof(tagBITMAPINFOHEADER))))
+                BI = DS.dsBmih;
+            else
+            {
+                BI = default(tagBITMAPINFOHEADER);
+                BI.biSize = (uint)Marshal.SizeOf(typeof(tagBITMAPINFOHEADER));
+                BI.biWidth = DS.dsBm.bmWidth;
+                BI.biHeight = DS.dsBm.bmHeight;
+            }
+            if (Colors == 2)
+                BI.biBitCount = 1;
+            else if ((Colors >= 3) && (Colors <= 16))
+            {
+                BI.biBitCount = 4;
+                BI.biClrUsed = (uint)Colors;
+            }
+            else if ((Colors >= 17) && (Colors <= 256))
+            {
+                BI.biBitCount = 8;
+                BI.biClrUsed = (uint)Colors;
+            }
+            else
+                BI.biBitCount = (ushort)(DS.dsBm.bmBitsPixel * DS.dsBm.bmPlanes);
+            BI.biPlanes = 1;
+            if (BI.biClrImportant > BI.biClrUsed)
+                BI.biClrImportant = BI.biClrUsed;
+            if (BI.biSizeImage == 0)
+                BI.biSizeImage = (uint)(BytesPerScanline(BI.biWidth, BI.biBitCount, 32) * Math.Abs(BI.biHeight));
+        }
+
+        /// <summary>
+        /// Makes a new bitmap of the size and kind DIB describes (a DIB section when
+        /// DIB.dsBmih.biSize is set, otherwise a device-dependent or monochrome bitmap), draws the
+        /// pixels of Handle into it through NewPalette, and describes the result in DIB. The
+        /// source is read through Canvas when the bitmap is selected into it. An empty size gives
+        /// no bitmap.
+        /// </summary>
+        internal static IntPtr CopyBitmap(IntPtr Handle, IntPtr OldPalette, IntPtr NewPalette, ref tagDIBSECTION DIB, TCanvas Canvas)
+        {
+            IntPtr Result = IntPtr.Zero;
+            int Width = DIB.dsBm.bmWidth;
+            int Height = Math.Abs(DIB.dsBm.bmHeight);
+            if ((Width == 0) || (Height == 0))
+                return Result;
+            DeselectBitmap(Handle);
+            IntPtr ScreenDC = Windows.GetDC(IntPtr.Zero);
+            if (ScreenDC == IntPtr.Zero)
+                GDIError();
+            IntPtr NewImageDC = IntPtr.Zero;
+            try
+            {
+                NewImageDC = Windows.CreateCompatibleDC(ScreenDC);
+                if (NewImageDC == IntPtr.Zero)
+                    GDIError();
+                if (DIB.dsBmih.biSize != 0)
+                {
+                    // BITMAPINFO: the header followed by up to 256 colour-table entries.
+                    int HeaderSize = Marshal.SizeOf(typeof(tagBITMAPINFOHEADER));
+                    IntPtr Info = Marshal.AllocHGlobal(HeaderSize + 256 * 4);
+                    try
+                    {
+                        tagBITMAPINFOHEADER Header = DIB.dsBmih;
+                        Header.biSize = (uint)HeaderSize;
+                        Header.biWidth = DIB.dsBm.bmWidth;
+                        Header.biHeight = DIB.dsBm.bmHeight;
+                        if (Header.biPlanes == 0)
+                            Header.biPlanes = 1;
+                        if (Header.biBitCount == 0)
+                            Header.biBitCount = (ushort)(DIB.dsBm.bmBitsPixel * DIB.dsBm.bmPlanes);
+                        Header.biSizeImage = 0;
+                        uint[] ColorTable = new uint[256];
+                        if (Header.biBitCount <= 8)
+                        {
+                            int Count = PaletteToDIBColorTable(NewPalette, ref ColorTable);
+                            if (Count != 0)
+                                Header.biClrUsed = (uint)Count;
+                        }
+                        Marshal.StructureToPtr(Header, Info, false);
+                        int[] Table = new int[256];
+                        for (int i = 0; i < 256; i++)
+                            Table[i] = (int)ColorTable[i];
+                        Marshal.Copy(Table, 0, Info + HeaderSize, 256);
+                        IntPtr Bits;
+                        Result = Windows.CreateDIBSection(ScreenDC, Info, 0, out Bits, IntPtr.Zero, 0);
+                    }
+                    finally
+                    {
+                        Marshal.FreeHGlobal(Info);
+                    }
+                }
+                else if ((DIB.dsBm.bmPlanes == 1) && (DIB.dsBm.bmBitsPixel == 1))
+                    Result = Windows.CreateBitmap(Width, Height, 1, 1, IntPtr.Zero);
+                else
+                    Result = Windows.CreateCompatibleBitmap(ScreenDC, Width, Height);
+                if (Result == IntPtr.Zero)
+                    GDIError();
+                IntPtr OldBitmap = Windows.SelectObject(NewImageDC, Result);
+                IntPtr OldNewPalette = IntPtr.Zero;
+                try
+                {
+                    if (NewPalette != IntPtr.Zero)
+                    {
+                        OldNewPalette = Windows.SelectPalette(NewImageDC, NewPalette, false);
+                        Windows.RealizePalette(NewImageDC);
+                    }
+                    // 0x00FF0062 is WHITENESS: what the source does not cover stays white.
+                    Windows.PatBlt(NewImageDC, 0, 0, Width, Height, 0x00FF0062);
+                    if (Handle != IntPtr.Zero)
+                    {
+                        if ((Canvas != null) && (Canvas.FHandle != IntPtr.Zero))
+                            // 0x00CC0020 is SRCCOPY.
+                            Windows.BitBlt(NewImageDC, 0, 0, Width, Height, Canvas.FHandle, 0, 0, 0x00CC0020);
+                        else
+                        {
+                            IntPtr OldImageDC = Windows.CreateCompatibleDC(ScreenDC);
+                            if (OldImageDC == IntPtr.Zero)
+                                GDIError();
+                            IntPtr OldSource = Windows.SelectObject(OldImageDC, Handle);
+                            IntPtr OldOldPalette = IntPtr.Zero;
+                            try
+                            {
+                                if (OldPalette != IntPtr.Zero)
+                                {
+                                    OldOldPalette = Windows.SelectPalette(OldImageDC, OldPalette, true);
+                                    Windows.RealizePalette(OldImageDC);
+                                }
+                                Windows.BitBlt(NewImageDC, 0, 0, Width, Height, OldImageDC, 0, 0, 0x00CC0020);
+                            }
+                            finally
+                            {
+                                if (OldOldPalette != IntPtr.Zero)
+                                    Windows.SelectPalette(OldImageDC, OldOldPalette, true);
+                                Windows.SelectObject(OldImageDC, OldSource);
+                                Windows.DeleteDC(OldImageDC);
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    if (OldNewPalette != IntPtr.Zero)
+                        Windows.SelectPalette(NewImageDC, OldNewPalette, true);
+                    Windows.SelectObject(NewImageDC, OldBitmap);
+                }
+                // The record now describes the copy.
+                Windows.GetObject(Result, Marshal.SizeOf(typeof(tagDIBSECTION)), out DIB);
+            }
+            finally
+            {
+                if (NewImageDC != IntPtr.Zero)
+                    Windows.DeleteDC(NewImageDC);
+                Windows.ReleaseDC(IntPtr.Zero, ScreenDC);
+            }
+            return Result;
+        }
+
+        /// <summary>
+        /// A monochrome bitmap of the size of Handle: white where the pixel has TransparentColor,
+        /// black elsewhere (a colour-to-monochrome copy maps the background colour to white).
+        /// </summary>
+        internal static IntPtr CopyBitmapAsMask(IntPtr Handle, IntPtr Palette, uint TransparentColor)
+        {
+            IntPtr Result = IntPtr.Zero;
+            tagDIBSECTION DIB;
+            if ((Handle == IntPtr.Zero) || (Windows.GetObject(Handle, Marshal.SizeOf(typeof(tagDIBSECTION)), out DIB) == 0))
+                return Result;
+            int Width = DIB.dsBm.bmWidth;
+            int Height = Math.Abs(DIB.dsBm.bmHeight);
+            DeselectBitmap(Handle);
+            IntPtr ScreenDC = Windows.GetDC(IntPtr.Zero);
+            if (ScreenDC == IntPtr.Zero)
+                GDIError();
+            IntPtr MaskDC = IntPtr.Zero;
+            IntPtr SourceDC = IntPtr.Zero;
+            try
+            {
+                MaskDC = Windows.CreateCompatibleDC(ScreenDC);
+                if (MaskDC == IntPtr.Zero)
+                    GDIError();
+                Result = Windows.CreateBitmap(Width, Height, 1, 1, IntPtr.Zero);
+                if (Result == IntPtr.Zero)
+                    GDIError();
+                IntPtr OldMask = Windows.SelectObject(MaskDC, Result);
+                SourceDC = Windows.CreateCompatibleDC(ScreenDC);
+                if (SourceDC == IntPtr.Zero)
+                    GDIError();
+                IntPtr OldSource = Windows.SelectObject(SourceDC, Handle);
+                IntPtr OldPalette = IntPtr.Zero;
+                try
+                {
+                    if (Palette != IntPtr.Zero)
+                    {
+                        OldPalette = Windows.SelectPalette(SourceDC, Palette, false);
+                        Windows.RealizePalette(SourceDC);
+                    }
+                    Windows.SetBkColor(SourceDC, TransparentColor);
+                    Windows.BitBlt(MaskDC, 0, 0, Width, Height, SourceDC, 0, 0, 0x00CC0020);
+                }
+                finally
+                {
+                    if (OldPalette != IntPtr.Zero)
+                        Windows.SelectPalette(SourceDC, OldPalette, false);
+                    Windows.SelectObject(SourceDC, OldSource);
+                    Windows.SelectObject(MaskDC, OldMask);
+                }
+            }
+            finally
+            {
+                if (SourceDC != IntPtr.Zero)
+                    Windows.DeleteDC(SourceDC);
+                if (MaskDC != IntPtr.Zero)
+                    Windows.DeleteDC(MaskDC);
+                Windows.ReleaseDC(IntPtr.Zero, ScreenDC);
+            }
+            return Result;
+        }
+
         public static void InitializeGraphics()
         {
             // This must run before InitDefFontData, which needs ScreenLogPixels for the font
@@ -1034,10 +1305,10 @@ namespace Borland.Vcl.Units
             StockFont = Windows.GetStockObject(13);
             StockIcon = Windows.LoadIcon(IntPtr.Zero, 32512);
             InitDefFontData();
-            FontManager = new ba();
-            PenManager = new ba();
-            BrushManager = new ba();
-            PatternManager = new bm();
+            FontManager = new TResourceManager();
+            PenManager = new TResourceManager();
+            BrushManager = new TResourceManager();
+            PatternManager = new TPatternManager();
             BitmapCanvasList = new TThreadList();
             CanvasList = new TThreadList();
             Classes.RegisterIntegerConsts(typeof(TColor), new TIdentToInt(IdentToColor), new TIntToIdent(ColorToIdent));

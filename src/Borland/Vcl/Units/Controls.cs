@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using Borland.Delphi.Units;
-using Borland.Delphi.Runtime;
 
 namespace Borland.Vcl.Units
 {
@@ -29,7 +28,7 @@ namespace Borland.Vcl.Units
 
         public static bool SupportsAnimateWindow = false;
 
-        [Borland.Delphi.TAliasType(typeof(Borland.Vcl.Units.TDockTree.TDockTreeClass))]
+        [Borland.Delphi.TAliasType(typeof(Borland.Vcl.TDockTree.TDockTreeClass))]
         public static TDockTree.TDockTreeClass DefaultDockTreeClass = TDockTree.TDockTreeClass.Instance;
 
         public static TWinControl CreationControl = null;
@@ -38,47 +37,47 @@ namespace Borland.Vcl.Units
 
         public static readonly Borland.Vcl.Units.TFNWndProc WindowProcDelegate = new Borland.Vcl.Units.TFNWndProc(Windows.DefWindowProc);
 
-        public static Borland.Vcl.Units.TAnchors[] AnchorAlign = new Borland.Vcl.Units.TAnchors[] { TAnchors.akLeft | TAnchors.akTop, TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight, TAnchors.akLeft | TAnchors.akRight | TAnchors.akBottom, TAnchors.akLeft | TAnchors.akTop | TAnchors.akBottom, TAnchors.akTop | TAnchors.akRight | TAnchors.akBottom, TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight | TAnchors.akBottom, TAnchors.akLeft | TAnchors.akTop };
+        public static Borland.Vcl.TAnchors[] AnchorAlign = new Borland.Vcl.TAnchors[] { TAnchors.akLeft | TAnchors.akTop, TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight, TAnchors.akLeft | TAnchors.akRight | TAnchors.akBottom, TAnchors.akLeft | TAnchors.akTop | TAnchors.akBottom, TAnchors.akTop | TAnchors.akRight | TAnchors.akBottom, TAnchors.akLeft | TAnchors.akTop | TAnchors.akRight | TAnchors.akBottom, TAnchors.akLeft | TAnchors.akTop };
 
-        public static Borland.Vcl.Units.TWinControl NullDockSite = null;
+        public static Borland.Vcl.TWinControl NullDockSite = null;
 
         public static bool NewStyleControls = false;
 
         internal static System.Collections.Hashtable ControlHash = null;
 
-        internal static readonly Borland.Vcl.Units.TIdentMapEntry[] Cursors = new Borland.Vcl.Units.TIdentMapEntry[] { new Borland.Vcl.Units.TIdentMapEntry { Value = 0, Name = "crDefault" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -2, Name = "crArrow" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -3, Name = "crCross" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -4, Name = "crIBeam" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -6, Name = "crSizeNESW" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -7, Name = "crSizeNS" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -8, Name = "crSizeNWSE" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -9, Name = "crSizeWE" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -10, Name = "crUpArrow" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -11, Name = "crHourGlass" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -12, Name = "crDrag" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -13, Name = "crNoDrop" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -14, Name = "crHSplit" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -15, Name = "crVSplit" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -16, Name = "crMultiDrag" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -17, Name = "crSQLWait" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -18, Name = "crNo" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -19, Name = "crAppStart" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -20, Name = "crHelp" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -21, Name = "crHandPoint" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -22, Name = "crSizeAll" }, new Borland.Vcl.Units.TIdentMapEntry { Value = -22, Name = "crSize" } };
+        internal static readonly Borland.Vcl.TIdentMapEntry[] Cursors = new Borland.Vcl.TIdentMapEntry[] { new Borland.Vcl.TIdentMapEntry { Value = 0, Name = "crDefault" }, new Borland.Vcl.TIdentMapEntry { Value = -2, Name = "crArrow" }, new Borland.Vcl.TIdentMapEntry { Value = -3, Name = "crCross" }, new Borland.Vcl.TIdentMapEntry { Value = -4, Name = "crIBeam" }, new Borland.Vcl.TIdentMapEntry { Value = -6, Name = "crSizeNESW" }, new Borland.Vcl.TIdentMapEntry { Value = -7, Name = "crSizeNS" }, new Borland.Vcl.TIdentMapEntry { Value = -8, Name = "crSizeNWSE" }, new Borland.Vcl.TIdentMapEntry { Value = -9, Name = "crSizeWE" }, new Borland.Vcl.TIdentMapEntry { Value = -10, Name = "crUpArrow" }, new Borland.Vcl.TIdentMapEntry { Value = -11, Name = "crHourGlass" }, new Borland.Vcl.TIdentMapEntry { Value = -12, Name = "crDrag" }, new Borland.Vcl.TIdentMapEntry { Value = -13, Name = "crNoDrop" }, new Borland.Vcl.TIdentMapEntry { Value = -14, Name = "crHSplit" }, new Borland.Vcl.TIdentMapEntry { Value = -15, Name = "crVSplit" }, new Borland.Vcl.TIdentMapEntry { Value = -16, Name = "crMultiDrag" }, new Borland.Vcl.TIdentMapEntry { Value = -17, Name = "crSQLWait" }, new Borland.Vcl.TIdentMapEntry { Value = -18, Name = "crNo" }, new Borland.Vcl.TIdentMapEntry { Value = -19, Name = "crAppStart" }, new Borland.Vcl.TIdentMapEntry { Value = -20, Name = "crHelp" }, new Borland.Vcl.TIdentMapEntry { Value = -21, Name = "crHandPoint" }, new Borland.Vcl.TIdentMapEntry { Value = -22, Name = "crSizeAll" }, new Borland.Vcl.TIdentMapEntry { Value = -22, Name = "crSize" } };
 
-        internal static Borland.Vcl.Units.TControl CaptureControl = null;
+        internal static Borland.Vcl.TControl CaptureControl = null;
 
-        internal static Borland.Vcl.Units.TControl DragControl;
+        internal static Borland.Vcl.TControl DragControl;
 
-        internal static Borland.Vcl.Units.TDragObject DragObject;
+        internal static Borland.Vcl.TDragObject DragObject;
 
         internal static bool DragInternalObject;
 
         internal static System.IntPtr DragCapture;
 
-        internal static Borland.Vcl.Units.TPoint DragStartPos;
+        internal static Borland.Vcl.TPoint DragStartPos;
 
         internal static System.IntPtr DragSaveCursor;
 
         internal static int DragThreshold;
 
-        internal static Borland.Vcl.Units.TDragOperation ActiveDrag;
+        internal static Borland.Vcl.TDragOperation ActiveDrag;
 
-        internal static Borland.Vcl.Units.TDragImageList DragImageList;
+        internal static Borland.Vcl.TDragImageList DragImageList;
 
         internal static Borland.Vcl.TList DockSiteList;
 
-        internal static Borland.Vcl.Units.TSiteList QualifyingSites;
+        internal static Borland.Vcl.TSiteList QualifyingSites;
 
-        internal static Borland.Vcl.Units.TDragObject DragSave;
+        internal static Borland.Vcl.TDragObject DragSave;
 
-        internal static Borland.Vcl.Units.TCMDrag DragMsgRef;
+        internal static Borland.Vcl.TCMDrag DragMsgRef;
 
-        internal static Borland.Vcl.Units.TThreadList CanvasList;
+        internal static Borland.Vcl.TThreadList CanvasList;
 
-        internal static Borland.Vcl.Units.TControl FlagControl;
+        internal static Borland.Vcl.TControl FlagControl;
 
         internal static int TreeStreamEndFlag = -1;
 
@@ -125,7 +124,7 @@ namespace Borland.Vcl.Units
         /// created the table is null and every handle yields null. A handle not in the table, or
         /// mapped to something other than a TWinControl, also yields null.
         /// </summary>
-        public static Borland.Vcl.Units.TWinControl FindControl([THandle] System.IntPtr Handle) { if (ControlHash != null) return ControlHash[Handle] as TWinControl; else return null; }
+        public static Borland.Vcl.TWinControl FindControl([THandle] System.IntPtr Handle) { if (ControlHash != null) return ControlHash[Handle] as TWinControl; else return null; }
 
         public static bool IsVCLControl([THandle] System.IntPtr Handle) { return FindControl(Handle) != null; }
 
@@ -153,7 +152,7 @@ namespace Borland.Vcl.Units
         /// (message 20) in the control's coordinates. The origin is then restored. The control must
         /// have a parent, or Perform is called on null.
         /// </summary>
-        public static void PerformEraseBackground(Borland.Vcl.Units.TControl Control, [THandle] System.IntPtr DC) { Borland.Vcl.Units.TPoint Point; Borland.Vcl.Units.Windows.GetWindowOrgEx(DC, out Point); Borland.Vcl.Units.Windows.SetWindowOrgEx(DC, Point.X + Control.Left, Point.Y + Control.Top, System.IntPtr.Zero); Control.Parent.Perform(20u, DC, DC); Borland.Vcl.Units.Windows.SetWindowOrgEx(DC, Point.X, Point.Y, System.IntPtr.Zero); }
+        public static void PerformEraseBackground(Borland.Vcl.TControl Control, [THandle] System.IntPtr DC) { Borland.Vcl.TPoint Point; Borland.Vcl.Units.Windows.GetWindowOrgEx(DC, out Point); Borland.Vcl.Units.Windows.SetWindowOrgEx(DC, Point.X + Control.Left, Point.Y + Control.Top, System.IntPtr.Zero); Control.Parent.Perform(20u, DC, DC); Borland.Vcl.Units.Windows.SetWindowOrgEx(DC, Point.X, Point.Y, System.IntPtr.Zero); }
 
         /// <summary>
         /// Native capture belongs only to a windowed control. When a non-windowed child is the
@@ -161,7 +160,7 @@ namespace Borland.Vcl.Units
         /// child is returned only while its parent still owns the capture.
         /// </summary>
         [UIPermission(SecurityAction.LinkDemand, Window = UIPermissionWindow.AllWindows)]
-        public static Borland.Vcl.Units.TControl GetCaptureControl() { Borland.Vcl.Units.TControl Control; Control = FindControl(Borland.Vcl.Units.Windows.GetCapture()); if ((Control != null) && (CaptureControl != null) && Equals(CaptureControl.Parent, Control)) Control = CaptureControl; return Control; }
+        public static Borland.Vcl.TControl GetCaptureControl() { Borland.Vcl.TControl Control; Control = FindControl(Borland.Vcl.Units.Windows.GetCapture()); if ((Control != null) && (CaptureControl != null) && Equals(CaptureControl.Parent, Control)) Control = CaptureControl; return Control; }
 
         /// <summary>
         /// Always releases the current capture first, so null simply clears it. A non-windowed
@@ -169,7 +168,7 @@ namespace Borland.Vcl.Units
         /// leaves nothing captured.
         /// </summary>
         [UIPermission(SecurityAction.LinkDemand, Window = UIPermissionWindow.AllWindows)]
-        public static void SetCaptureControl(Borland.Vcl.Units.TControl Control) { Borland.Vcl.Units.Windows.ReleaseCapture(); CaptureControl = null; if (Control != null) { if (!(Control is Borland.Vcl.Units.TWinControl)) { if (Control.Parent == null) { return; } CaptureControl = Control; Control = Control.Parent; } Borland.Vcl.Units.Windows.SetCapture(((Control as Borland.Vcl.Units.TWinControl)).Handle); } }
+        public static void SetCaptureControl(Borland.Vcl.TControl Control) { Borland.Vcl.Units.Windows.ReleaseCapture(); CaptureControl = null; if (Control != null) { if (!(Control is Borland.Vcl.TWinControl)) { if (Control.Parent == null) { return; } CaptureControl = Control; Control = Control.Parent; } Borland.Vcl.Units.Windows.SetCapture(((Control as Borland.Vcl.TWinControl)).Handle); } }
 
         /// <summary>
         /// Returns false when the docking target is hidden under another top-level window of this
@@ -177,11 +176,11 @@ namespace Borland.Vcl.Units
         /// Info.IsBeforeTargetWindow. If the covering window's rectangle meets the target's
         /// influence rectangle, the drop would really land on the covering window.
         /// </summary>
-        internal static bool ValidDockTarget([In] ref Borland.Vcl.Units.TDockSiteSearch Search, Borland.Vcl.Units.TWinControl Target)
+        internal static bool ValidDockTarget([In] ref Borland.Vcl.TDockSiteSearch Search, Borland.Vcl.TWinControl Target)
         {
-            Borland.Vcl.Units.TRect InfluenceRect = default(Borland.Vcl.Units.TRect);
-            Borland.Vcl.Units.TWinControl Control;
-            Borland.Vcl.Units.TTargetWindowSearch Info = new Borland.Vcl.Units.TTargetWindowSearch();
+            Borland.Vcl.TRect InfluenceRect = default(Borland.Vcl.TRect);
+            Borland.Vcl.TWinControl Control;
+            Borland.Vcl.TTargetWindowSearch Info = new Borland.Vcl.TTargetWindowSearch();
             Info.CurrentWnd = DragFindWindow(Search.MousePos);
             // GetWindow with 4 (GW_OWNER): a window owned by the application window is compared as
             // it stands. Any other window is replaced by the handle of its top-level control, so
@@ -208,17 +207,17 @@ namespace Borland.Vcl.Units
                 while (Control.Parent != null) Control = Control.Parent;
                 Info.ClientWnd = Control.Handle;
             }
-            else if (Search.Client is Borland.Vcl.Units.TWinControl) Info.ClientWnd = (Search.Client as Borland.Vcl.Units.TWinControl).Handle;
+            else if (Search.Client is Borland.Vcl.TWinControl) Info.ClientWnd = (Search.Client as Borland.Vcl.TWinControl).Handle;
             else Info.ClientWnd = System.IntPtr.Zero;
             Info.Found = false;
             Info.MousePos = Search.MousePos;
             Borland.Vcl.Units.Windows.EnumThreadWindows(Borland.Vcl.Units.Windows.GetCurrentThreadId(), new Borland.Vcl.Units.TFNWndEnumProc(Info.IsBeforeTargetWindow), System.IntPtr.Zero);
             if (Info.Found)
             {
-                Borland.Vcl.Units.TRect WindowRect;
+                Borland.Vcl.TRect WindowRect;
                 Borland.Vcl.Units.Windows.GetWindowRect(Info.CurrentWnd, out WindowRect);
                 Target.GetSiteInfo(Search.Client, ref InfluenceRect, Search.MousePos, ref Search.CanDock);
-                Borland.Vcl.Units.TDragDockObject DockObject = DragObject as Borland.Vcl.Units.TDragDockObject;
+                Borland.Vcl.TDragDockObject DockObject = DragObject as Borland.Vcl.TDragDockObject;
                 // A window that already hosts the dragged control is not treated as covering the
                 // target. Undocking from it must still be possible.
                 if (DockObject == null || DockObject.Control.HostDockSite == null || DockObject.Control.HostDockSite.Handle != Info.CurrentWnd)
@@ -233,15 +232,15 @@ namespace Borland.Vcl.Units
         /// A site inside the dragged window would dock the window into itself, so such sites are
         /// excluded. A non-windowed client has no children and never excludes a site.
         /// </summary>
-        internal static bool IsSiteChildOfClient([In] ref Borland.Vcl.Units.TDockSiteSearch Search) { if (Search.Client is Borland.Vcl.Units.TWinControl) return (int)Borland.Vcl.Units.Windows.IsChild((Search.Client as Borland.Vcl.Units.TWinControl).Handle, Search.Site.Handle) != 0; else return false; }
+        internal static bool IsSiteChildOfClient([In] ref Borland.Vcl.TDockSiteSearch Search) { if (Search.Client is Borland.Vcl.TWinControl) return (int)Borland.Vcl.Units.Windows.IsChild((Search.Client as Borland.Vcl.TWinControl).Handle, Search.Site.Handle) != 0; else return false; }
 
-        internal static Borland.Vcl.Units.TWinControl GetDockSiteAtPos(Borland.Vcl.Units.TPoint MousePos, Borland.Vcl.Units.TControl Client)
+        internal static Borland.Vcl.TWinControl GetDockSiteAtPos(Borland.Vcl.TPoint MousePos, Borland.Vcl.TControl Client)
         {
-            Borland.Vcl.Units.TDockSiteSearch Search = default(Borland.Vcl.Units.TDockSiteSearch);
+            Borland.Vcl.TDockSiteSearch Search = default(Borland.Vcl.TDockSiteSearch);
             Search.Client = Client;
             Search.MousePos = MousePos;
-            Borland.Vcl.Units.TWinControl Result = null;
-            Borland.Vcl.Units.TRect InfluenceRect = default(Borland.Vcl.Units.TRect);
+            Borland.Vcl.TWinControl Result = null;
+            Borland.Vcl.TRect InfluenceRect = default(Borland.Vcl.TRect);
             // Docking search runs only when AutoDragDocking differs from the Ctrl key (17) state,
             // so holding Ctrl inverts the setting. Example: AutoDragDocking true with Ctrl up
             // searches; with Ctrl down it does not. A null DockSiteList also means no site is
@@ -251,7 +250,7 @@ namespace Borland.Vcl.Units
                 QualifyingSites.Clear();
                 for (int I = 0; I < DockSiteList.Count; I++)
                 {
-                    Search.Site = DockSiteList[I] as Borland.Vcl.Units.TWinControl;
+                    Search.Site = DockSiteList[I] as Borland.Vcl.TWinControl;
                     // Candidate sites must be distinct from the client, shown, enabled, natively
                     // visible, not children of the client, and accept this client. Order matters:
                     // IsSiteChildOfClient and IsQualifyingSite run only after the cheaper checks
@@ -276,7 +275,7 @@ namespace Borland.Vcl.Units
         /// Keeps DockSiteList free of duplicates. A null site is ignored, and unregistering a site
         /// that is not listed does nothing. The list is created lazily and is never freed here.
         /// </summary>
-        internal static void RegisterDockSite(Borland.Vcl.Units.TWinControl Site, bool DoRegister)
+        internal static void RegisterDockSite(Borland.Vcl.TWinControl Site, bool DoRegister)
         {
             if (Site != null)
             {
@@ -296,17 +295,17 @@ namespace Borland.Vcl.Units
         /// freed right away, so it stays alive after the send returns. A zero handle sends nothing
         /// and returns 0.
         /// </summary>
-        internal static int DragMessage([THandle] System.IntPtr Handle, Borland.Vcl.Units.TDragMessage Msg, Borland.Vcl.Units.TDragObject Source, object Target, [In] Borland.Vcl.Units.TPoint Pos)
+        internal static int DragMessage([THandle] System.IntPtr Handle, Borland.Vcl.TDragMessage Msg, Borland.Vcl.TDragObject Source, object Target, [In] Borland.Vcl.TPoint Pos)
         {
             int Result = 0;
             if (Handle != System.IntPtr.Zero)
             {
-                Borland.Vcl.Units.TDragRec DragRec = new Borland.Vcl.Units.TDragRec();
+                Borland.Vcl.TDragRec DragRec = new Borland.Vcl.TDragRec();
                 DragRec.Pos = Pos;
                 DragRec.Target = Target;
                 DragRec.Source = Source;
-                DragRec.Docking = ActiveDrag == Borland.Vcl.Units.TDragOperation.dopDock;
-                Borland.Vcl.Units.TCMDrag DragMsg = new Borland.Vcl.Units.TCMDrag();
+                DragRec.Docking = ActiveDrag == Borland.Vcl.TDragOperation.dopDock;
+                Borland.Vcl.TCMDrag DragMsg = new Borland.Vcl.TCMDrag();
                 DragMsg.DragMessage = Msg;
                 DragMsg.DragRec = DragRec;
                 Result = (int)Borland.Vcl.Units.Windows.SendMessage(Handle, 45359u, DragMsg.OriginalMessage.WParam, DragMsg.OriginalMessage.LParam).ToInt64();
@@ -320,17 +319,17 @@ namespace Borland.Vcl.Units
         /// Like DragMessage, but returns the Target the handler wrote into DragRec, which starts as
         /// null. A zero handle gives null.
         /// </summary>
-        internal static object DragTargetMessage([THandle] System.IntPtr Handle, Borland.Vcl.Units.TDragMessage Msg, Borland.Vcl.Units.TDragObject Source, [In] Borland.Vcl.Units.TPoint Pos)
+        internal static object DragTargetMessage([THandle] System.IntPtr Handle, Borland.Vcl.TDragMessage Msg, Borland.Vcl.TDragObject Source, [In] Borland.Vcl.TPoint Pos)
         {
             object Result = null;
             if (Handle != System.IntPtr.Zero)
             {
-                Borland.Vcl.Units.TDragRec DragRec = new Borland.Vcl.Units.TDragRec();
+                Borland.Vcl.TDragRec DragRec = new Borland.Vcl.TDragRec();
                 DragRec.Pos = Pos;
                 DragRec.Target = null;
                 DragRec.Source = Source;
-                DragRec.Docking = ActiveDrag == Borland.Vcl.Units.TDragOperation.dopDock;
-                Borland.Vcl.Units.TCMDrag DragMsg = new Borland.Vcl.Units.TCMDrag();
+                DragRec.Docking = ActiveDrag == Borland.Vcl.TDragOperation.dopDock;
+                Borland.Vcl.TCMDrag DragMsg = new Borland.Vcl.TCMDrag();
                 DragMsg.DragMessage = Msg;
                 DragMsg.DragRec = DragRec;
                 Borland.Vcl.Units.Windows.SendMessage(Handle, 45359u, DragMsg.OriginalMessage.WParam, DragMsg.OriginalMessage.LParam);
@@ -358,7 +357,7 @@ namespace Borland.Vcl.Units
         /// a control. Returns zero when none is found.
         /// </summary>
         [return: THandle]
-        internal static System.IntPtr DragFindWindow([In] Borland.Vcl.Units.TPoint Pos)
+        internal static System.IntPtr DragFindWindow([In] Borland.Vcl.TPoint Pos)
         {
             System.IntPtr Result = Borland.Vcl.Units.Windows.WindowFromPoint(Pos);
             while (Result != System.IntPtr.Zero && !IsDelphiHandle(Result)) Result = Borland.Vcl.Units.Windows.GetParent(Result);
@@ -370,18 +369,18 @@ namespace Borland.Vcl.Units
         /// dock site, and on success Handle is updated only in that case; otherwise Handle keeps
         /// the caller's value.
         /// </summary>
-        internal static object DragFindTarget([In] Borland.Vcl.Units.TPoint Pos, [THandle] ref System.IntPtr Handle, Borland.Vcl.Units.TDragKind DragKind, Borland.Vcl.Units.TControl Client)
+        internal static object DragFindTarget([In] Borland.Vcl.TPoint Pos, [THandle] ref System.IntPtr Handle, Borland.Vcl.TDragKind DragKind, Borland.Vcl.TControl Client)
         {
             object Result;
-            if (DragKind == Borland.Vcl.Units.TDragKind.dkDrag)
+            if (DragKind == Borland.Vcl.TDragKind.dkDrag)
             {
                 Handle = DragFindWindow(Pos);
-                Result = DragTargetMessage(Handle, Borland.Vcl.Units.TDragMessage.dmFindTarget, DragObject, Pos);
+                Result = DragTargetMessage(Handle, Borland.Vcl.TDragMessage.dmFindTarget, DragObject, Pos);
             }
             else
             {
                 Result = GetDockSiteAtPos(Pos, Client);
-                if (Result != null) Handle = (Result as Borland.Vcl.Units.TWinControl).Handle;
+                if (Result != null) Handle = (Result as Borland.Vcl.TWinControl).Handle;
             }
             return Result;
         }
@@ -390,7 +389,7 @@ namespace Borland.Vcl.Units
         /// With no current target nothing is sent and the result is false, which GetDragCursor
         /// treats as not accepted.
         /// </summary>
-        internal static bool DoDragOver(Borland.Vcl.Units.TDragMessage DragMsg)
+        internal static bool DoDragOver(Borland.Vcl.TDragMessage DragMsg)
         {
             bool Result = false;
             if (DragObject.DragTarget != null) Result = DragMessage(DragObject.DragHandle, DragMsg, DragObject, DragObject.DragTarget, DragObject.DragPos) != 0;
@@ -402,13 +401,13 @@ namespace Borland.Vcl.Units
         /// relative to it. A site whose only client is the dragged control itself returns null, so
         /// the drop goes against the site's edge. The cast assumes a dock drag.
         /// </summary>
-        internal static Borland.Vcl.Units.TControl GetDropControl()
+        internal static Borland.Vcl.TControl GetDropControl()
         {
-            Borland.Vcl.Units.TControl Result = null;
-            Borland.Vcl.Units.TWinControl Target = DragObject.DragTarget as Borland.Vcl.Units.TWinControl;
-            if (Target != null && Target.UseDockManager && Target.FDockClients != null && Target.DockClientCount != 0 && !(Target.DockClientCount == 1 && object.Equals(Target.FDockClients[0], (DragObject as Borland.Vcl.Units.TDragDockObject).Control)))
+            Borland.Vcl.TControl Result = null;
+            Borland.Vcl.TWinControl Target = DragObject.DragTarget as Borland.Vcl.TWinControl;
+            if (Target != null && Target.UseDockManager && Target.FDockClients != null && Target.DockClientCount != 0 && !(Target.DockClientCount == 1 && object.Equals(Target.FDockClients[0], (DragObject as Borland.Vcl.TDragDockObject).Control)))
             {
-                Borland.Vcl.Units.TControl Control = FindDragTarget(DragObject.DragPos, false);
+                Borland.Vcl.TControl Control = FindDragTarget(DragObject.DragPos, false);
                 while (Control != null && !object.Equals(Control, Target))
                 {
                     int Index = Target.FDockClients.IndexOf(Control);
@@ -430,50 +429,50 @@ namespace Borland.Vcl.Units
         /// DragStartPos; after the drag is active every move is handled. Example: threshold 5,
         /// start (100,100): a move to (103,104) is ignored, while (100,105) starts the drag.
         /// </summary>
-        internal static void DragTo([In] Borland.Vcl.Units.TPoint Pos)
+        internal static void DragTo([In] Borland.Vcl.TPoint Pos)
         {
-            Borland.Vcl.Units.TControl Target;
-            Borland.Vcl.Units.TCursor DragCursor;
+            Borland.Vcl.TControl Target;
+            Borland.Vcl.TCursor DragCursor;
             System.IntPtr TargetHandle = System.IntPtr.Zero;
-            if (ActiveDrag != Borland.Vcl.Units.TDragOperation.dopNone || System.Math.Abs(DragStartPos.X - Pos.X) >= DragThreshold || System.Math.Abs(DragStartPos.Y - Pos.Y) >= DragThreshold)
+            if (ActiveDrag != Borland.Vcl.TDragOperation.dopNone || System.Math.Abs(DragStartPos.X - Pos.X) >= DragThreshold || System.Math.Abs(DragStartPos.Y - Pos.Y) >= DragThreshold)
             {
-                Target = DragFindTarget(Pos, ref TargetHandle, DragControl.DragKind, DragControl) as Borland.Vcl.Units.TControl;
-                if (ActiveDrag == Borland.Vcl.Units.TDragOperation.dopNone && DragImageList != null) DragImageList.BeginDrag(Borland.Vcl.Units.Windows.GetDesktopWindow(), DragStartPos.X, DragStartPos.Y);
+                Target = DragFindTarget(Pos, ref TargetHandle, DragControl.DragKind, DragControl) as Borland.Vcl.TControl;
+                if (ActiveDrag == Borland.Vcl.TDragOperation.dopNone && DragImageList != null) DragImageList.BeginDrag(Borland.Vcl.Units.Windows.GetDesktopWindow(), DragStartPos.X, DragStartPos.Y);
                 bool DoErase;
-                if (DragControl.DragKind == Borland.Vcl.Units.TDragKind.dkDrag)
+                if (DragControl.DragKind == Borland.Vcl.TDragKind.dkDrag)
                 {
-                    ActiveDrag = Borland.Vcl.Units.TDragOperation.dopDrag;
+                    ActiveDrag = Borland.Vcl.TDragOperation.dopDrag;
                     DoErase = false;
                 }
                 else
                 {
                     // The dock outline is erased only from the second move on, because the first
                     // move has nothing drawn yet.
-                    DoErase = ActiveDrag != Borland.Vcl.Units.TDragOperation.dopNone;
-                    ActiveDrag = Borland.Vcl.Units.TDragOperation.dopDock;
+                    DoErase = ActiveDrag != Borland.Vcl.TDragOperation.dopNone;
+                    ActiveDrag = Borland.Vcl.TDragOperation.dopDock;
                 }
                 if (!object.Equals(Target, DragObject.DragTarget))
                 {
                     // Leave and Enter handlers may end the drag and clear DragObject, so it is
                     // checked again after each.
-                    DoDragOver(Borland.Vcl.Units.TDragMessage.dmDragLeave);
+                    DoDragOver(Borland.Vcl.TDragMessage.dmDragLeave);
                     if (DragObject == null) return;
                     DragObject.DragTarget = Target;
                     DragObject.DragHandle = TargetHandle;
                     DragObject.DragPos = Pos;
-                    DoDragOver(Borland.Vcl.Units.TDragMessage.dmDragEnter);
+                    DoDragOver(Borland.Vcl.TDragMessage.dmDragEnter);
                     if (DragObject == null) return;
                 }
                 DragObject.DragPos = Pos;
-                if (DragObject.DragTarget != null) DragObject.DragTargetPos = (DragObject.DragTarget as Borland.Vcl.Units.TControl).ScreenToClient(Pos);
+                if (DragObject.DragTarget != null) DragObject.DragTargetPos = (DragObject.DragTarget as Borland.Vcl.TControl).ScreenToClient(Pos);
                 // The result of dmDragMove decides whether the accept cursor or the refuse cursor
                 // is shown.
-                DragCursor = DragObject.GetDragCursor(DoDragOver(Borland.Vcl.Units.TDragMessage.dmDragMove), Pos.X, Pos.Y);
+                DragCursor = DragObject.GetDragCursor(DoDragOver(Borland.Vcl.TDragMessage.dmDragMove), Pos.X, Pos.Y);
                 if (DragImageList != null)
                 {
                     // The drag image is hidden over targets that do not ask for it, unless the
                     // drag object insists. In that case only the cursor is shown.
-                    if (Target == null || (Target.ControlStyle & Borland.Vcl.Units.TControlStyle.csDisplayDragImage) != 0 || DragObject.AlwaysShowDragImages)
+                    if (Target == null || (Target.ControlStyle & Borland.Vcl.TControlStyle.csDisplayDragImage) != 0 || DragObject.AlwaysShowDragImages)
                     {
                         DragImageList.DragCursor = DragCursor;
                         if (!DragImageList.Dragging) DragImageList.BeginDrag(Borland.Vcl.Units.Windows.GetDesktopWindow(), Pos.X, Pos.Y);
@@ -486,19 +485,19 @@ namespace Borland.Vcl.Units
                     }
                 }
                 Borland.Vcl.Units.Windows.SetCursor(Borland.Vcl.Units.Forms.Screen.get_Cursors((short)DragCursor));
-                if (ActiveDrag == Borland.Vcl.Units.TDragOperation.dopDock)
+                if (ActiveDrag == Borland.Vcl.TDragOperation.dopDock)
                 {
-                    Borland.Vcl.Units.TDragDockObject DockObject = DragObject as Borland.Vcl.Units.TDragDockObject;
+                    Borland.Vcl.TDragDockObject DockObject = DragObject as Borland.Vcl.TDragDockObject;
                     if (Target == null) DockObject.Control.DockTrackNoTarget(DockObject, Pos.X, Pos.Y);
                     else
                     {
                         DockObject.FDropOnControl = GetDropControl();
-                        if (DockObject.FDropOnControl == null) DockObject.FDropAlign = (DragObject.DragTarget as Borland.Vcl.Units.TWinControl).GetDockEdge(DragObject.DragTargetPos);
+                        if (DockObject.FDropOnControl == null) DockObject.FDropAlign = (DragObject.DragTarget as Borland.Vcl.TWinControl).GetDockEdge(DragObject.DragTargetPos);
                         else DockObject.FDropAlign = DockObject.FDropOnControl.GetDockEdge(DockObject.FDropOnControl.ScreenToClient(Pos));
                     }
                     if (DragObject != null)
                     {
-                        DockObject = DragObject as Borland.Vcl.Units.TDragDockObject;
+                        DockObject = DragObject as Borland.Vcl.TDragDockObject;
                         // The outline is redrawn only when the dock rectangle changed, which
                         // avoids flicker. FEraseDockRect remembers what is on screen so it can be
                         // erased later.
@@ -519,14 +518,14 @@ namespace Borland.Vcl.Units
         /// the control's screen bounds. A handler that cancels by clearing DragControl ends the
         /// call quietly. On an exception DragControl is cleared and the exception is rethrown.
         /// </summary>
-        internal static void DragInitControl(Borland.Vcl.Units.TControl Control, bool Immediate, int Threshold)
+        internal static void DragInitControl(Borland.Vcl.TControl Control, bool Immediate, int Threshold)
         {
             DragControl = Control;
             try
             {
-                Borland.Vcl.Units.TDragObject NewDragObject = null;
+                Borland.Vcl.TDragObject NewDragObject = null;
                 DragInternalObject = false;
-                if (Control.FDragKind == Borland.Vcl.Units.TDragKind.dkDrag)
+                if (Control.FDragKind == Borland.Vcl.TDragKind.dkDrag)
                 {
                     Control.DoStartDrag(ref NewDragObject);
                     if (DragControl == null)
@@ -536,7 +535,7 @@ namespace Borland.Vcl.Units
                     }
                     if (NewDragObject == null)
                     {
-                        NewDragObject = new Borland.Vcl.Units.TDragControlObject(Control);
+                        NewDragObject = new Borland.Vcl.TDragControlObject(Control);
                         DragInternalObject = true;
                     }
                 }
@@ -550,18 +549,18 @@ namespace Borland.Vcl.Units
                     }
                     if (NewDragObject == null)
                     {
-                        NewDragObject = new Borland.Vcl.Units.TDragDockObject(Control);
+                        NewDragObject = new Borland.Vcl.TDragDockObject(Control);
                         DragInternalObject = true;
                     }
-                    Borland.Vcl.Units.TDragDockObject DockObject = NewDragObject as Borland.Vcl.Units.TDragDockObject;
-                    if (DockObject.Control is Borland.Vcl.Units.TWinControl) Borland.Vcl.Units.Windows.GetWindowRect((DockObject.Control as Borland.Vcl.Units.TWinControl).Handle, out DockObject.FDockRect);
+                    Borland.Vcl.TDragDockObject DockObject = NewDragObject as Borland.Vcl.TDragDockObject;
+                    if (DockObject.Control is Borland.Vcl.TWinControl) Borland.Vcl.Units.Windows.GetWindowRect((DockObject.Control as Borland.Vcl.TWinControl).Handle, out DockObject.FDockRect);
                     else
                     {
                         // A control with no parent has no screen position, so the cursor position
                         // is used as the rectangle's corner.
-                        if (DockObject.Control.Parent == null && !(DockObject.Control is Borland.Vcl.Units.TWinControl))
+                        if (DockObject.Control.Parent == null && !(DockObject.Control is Borland.Vcl.TWinControl))
                         {
-                            Borland.Vcl.Units.TPoint CursorPos;
+                            Borland.Vcl.TPoint CursorPos;
                             Borland.Vcl.Units.Windows.GetCursorPos(out CursorPos);
                             DockObject.FDockRect.TopLeft = CursorPos;
                         }
@@ -585,13 +584,13 @@ namespace Borland.Vcl.Units
         /// host needs no undock. Otherwise the host's DoUnDock decides, and a false result vetoes
         /// the drop.
         /// </summary>
-        internal static bool CheckUndock([In] ref Borland.Vcl.Units.TDragDoneState State)
+        internal static bool CheckUndock([In] ref Borland.Vcl.TDragDoneState State)
         {
             bool Result = DragObject.DragTarget != null;
-            if (State.Drop && ActiveDrag == Borland.Vcl.Units.TDragOperation.dopDock)
+            if (State.Drop && ActiveDrag == Borland.Vcl.TDragOperation.dopDock)
             {
                 if (DragControl.Floating || DragControl.FHostDockSite == null) Result = true;
-                else if (DragControl.FHostDockSite != null) Result = DragControl.FHostDockSite.DoUnDock(DragObject.DragTarget as Borland.Vcl.Units.TWinControl, DragControl);
+                else if (DragControl.FHostDockSite != null) Result = DragControl.FHostDockSite.DoUnDock(DragObject.DragTarget as Borland.Vcl.TWinControl, DragControl);
             }
             return Result;
         }
@@ -604,13 +603,13 @@ namespace Borland.Vcl.Units
         /// </summary>
         public static void DragDone(bool Drop)
         {
-            Borland.Vcl.Units.TDragDoneState State = default(Borland.Vcl.Units.TDragDoneState);
+            Borland.Vcl.TDragDoneState State = default(Borland.Vcl.TDragDoneState);
             State.Drop = Drop;
-            Borland.Vcl.Units.TDragDockObject DockObject = null;
+            Borland.Vcl.TDragDockObject DockObject = null;
             bool Accepted = false;
-            Borland.Vcl.Units.TDragMessage DragMsg;
-            Borland.Vcl.Units.TDragObject SavedDragObject;
-            Borland.Vcl.Units.TPoint TargetPos = default(Borland.Vcl.Units.TPoint);
+            Borland.Vcl.TDragMessage DragMsg;
+            Borland.Vcl.TDragObject SavedDragObject;
+            Borland.Vcl.TPoint TargetPos = default(Borland.Vcl.TPoint);
             if (DragObject != null && !DragObject.Cancelling)
             {
                 try
@@ -621,29 +620,29 @@ namespace Borland.Vcl.Units
                         DragObject.Cancelling = true;
                         DragObject.FDropped = State.Drop;
                         DragObject.ReleaseCapture(DragCapture);
-                        if (ActiveDrag == Borland.Vcl.Units.TDragOperation.dopDock)
+                        if (ActiveDrag == Borland.Vcl.TDragOperation.dopDock)
                         {
-                            DockObject = (Borland.Vcl.Units.TDragDockObject)DragObject;
+                            DockObject = (Borland.Vcl.TDragDockObject)DragObject;
                             DockObject.EraseDragDockImage();
                             // A dock drag released over no site means the control becomes a
                             // floating window.
                             DockObject.Floating = DockObject.DragTarget == null;
                         }
-                        if (DragObject.DragTarget != null && DragObject.DragTarget is Borland.Vcl.Units.TControl) TargetPos = DragObject.DragTargetPos;
+                        if (DragObject.DragTarget != null && DragObject.DragTarget is Borland.Vcl.TControl) TargetPos = DragObject.DragTargetPos;
                         else TargetPos = DragObject.DragPos;
                         // Acceptance needs the undock to succeed, a real drop, and either a float
                         // or a target that accepts on dmDragLeave. The order matters: CheckUndock
                         // runs first and short-circuits the rest.
-                        Accepted = CheckUndock(ref State) && ((ActiveDrag == Borland.Vcl.Units.TDragOperation.dopDock && DockObject.Floating) || (ActiveDrag != Borland.Vcl.Units.TDragOperation.dopNone && DoDragOver(Borland.Vcl.Units.TDragMessage.dmDragLeave))) && State.Drop;
-                        if (ActiveDrag == Borland.Vcl.Units.TDragOperation.dopDock)
+                        Accepted = CheckUndock(ref State) && ((ActiveDrag == Borland.Vcl.TDragOperation.dopDock && DockObject.Floating) || (ActiveDrag != Borland.Vcl.TDragOperation.dopNone && DoDragOver(Borland.Vcl.TDragMessage.dmDragLeave))) && State.Drop;
+                        if (ActiveDrag == Borland.Vcl.TDragOperation.dopDock)
                         {
                             if (Accepted && DockObject.Floating)
                             {
-                                Borland.Vcl.Units.TCustomForm ParentForm = Borland.Vcl.Units.Forms.GetParentForm(DockObject.Control, true);
+                                Borland.Vcl.TCustomForm ParentForm = Borland.Vcl.Units.Forms.GetParentForm(DockObject.Control, true);
                                 // The floating control is cleared as ActiveControl first, because
                                 // floating it moves it to another form.
                                 if (ParentForm != null && object.Equals(ParentForm.ActiveControl, DockObject.Control)) ParentForm.ActiveControl = null;
-                                DragControl.FloatControl((Borland.Vcl.Units.TDragDockObject)DragObject);
+                                DragControl.FloatControl((Borland.Vcl.TDragDockObject)DragObject);
                             }
                         }
                         else if (DragImageList != null) DragImageList.EndDrag();
@@ -657,12 +656,12 @@ namespace Borland.Vcl.Units
                         DragObject = null;
                         if (DragSave != null && DragSave.DragTarget != null)
                         {
-                            DragMsg = Borland.Vcl.Units.TDragMessage.dmDragDrop;
+                            DragMsg = Borland.Vcl.TDragMessage.dmDragDrop;
                             // A cancel sends zero coordinates, so the target's handler cannot act
                             // on a position.
                             if (!Accepted)
                             {
-                                DragMsg = Borland.Vcl.Units.TDragMessage.dmDragCancel;
+                                DragMsg = Borland.Vcl.TDragMessage.dmDragCancel;
                                 DragSave.FDragPos.X = 0;
                                 DragSave.FDragPos.Y = 0;
                                 TargetPos.X = 0;
@@ -702,7 +701,7 @@ namespace Borland.Vcl.Units
                 {
                     DragControl = null;
                     DragSave = null;
-                    ActiveDrag = Borland.Vcl.Units.TDragOperation.dopNone;
+                    ActiveDrag = Borland.Vcl.TDragOperation.dopNone;
                 }
             }
         }
@@ -713,9 +712,9 @@ namespace Borland.Vcl.Units
         /// </summary>
         public static void CancelDrag() { if (DragObject != null) DragDone(false); DragControl = null; }
 
-        public static Borland.Vcl.Units.TWinControl FindVCLWindow([In] Borland.Vcl.Units.TPoint Pos)
+        public static Borland.Vcl.TWinControl FindVCLWindow([In] Borland.Vcl.TPoint Pos)
         {
-            Borland.Vcl.Units.TWinControl Result = null;
+            Borland.Vcl.TWinControl Result = null;
             for (System.IntPtr Handle = Borland.Vcl.Units.Windows.WindowFromPoint(Pos); Handle != System.IntPtr.Zero; Handle = Borland.Vcl.Units.Windows.GetParent(Handle))
             {
                 Result = FindControl(Handle);
@@ -729,14 +728,14 @@ namespace Borland.Vcl.Units
         /// one, otherwise the windowed control. Returns null over windows that do not belong to a
         /// control.
         /// </summary>
-        public static Borland.Vcl.Units.TControl FindDragTarget([In] Borland.Vcl.Units.TPoint Pos, bool AllowDisabled)
+        public static Borland.Vcl.TControl FindDragTarget([In] Borland.Vcl.TPoint Pos, bool AllowDisabled)
         {
-            Borland.Vcl.Units.TControl Result = null;
-            Borland.Vcl.Units.TWinControl Window = FindVCLWindow(Pos);
+            Borland.Vcl.TControl Result = null;
+            Borland.Vcl.TWinControl Window = FindVCLWindow(Pos);
             if (Window != null)
             {
                 Result = Window;
-                Borland.Vcl.Units.TControl Control = Window.ControlAtPos(Window.ScreenToClient(Pos), AllowDisabled, false, false);
+                Borland.Vcl.TControl Control = Window.ControlAtPos(Window.ScreenToClient(Pos), AllowDisabled, false, false);
                 if (Control != null) Result = Control;
             }
             return Result;
@@ -757,7 +756,7 @@ namespace Borland.Vcl.Units
         /// Moves the drawing origin so output shifts by (DX, DY). Example: origin (0,0) with DX=10
         /// and DY=5 becomes (-10,-5), so a point drawn at (0,0) appears at (10,5).
         /// </summary>
-        public static void MoveWindowOrg([THandle] System.IntPtr DC, int DX, int DY) { Borland.Vcl.Units.TPoint Point; Borland.Vcl.Units.Windows.GetWindowOrgEx(DC, out Point); Borland.Vcl.Units.Windows.SetWindowOrgEx(DC, Point.X - DX, Point.Y - DY, System.IntPtr.Zero); }
+        public static void MoveWindowOrg([THandle] System.IntPtr DC, int DX, int DY) { Borland.Vcl.TPoint Point; Borland.Vcl.Units.Windows.GetWindowOrgEx(DC, out Point); Borland.Vcl.Units.Windows.SetWindowOrgEx(DC, Point.X - DX, Point.Y - DY, System.IntPtr.Zero); }
 
         /// <summary>
         /// Frees the first canvas handle it can lock, then stops; canvases busy in other threads
@@ -771,7 +770,7 @@ namespace Borland.Vcl.Units
             {
                 for (int I = 0; I < List.Count; I++)
                 {
-                    Borland.Vcl.Units.TControlCanvas Canvas = List[I] as Borland.Vcl.Units.TControlCanvas;
+                    Borland.Vcl.TControlCanvas Canvas = List[I] as Borland.Vcl.TControlCanvas;
                     if (Canvas.TryLock())
                     {
                         try
@@ -804,7 +803,7 @@ namespace Borland.Vcl.Units
             {
                 for (int I = List.Count - 1; I >= 0; I--)
                 {
-                    Borland.Vcl.Units.TControlCanvas Canvas = List[I] as Borland.Vcl.Units.TControlCanvas;
+                    Borland.Vcl.TControlCanvas Canvas = List[I] as Borland.Vcl.TControlCanvas;
                     if (Canvas.TryLock())
                     {
                         try
@@ -824,7 +823,7 @@ namespace Borland.Vcl.Units
             }
         }
 
-        internal static Borland.Vcl.Units.TFNWndProc IntPtrToWndProc(System.IntPtr WndProc) { Borland.Vcl.Units.TWndProcWrapper Wrapper = new Borland.Vcl.Units.TWndProcWrapper(WndProc); return new Borland.Vcl.Units.TFNWndProc(Wrapper.WndProc); }
+        internal static Borland.Vcl.Units.TFNWndProc IntPtrToWndProc(System.IntPtr WndProc) { Borland.Vcl.TWndProcWrapper Wrapper = new Borland.Vcl.TWndProcWrapper(WndProc); return new Borland.Vcl.Units.TFNWndProc(Wrapper.WndProc); }
 
         internal static Borland.Vcl.Units.tagWNDCLASS WndClassFromWndClassInfo(Borland.Vcl.Units.TWndClassInfo WndClassInfo)
         {
@@ -847,10 +846,10 @@ namespace Borland.Vcl.Units
         /// </summary>
         internal static bool DoControlMsg([THandle] System.IntPtr ControlHandle, ref object Message)
         {
-            Borland.Vcl.Units.TWinControl Control = FindControl(ControlHandle);
+            Borland.Vcl.TWinControl Control = FindControl(ControlHandle);
             if (Control != null)
             {
-                Borland.Vcl.Units.TMessage Msg = Borland.Vcl.Units.Messages.UnwrapMessage(Message);
+                Borland.Vcl.TMessage Msg = Borland.Vcl.Units.Messages.UnwrapMessage(Message);
                 Msg.Result = Control.Perform((uint)(Msg.Msg + 48128), Msg.WParam, Msg.LParam);
                 return true;
             }
@@ -862,11 +861,11 @@ namespace Borland.Vcl.Units
         /// borders and caption included. Example: client (0,0) with a 4-pixel border and a 20-pixel
         /// caption gives (4,24).
         /// </summary>
-        internal static Borland.Vcl.Units.TPoint ClientToWindow([THandle] System.IntPtr Handle, int X, int Y)
+        internal static Borland.Vcl.TPoint ClientToWindow([THandle] System.IntPtr Handle, int X, int Y)
         {
-            Borland.Vcl.Units.TPoint Result = default(Borland.Vcl.Units.TPoint);
-            Borland.Vcl.Units.TRect WindowRect;
-            Borland.Vcl.Units.TPoint Point = default(Borland.Vcl.Units.TPoint);
+            Borland.Vcl.TPoint Result = default(Borland.Vcl.TPoint);
+            Borland.Vcl.TRect WindowRect;
+            Borland.Vcl.TPoint Point = default(Borland.Vcl.TPoint);
             Point.X = X;
             Point.Y = Y;
             Borland.Vcl.Units.Windows.ClientToScreen(Handle, ref Point);
@@ -876,13 +875,13 @@ namespace Borland.Vcl.Units
             return Result;
         }
 
-        internal static Borland.Vcl.Units.TDockZone NextVisibleZone(Borland.Vcl.Units.TDockZone StartZone) { Borland.Vcl.Units.TDockZone Zone = StartZone; while (Zone != null && !Zone.Visible) Zone = Zone.FNextSibling; return Zone; }
+        internal static Borland.Vcl.TDockZone NextVisibleZone(Borland.Vcl.TDockZone StartZone) { Borland.Vcl.TDockZone Zone = StartZone; while (Zone != null && !Zone.Visible) Zone = Zone.FNextSibling; return Zone; }
 
         /// <summary>
         /// A zone counts as oriented when its parent has an orientation, or when it is the tree's
         /// top zone with its own orientation.
         /// </summary>
-        internal static bool IsOrientationSet(Borland.Vcl.Units.TDockZone Zone) { return !((Zone.FParentZone == null || Zone.FParentZone.FOrientation == Borland.Vcl.Units.TDockOrientation.doNoOrient) && (!object.Equals(Zone.FTree.FTopZone, Zone) || Zone.FOrientation == Borland.Vcl.Units.TDockOrientation.doNoOrient)); }
+        internal static bool IsOrientationSet(Borland.Vcl.TDockZone Zone) { return !((Zone.FParentZone == null || Zone.FParentZone.FOrientation == Borland.Vcl.TDockOrientation.doNoOrient) && (!object.Equals(Zone.FTree.FTopZone, Zone) || Zone.FOrientation == Borland.Vcl.TDockOrientation.doNoOrient)); }
 
         /// <summary>
         /// Loads the IME entry points only on Far East locales. Error mode 32768 stops system error
@@ -961,10 +960,10 @@ namespace Borland.Vcl.Units
         /// replaced by the table entry at Mode - 4, so the table order must follow TImeMode from
         /// its fifth value on.
         /// </summary>
-        public static void SetImeMode([THandle] System.IntPtr hWnd, Borland.Vcl.Units.TImeMode Mode)
+        public static void SetImeMode([THandle] System.IntPtr hWnd, Borland.Vcl.TImeMode Mode)
         {
-            if (!Borland.Vcl.Units.SysUtils.SysLocale.FarEast || Mode == Borland.Vcl.Units.TImeMode.imDontCare) return;
-            if (Mode == Borland.Vcl.Units.TImeMode.imDisable) Win32NLSEnableIME(hWnd, false);
+            if (!Borland.Vcl.Units.SysUtils.SysLocale.FarEast || Mode == Borland.Vcl.TImeMode.imDontCare) return;
+            if (Mode == Borland.Vcl.TImeMode.imDisable) Win32NLSEnableIME(hWnd, false);
             else
             {
                 Win32NLSEnableIME(hWnd, true);
@@ -977,10 +976,10 @@ namespace Borland.Vcl.Units
                         _ImmGetConversionStatus(IMC, ref Conversion, ref Sentence);
                         switch (Mode)
                         {
-                            case Borland.Vcl.Units.TImeMode.imClose:
+                            case Borland.Vcl.TImeMode.imClose:
                                 _ImmSetOpenStatus(IMC, false);
                                 break;
-                            case Borland.Vcl.Units.TImeMode.imOpen:
+                            case Borland.Vcl.TImeMode.imOpen:
                                 _ImmSetOpenStatus(IMC, true);
                                 break;
                             default:
@@ -1019,7 +1018,7 @@ namespace Borland.Vcl.Units
         {
             object Flag = FlagControl;
             Borland.Vcl.Units.SysUtils.FreeAndNil(ref Flag);
-            FlagControl = Flag as Borland.Vcl.Units.TControl;
+            FlagControl = Flag as Borland.Vcl.TControl;
             Borland.Vcl.Units.Forms.Application.Free();
             Borland.Vcl.Units.Forms.Application = null;
             Borland.Vcl.Units.Forms.Screen.Free();
@@ -1041,22 +1040,22 @@ namespace Borland.Vcl.Units
         [SecurityPermission(SecurityAction.Assert, UnmanagedCode = true)]
         internal static void InitControls()
         {
-            CanvasList = new Borland.Vcl.Units.TThreadList();
+            CanvasList = new Borland.Vcl.TThreadList();
             InitIMM32();
-            Mouse = new Borland.Vcl.Units.TMouse();
-            Borland.Vcl.Units.Forms.Screen = new Borland.Vcl.Units.TScreen(null);
-            Borland.Vcl.Units.Forms.Application = new Borland.Vcl.Units.TApplication(null);
+            Mouse = new Borland.Vcl.TMouse();
+            Borland.Vcl.Units.Forms.Screen = new Borland.Vcl.TScreen(null);
+            Borland.Vcl.Units.Forms.Application = new Borland.Vcl.TApplication(null);
             Borland.Vcl.Units.Forms.Application.ShowHint = true;
-            FlagControl = new Borland.Vcl.Units.TControl(null);
+            FlagControl = new Borland.Vcl.TControl(null);
 
             System.IntPtr User32Handle = Windows.GetModuleHandle("USER32");
             System.AppDomain.CurrentDomain.DomainUnload += new System.EventHandler(AppDomainUnload);
-            Borland.Vcl.Units.Classes.RegisterIntegerConsts(typeof(Borland.Vcl.Units.TCursor), new Borland.Vcl.Units.TIdentToInt(IdentToCursor), new Borland.Vcl.Units.TIntToIdent(CursorToIdent));
+            Borland.Vcl.Units.Classes.RegisterIntegerConsts(typeof(Borland.Vcl.TCursor), new Borland.Vcl.TIdentToInt(IdentToCursor), new Borland.Vcl.TIntToIdent(CursorToIdent));
             if (User32Handle != System.IntPtr.Zero)
             {
                 System.Object TempAnimateWindowProc = (AnimateWindowProc as System.Object);
-                Borland.Vcl.Units.WinUtils.BindProcAddress(ref TempAnimateWindowProc, typeof(Borland.Vcl.Units.TAnimateWindowProc), User32Handle, "AnimateWindow");
-                AnimateWindowProc = TempAnimateWindowProc as Borland.Vcl.Units.TAnimateWindowProc;
+                Borland.Vcl.Units.WinUtils.BindProcAddress(ref TempAnimateWindowProc, typeof(Borland.Vcl.TAnimateWindowProc), User32Handle, "AnimateWindow");
+                AnimateWindowProc = TempAnimateWindowProc as Borland.Vcl.TAnimateWindowProc;
 
                 SupportsAnimateWindow = AnimateWindowProc != null;
             }
@@ -1070,7 +1069,7 @@ namespace Borland.Vcl.Units
         {
             NewStyleControls = (((byte)Borland.Vcl.Units.Windows.GetVersion()) >= (4));
             InitControls();
-            NullDockSite = new Borland.Vcl.Units.TWinControl(null);
+            NullDockSite = new Borland.Vcl.TWinControl(null);
         }
 
         private static class TypeReferences

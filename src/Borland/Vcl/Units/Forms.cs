@@ -12,8 +12,8 @@ public sealed class Forms
     public static TApplication Application;
     public static TScreen Screen;
 
-    [Borland.Delphi.TAliasType(typeof(THintWindow.tz))]
-    public static THintWindow.tz HintWindowClass = THintWindow.tz.bbz;
+    [Borland.Delphi.TAliasType(typeof(THintWindow.THintWindowClass))]
+    public static THintWindow.THintWindowClass HintWindowClass = THintWindow.THintWindowClass.Instance;
 
     public static TSetLayeredWindowAttributes SetLayeredWindowAttributes = null;
 

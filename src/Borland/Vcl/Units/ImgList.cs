@@ -19,6 +19,21 @@ namespace Borland.Vcl.Units
 			0x00000, 
 			0x00010
 		};
+		/// <summary>
+		/// ImageList_Create mask flag by Masked: none, or ILC_MASK (1).
+		/// </summary>
+		internal static readonly int[] Masks = new int[]{
+			0x00000, 
+			0x00001
+		};
+		/// <summary>
+		/// ImageList_LoadImage image type by TResType: IMAGE_BITMAP 0, IMAGE_CURSOR 2, IMAGE_ICON 1.
+		/// </summary>
+		internal static readonly int[] ResMap = new int[]{
+			0, 
+			2, 
+			1
+		};
 		internal static uint CachedComCtrlVer;
 		internal static TImageListWriteExProc ImageListWriteExProc;
 		static ImgList()

@@ -508,7 +508,7 @@ namespace Borland.Vcl.Units
             return Result;
         }
         
-        internal static bool IterateGroup([System.Runtime.InteropServices.In()] ref cn f, ref int I, 
+        internal static bool IterateGroup([System.Runtime.InteropServices.In()] ref IteratorState f, ref int I, 
                 TMenuItem MenuItem, TIterator AFunc)
         {
             TMenuItem Item;
@@ -545,7 +545,7 @@ namespace Borland.Vcl.Units
             int J;
             int Count1;
             int Count2;
-            cn f;
+            IteratorState f;
             byte GroupIndex2;
             bool Result;
             
@@ -718,7 +718,7 @@ namespace Borland.Vcl.Units
                     Result = ((TShortCut)(((ushort)((((ushort)(Result)) + 16384)))));
                 }
 
-                if ((Borland.Delphi.THandleHelper.op_BitwiseAnd(Message.KeyData, (((int)(1)) 
+                if ((Borland.Vcl.THandleHelper.op_BitwiseAnd(Message.KeyData, (((int)(1)) 
                                     << 29)) != 0))
                 {
                     Result = ((TShortCut)(((ushort)((((ushort)(Result)) + 32768)))));
@@ -910,7 +910,7 @@ namespace Borland.Vcl.Units
         {
             // Registers the menu-item class so it can be looked up by name, before the shared
             // pools are created.
-            Classes.RegisterClass(TMenuItem.pd.axe);
+            Classes.RegisterClass(TMenuItem.MenuItemClass.Instance);
             Borland.Vcl.Units.Menus.CommandPool = new TBits();
             Borland.Vcl.Units.Menus.PopupList = new TPopupList();
             Borland.Vcl.Units.Menus.ShortCutItems = new TMenuItemStack();

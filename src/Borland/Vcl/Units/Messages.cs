@@ -23,8 +23,8 @@ public sealed class Messages {
     else
       return (Message as TMessage);
   }
-  [return: Borland.Vcl.Units.THandle]
-  public static System.IntPtr SendStructMessage([Borland.Vcl.Units.THandle] System.IntPtr Handle, uint Msg, [Borland.Vcl.Units.THandle] System.IntPtr WParam, [In] object LParam) {
+  [return: THandle]
+  public static System.IntPtr SendStructMessage([THandle] System.IntPtr Handle, uint Msg, [THandle] System.IntPtr WParam, [In] object LParam) {
     // The buffer is sized from the runtime type of LParam, so a boxed struct marshals by its own
     // layout; a null LParam throws here before any memory is taken.
     System.IntPtr ptrLp = Marshal.AllocHGlobal(Marshal.SizeOf(LParam.GetType()));

@@ -22,7 +22,7 @@ namespace Borland.Vcl.Units {
                 Result = CurPos;
                 while(Result <= StrLen && Str[Result - 1] != ',')
                     ++Result;
-                OutStr = Borland.Delphi.Units.System.Copy(Str, CurPos, Result - CurPos);
+                OutStr = Borland.Delphi.Units.System.CopyString(Str, CurPos, Result - CurPos);
                 ++Result;
             }
             return Result;

@@ -10,8 +10,8 @@ namespace Borland.Vcl.Units
 	/// </summary>
 	public sealed class Themes
 	{
-		[TAliasType(typeof(TThemeServices.ClassReference))]
-		public static TThemeServices.ClassReference ThemeServicesClass = TThemeServices.ClassReference.Default;
+		[TAliasType(typeof(TThemeServices.MetaClass))]
+		public static TThemeServices.MetaClass ThemeServicesClass = TThemeServices.MetaClass.Instance;
 		internal static readonly string Copyright = "Theme manager © 2001-2006 Sample Author";
 		internal static TThemeServices InternalServices = null;
 		internal static uint RM_UnthemedDesigner = 0;

@@ -3,18 +3,8 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 using Borland.Delphi;
-using Borland.Delphi.Classes;
-using Borland.Delphi.Exceptions;
-using Borland.Delphi.Types;
 using Borland.Delphi.Units;
-using Borland.Vcl.Controls;
-using Borland.Vcl.Forms;
-using Borland.Vcl.Graphics;
-using Borland.Vcl.StdCtrls;
-using Borland.Vcl.SysUtils;
 using Borland.Vcl.Units;
-using Borland.Vcl.b.Vcl;
-using Borland.Vcl.c.Vcl;
 
 namespace Borland.Vcl.Units
 {
@@ -26,6 +16,16 @@ namespace Borland.Vcl.Units
 	sealed
 	class UxTheme
 	{
+		/// <summary>
+		/// Set once InitThemeLibrary has probed for the visual-styles library, loaded or not.
+		/// </summary>
+		internal static bool ThemeLibraryChecked;
+
+		/// <summary>
+		/// Whether the probe found the visual-styles library.
+		/// </summary>
+		internal static bool ThemeLibraryAvailable;
+
 		[return: THandle]
 		internal static IntPtr OpenThemeData([THandle] IntPtr hwnd, string pszClassList) 
 		{
@@ -33,7 +33,7 @@ namespace Borland.Vcl.Units
 			// Each wrapper follows the same order: call straight through when the library is known
 			// to be available, otherwise return the "not implemented" result. On the first call
 			// only, probe the library and retry the call if the probe succeeds.
-			if (c.Vcl.bz.ThemeLibraryAvailable) 
+			if (ThemeLibraryAvailable) 
 			{
 				Result = _OpenThemeData(hwnd, pszClassList);
 			} 
@@ -44,10 +44,10 @@ namespace Borland.Vcl.Units
 				Result = (IntPtr)(-2147467263);
 				// Only the first unchecked call probes; once checked, an unavailable library gives
 				// the fallback result with no further load attempts.
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) 
+					if (ThemeLibraryAvailable) 
 					{
 						Result = _OpenThemeData(hwnd, pszClassList);
 					}
@@ -61,13 +61,13 @@ namespace Borland.Vcl.Units
 		internal static int CloseThemeData([THandle] IntPtr hTheme) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _CloseThemeData(hTheme); else 
+			if (ThemeLibraryAvailable) Result = _CloseThemeData(hTheme); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _CloseThemeData(hTheme);
+					if (ThemeLibraryAvailable) Result = _CloseThemeData(hTheme);
 				}
 			}
 			return Result;
@@ -82,13 +82,13 @@ namespace Borland.Vcl.Units
 		internal static int DrawThemeText([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, string pszText, int iCharCount, uint dwTextFlags, uint dwTextFlags2, [In] TRect pRect) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeText(hTheme, hdc, iPartId, iStateId, pszText, iCharCount, dwTextFlags, dwTextFlags2, ref pRect); else 
+			if (ThemeLibraryAvailable) Result = _DrawThemeText(hTheme, hdc, iPartId, iStateId, pszText, iCharCount, dwTextFlags, dwTextFlags2, ref pRect); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeText(hTheme, hdc, iPartId, iStateId, pszText, iCharCount, dwTextFlags, dwTextFlags2, ref pRect);
+					if (ThemeLibraryAvailable) Result = _DrawThemeText(hTheme, hdc, iPartId, iStateId, pszText, iCharCount, dwTextFlags, dwTextFlags2, ref pRect);
 				}
 			}
 			return Result;
@@ -99,16 +99,16 @@ namespace Borland.Vcl.Units
 		internal static int GetThemeBackgroundContentRect([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, [In] TRect pBoundingRect, out TRect pContentRect) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeBackgroundContentRect(hTheme, hdc, iPartId, iStateId, ref pBoundingRect, out pContentRect); else 
+			if (ThemeLibraryAvailable) Result = _GetThemeBackgroundContentRect(hTheme, hdc, iPartId, iStateId, ref pBoundingRect, out pContentRect); else 
 			{
 				Result = -2147467263;
 				// An out parameter must be assigned on every path, so the fallback gives an empty
 				// rectangle that the retried call may then overwrite.
 				pContentRect = default(TRect);
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeBackgroundContentRect(hTheme, hdc, iPartId, iStateId, ref pBoundingRect, out pContentRect);
+					if (ThemeLibraryAvailable) Result = _GetThemeBackgroundContentRect(hTheme, hdc, iPartId, iStateId, ref pBoundingRect, out pContentRect);
 				}
 			}
 			return Result;
@@ -119,13 +119,13 @@ namespace Borland.Vcl.Units
 		internal static int DrawThemeBackground([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, [In] TRect pRect, [In] TRect pClipRect) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeBackground(hTheme, hdc, iPartId, iStateId, ref pRect, ref pClipRect); else 
+			if (ThemeLibraryAvailable) Result = _DrawThemeBackground(hTheme, hdc, iPartId, iStateId, ref pRect, ref pClipRect); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeBackground(hTheme, hdc, iPartId, iStateId, ref pRect, ref pClipRect);
+					if (ThemeLibraryAvailable) Result = _DrawThemeBackground(hTheme, hdc, iPartId, iStateId, ref pRect, ref pClipRect);
 				}
 			}
 			return Result;
@@ -140,13 +140,13 @@ namespace Borland.Vcl.Units
 		internal static int DrawThemeBackground([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, [In] TRect pRect, IntPtr pClipRect) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeBackground(hTheme, hdc, iPartId, iStateId, ref pRect, pClipRect); else 
+			if (ThemeLibraryAvailable) Result = _DrawThemeBackground(hTheme, hdc, iPartId, iStateId, ref pRect, pClipRect); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeBackground(hTheme, hdc, iPartId, iStateId, ref pRect, pClipRect);
+					if (ThemeLibraryAvailable) Result = _DrawThemeBackground(hTheme, hdc, iPartId, iStateId, ref pRect, pClipRect);
 				}
 			}
 			return Result;
@@ -157,16 +157,16 @@ namespace Borland.Vcl.Units
 		internal static int GetThemePartSize([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, IntPtr prc, THEMESIZE eSize, out TSize psz) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemePartSize(hTheme, hdc, iPartId, iStateId, prc, eSize, out psz); else 
+			if (ThemeLibraryAvailable) Result = _GetThemePartSize(hTheme, hdc, iPartId, iStateId, prc, eSize, out psz); else 
 			{
 				Result = -2147467263;
 				// Gives a zero size when themes are unavailable, so callers must check the
 				// returned HRESULT before using the size.
 				psz = default(TSize);
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemePartSize(hTheme, hdc, iPartId, iStateId, prc, eSize, out psz);
+					if (ThemeLibraryAvailable) Result = _GetThemePartSize(hTheme, hdc, iPartId, iStateId, prc, eSize, out psz);
 				}
 			}
 			return Result;
@@ -177,13 +177,13 @@ namespace Borland.Vcl.Units
 		internal static int DrawThemeIcon([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, [In] TRect pRect, [THandle] IntPtr himl, int iImageIndex) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeIcon(hTheme, hdc, iPartId, iStateId, ref pRect, himl, iImageIndex); else 
+			if (ThemeLibraryAvailable) Result = _DrawThemeIcon(hTheme, hdc, iPartId, iStateId, ref pRect, himl, iImageIndex); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeIcon(hTheme, hdc, iPartId, iStateId, ref pRect, himl, iImageIndex);
+					if (ThemeLibraryAvailable) Result = _DrawThemeIcon(hTheme, hdc, iPartId, iStateId, ref pRect, himl, iImageIndex);
 				}
 			}
 			return Result;
@@ -197,13 +197,13 @@ namespace Borland.Vcl.Units
 		internal static LongBool IsThemeBackgroundPartiallyTransparent([THandle] IntPtr hTheme, int iPartId, int iStateId) 
 		{
 			LongBool Result = default(LongBool);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _IsThemeBackgroundPartiallyTransparent(hTheme, iPartId, iStateId); else 
+			if (ThemeLibraryAvailable) Result = _IsThemeBackgroundPartiallyTransparent(hTheme, iPartId, iStateId); else 
 			{
 				Result = (LongBool)0;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _IsThemeBackgroundPartiallyTransparent(hTheme, iPartId, iStateId);
+					if (ThemeLibraryAvailable) Result = _IsThemeBackgroundPartiallyTransparent(hTheme, iPartId, iStateId);
 				}
 			}
 			return Result;
@@ -214,16 +214,16 @@ namespace Borland.Vcl.Units
 		internal static int GetThemeColor([THandle] IntPtr hTheme, int iPartId, int iStateId, int iPropId, out uint pColor) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeColor(hTheme, iPartId, iStateId, iPropId, out pColor); else 
+			if (ThemeLibraryAvailable) Result = _GetThemeColor(hTheme, iPartId, iStateId, iPropId, out pColor); else 
 			{
 				Result = -2147467263;
 				// Colour is 0 on the fallback path, which is also a valid colour value, so only
 				// the HRESULT tells success from failure.
 				pColor = 0;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeColor(hTheme, iPartId, iStateId, iPropId, out pColor);
+					if (ThemeLibraryAvailable) Result = _GetThemeColor(hTheme, iPartId, iStateId, iPropId, out pColor);
 				}
 			}
 			return Result;
@@ -234,15 +234,15 @@ namespace Borland.Vcl.Units
 		internal static int DrawThemeEdge([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, [In] TRect pDestRect, uint uEdge, uint uFlags, out TRect pContentRect) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeEdge(hTheme, hdc, iPartId, iStateId, ref pDestRect, uEdge, uFlags, out pContentRect); else 
+			if (ThemeLibraryAvailable) Result = _DrawThemeEdge(hTheme, hdc, iPartId, iStateId, ref pDestRect, uEdge, uFlags, out pContentRect); else 
 			{
 				Result = -2147467263;
 				// The content rectangle is empty on the fallback path.
 				pContentRect = default(TRect);
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeEdge(hTheme, hdc, iPartId, iStateId, ref pDestRect, uEdge, uFlags, out pContentRect);
+					if (ThemeLibraryAvailable) Result = _DrawThemeEdge(hTheme, hdc, iPartId, iStateId, ref pDestRect, uEdge, uFlags, out pContentRect);
 				}
 			}
 			return Result;
@@ -257,13 +257,13 @@ namespace Borland.Vcl.Units
 		internal static int DrawThemeEdge([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, [In] TRect pDestRect, uint uEdge, uint uFlags, IntPtr pContentRect) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeEdge(hTheme, hdc, iPartId, iStateId, ref pDestRect, uEdge, uFlags, pContentRect); else 
+			if (ThemeLibraryAvailable) Result = _DrawThemeEdge(hTheme, hdc, iPartId, iStateId, ref pDestRect, uEdge, uFlags, pContentRect); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeEdge(hTheme, hdc, iPartId, iStateId, ref pDestRect, uEdge, uFlags, pContentRect);
+					if (ThemeLibraryAvailable) Result = _DrawThemeEdge(hTheme, hdc, iPartId, iStateId, ref pDestRect, uEdge, uFlags, pContentRect);
 				}
 			}
 			return Result;
@@ -274,15 +274,15 @@ namespace Borland.Vcl.Units
 		internal static int GetThemeMargins([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, int iPropId, IntPtr prc, out _MARGINS pMargins) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeMargins(hTheme, hdc, iPartId, iStateId, iPropId, prc, out pMargins); else 
+			if (ThemeLibraryAvailable) Result = _GetThemeMargins(hTheme, hdc, iPartId, iStateId, iPropId, prc, out pMargins); else 
 			{
 				Result = -2147467263;
 				// Margins are all zero on the fallback path; check the HRESULT first.
 				pMargins = default(_MARGINS);
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeMargins(hTheme, hdc, iPartId, iStateId, iPropId, prc, out pMargins);
+					if (ThemeLibraryAvailable) Result = _GetThemeMargins(hTheme, hdc, iPartId, iStateId, iPropId, prc, out pMargins);
 				}
 			}
 			return Result;
@@ -293,13 +293,13 @@ namespace Borland.Vcl.Units
 		internal static int SetWindowTheme([THandle] IntPtr hwnd, string pszSubAppName, string pszSubIdList) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _SetWindowTheme(hwnd, pszSubAppName, pszSubIdList); else 
+			if (ThemeLibraryAvailable) Result = _SetWindowTheme(hwnd, pszSubAppName, pszSubIdList); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _SetWindowTheme(hwnd, pszSubAppName, pszSubIdList);
+					if (ThemeLibraryAvailable) Result = _SetWindowTheme(hwnd, pszSubAppName, pszSubIdList);
 				}
 			}
 			return Result;
@@ -312,13 +312,13 @@ namespace Borland.Vcl.Units
 		internal static uint GetThemeSysColor([THandle] IntPtr hTheme, int iColorId) 
 		{
 			uint Result = default(uint);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeSysColor(hTheme, iColorId); else 
+			if (ThemeLibraryAvailable) Result = _GetThemeSysColor(hTheme, iColorId); else 
 			{
 				Result = 0;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeSysColor(hTheme, iColorId);
+					if (ThemeLibraryAvailable) Result = _GetThemeSysColor(hTheme, iColorId);
 				}
 			}
 			return Result;
@@ -331,13 +331,13 @@ namespace Borland.Vcl.Units
 		internal static LongBool GetThemeSysBool([THandle] IntPtr hTheme, int iBoolId) 
 		{
 			LongBool Result = default(LongBool);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeSysBool(hTheme, iBoolId); else 
+			if (ThemeLibraryAvailable) Result = _GetThemeSysBool(hTheme, iBoolId); else 
 			{
 				Result = (LongBool)0;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _GetThemeSysBool(hTheme, iBoolId);
+					if (ThemeLibraryAvailable) Result = _GetThemeSysBool(hTheme, iBoolId);
 				}
 			}
 			return Result;
@@ -351,13 +351,13 @@ namespace Borland.Vcl.Units
 		internal static LongBool IsThemeActive() 
 		{
 			LongBool Result = default(LongBool);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _IsThemeActive(); else 
+			if (ThemeLibraryAvailable) Result = _IsThemeActive(); else 
 			{
 				Result = (LongBool)0;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _IsThemeActive();
+					if (ThemeLibraryAvailable) Result = _IsThemeActive();
 				}
 			}
 			return Result;
@@ -370,13 +370,13 @@ namespace Borland.Vcl.Units
 		internal static LongBool IsAppThemed() 
 		{
 			LongBool Result = default(LongBool);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _IsAppThemed(); else 
+			if (ThemeLibraryAvailable) Result = _IsAppThemed(); else 
 			{
 				Result = (LongBool)0;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _IsAppThemed();
+					if (ThemeLibraryAvailable) Result = _IsAppThemed();
 				}
 			}
 			return Result;
@@ -387,13 +387,13 @@ namespace Borland.Vcl.Units
 		internal static int DrawThemeParentBackground([THandle] IntPtr hwnd, [THandle] IntPtr hdc, [In] TRect prc) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeParentBackground(hwnd, hdc, ref prc); else 
+			if (ThemeLibraryAvailable) Result = _DrawThemeParentBackground(hwnd, hdc, ref prc); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeParentBackground(hwnd, hdc, ref prc);
+					if (ThemeLibraryAvailable) Result = _DrawThemeParentBackground(hwnd, hdc, ref prc);
 				}
 			}
 			return Result;
@@ -408,13 +408,13 @@ namespace Borland.Vcl.Units
 		internal static int DrawThemeParentBackground([THandle] IntPtr hwnd, [THandle] IntPtr hdc, IntPtr prc) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeParentBackground(hwnd, hdc, prc); else 
+			if (ThemeLibraryAvailable) Result = _DrawThemeParentBackground(hwnd, hdc, prc); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeParentBackground(hwnd, hdc, prc);
+					if (ThemeLibraryAvailable) Result = _DrawThemeParentBackground(hwnd, hdc, prc);
 				}
 			}
 			return Result;
@@ -429,13 +429,13 @@ namespace Borland.Vcl.Units
 		internal static int DrawThemeTextEx([THandle] IntPtr hTheme, [THandle] IntPtr hdc, int iPartId, int iStateId, string pszText, int cchText, uint dwTextFlags, ref TRect pRect, ref DTTOPTS pOptions) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeTextEx(hTheme, hdc, iPartId, iStateId, pszText, cchText, dwTextFlags, ref pRect, ref pOptions); else 
+			if (ThemeLibraryAvailable) Result = _DrawThemeTextEx(hTheme, hdc, iPartId, iStateId, pszText, cchText, dwTextFlags, ref pRect, ref pOptions); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _DrawThemeTextEx(hTheme, hdc, iPartId, iStateId, pszText, cchText, dwTextFlags, ref pRect, ref pOptions);
+					if (ThemeLibraryAvailable) Result = _DrawThemeTextEx(hTheme, hdc, iPartId, iStateId, pszText, cchText, dwTextFlags, ref pRect, ref pOptions);
 				}
 			}
 			return Result;
@@ -450,17 +450,17 @@ namespace Borland.Vcl.Units
 		internal static IntPtr BeginBufferedPaint([THandle] IntPtr hdcTarget, ref TRect prcTarget, uint dwFormat, IntPtr pPaintParams, [THandle] ref IntPtr phdc) 
 		{
 			IntPtr Result = default(IntPtr);
-			if (c.Vcl.bz.ThemeLibraryAvailable) 
+			if (ThemeLibraryAvailable) 
 			{
 				Result = _BeginBufferedPaint(hdcTarget, ref prcTarget, dwFormat, pPaintParams, ref phdc);
 			} 
 			else 
 			{
 				Result = (IntPtr)(-2147467263);
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) 
+					if (ThemeLibraryAvailable) 
 					{
 						Result = _BeginBufferedPaint(hdcTarget, ref prcTarget, dwFormat, pPaintParams, ref phdc);
 					}
@@ -477,13 +477,13 @@ namespace Borland.Vcl.Units
 		internal static int EndBufferedPaint([THandle] IntPtr hBufferedPaint, LongBool fUpdateTarget) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _EndBufferedPaint(hBufferedPaint, fUpdateTarget); else 
+			if (ThemeLibraryAvailable) Result = _EndBufferedPaint(hBufferedPaint, fUpdateTarget); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _EndBufferedPaint(hBufferedPaint, fUpdateTarget);
+					if (ThemeLibraryAvailable) Result = _EndBufferedPaint(hBufferedPaint, fUpdateTarget);
 				}
 			}
 			return Result;
@@ -498,13 +498,13 @@ namespace Borland.Vcl.Units
 		internal static int BufferedPaintSetAlpha([THandle] IntPtr hBufferedPaint, [In] TRect prc, byte alpha) 
 		{
 			int Result = default(int);
-			if (c.Vcl.bz.ThemeLibraryAvailable) Result = _BufferedPaintSetAlpha(hBufferedPaint, ref prc, alpha); else 
+			if (ThemeLibraryAvailable) Result = _BufferedPaintSetAlpha(hBufferedPaint, ref prc, alpha); else 
 			{
 				Result = -2147467263;
-				if (!b.Vcl.ca.ThemeLibraryChecked) 
+				if (!ThemeLibraryChecked) 
 				{
 					InitThemeLibrary();
-					if (c.Vcl.bz.ThemeLibraryAvailable) Result = _BufferedPaintSetAlpha(hBufferedPaint, ref prc, alpha);
+					if (ThemeLibraryAvailable) Result = _BufferedPaintSetAlpha(hBufferedPaint, ref prc, alpha);
 				}
 			}
 			return Result;
@@ -517,11 +517,11 @@ namespace Borland.Vcl.Units
 		/// </summary>
 		internal static bool InitThemeLibrary()
 		{
-			if (!b.Vcl.ca.ThemeLibraryChecked)
+			if (!ThemeLibraryChecked)
 			{
 				// The flag is set first, so a failure inside the load still counts as checked and
 				// every wrapper falls back to its default result from then on.
-				b.Vcl.ca.ThemeLibraryChecked = true;
+				ThemeLibraryChecked = true;
 
 				IntPtr libraryHandle = IntPtr.Zero;
 				try
@@ -530,7 +530,7 @@ namespace Borland.Vcl.Units
 					// below load it again themselves on their first call, so the handle is not
 					// kept.
 					libraryHandle = Windows.LoadLibrary("uxtheme.dll");
-					c.Vcl.bz.ThemeLibraryAvailable = libraryHandle != IntPtr.Zero;
+					ThemeLibraryAvailable = libraryHandle != IntPtr.Zero;
 				}
 				finally
 				{
@@ -540,7 +540,7 @@ namespace Borland.Vcl.Units
 			}
 			// Returns the cached availability flag, which is also the value when the library was
 			// already checked.
-			return c.Vcl.bz.ThemeLibraryAvailable;
+			return ThemeLibraryAvailable;
 		}
 
 		/// <summary>
@@ -550,7 +550,7 @@ namespace Borland.Vcl.Units
 		/// </summary>
 		internal static bool UseThemes()
 		{
-			if (c.Vcl.bz.ThemeLibraryAvailable)
+			if (ThemeLibraryAvailable)
 			{
 				// Both results are returned as a 32-bit boolean, so any non-zero value counts as
 				// true.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.Unsafe;
 using Borland.Vcl;
 using Borland.Delphi.Units;
 
@@ -106,7 +105,7 @@ namespace Borland.Vcl.Units{
       var intPtr = Marshal.AllocHGlobal(Marshal.SizeOf(Struct.GetType()));
       try {
         Marshal.StructureToPtr(Struct, intPtr, false);
-        RESULT = Tail.arraycopyex(RESULT, Marshal.SizeOf(Struct.GetType()), 0);
+        Borland.Delphi.Units.System.SetBytesLength(ref RESULT, Marshal.SizeOf(Struct.GetType()));
         Marshal.Copy(intPtr, RESULT, 0, RESULT != null ? RESULT.Length : 0);
       }finally{
           Marshal.FreeHGlobal(intPtr);

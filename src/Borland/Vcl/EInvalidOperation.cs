@@ -1,0 +1,56 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Borland.Delphi;
+
+namespace Borland.Vcl
+{
+	/// <summary>
+	/// Raised when a control is asked for something its state does not allow, such as a window
+	/// for a control without a parent or the focus for a hidden control.
+	/// </summary>
+	[TUnitName("Borland.Vcl.Controls")]
+	public class EInvalidOperation : Exception
+	{
+		public EInvalidOperation() { }
+
+		public EInvalidOperation(string message) : base(message) { }
+
+		public EInvalidOperation(string message, Exception innerException) : base(message, innerException) { }
+
+		/// <summary>
+		/// Class object for EInvalidOperation; auq is its single copy.
+		/// </summary>
+		[ComVisible(false)]
+		[CLSCompliant(false)]
+		public class mo : ClassReference
+		{
+			public static mo auq;
+
+			public mo()
+			{
+				FInstanceTypeHandle = typeof(EInvalidOperation).TypeHandle;
+			}
+
+			public virtual object Create() => new EInvalidOperation();
+
+			public virtual object Create(string message) => new EInvalidOperation(message);
+
+			public virtual object Create(string message, Exception innerException) => new EInvalidOperation(message, innerException);
+
+			static mo()
+			{
+				auq = new mo();
+				RuntimeHelpers.RunClassConstructor(typeof(EInvalidOperation).TypeHandle);
+			}
+		}
+
+		/// <summary>
+		/// Builds an exception of the class Self with the message formatted from Msg and Args.
+		/// </summary>
+		[TMethod(4u)]
+		public static Exception CreateFmt(mo Self, [In] string Msg, [In] params object[] Args) => ExceptionHelper.CreateFmt(Self, Msg, Args);
+
+		static EInvalidOperation() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Controls).TypeHandle);
+	}
+}
