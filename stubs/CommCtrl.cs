@@ -108,5 +108,17 @@ namespace Borland.Vcl.Units
 		public static IntPtr ImageList_Read(object pstm) => IntPtr.Zero;
 
 		public static int ImageList_Write(IntPtr himl, object pstm) => 0;
+
+		public static bool ImageList_BeginDrag(IntPtr himlTrack, int iTrack, int dxHotspot, int dyHotspot) => false;
+
+		public static bool ImageList_DragEnter(IntPtr hwndLock, int x, int y) => false;
+
+		public static bool ImageList_DragMove(int x, int y) => false;
+
+		public static bool ImageList_DragLeave(IntPtr hwndLock) => false;
+
+		public static void ImageList_EndDrag()
+		{
+		}
 	}
 }

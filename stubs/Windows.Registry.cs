@@ -306,6 +306,29 @@ namespace Borland.Vcl.Units
 		}
 
 		/// <summary>
+		/// A text value read into lpData, whose capacity lpcbData gives in bytes (the type is not
+		/// asked for); lpcbData comes back as the size of the value. A value that does not fit
+		/// gives nothing and the result is ERROR_MORE_DATA.
+		/// </summary>
+		public static int RegQueryValueEx(IntPtr hKey, string lpValueName, IntPtr lpReserved, IntPtr lpType, StringBuilder lpData, ref int lpcbData)
+		{
+			uint Size = lpcbData < 0 ? 0u : (uint)lpcbData;
+			byte[] Data = new byte[Size];
+			uint DataType;
+			int Result = RegQueryValueEx(hKey, lpValueName, lpReserved, out DataType, Data, ref Size);
+			lpcbData = (int)Size;
+			if (Result == ERROR_SUCCESS && lpData != null)
+			{
+				Array.Resize(ref Data, (int)Size);
+				string Text = Borland.Delphi.Units.System.PlatformStringOf(Data);
+				int Null = Text.IndexOf('\0');
+				lpData.Length = 0;
+				lpData.Append(Null >= 0 ? Text.Substring(0, Null) : Text);
+			}
+			return Result;
+		}
+
+		/// <summary>
 		/// Counts and largest sizes of a key's subkeys and values: name lengths in characters
 		/// without the terminator, data lengths in bytes.
 		/// </summary>

@@ -52,7 +52,7 @@ namespace Borland.Vcl
 		static TCustomActionList()
 		{
 			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ActnList).TypeHandle);
-			Borland.Vcl.Units.Classes.GroupDescendentsWith(ph.axi, TControl.nk.avm);
+			Borland.Vcl.Units.Classes.GroupDescendentsWith(ph.axi, TControl.ControlClass.avm);
 		}
 
 		/// <summary>

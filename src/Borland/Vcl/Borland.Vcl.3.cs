@@ -34,7 +34,7 @@ public class TScrollBox : TScrollingWinControl
   Message = Msg as TWMPosition;
  }
 
- [MessageMethod(Borland.Vcl.Units.Controls.CM_CTL3DCHANGED)]
+ [MessageMethod(45072)]
  public virtual void CMCtl3DChanged( ref TMessage Message)
  {
   // When Ctl3D flips, the choice made in CreateParams between a flat border and a sunken edge
@@ -52,7 +52,7 @@ public class TScrollBox : TScrollingWinControl
   base.CreateParams(ref Params);
   // Each border style indexes a window-style value, which is OR'd into whatever style bits the
   // base class already set; the cast through byte assumes the enum fits a single byte.
-  Params.Style = Params.Style | em.BorderStyles[(int)(byte)(FBorderStyle)];
+  Params.Style = Params.Style | Borland.Vcl.Units.StdCtrls.BorderStyles[(int)(byte)(FBorderStyle)];
   // All three conditions must hold for the sunken edge: the newer style flag, Ctl3D on, and a
   // single border. Otherwise the plain style from the table stays in force.
   if ( Borland.Vcl.Units.Controls.NewStyleControls && Ctl3D && FBorderStyle == TBorderStyle.bsSingle )

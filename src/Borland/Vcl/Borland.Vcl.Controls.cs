@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Security.Permissions;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Borland.Vcl;
 using Borland.Vcl.Units;
 
@@ -245,7 +244,7 @@ namespace Borland.Vcl
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class nu : Borland.Vcl.TCanvas.lu
+		public class nu : Borland.Vcl.TCanvas.MetaTCanvas
 		{
 			public static TControlCanvas.nu avx = new nu();
 			
@@ -255,7 +254,7 @@ namespace Borland.Vcl
 			public nu()
 			{
 				FInstanceTypeHandle = typeof(TControlCanvas).TypeHandle;
-				FClassParent = Borland.Vcl.TCanvas.lu.atx;
+				FClassParent = Borland.Vcl.TCanvas.MetaTCanvas.Instance;
 			}
 			static nu()
 			{

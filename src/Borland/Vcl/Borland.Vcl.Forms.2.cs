@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Security.Permissions;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
-using Borland.Delphi.System;
 using Borland.Vcl;
 using Borland.Vcl.Units;
 
@@ -190,6 +189,103 @@ namespace Borland.Vcl
 			if (THandleHelper.op_Equality(Message.ScrollBar, 0L) && FVertScrollBar.Visible)
 				FVertScrollBar.ScrollMessage(ref Message);
 			else base.WMVScroll(ref Message);
+		}
+
+		/// <summary>
+		/// A window with no child controls and no custom painting gets the default painting;
+		/// otherwise PaintHandler paints it and its controls. A double-buffered window with no DC
+		/// given is painted into a memory bitmap of its client size, background first (WParam
+		/// and LParam both the memory DC, as WMEraseBkgnd expects), and the bitmap is then
+		/// copied to the window in one go.
+		/// </summary>
+		[MessageMethod(15)]
+		public virtual void WMPaint(ref TWMPaint Message)
+		{
+			if (!FDoubleBuffered || Message.DC != IntPtr.Zero)
+			{
+				if ((ControlState & TControlState.csCustomPaint) == 0 && ControlCount == 0)
+				{
+					object Msg = Message;
+					DefaultHandler(ref Msg);
+					Message = Msg as TWMPaint;
+				}
+				else
+				{
+					PaintHandler(ref Message);
+				}
+			}
+			else
+			{
+				TRect R = ClientRect;
+				IntPtr DC = Borland.Vcl.Units.Windows.GetDC(IntPtr.Zero);
+				IntPtr MemBitmap = Borland.Vcl.Units.Windows.CreateCompatibleBitmap(DC, R.Right, R.Bottom);
+				Borland.Vcl.Units.Windows.ReleaseDC(IntPtr.Zero, DC);
+				IntPtr MemDC = Borland.Vcl.Units.Windows.CreateCompatibleDC(IntPtr.Zero);
+				IntPtr OldBitmap = Borland.Vcl.Units.Windows.SelectObject(MemDC, MemBitmap);
+				try
+				{
+					DC = Borland.Vcl.Units.Windows.BeginPaint(Handle, out tagPAINTSTRUCT PS);
+					Perform(20u, MemDC, MemDC);
+					Message.DC = MemDC;
+					WMPaint(ref Message);
+					Message.DC = IntPtr.Zero;
+					// SRCCOPY
+					Borland.Vcl.Units.Windows.BitBlt(DC, 0, 0, R.Right, R.Bottom, MemDC, 0, 0, 0x00CC0020u);
+					Borland.Vcl.Units.Windows.EndPaint(Handle, ref PS);
+				}
+				finally
+				{
+					Borland.Vcl.Units.Windows.SelectObject(MemDC, OldBitmap);
+					Borland.Vcl.Units.Windows.DeleteDC(MemDC);
+					Borland.Vcl.Units.Windows.DeleteObject(MemBitmap);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A click on the frame first makes the form the window sits on cancel any mouse mode of
+		/// its controls; the click itself gets the default handling.
+		/// </summary>
+		[MessageMethod(161)]
+		public virtual void WMNCLButtonDown(ref TWMNCHitMessage Message)
+		{
+			TCustomForm Form = Borland.Vcl.Units.Forms.GetParentForm(this, true);
+			if (Form != null)
+				Form.SendCancelMode(this);
+			object Msg = Message;
+			DefaultHandler(ref Msg);
+			Message = Msg as TWMNCHitMessage;
+		}
+
+		/// <summary>
+		/// After the default calculation the client area gives up BorderWidth on every side and,
+		/// on each edge in BevelEdges, BevelWidth for each bevel cut that is not bvNone: the
+		/// room WMNCPaint draws the border and the bevel in.
+		/// </summary>
+		[MessageMethod(131)]
+		public virtual void WMNCCalcSize(ref TWMNCCalcSize Message)
+		{
+			object Msg = Message;
+			DefaultHandler(ref Msg);
+			Message = Msg as TWMNCCalcSize;
+			if (BevelKind != TBevelKind.bkNone || (uint)BorderWidth > 0)
+			{
+				tagNCCALCSIZE_PARAMS Params = Message.CalcSize_Params;
+				int Border = (int)(uint)BorderWidth;
+				int Offset = 0;
+				if (BevelKind != TBevelKind.bkNone)
+				{
+					if (BevelInner != TBevelCut.bvNone)
+						Offset = Offset + (int)(uint)BevelWidth;
+					if (BevelOuter != TBevelCut.bvNone)
+						Offset = Offset + (int)(uint)BevelWidth;
+				}
+				Params.rgrc0.Left = Params.rgrc0.Left + Border + ((BevelEdges & TBevelEdges.beLeft) != 0 ? Offset : 0);
+				Params.rgrc0.Top = Params.rgrc0.Top + Border + ((BevelEdges & TBevelEdges.beTop) != 0 ? Offset : 0);
+				Params.rgrc0.Right = Params.rgrc0.Right - Border - ((BevelEdges & TBevelEdges.beRight) != 0 ? Offset : 0);
+				Params.rgrc0.Bottom = Params.rgrc0.Bottom - Border - ((BevelEdges & TBevelEdges.beBottom) != 0 ? Offset : 0);
+				Message.CalcSize_Params = Params;
+			}
 		}
 		
 		[MessageMethod(45116)]
@@ -540,7 +636,7 @@ namespace Borland.Vcl
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class ns : Borland.Vcl.TWinControl.nj
+		public class ns : Borland.Vcl.TWinControl.WinControlClass
 		{
 			public static TScrollingWinControl.ns avv = new TScrollingWinControl.ns();
 			
@@ -550,7 +646,7 @@ namespace Borland.Vcl
 			public ns()
 			{
 				FInstanceTypeHandle = typeof(TScrollingWinControl).TypeHandle;
-				FClassParent = Borland.Vcl.TWinControl.nj.avl;
+				FClassParent = Borland.Vcl.TWinControl.WinControlClass.Instance;
 			}
 			static ns()
 			{

@@ -10,6 +10,7 @@ using Borland.Vcl.Units;
 
 namespace Borland.Vcl
 {
+	using Windows = Borland.Vcl.Units.Windows;
 	[TUnitName("Borland.Vcl.Forms")]
 	public partial class TCustomForm : TScrollingWinControl, IMDIForm, IServiceProvider
 	{
@@ -311,10 +312,18 @@ namespace Borland.Vcl
 		}
 
 		/// <summary>
+		/// The action offered to the form's controls by ActionExecute and ActionUpdate.
+		/// </summary>
+		private struct ActionContext
+		{
+			internal TBasicAction Action;
+		}
+
+		/// <summary>
 		/// A null control simply yields false, so callers can pass ActiveControl without checking
 		/// it first.
 		/// </summary>
-		private static bool ExecuteControlAction([In] ref cl context, TControl Control)
+		private static bool ExecuteControlAction([In] ref ActionContext context, TControl Control)
 		{
 			return Control != null && Control.ExecuteAction(context.Action);
 		}
@@ -323,7 +332,7 @@ namespace Borland.Vcl
 		/// Depth-first search for the first control that executes the action. It stops at the first
 		/// success, so at most one control handles each action.
 		/// </summary>
-		private static bool ExecuteChildActions([In] ref cl context, TWinControl Container)
+		private static bool ExecuteChildActions([In] ref ActionContext context, TWinControl Container)
 		{
 			if (Container.Showing)
 			{
@@ -354,7 +363,7 @@ namespace Borland.Vcl
 		/// <summary>
 		/// Null-tolerant wrapper, mirroring ExecuteControlAction.
 		/// </summary>
-		private static bool UpdateControlAction([In] ref cm context, TControl Control)
+		private static bool UpdateControlAction([In] ref ActionContext context, TControl Control)
 		{
 			return Control != null && Control.UpdateAction(context.Action);
 		}
@@ -363,7 +372,7 @@ namespace Borland.Vcl
 		/// Same traversal as ExecuteChildActions, but it asks controls to update the action's
 		/// state. It stops at the first control that reports it handled the update.
 		/// </summary>
-		private static bool UpdateChildActions([In] ref cm context, TWinControl Container)
+		private static bool UpdateChildActions([In] ref ActionContext context, TWinControl Container)
 		{
 			if (Container.Showing)
 			{
@@ -992,6 +1001,11 @@ namespace Borland.Vcl
 			FDesigner = ADesigner;
 		}
 
+		/// <summary>
+		/// Z-order handles indexed by the stay-on-top flag: HWND_NOTOPMOST, HWND_TOPMOST.
+		/// </summary>
+		private static readonly IntPtr[] HWND_STYLE = { (IntPtr)(-2), (IntPtr)(-1) };
+
 		internal void SetFormStyle(TFormStyle Value)
 		{
 			if (FFormStyle != Value)
@@ -1005,7 +1019,7 @@ namespace Borland.Vcl
 					{
 						// The z-order handle comes from a two-entry table indexed by the
 						// stay-on-top flag.
-						Windows.SetWindowPos(Handle, ds.HWND_STYLE[(FFormStyle == TFormStyle.fsStayOnTop) ? 1 : 0], 0, 0, 0, 0, 531u);
+						Windows.SetWindowPos(Handle, HWND_STYLE[(FFormStyle == TFormStyle.fsStayOnTop) ? 1 : 0], 0, 0, 0, 0, 531u);
 					}
 				}
 				else
@@ -1106,7 +1120,7 @@ namespace Borland.Vcl
 						{
 							throw EInvalidOperation.CreateFmt(EInvalidOperation.mo.auq, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SDuplicateMenus"), new object[]
 							{
-								Value.Name
+								TComponentHelper.get_Name(Value)
 							});
 						}
 						num3++;
@@ -1307,6 +1321,11 @@ namespace Borland.Vcl
 			}
 		}
 
+		/// <summary>
+		/// Show commands indexed by TWindowState: SW_SHOWNORMAL, SW_MINIMIZE, SW_SHOWMAXIMIZED.
+		/// </summary>
+		private static readonly int[] WindowStateShowCommands = { 1, 6, 3 };
+
 		internal void SetWindowState(TWindowState Value)
 		{
 			if (FWindowState != Value)
@@ -1318,7 +1337,7 @@ namespace Borland.Vcl
 				{
 					// The state indexes a show-command table, so the table must stay in the order
 					// of TWindowState.
-					Windows.ShowWindow(Handle, dt.ShowCommands[(int)Value]);
+					Windows.ShowWindow(Handle, WindowStateShowCommands[(int)Value]);
 				}
 			}
 		}
@@ -1760,6 +1779,12 @@ namespace Borland.Vcl
 			}
 		}
 
+		/// <summary>
+		/// Show commands for saRestore, saMinimize and saMaximize: SW_RESTORE,
+		/// SW_SHOWMINNOACTIVE and SW_SHOWMAXIMIZED.
+		/// </summary>
+		private static readonly int[] ShowActionShowCommands = { 9, 7, 3 };
+
 		[MessageMethod(24)]
 		public virtual void WMShowWindow(ref TWMShowWindow Message)
 		{
@@ -1792,7 +1817,7 @@ namespace Borland.Vcl
 			case 3:
 				if (FShowAction != TShowAction.saIgnore)
 				{
-					Windows.ShowWindow(Handle, eq.ShowCommands[(int)FShowAction - 1]);
+					Windows.ShowWindow(Handle, ShowActionShowCommands[(int)FShowAction - 1]);
 					FShowAction = TShowAction.saIgnore;
 					if (object.Equals(this, Borland.Vcl.Units.Forms.Application.MainForm))
 					{
@@ -2315,6 +2340,12 @@ namespace Borland.Vcl
 			}
 		}
 
+		/// <summary>
+		/// LWA_ALPHA and LWA_COLORKEY, indexed by whether AlphaBlend and TransparentColor are on.
+		/// </summary>
+		private static readonly int[] cUseAlpha = { 0, 2 };
+		private static readonly int[] cUseColorKey = { 0, 1 };
+
 		internal void SetLayeredAttribs()
 		{
 			if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0 && Forms.SetLayeredWindowAttributes != null && HandleAllocated())
@@ -2330,7 +2361,7 @@ namespace Borland.Vcl
 					}
 					// The flags come from two lookup tables indexed by the two options, so the
 					// unused attribute is ignored by the system.
-					Forms.SetLayeredWindowAttributes(Handle, (uint)FTransparentColorValue, FAlphaBlendValue, (uint)(dr.cUseAlpha[FAlphaBlend ? 1 : 0] | dr.cUseColorKey[FTransparentColor ? 1 : 0]));
+					Forms.SetLayeredWindowAttributes(Handle, (uint)FTransparentColorValue, FAlphaBlendValue, (uint)(cUseAlpha[FAlphaBlend ? 1 : 0] | cUseColorKey[FTransparentColor ? 1 : 0]));
 				}
 				else
 				{
@@ -2473,7 +2504,7 @@ namespace Borland.Vcl
 		/// </summary>
 		internal bool ActionExecute(TBasicAction Action)
 		{
-			cl cl;
+			ActionContext cl;
 			cl.Action = Action;
 			bool result;
 			if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 || !Showing)
@@ -2498,7 +2529,7 @@ namespace Borland.Vcl
 
 		internal bool ActionUpdate(TBasicAction Action)
 		{
-			cm cm;
+			ActionContext cm;
 			cm.Action = Action;
 			bool result;
 			if ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 || !Showing)
@@ -2538,6 +2569,11 @@ namespace Borland.Vcl
 				}
 			}
 			return obj;
+		}
+
+		object IServiceProvider.GetService(Type AType)
+		{
+			return GetService(AType);
 		}
 
 		protected internal virtual void Activate()
@@ -2898,7 +2934,7 @@ namespace Borland.Vcl
 					// The MDI client is created to fill the form's client area, and the form
 					// subclasses it so the form paints the client. The old procedure is kept for
 					// forwarding.
-					FClientHandle = new es(FHandle);
+					FClientHandle = new THwndWrapper();
 					FClientHandle.Handle = Windows.CreateWindowEx(512u, "MDICLIENT", "", 1446182913u, 0, 0, ClientWidth, ClientHeight, Handle, IntPtr.Zero, WinUtils.HInstance(), ref tagCLIENTCREATESTRUCT);
 					FClientHandle.FObjInstance = WinUtils.MakeObjectInstance(new TWndMethod(ClientWndProc));
 					FDefClientProc = Windows.SetWindowLong(ClientHandle, -4, FClientHandle.FObjInstance);
@@ -2999,6 +3035,42 @@ namespace Borland.Vcl
 			Filer.DefineProperty("OldCreateOrder", IgnoreIdent, null, false);
 		}
 
+		/// <summary>
+		/// Callback state of DestroyHandle: every window of the thread that this form's window
+		/// owns and that is a VCL form has its handle destroyed too. The enumeration's parameter
+		/// is 1 while the owner is being rebuilt, and the popup then keeps its state for the
+		/// rebuild.
+		/// </summary>
+		private sealed class PopupWindowDestroyer
+		{
+			internal IntPtr FOwner;
+
+			internal LongBool DestroyPopupWindow(IntPtr Window, IntPtr Param)
+			{
+				if (Windows.GetWindow(Window, 4u) == FOwner && Controls.FindControl(Window) is TCustomForm popup)
+				{
+					bool recreating = Param != IntPtr.Zero;
+					if (recreating)
+					{
+						popup.UpdateRecreatingFlag(true);
+					}
+					try
+					{
+						popup.DestroyHandle();
+					}
+					finally
+					{
+						if (recreating)
+						{
+							popup.UpdateRecreatingFlag(false);
+						}
+					}
+				}
+				// A true value keeps the enumeration going through every window of the thread.
+				return (LongBool)(-1);
+			}
+		}
+
 		protected internal override void DestroyHandle()
 		{
 			// Popup children are destroyed before their owner, and listed so CreateWnd can rebuild
@@ -3038,7 +3110,7 @@ namespace Borland.Vcl
 						while (num != num3);
 					}
 				}
-				ev popupDestroyer = new ev();
+				PopupWindowDestroyer popupDestroyer = new PopupWindowDestroyer();
 				popupDestroyer.FOwner = WindowHandle;
 				// Other popup windows in this thread owned by this window are destroyed too. The
 				// recreating flag tells the callback whether this is a rebuild.
@@ -3330,7 +3402,7 @@ namespace Borland.Vcl
 			FGlassFrame.set_OnChange(new TNotifyEvent(UpdateGlassFrame));
 			FRefreshGlassFrame = false;
 			FPrintScale = TPrintScale.poProportional;
-			FloatingDockSiteClass = (object)ClassType() as TWinControl.nj;
+			FloatingDockSiteClass = (object)ClassType() as TWinControl.WinControlClass;
 			FAlphaBlendValue = 255;
 			FTransparentColorValue = TColor.clBlack;
 			Visible = false;
@@ -3648,7 +3720,7 @@ namespace Borland.Vcl
 				num2++;
 				do
 				{
-					if (!(Borland.Delphi.Units.System.GetClassHelper(TComponentHelper.get_Components(this, num3), typeof(TComponentHelper)) as n).HasParent())
+					if (!(Borland.Delphi.Units.System.GetClassHelper(TComponentHelper.get_Components(this, num3), typeof(TComponentHelper)) as IComponentHost).HasParent())
 					{
 						num++;
 						if (num == Order)
@@ -4812,7 +4884,7 @@ namespace Borland.Vcl
 		}
 
 		[TIdentifier("CreateNew")]
-		public TCustomForm(Component AOwner, int Dummy = 0, vk f = vk.bcz) : base(AOwner)
+		public TCustomForm(Component AOwner, int Dummy = 0, vk f = vk.NONE) : base(AOwner)
 		{
 			InitializeNewForm();
 		}
@@ -5035,7 +5107,7 @@ namespace Borland.Vcl
 					do
 					{
 						Component component = TComponentHelper.get_Components(this, num3);
-						if (!(Borland.Delphi.Units.System.GetClassHelper(component, typeof(TComponentHelper)) as n).HasParent())
+						if (!(Borland.Delphi.Units.System.GetClassHelper(component, typeof(TComponentHelper)) as IComponentHost).HasParent())
 						{
 							Proc(component);
 						}
@@ -5620,7 +5692,7 @@ namespace Borland.Vcl
 
 		public enum vk : byte
 		{
-			bcz = 0
+			NONE = 0
 		}
 	}
 }

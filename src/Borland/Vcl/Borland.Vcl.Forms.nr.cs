@@ -26,7 +26,7 @@ public partial class TCustomForm
 		/// <summary>
 		/// Factory for the CreateNew-style constructor, passing its arguments through.
 		/// </summary>
-		public virtual object avt(Component AOwner, [Optional] [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue(vk.bcz)] vk f)
+		public virtual object avt(Component AOwner, [Optional] [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue(vk.NONE)] vk f)
 		{
 			return new TCustomForm(AOwner, Dummy, f);
 		}

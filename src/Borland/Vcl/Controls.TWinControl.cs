@@ -8,6 +8,7 @@ using Borland.Vcl.Units;
 using DelphiSystem = Borland.Delphi.Units.System;
 
 namespace Borland.Vcl;
+using Windows = Borland.Vcl.Units.Windows;
 
 /// <summary>
 /// Control class that can have child controls
@@ -1943,6 +1944,25 @@ public partial class TWinControl : TControl, IWinControl
         }
     }
 
+    /// <summary>
+    /// WM_CHAR where characters are one byte: CharCode holds an ANSI code. KeyPress sees it as its
+    /// Unicode character, and what KeyPress leaves is turned back into ANSI before the default
+    /// handler gets it.
+    /// </summary>
+    private static void TWinControl_WMCharA(TWinControl Self, ref TWMKey Message)
+    {
+        string LChars = DelphiSystem.AnsiEncoding.GetString(new byte[] { (byte)Message.CharCode });
+        Message.CharCode = LChars.Length > 0 ? LChars[0] : (ushort)0;
+        if (!Self.DoKeyPress(ref Message))
+        {
+            byte[] LBytes = DelphiSystem.AnsiEncoding.GetBytes(new string((char)Message.CharCode, 1));
+            Message.CharCode = LBytes.Length > 0 ? LBytes[0] : (ushort)0;
+            object LMessage = Message;
+            Self.DefaultHandler(ref LMessage);
+            Message = LMessage as TWMKey;
+        }
+    }
+
     [MessageMethod(274)]
     public virtual void WMSysCommand(ref TWMSysCommand Message)
     {
@@ -2769,6 +2789,29 @@ public partial class TWinControl : TControl, IWinControl
         }
     }
 
+    /// <summary>
+    /// WM_IME_CHAR where characters are one byte: CharCode holds a double-byte character, lead byte
+    /// in the high byte (a single byte when that is zero). KeyPress sees the whole character in
+    /// Unicode; what it leaves goes back to the default handler in the same double-byte form.
+    /// </summary>
+    private static void TWinControl_WMIMECharA(TWinControl Self, ref TWMKey Message)
+    {
+        byte[] LBytes = (Message.CharCode >> 8) != 0
+            ? new byte[] { (byte)(Message.CharCode >> 8), (byte)Message.CharCode }
+            : new byte[] { (byte)Message.CharCode };
+        string LChars = DelphiSystem.AnsiEncoding.GetString(LBytes);
+        Message.CharCode = LChars.Length > 0 ? LChars[0] : (ushort)0;
+        if (!Self.DoKeyPress(ref Message))
+        {
+            LBytes = DelphiSystem.AnsiEncoding.GetBytes(new string((char)Message.CharCode, 1));
+            Message.CharCode = LBytes.Length > 1 ? (ushort)(LBytes[0] << 8 | LBytes[1])
+                : LBytes.Length > 0 ? LBytes[0] : (ushort)0;
+            object LMessage = Message;
+            Self.DefaultHandler(ref LMessage);
+            Message = LMessage as TWMKey;
+        }
+    }
+
     [return: TCaption]
     public override string GetTextPiece(int Size)
     {
@@ -2807,7 +2850,11 @@ public partial class TWinControl : TControl, IWinControl
         if ((GetText() ?? "") != (Value ?? ""))
         {
             if (WindowHandle != default)
-                Perform(12u, default, Value);
+            {
+                nint LText = Marshal.StringToHGlobalUni(Value ?? "");
+                try { Perform(12u, default, LText); }
+                finally { Marshal.FreeHGlobal(LText); }
+            }
             else
                 FText = Value;
             Perform(45074u, default, default);
@@ -2865,6 +2912,33 @@ public partial class TWinControl : TControl, IWinControl
         {
             Windows.SetWindowPos(Handle, default, 0, 0, Width, Height, 2 | 16 | 4);
             RequestAlign();
+        }
+    }
+    /// <summary>
+    /// Lays out the children in the client area, AControl being the one that changed (null for
+    /// all). Nothing happens without a window or while the control is being destroyed. While
+    /// alignment is disabled the request is only marked with csAlignmentNeeded, and EnableAlign
+    /// realigns once the count is back to zero.
+    /// </summary>
+    protected internal void AlignControl(TControl AControl)
+    {
+        TRect Rect;
+        if (!HandleAllocated() || (TComponentHelper.get_ComponentState(this) & TComponentState.csDestroying) != 0)
+            return;
+        if (FAlignLevel != 0) ControlState = ControlState | TControlState.csAlignmentNeeded;
+        else
+        {
+            DisableAlign();
+            try
+            {
+                Rect = GetClientRect();
+                AlignControls(AControl, ref Rect);
+            }
+            finally
+            {
+                ControlState = ControlState & ~TControlState.csAlignmentNeeded;
+                EnableAlign();
+            }
         }
     }
     protected internal virtual void AlignControls(TControl AControl,
@@ -3274,6 +3348,22 @@ public partial class TWinControl : TControl, IWinControl
         if (string.IsNullOrEmpty(FText)) FText = GetText();
         Controls.FreeDeviceContexts();
         DestroyWindowHandle();
+    }
+
+    /// <summary>
+    /// Destroys the native window. csDestroyingHandle is set meanwhile, so WMWindowPosChanged does
+    /// not read the bounds of a window that is going. A failed call raises the last OS error.
+    /// WMNCDestroy normally clears the handle; it is cleared here as well.
+    /// </summary>
+    protected internal virtual void DestroyWindowHandle()
+    {
+        ControlState = ControlState | TControlState.csDestroyingHandle;
+        try
+        {
+            if (Windows.DestroyWindow(WindowHandle) == 0) SysUtils.RaiseLastOSError();
+        }
+        finally { ControlState = ControlState & ~TControlState.csDestroyingHandle; }
+        WindowHandle = default;
     }
 
     protected internal virtual void DoAddDockClient(TControl Client, [In] TRect ARect)
@@ -3854,6 +3944,47 @@ public partial class TWinControl : TControl, IWinControl
         }
     }
 
+    /// <summary>
+    /// Paints the graphic children into DC in list order, starting at First (at the first child
+    /// when First is null or not a child). Each paints with the origin at its own corner and is
+    /// clipped to its size; hidden ones are skipped by the same rule as in PaintHandler. A dock
+    /// site with a dock manager lets the manager paint over them last.
+    /// </summary>
+    protected internal void PaintControls([THandle] nint DC, TControl First)
+    {
+        int I, Count, SaveIndex;
+        TControl Control;
+        if (FControls != null)
+        {
+            I = 0;
+            if (First != null)
+            {
+                I = FControls.IndexOf(First);
+                if (I < 0) I = 0;
+            }
+            Count = FControls.Count;
+            for (; I < Count; I++)
+            {
+                Control = FControls[I] as TControl;
+                bool Designing = (TComponentHelper.get_ComponentState(Control) & TComponentState.csDesigning) != 0;
+                if (Control.Visible && (!Designing || (Control.ControlState & TControlState.csDesignerHide) == 0) ||
+                    Designing && (Control.ControlState & TControlState.csDesignerHide) == 0 &&
+                    (Control.ControlStyle & TControlStyle.csNoDesignVisible) == 0)
+                {
+                    SaveIndex = Windows.SaveDC(DC);
+                    try
+                    {
+                        Controls.MoveWindowOrg(DC, Control.Left, Control.Top);
+                        Windows.IntersectClipRect(DC, 0, 0, Control.Width, Control.Height);
+                        Control.Perform(15u, DC, default);
+                    }
+                    finally { Windows.RestoreDC(DC, SaveIndex); }
+                }
+            }
+        }
+        if (FDockSite && FUseDockManager && FDockManager != null) FDockManager.PaintSite(DC);
+    }
+
     protected internal virtual void PaintWindow([THandle] nint DC)
     {
         TMessage LMessage;
@@ -4422,6 +4553,13 @@ public partial class TWinControl : TControl, IWinControl
         return Result;
     }
 
+    /// <summary>
+    /// A docked client that goes away leaves this site at its current bounds: it is docked to
+    /// NullDockSite, which also tells this site that the client is gone.
+    /// </summary>
+    protected internal void SetUndockBounds(TControl Client) =>
+        Client.Dock(Controls.NullDockSite, Client.BoundsRect);
+
     protected internal virtual void ControlChange(bool Inserting, TControl Child) {}
     /// <summary>
     /// Change notices run up to every ancestor.
@@ -4487,7 +4625,7 @@ public partial class TWinControl : TControl, IWinControl
             Result = Windows.GetDC(Handle);
         }
         if (Result == default) throw EOutOfResources.CreateRes(
-            EOutOfResources.OutOfResourcesKind.aur,
+            EOutOfResources.MetaEOutOfResources.Instance,
             DelphiSystem.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SWindowDCError"));
         WindowHandle = FHandle;
         return Result;
@@ -4880,5 +5018,55 @@ public partial class TWinControl : TControl, IWinControl
             if (MaxHeight >= D) MaxHeight = MaxHeight - D;
         }
         Control.ConstrainedResize(ref MinWidth, ref MinHeight, ref MaxWidth, ref MaxHeight);
+    }
+}
+
+/// <summary>
+/// DrawEdge values for the bevel WMNCPaint draws around the client area.
+/// </summary>
+internal static class BevelStyleTables
+{
+    /// <summary>Inner edge by TBevelCut: none, BDR_SUNKENINNER, BDR_RAISEDINNER, none (bvSpace).</summary>
+    public static readonly int[] InnerStyles = new int[] { 0, 8, 4, 0 };
+    /// <summary>Outer edge by TBevelCut: none, BDR_SUNKENOUTER, BDR_RAISEDOUTER, none (bvSpace).</summary>
+    public static readonly int[] OuterStyles = new int[] { 0, 2, 1, 0 };
+    /// <summary>Edge flags by TBevelKind: none, none (bkTile), BF_SOFT, BF_FLAT.</summary>
+    public static readonly int[] EdgeStyles = new int[] { 0, 0, 0x1000, 0x4000 };
+    /// <summary>By Ctl3D: BF_MONO for a flat control, nothing for a 3D one.</summary>
+    public static readonly int[] Ctl3DStyles = new int[] { 0x8000, 0 };
+}
+
+/// <summary>
+/// SetWindowPos flags CMShowingChanged uses, by Showing: SWP_NOSIZE, SWP_NOMOVE, SWP_NOZORDER and
+/// SWP_NOACTIVATE with SWP_HIDEWINDOW or SWP_SHOWWINDOW.
+/// </summary>
+internal static class ShowFlagTable
+{
+    public static readonly uint[] ShowFlags = new uint[] { 1 | 2 | 4 | 16 | 128, 1 | 2 | 4 | 16 | 64 };
+}
+
+/// <summary>
+/// Where SetZOrder puts a window that has no parent control, by TopMost: HWND_BOTTOM or HWND_TOP.
+/// </summary>
+internal static class WindowPlacementTable
+{
+    public static readonly int[] WindowPos = new int[] { 1, 0 };
+}
+
+/// <summary>
+/// EnumChildWindows callback of TWinControl.DestroyHandle. It destroys the native windows directly
+/// under FParent that belong to no control, before the parent's own window goes; windows of
+/// controls were destroyed by their controls already. The data passed is 1 while the control is
+/// being recreated.
+/// </summary>
+internal sealed class ChildWindowDestroyer
+{
+    [THandle] internal nint FParent;
+
+    internal LongBool DestroyChildWindow([THandle] nint Window, nint Data)
+    {
+        if (Windows.GetParent(Window) == FParent && Controls.FindControl(Window) == null)
+            Windows.DestroyWindow(Window);
+        return (LongBool)(-1);
     }
 }

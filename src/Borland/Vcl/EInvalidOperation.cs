@@ -51,6 +51,12 @@ namespace Borland.Vcl
 		[TMethod(4u)]
 		public static Exception CreateFmt(mo Self, [In] string Msg, [In] params object[] Args) => ExceptionHelper.CreateFmt(Self, Msg, Args);
 
+		/// <summary>
+		/// Builds an exception of the class Self with the resource string Msg as its message.
+		/// </summary>
+		[TMethod(4u)]
+		public static Exception CreateRes(mo Self, [In] string Msg) => ExceptionHelper.CreateRes(Self, Msg);
+
 		static EInvalidOperation() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Controls).TypeHandle);
 	}
 }

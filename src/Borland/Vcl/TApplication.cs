@@ -67,6 +67,7 @@ namespace Borland.Vcl
 
         private const uint PM_REMOVE = 1;
         private const uint GW_HWNDPREV = 3;
+        private const uint GW_OWNER = 4;
         private const int GWL_EXSTYLE = -20;
         private const int GCL_HICON = -14;
         private const int HWND_TOPMOST = -1;
@@ -80,6 +81,7 @@ namespace Borland.Vcl
         private const uint SWP_NOREDRAW = 0x0008;
         private const uint SWP_NOACTIVATE = 0x0010;
         private const uint SWP_SHOWWINDOW = 0x0040;
+        private const uint SWP_HIDEWINDOW = 0x0080;
         private const uint SWP_NOOWNERZORDER = 0x0200;
 
         private const int SW_HIDE = 0;
@@ -198,6 +200,41 @@ namespace Borland.Vcl
         }
 
         /// <summary>
+        /// Takes over the exception callbacks of the Classes unit when nobody holds them, creates
+        /// the lists and the icon, and sets the defaults of the hint and update properties. No
+        /// window is created here: Handle stays zero until SetHandle gives one.
+        /// </summary>
+        public TApplication(System.ComponentModel.Component AOwner)
+        {
+            TComponentHelper.Create(this, AOwner);
+            if (Classes.ApplicationHandleException == null)
+                Classes.ApplicationHandleException = new InternalNotifyEvent(HandleException);
+            if (Classes.ApplicationShowException == null)
+                Classes.ApplicationShowException = new InternalExceptionEvent(ShowException);
+            FTopMostList = new TList();
+            FWindowHooks = new TList();
+            FHintControl = null;
+            FHintWindow = null;
+            FHintColor = TColor.clInfoBk;
+            FHintPause = 500;
+            FHintShortCuts = true;
+            FHintShortPause = 50;
+            FHintHidePause = 2500;
+            FShowHint = false;
+            FActive = true;
+            FAutoDragDocking = true;
+            FIcon = new TIcon();
+            FIcon.set_OnChange(IconChanged);
+            FTitle = System.IO.Path.GetFileNameWithoutExtension(GetExeName());
+            FUpdateFormatSettings = true;
+            FUpdateMetricSettings = true;
+            FShowMainForm = true;
+            FAllowTesting = true;
+            FTestLib = IntPtr.Zero;
+            FOwnedAppWnds = new System.IntPtr[0];
+        }
+
+        /// <summary>
         /// Runs as the first window hook and as a direct call from WndProc. It always returns
         /// false, so the message keeps travelling to the remaining hooks and the message switch.
         /// </summary>
@@ -266,7 +303,7 @@ namespace Borland.Vcl
             {
                 if (FTopMostLevel == 0)
                 {
-                    ef ef = new ef();
+                    TTopMostEnumInfo ef = new TTopMostEnumInfo();
                     ef.TopWindow = Handle;
                     ef.IncludeMain = IncludeMain;
                     TFNWndEnumProc CallBack = ef.GetTopMostWindows;
@@ -310,7 +347,7 @@ namespace Borland.Vcl
                 {
                     if (FPopupLevel == 0)
                     {
-                        eg eg = new eg();
+                        TPopupOwnerEnumInfo eg = new TPopupOwnerEnumInfo();
                         // The enumeration receives the main form handle and fills FPopupOwners,
                         // and may also fill FOwnedAppWnds, which the loop below reads.
                         Windows.EnumWindows(eg.GetPopupOwnerWindows, MainFormHandle);
@@ -1019,7 +1056,7 @@ namespace Borland.Vcl
                     case WM_ENDSESSION:
                         TWMEndSession M = (TWMEndSession)Message;
                         if (M.EndSession != 0)
-                            Borland.Delphi.Units.System.bdt();
+                            Borland.Delphi.Units.System.Halt();
                         break;
 
                     case WM_QUERYENDSESSION:
@@ -1634,7 +1671,7 @@ namespace Borland.Vcl
         /// </summary>
         public void CreateForm([TAliasType(typeof(Borland.Delphi.ClassReference))] Borland.Delphi.ClassReference InstanceClass, ref object Reference)
         {
-            FCreatingMainForm = (FMainForm == null) && Borland.Delphi.TObjectHelper.InheritsFrom(InstanceClass, TForm.oy.awz);
+            FCreatingMainForm = (FMainForm == null) && Borland.Delphi.TObjectHelper.InheritsFrom(InstanceClass, TForm.MetaClass.Instance);
             System.ComponentModel.Component Instance = default(System.ComponentModel.Component);
 
             try
@@ -3364,13 +3401,18 @@ namespace Borland.Vcl
                     Windows.SetWindowLong(Self.Handle, GWL_EXSTYLE, (int)((long)Windows.GetWindowLong(Self.Handle, GWL_EXSTYLE) | WS_EX_NOACTIVATE));
                 }
                 // Choosing the flags by index ties false to entry 0 and true to entry 1 of
-                // ed.ShowFlags, so that table must keep this order.
-                Windows.SetWindowPos(Self.Handle, IntPtr.Zero, 0, 0, 0, 0, ed.ShowFlags[Value ? 1 : 0]);
+                // ShowFlags, so that table must keep this order.
+                Windows.SetWindowPos(Self.Handle, IntPtr.Zero, 0, 0, 0, 0, ShowFlags[Value ? 1 : 0]);
                 // The cache is updated only after the window position call, so the guard above
                 // compares against the state that was actually applied.
                 Forms.AppVisible = Value;
             }
         }
+
+        /// <summary>The SetWindowPos flags of SetAppVisible: entry 0 hides the window, entry 1 shows it.</summary>
+        private static readonly uint[] ShowFlags = {
+            SWP_NOSIZE | SWP_NOMOVE | SWP_NOZORDER | SWP_NOACTIVATE | SWP_HIDEWINDOW,
+            SWP_NOSIZE | SWP_NOMOVE | SWP_NOZORDER | SWP_NOACTIVATE | SWP_SHOWWINDOW };
 
         private static int GetMouseCursorHeightOffs()
         {
@@ -3425,6 +3467,111 @@ namespace Borland.Vcl
                         I++;
                 } while (!(I > L));
             return Result;
+        }
+
+        /// <summary>
+        /// Idle processing for an empty queue: tracks the control under the mouse, updates the
+        /// application hint, runs OnIdle and, when it leaves Done set, updates the actions (at once,
+        /// or by the one-shot idle timer when ActionUpdateDelay is positive). Pending synchronize
+        /// calls also count as work; only when nothing is left does it wait for the next message.
+        /// </summary>
+        internal void Idle([In()] tagMSG Msg)
+        {
+            TControl Control;
+            bool Done;
+            Control = DoMouseIdle();
+            if (FShowHint && (FMouseControl == null))
+                CancelHint();
+            Hint = Controls.GetLongHint(Forms.GetHint(Control));
+            Done = true;
+            try
+            {
+                if (FOnIdle != null)
+                    FOnIdle(this, ref Done);
+                if (Done)
+                {
+                    if (FActionUpdateDelay <= 0)
+                        DoActionIdle();
+                    else if (Forms.IdleTimerHandle == 0)
+                    {
+                        if (Forms.IdleTimerDelegate == null)
+                            Forms.IdleTimerDelegate = Forms.IdleTimerProc;
+                        Forms.IdleTimerHandle = (int)Windows.SetTimer(IntPtr.Zero, IntPtr.Zero, (uint)FActionUpdateDelay, Forms.IdleTimerDelegate);
+                        // Without a timer the actions are updated at once.
+                        if (Forms.IdleTimerHandle == 0)
+                            DoActionIdle();
+                    }
+                }
+            }
+            catch (Exception Caught)
+            {
+                object E = Caught is RuntimeWrappedException ? ((RuntimeWrappedException)Caught).WrappedException : Caught;
+                Borland.Delphi.Units.System.CurrentException = E;
+                HandleException(this);
+                Borland.Delphi.Units.System.CurrentException = null;
+            }
+            if (Classes.CheckSynchronize())
+                Done = false;
+            if (Done)
+                Windows.WaitMessage();
+        }
+
+        /// <summary>
+        /// State of the EnumWindows pass of DoNormalizeTopMosts. Topmost windows owned by the
+        /// application window are collected into FTopMostList (the main form only when IncludeMain
+        /// is set); the first other owned window ends the pass and becomes TopWindow.
+        /// </summary>
+        internal class TTopMostEnumInfo
+        {
+            internal IntPtr TopWindow;
+            internal bool IncludeMain;
+
+            internal Borland.Delphi.LongBool GetTopMostWindows([THandle()] IntPtr Handle, [THandle()] IntPtr Info)
+            {
+                TApplication App = Forms.Application;
+                if (Windows.GetWindow(Handle, GW_OWNER) == App.Handle)
+                {
+                    if ((((long)Windows.GetWindowLong(Handle, GWL_EXSTYLE) & WS_EX_TOPMOST) != 0) &&
+                      ((App.MainForm == null) || IncludeMain || (Handle != App.MainForm.Handle)))
+                        App.FTopMostList.Add(Handle as object);
+                    else
+                    {
+                        TopWindow = Handle;
+                        return (Borland.Delphi.LongBool)0;
+                    }
+                }
+                return (Borland.Delphi.LongBool)(-1);
+            }
+        }
+
+        /// <summary>
+        /// The EnumWindows pass of DoShowOwnedPopups. For each visible window of this thread, the
+        /// windows owned by the application window (other than the main form, whose handle comes in
+        /// Info) go to FOwnedAppWnds, and any other owner is added once to FPopupOwners.
+        /// </summary>
+        internal class TPopupOwnerEnumInfo
+        {
+            internal Borland.Delphi.LongBool GetPopupOwnerWindows([THandle()] IntPtr Handle, [THandle()] IntPtr Info)
+            {
+                TApplication App = Forms.Application;
+                uint ProcessID;
+                if (((int)Windows.IsWindowVisible(Handle) != 0) && (Windows.GetWindowThreadProcessId(Handle, out ProcessID) == Windows.GetCurrentThreadId()))
+                {
+                    IntPtr Owner = Windows.GetWindow(Handle, GW_OWNER);
+                    if (Owner == App.Handle)
+                    {
+                        if (Handle != Info)
+                        {
+                            int L = App.FOwnedAppWnds != null ? App.FOwnedAppWnds.Length : 0;
+                            Array.Resize(ref App.FOwnedAppWnds, L + 1);
+                            App.FOwnedAppWnds[L] = Handle;
+                        }
+                    }
+                    else if ((Owner != IntPtr.Zero) && (App.FPopupOwners.IndexOf(Owner as object) < 0))
+                        App.FPopupOwners.Add(Owner as object);
+                }
+                return (Borland.Delphi.LongBool)(-1);
+            }
         }
 
         [ComVisible(false)]

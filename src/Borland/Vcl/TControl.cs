@@ -8,6 +8,7 @@ using Borland.Vcl.Units;
 
 namespace Borland.Vcl
 {
+	using Windows = Borland.Vcl.Units.Windows;
 	/// <summary>
 	/// Base of every visual control: position and size inside its Parent, alignment and anchors,
 	/// visibility, text, font and colour, mouse, drag and dock handling. Messages reach a control
@@ -173,7 +174,7 @@ namespace Borland.Vcl
 				Action.Hint = Hint;
 				Action.Caption = Caption;
 				Action.Visible = Visible;
-				Action.OnExecute = FOnClick;
+				Action.set_OnExecute(FOnClick);
 				Action.HelpContext = HelpContext;
 				Action.HelpKeyword = HelpKeyword;
 				Action.HelpType = HelpType;
@@ -1540,7 +1541,7 @@ namespace Borland.Vcl
 				if (!CheckDefaults || Enabled) Enabled = A.Enabled;
 				if (!CheckDefaults || Hint == "") Hint = A.Hint;
 				if (!CheckDefaults || Visible) Visible = A.Visible;
-				if (!CheckDefaults || FOnClick == null) FOnClick = A.OnExecute;
+				if (!CheckDefaults || FOnClick == null) FOnClick = A.get_OnExecute();
 				if (!CheckDefaults || HelpContext == 0) HelpContext = A.HelpContext;
 				if (!CheckDefaults || HelpKeyword == "") HelpKeyword = A.HelpKeyword;
 				if (!CheckDefaults || HelpType == THelpType.htContext) HelpType = A.HelpType;
@@ -2176,6 +2177,76 @@ namespace Borland.Vcl
 		}
 
 		protected internal bool Disposed_;
+
+		[MessageMethod(71)]
+		public virtual void WMWindowPosChanged(ref TWMWindowPosMsg Message)
+		{
+			object M = Message;
+			DefaultHandler(ref M);
+			Message = M as TWMWindowPosMsg;
+		}
+
+		[MessageMethod(123)]
+		public virtual void WMContextMenu(ref TWMContextMenu Message)
+		{
+			if (Message.Result != IntPtr.Zero || (TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) return;
+			TPoint Pt, TempPt;
+			Pt.X = Message.Pos.X;
+			Pt.Y = Message.Pos.Y;
+			bool ByKeyboard = Pt.X == -1 && Pt.Y == -1;
+			TempPt = ByKeyboard ? Pt : ScreenToClient(Pt);
+			bool Handled = false;
+			DoContextPopup(TempPt, ref Handled);
+			if (Handled)
+			{
+				Message.Result = (IntPtr)1;
+				return;
+			}
+			TPopupMenu LPopupMenu = GetPopupMenu();
+			if (LPopupMenu != null && LPopupMenu.AutoPopup)
+			{
+				LPopupMenu.PopupComponent = this;
+				if (ByKeyboard) Pt = ClientToScreen(Types.Point(0, 0));
+				LPopupMenu.Popup(Pt.X, Pt.Y);
+				Message.Result = (IntPtr)1;
+			}
+			if (Message.Result == IntPtr.Zero)
+			{
+				object M = Message;
+				DefaultHandler(ref M);
+				Message = M as TWMContextMenu;
+			}
+		}
+
+		[MessageMethod(45069)]
+		public virtual void CMColorChanged(ref TMessage Message) => Invalidate();
+
+		[MessageMethod(45070)]
+		public virtual void CMFontChanged(ref TMessage Message) => Invalidate();
+
+		[MessageMethod(45084)]
+		public virtual void CMDesignHitTest(ref TWMMouse Message)
+		{
+			object M = Message;
+			DefaultHandler(ref M);
+			Message = M as TWMMouse;
+		}
+
+		[MessageMethod(45109)]
+		public virtual void CMSysFontChanged(ref TMessage Message)
+		{
+			if (FDesktopFont)
+			{
+				Font = Forms.Screen.IconFont;
+				FDesktopFont = true;
+			}
+		}
+
+		[MessageMethod(45116)]
+		public virtual void CMBiDiModeChanged(ref TMessage Message)
+		{
+			if (SysUtils.SysLocale.MiddleEast && Message.WParam == IntPtr.Zero) Invalidate();
+		}
 
 	}
 }

@@ -170,7 +170,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		public TCustomDockForm(System.ComponentModel.Component AOwner) : this(AOwner, 0, TCustomForm.vk.vkAuto)
+		public TCustomDockForm(System.ComponentModel.Component AOwner) : this(AOwner, 0, TCustomForm.vk.NONE)
 		{
 			AutoScroll = false;
 			BorderStyle = TFormBorderStyle.bsSizeToolWin;
@@ -252,7 +252,7 @@ namespace Borland.Vcl
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Vcl.Units.Forms).TypeHandle);
 		}
 		[Borland.Delphi.TIdentifier("CreateNew")]
-		public TCustomDockForm(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.DefaultParameterValue(TCustomForm.vk.vkAuto)] TCustomForm.vk f) : base(AOwner, Dummy, f)
+		public TCustomDockForm(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.DefaultParameterValue(TCustomForm.vk.NONE)] TCustomForm.vk f) : base(AOwner, Dummy, f)
 		{
 		}
 		[System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
@@ -278,7 +278,7 @@ namespace Borland.Vcl
 				return new Borland.Vcl.TCustomDockForm(AOwner);
 			}
 
-			public override object avt(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.DefaultParameterValue(TCustomForm.vk.vkAuto)] TCustomForm.vk f)
+			public override object avt(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.DefaultParameterValue(TCustomForm.vk.NONE)] TCustomForm.vk f)
 			{
 				return new Borland.Vcl.TCustomDockForm(AOwner, Dummy, f);
 			}

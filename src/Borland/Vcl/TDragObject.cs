@@ -5,6 +5,7 @@ using Borland.Vcl.Units;
 
 namespace Borland.Vcl
 {
+	using Windows = Borland.Vcl.Units.Windows;
 	/// <summary>
 	/// What is being dragged. Controls keeps one in DragObject while a drag runs and updates
 	/// DragTarget, DragHandle, DragPos and DragTargetPos as the mouse moves; Finished is called
@@ -49,6 +50,17 @@ namespace Borland.Vcl
 		/// </summary>
 		protected internal virtual TCursor GetDragCursor(bool Accepted, int X, int Y) =>
 			Accepted ? TCursor.crDrag : (TCursor)(-13);
+
+		/// <summary>
+		/// Takes the mouse for the drag and returns the window holding the capture (the one
+		/// ReleaseCapture is given at the end).
+		/// </summary>
+		protected internal virtual IntPtr Capture()
+		{
+			IntPtr Handle = Windows.GetCapture();
+			Windows.SetCapture(Handle);
+			return Handle;
+		}
 
 		/// <summary>
 		/// Lets go of the mouse capture the drag took on Handle.

@@ -77,6 +77,11 @@ namespace Borland.Vcl
         }
 
         /// <summary>
+        /// WM_MDITILE arguments indexed by TTileMode: MDITILE_HORIZONTAL, MDITILE_VERTICAL.
+        /// </summary>
+        private static readonly int[] TileParams = { 1, 0 };
+
+        /// <summary>
         /// Tiles the MDI children using the current tile mode.
         /// </summary>
         public void Tile()
@@ -86,7 +91,7 @@ namespace Borland.Vcl
                 // The first argument comes from TileParams, indexed by the ordinal of FTileMode,
                 // so every TTileMode value needs an entry in that table. The chosen entry is
                 // widened to an IntPtr for the message.
-                Borland.Vcl.Units.Windows.SendMessage(ClientHandle, 0x0226, new IntPtr(cg.TileParams[(int)FTileMode]), IntPtr.Zero);
+                Borland.Vcl.Units.Windows.SendMessage(ClientHandle, 0x0226, new IntPtr(TileParams[(int)FTileMode]), IntPtr.Zero);
             }
         }
 

@@ -1749,6 +1749,76 @@ namespace Borland.Vcl
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof (Borland.Vcl.Units.Forms).TypeHandle);
         }
 
+        /// <summary>
+        /// Aligns the forms against the work area. While alignment is disabled the request is only
+        /// recorded, and EnableAlign realigns once the last DisableAlign is matched.
+        /// </summary>
+        public void AlignForm(TCustomForm AForm)
+        {
+            TRect Rect;
+            if (FAlignLevel != 0)
+                FControlState = FControlState | TControlState.csAlignmentNeeded;
+            else
+            {
+                DisableAlign();
+                try
+                {
+                    Rect = GetWorkAreaRect();
+                    AlignForms(AForm, ref Rect);
+                }
+                finally
+                {
+                    FControlState = FControlState & ~TControlState.csAlignmentNeeded;
+                    EnableAlign();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The EnumDisplayMonitors callback of the screen: each monitor found is added to the list
+        /// as a TMonitor numbered by its position in the list.
+        /// </summary>
+        internal class FEnumProcWrapper
+        {
+            private readonly TList FMonitors;
+
+            internal FEnumProcWrapper(TList Monitors)
+            {
+                FMonitors = Monitors;
+            }
+
+            internal bool FEnumProc([THandle] IntPtr hm, [THandle] IntPtr dc, ref TRect r, IntPtr Data)
+            {
+                TMonitor M = new TMonitor();
+                M.FHandle = hm;
+                M.FMonitorNum = FMonitors.Count;
+                FMonitors.Add(M);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// The EnumFontFamiliesEx callback of Screen.Fonts: each face name is added to the list
+        /// unless it repeats the name added last (one family comes once per script).
+        /// </summary>
+        internal class FEnumFontFamExProcWrapper
+        {
+            private readonly TStrings FFonts;
+
+            internal FEnumFontFamExProcWrapper(TStrings Fonts)
+            {
+                FFonts = Fonts;
+            }
+
+            internal int FEnumProc(ref tagLOGFONT LogFont, ref tagTEXTMETRIC TextMetric, uint FontType, IntPtr Data)
+            {
+                string Temp = LogFont.lfFaceName;
+                if ((FFonts.Count == 0) || (Borland.Vcl.Units.SysUtils.CompareText(FFonts[FFonts.Count - 1], Temp) != 0))
+                    FFonts.Add(Temp);
+                return 1;
+            }
+        }
+
         [ComVisible(false)]
         [CLSCompliant(false)]
         public class TScreenMeta : ClassReference

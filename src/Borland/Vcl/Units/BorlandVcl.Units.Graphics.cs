@@ -1002,7 +1002,7 @@ namespace Borland.Vcl.Units
             // Shell Dlg 2" takes precedence when the key exists, even if the value is missing.
             if ((SysUtils.Win32Platform == 1) && (GetDefFontCharSet() == (TFontCharset)128))
                 FontName = "Tahoma";
-            RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\FontSubstitutes", false);
+            RegistryKey Key = Microsoft.Win32.Registry.LocalMachine?.OpenSubKey("SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\FontSubstitutes", false);
             if (Key != null)
                 FontName = Key.GetValue("MS Shell Dlg 2") as string;
             if (Borland.Delphi.Units.System.CompareStrings(FontName, "") != 0)

@@ -17,7 +17,7 @@ namespace Borland.Vcl.Units
             RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Menus).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.CommCtrl).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Imm).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ImgList).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ActnList).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.WinUtils).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Types).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Variants).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Consts).TypeHandle);
-            RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Forms).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ActiveX).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Math).TypeHandle);
+            RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Forms).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ActiveX).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Themes).TypeHandle); RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.UxTheme).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.DwmApi).TypeHandle); InitUnit();
         }
@@ -117,7 +117,7 @@ namespace Borland.Vcl.Units
         /// create call; a null value here throws.
         /// </summary>
         [return: THandle]
-        public static System.IntPtr InitWndProc([THandle] System.IntPtr HWindow, uint Msg, [THandle] System.IntPtr WParam, [THandle] System.IntPtr LParam) { CreationControl.WindowHandle = HWindow; Windows.SetWindowLong(HWindow, -4, CreationControl.FHandle.FObjInstance); if (((Windows.GetWindowLong(HWindow, -16).ToInt64() & 1073741824L) != 0L) && (Windows.GetWindowLong(HWindow, -12).ToInt64() == 0L)) { Windows.SetWindowLong(HWindow, -12, HWindow); } if (ControlHash == null) ControlHash = new System.Collections.Hashtable(); ControlHash[HWindow] = CreationControl; return CreationControl.FHandle.FObjInstance(HWindow, Msg, WParam, LParam); }
+        public static System.IntPtr InitWndProc([THandle] System.IntPtr HWindow, uint Msg, [THandle] System.IntPtr WParam, [THandle] System.IntPtr LParam) { CreationControl.WindowHandle = HWindow; Windows.SetWindowLong(HWindow, -4, CreationControl.FHandle.FObjInstance); if (((Windows.GetWindowLong(HWindow, -16) & 1073741824L) != 0L) && (Windows.GetWindowLong(HWindow, -12) == 0L)) { Windows.SetWindowLong(HWindow, -12, HWindow); } if (ControlHash == null) ControlHash = new System.Collections.Hashtable(); ControlHash[HWindow] = CreationControl; return CreationControl.FHandle.FObjInstance(HWindow, Msg, WParam, LParam); }
 
         /// <summary>
         /// Lookup in ControlHash, which is filled only by InitWndProc. Before any window has been
@@ -513,6 +513,36 @@ namespace Borland.Vcl.Units
         }
 
         /// <summary>
+        /// Makes ADragObject the current drag: remembers where the mouse was and which cursor was
+        /// showing, takes the mouse capture, and starts a fresh list of qualifying dock sites. An
+        /// immediate drag is active at once (a dock drag draws its outline); otherwise it waits
+        /// for the mouse to move Threshold pixels (see DragTo).
+        /// </summary>
+        internal static void DragInit(Borland.Vcl.TDragObject ADragObject, bool Immediate, int Threshold)
+        {
+            DragObject = ADragObject;
+            DragObject.DragTarget = null;
+            Borland.Vcl.Units.Windows.GetCursorPos(out DragStartPos);
+            DragObject.DragPos = DragStartPos;
+            DragSaveCursor = Borland.Vcl.Units.Windows.GetCursor();
+            DragCapture = DragObject.Capture();
+            DragThreshold = Threshold;
+            if (ADragObject is Borland.Vcl.TDragDockObject)
+            {
+                if (Immediate)
+                {
+                    ActiveDrag = Borland.Vcl.TDragOperation.dopDock;
+                    (ADragObject as Borland.Vcl.TDragDockObject).DrawDragDockImage();
+                }
+                else ActiveDrag = Borland.Vcl.TDragOperation.dopNone;
+            }
+            else if (Immediate) ActiveDrag = Borland.Vcl.TDragOperation.dopDrag;
+            else ActiveDrag = Borland.Vcl.TDragOperation.dopNone;
+            QualifyingSites = new Borland.Vcl.TSiteList();
+            if (ActiveDrag != Borland.Vcl.TDragOperation.dopNone) DragTo(DragStartPos);
+        }
+
+        /// <summary>
         /// Makes the drag object: the one supplied by the OnStartDrag or OnStartDock handler, or an
         /// internal default, which DragInternalObject marks. For docking it seeds FDockRect with
         /// the control's screen bounds. A handler that cancels by clearing DragControl ends the
@@ -825,9 +855,9 @@ namespace Borland.Vcl.Units
 
         internal static Borland.Vcl.Units.TFNWndProc IntPtrToWndProc(System.IntPtr WndProc) { Borland.Vcl.TWndProcWrapper Wrapper = new Borland.Vcl.TWndProcWrapper(WndProc); return new Borland.Vcl.Units.TFNWndProc(Wrapper.WndProc); }
 
-        internal static Borland.Vcl.Units.tagWNDCLASS WndClassFromWndClassInfo(Borland.Vcl.Units.TWndClassInfo WndClassInfo)
+        internal static Borland.Vcl.tagWNDCLASS WndClassFromWndClassInfo(Borland.Vcl.TWndClassInfo WndClassInfo)
         {
-            Borland.Vcl.Units.tagWNDCLASS WndClass = default(Borland.Vcl.Units.tagWNDCLASS);
+            Borland.Vcl.tagWNDCLASS WndClass = default(Borland.Vcl.tagWNDCLASS);
             WndClass.style = WndClassInfo.style;
             WndClass.cbClsExtra = WndClassInfo.cbClsExtra;
             WndClass.cbWndExtra = WndClassInfo.cbWndExtra;
@@ -835,7 +865,7 @@ namespace Borland.Vcl.Units
             WndClass.hIcon = WndClassInfo.hIcon;
             WndClass.hCursor = WndClassInfo.hCursor;
             WndClass.hbrBackground = WndClassInfo.hbrBackground;
-            WndClass.lpszMenuName = Marshal.PtrToStringAuto(WndClassInfo.lpszMenuName);
+            WndClass.lpszMenuName = WndClassInfo.lpszMenuName;
             return WndClass;
         }
 
@@ -1004,7 +1034,7 @@ namespace Borland.Vcl.Units
 
         public static bool Imm32SetCompositionWindow([THandle] System.IntPtr hImc, Borland.Vcl.Units.tagCOMPOSITIONFORM lpCompForm) { if (IMM32DLL != System.IntPtr.Zero) return _ImmSetCompositionWindow(hImc, ref lpCompForm); else return false; }
 
-        public static bool Imm32SetCompositionFont([THandle] System.IntPtr hImc, ref Borland.Vcl.Units.tagLOGFONT lpLogfont) { if (IMM32DLL != System.IntPtr.Zero) return _ImmSetCompositionFont(hImc, ref lpLogfont); else return false; }
+        public static bool Imm32SetCompositionFont([THandle] System.IntPtr hImc, ref tagLOGFONT lpLogfont) { if (IMM32DLL != System.IntPtr.Zero) return _ImmSetCompositionFont(hImc, ref lpLogfont); else return false; }
 
         public static bool Imm32IsIME([THandle] System.IntPtr hKl) { if (IMM32DLL != System.IntPtr.Zero) return _ImmIsIME(hKl); else return false; }
 

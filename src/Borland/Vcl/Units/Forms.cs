@@ -28,10 +28,10 @@ public sealed class Forms
     internal static IntPtr TaskFirstWindow = System.IntPtr.Zero;
     internal static IntPtr TaskFirstTopMost = System.IntPtr.Zero;
     internal static bool DisablingWindows = false;
-    internal static bp TaskWindowList = null;
+    internal static TTaskWindow TaskWindowList = null;
 
     internal static uint HintThreadID;
-    internal static db HintDoneEvent;
+    internal static THintDoneEvent HintDoneEvent;
     internal static IntPtr HintHook;
     internal static IntPtr HintThread;
 
@@ -203,8 +203,8 @@ Forms.Initialize();
     {
         if (Window != Forms.TaskActiveWindow && (int)Windows.IsWindowVisible(Window) != 0 && (int)Windows.IsWindowEnabled(Window) != 0)
         {
-            bp P;
-            P = new bp();
+            TTaskWindow P;
+            P = new TTaskWindow();
             // The list is a stack built by prepending, so windows come back in the reverse of the
             // order they were enumerated.
             P.Next = Forms.TaskWindowList;
@@ -221,7 +221,7 @@ Forms.Initialize();
     public static object DisableTaskWindows([THandle] IntPtr ActiveWindow)
     {
         object Result;
-        bp SaveWindowList;
+        TTaskWindow SaveWindowList;
         IntPtr SaveActiveWindow;
         TFNWndEnumProc WndProc;
         Result = null;
@@ -265,8 +265,8 @@ Forms.Initialize();
     [System.Security.Permissions.UIPermissionAttribute(System.Security.Permissions.SecurityAction.LinkDemand, Window=System.Security.Permissions.UIPermissionWindow.AllWindows)]
     public static void EnableTaskWindows(object WindowList)
     {
-        bp P;
-        P = WindowList as bp;
+        TTaskWindow P;
+        P = WindowList as TTaskWindow;
         if (P != null)
             do
             {
@@ -309,8 +309,8 @@ Forms.Initialize();
 
     internal static bool ForegroundTaskCheck(bool CheckAll)
     {
-        ei Inst;
-        Inst = new ei();
+        TCheckTaskInfo Inst;
+        Inst = new TCheckTaskInfo();
 
         Inst.FocusWnd = Windows.GetActiveWindow();
         Inst.Found = false;
@@ -517,7 +517,7 @@ Forms.Initialize();
             // delegate fields are static readonly, which keeps the callbacks alive for unmanaged
             // code.
             if (HintHook == IntPtr.Zero) Forms.HintHook = Windows.SetWindowsHookEx(3, Forms.HintHookDelegate, System.IntPtr.Zero, Windows.GetCurrentThreadId());
-            if (HintDoneEvent == null) Forms.HintDoneEvent = new db();
+            if (HintDoneEvent == null) Forms.HintDoneEvent = new THintDoneEvent();
             if (HintThread == IntPtr.Zero)
             {
                 uint ThreadId;
@@ -608,6 +608,48 @@ Forms.Initialize();
         // Stays false when user32 or the export cannot be bound, so callers must check before
         // calling SetLayeredWindowAttributes.
         Forms.SupportsLayeredWindowAttributes = Forms.SetLayeredWindowAttributes != null;
+    }
+
+    /// <summary>
+    /// One window disabled by DisableTaskWindows; the list is handed back to EnableTaskWindows.
+    /// </summary>
+    internal class TTaskWindow
+    {
+        internal TTaskWindow Next;
+        internal IntPtr Window;
+    }
+
+    /// <summary>
+    /// The event that tells the hint mouse thread to stop: it is set once, by UnhookHintHooks.
+    /// </summary>
+    internal class THintDoneEvent
+    {
+        internal readonly System.Threading.ManualResetEvent Event = new System.Threading.ManualResetEvent(false);
+
+        internal IntPtr Handle
+        {
+            get { return Event.SafeWaitHandle.DangerousGetHandle(); }
+        }
+    }
+
+    /// <summary>
+    /// The EnumThreadWindows pass of ForegroundTaskCheck: Found is set, and the pass ends, when
+    /// the active window FocusWnd is one of the thread's windows.
+    /// </summary>
+    internal class TCheckTaskInfo
+    {
+        internal IntPtr FocusWnd;
+        internal bool Found;
+
+        internal LongBool CheckTaskWindow([THandle] IntPtr Window, [THandle] IntPtr Data)
+        {
+            if (FocusWnd == Window)
+            {
+                Found = true;
+                return (LongBool)0;
+            }
+            return (LongBool)(-1);
+        }
     }
 
     public static void Initialize()
