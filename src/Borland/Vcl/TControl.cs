@@ -515,7 +515,7 @@ namespace Borland.Vcl
 						SendDockNotification(12u, LM.WParam, LM.LParam);
 					}
 					LM.Result = (IntPtr)1;
-					Perform(45066u + 0u, IntPtr.Zero, IntPtr.Zero);
+					Perform(45074u, IntPtr.Zero, IntPtr.Zero);
 					break;
 				default:
 					LM.Result = IntPtr.Zero;
@@ -1060,7 +1060,7 @@ namespace Borland.Vcl
 			{
 				VisibleChanging();
 				FVisible = Value;
-				Perform(45070u, (IntPtr)(Value ? 1 : 0), IntPtr.Zero);
+				Perform(45067u, (IntPtr)(Value ? 1 : 0), IntPtr.Zero);
 				RequestAlign();
 			}
 		}
@@ -1092,7 +1092,7 @@ namespace Borland.Vcl
 			if (FEnabled != Value)
 			{
 				FEnabled = Value;
-				Perform(45067u, IntPtr.Zero, IntPtr.Zero);
+				Perform(45068u, IntPtr.Zero, IntPtr.Zero);
 			}
 		}
 
@@ -1172,7 +1172,7 @@ namespace Borland.Vcl
 			FDesktopFont = false;
 			if (FFont.Height != GetParentFontHeight()) FScalingFlags &= ~TScalingFlags.sfFont;
 			Invalidate();
-			Perform(45069u, IntPtr.Zero, IntPtr.Zero);
+			Perform(45070u, IntPtr.Zero, IntPtr.Zero);
 		}
 
 		private int GetParentFontHeight() => FParent != null ? FParent.FFont.Height : FFont.Height;
@@ -1188,7 +1188,7 @@ namespace Borland.Vcl
 				{
 					FParentFont = value;
 					if (FParent != null && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
-						Perform(45081u, IntPtr.Zero, IntPtr.Zero);
+						Perform(45320u, IntPtr.Zero, IntPtr.Zero);
 				}
 			}
 		}
@@ -1202,7 +1202,7 @@ namespace Borland.Vcl
 				{
 					FColor = value;
 					FParentColor = false;
-					Perform(45079u, IntPtr.Zero, IntPtr.Zero);
+					Perform(45069u, IntPtr.Zero, IntPtr.Zero);
 				}
 			}
 		}
@@ -1218,7 +1218,7 @@ namespace Borland.Vcl
 				{
 					FParentColor = value;
 					if (FParent != null && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
-						Perform(45081u - 2u, IntPtr.Zero, IntPtr.Zero);
+						Perform(45065u, IntPtr.Zero, IntPtr.Zero);
 				}
 			}
 		}
@@ -1238,7 +1238,7 @@ namespace Borland.Vcl
 				{
 					FShowHint = value;
 					FParentShowHint = false;
-					Perform(45098u, IntPtr.Zero, IntPtr.Zero);
+					Perform(45090u, IntPtr.Zero, IntPtr.Zero);
 				}
 			}
 		}
@@ -1254,7 +1254,7 @@ namespace Borland.Vcl
 				{
 					FParentShowHint = value;
 					if (FParent != null && (TComponentHelper.get_ComponentState(this) & TComponentState.csReading) == 0)
-						Perform(45097u, IntPtr.Zero, IntPtr.Zero);
+						Perform(45091u, IntPtr.Zero, IntPtr.Zero);
 				}
 			}
 		}
@@ -1306,7 +1306,7 @@ namespace Borland.Vcl
 				if (FCursor != value)
 				{
 					FCursor = value;
-					Perform(45101u, IntPtr.Zero, IntPtr.Zero);
+					Perform(45071u, IntPtr.Zero, IntPtr.Zero);
 				}
 			}
 		}
@@ -1475,9 +1475,9 @@ namespace Borland.Vcl
 			TComponentHelper.Loaded(this);
 			if (FParent != null)
 			{
-				if (FParentColor) Perform(45081u - 2u, IntPtr.Zero, IntPtr.Zero);
-				if (FParentFont) Perform(45081u, IntPtr.Zero, IntPtr.Zero);
-				if (FParentShowHint) Perform(45097u, IntPtr.Zero, IntPtr.Zero);
+				if (FParentColor) Perform(45065u, IntPtr.Zero, IntPtr.Zero);
+				if (FParentFont) Perform(45320u, IntPtr.Zero, IntPtr.Zero);
+				if (FParentShowHint) Perform(45091u, IntPtr.Zero, IntPtr.Zero);
 				if (FParentBiDiMode) Perform(45117u, IntPtr.Zero, IntPtr.Zero);
 			}
 			UpdateAnchorRules();
