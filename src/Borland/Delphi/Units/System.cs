@@ -469,10 +469,9 @@ namespace Borland.Delphi.Units
                                         else
                                             break;
                                         udt = (Result << 4) + (uint)Digit;
-                                        // In hex a shift that does not increase the value means
-                                        // bits were lost off the top. This also stops on leading
-                                        // zeros such as "$00", leaving a non-zero Code.
-                                        if (udt <= Result)
+                                        // In hex a non-zero top nibble before the shift means
+                                        // bits would be lost off the top.
+                                        if ((Result >> 60) != 0)
                                             break;
                                         Result = udt;
                                         if (Result > MaxValue)
@@ -1373,7 +1372,7 @@ namespace Borland.Delphi.Units
             if (HS > 0)
             {
                 if (Dest == null)
-                    Dest = System.NewShortString(Size);
+                    Dest = System.NewShortString(Size + 1);
                 // Copying starts at index 1 in both arrays to skip the length byte.
                 global::System.Array.Copy(Src, Low, Dest, Low, HS);
             }
