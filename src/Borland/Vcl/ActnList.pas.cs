@@ -205,7 +205,7 @@ namespace Borland.Vcl
 										TCustomAction target = action;
 										target.Enabled = target.SavedEnabledState;
 									}
-									action.Update();
+									(FActions.List[index] as TContainedAction).Update();
 									break;
 								// Each action's Enabled value is stored in SavedEnabledState
 								// before it is forced to true, so a later return to asNormal can
