@@ -81,9 +81,9 @@ namespace Borland.Vcl {
 
 		public TClassRefWrapper([TAliasType(typeof(ClassReference))] ClassReference AClassRef) {
 			FClassRef = AClassRef;
-			// The stored name is the runtime type name of the given reference. GetClassRef uses it
-			// to resolve the class again after the reference has been cleared.
-			FQualifiedName = FClassRef.GetType().FullName;
+			// The stored name is the assembly-qualified name of the class the reference stands for.
+			// GetClassRef uses it to resolve the class again after the reference has been cleared.
+			FQualifiedName = TObjectHelper.ClassInfo(FClassRef).AssemblyQualifiedName;
 		}
 
 		public TClassRefWrapper() { }
