@@ -200,7 +200,10 @@ namespace Borland.Vcl
 				Handle = IntPtr.Zero;
 				Borland.Vcl.Units.Controls.CanvasList.Remove(this);
 				if (FDeviceContext.FWindowHandle != null)
+				{
+					FDeviceContext.FWindowHandle.UnregisterFinalizeNotify(FDeviceContext.FNotifyDelegate);
                     Borland.Vcl.Units.Windows.ReleaseDC(FDeviceContext.FWindowHandle.Handle, FDeviceContext.FDC);
+				}
 				else Borland.Vcl.Units.Windows.ReleaseDC(IntPtr.Zero, FDeviceContext.FDC);
 				FDeviceContext.FDC = IntPtr.Zero;
 			}
