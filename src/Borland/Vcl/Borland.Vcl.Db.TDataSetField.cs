@@ -181,7 +181,6 @@ namespace Borland.Vcl
         /// </summary>
         public override void Assign(System.MarshalByRefObject Source)
         {
-            base.Assign(Source);
             if (Source is TDataSetField)
             {
                 int f;
