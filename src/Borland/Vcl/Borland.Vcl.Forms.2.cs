@@ -442,7 +442,7 @@ namespace Borland.Vcl
 			ControlStyle |= TControlStyle.csNeedsBorderPaint;
 			FHorzScrollBar = new TControlScrollBar(this, TScrollBarKind.sbHorizontal);
 			FVertScrollBar = new TControlScrollBar(this, TScrollBarKind.sbVertical);
-			FAutoScroll = false;
+			FAutoScroll = true;
 		}
 
         /// <summary>
