@@ -716,8 +716,8 @@ namespace Borland.Vcl
 		}
 
 		/// <summary>
-		/// AutoScroll is written only when it equals what a sizeable frame implies. Sizeable with
-		/// AutoScroll on, or fixed with it off, stores true.
+		/// AutoScroll is written only when it differs from what a sizeable frame implies. Sizeable
+		/// with AutoScroll off, or fixed with it on, stores true.
 		/// </summary>
 		internal bool IsAutoScrollStored()
 		{
@@ -735,7 +735,7 @@ namespace Borland.Vcl
 				{
 					num = 0;
 				}
-				if ((autoScroll ? 1 : 0) == num)
+				if ((autoScroll ? 1 : 0) != num)
 				{
 					result = true;
 				}
