@@ -207,6 +207,7 @@ namespace Borland.Vcl
 					TMemoryStream iMS = new TMemoryStream();
 					iMS.SetSize(Size);
 					iMS.CopyFrom(Stream, Size);
+					iMS.Position = 0;
 					ReadDIB(iMS, (uint)Size);
 				}
 			}
