@@ -256,7 +256,7 @@ namespace Borland.Vcl
         /// Func result: Boolean
         public bool Contains([In] TRect Value)
         {
-            return (Value.Left >= Left) && (Value.Top >= Top) && (Value.Right < Right) && (Value.Bottom < Bottom);
+            return (Value.Left >= Left) && (Value.Top >= Top) && (Value.Right <= Right) && (Value.Bottom <= Bottom);
         }
 
         /// <summary>Intersects()</summary>
