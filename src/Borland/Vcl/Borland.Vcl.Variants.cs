@@ -344,11 +344,11 @@ namespace Borland.Vcl
                             if (!Found)
                             {
                                 // Only after an exact match has failed does this second pass look
-                                // for a registered type that accepts the value through
-                                // IsInstanceOfType. If neither pass succeeds, the result stays 12.
+                                // for a registered type that accepts the type through
+                                // IsAssignableFrom. If neither pass succeeds, the result stays 12.
                                 for (int i = 0; i <= LastCustomVarType; i++)
                                 {
-                                    if (CustomVarTypes[i].IsInstanceOfType(ASystemType))
+                                    if (CustomVarTypes[i].IsAssignableFrom(ASystemType))
                                     {
                                         Result = checked(i + 256);
                                         break;
