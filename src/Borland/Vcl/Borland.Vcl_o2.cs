@@ -147,10 +147,9 @@ namespace Borland.Vcl
                             if (TObjectHelper.InheritsFrom(CompareClass, AClass) 
                                         && Object.Equals(FindGroup(CompareClass), G))
                             {
-                                // The entry is removed and re-added under AClass's name, not
-                                // CompareClass's name, even when the two differ.
-                                OtherGroup.FClassList.Remove(TObjectHelper.ClassName(AClass));
-                                G.FClassList[TObjectHelper.ClassName(AClass)] = Items[Index];
+                                // The entry is removed and re-added under CompareClass's name.
+                                OtherGroup.FClassList.Remove(TObjectHelper.ClassName(CompareClass));
+                                G.FClassList[TObjectHelper.ClassName(CompareClass)] = Items[Index];
                             }
                         }
                     }
