@@ -1691,9 +1691,8 @@ public class TReader : TFiler, System.IDisposable
 					result = Units.Variants.Null();
 				break;
 			case TValueType.vaInt8:
-				// Int8 is stored as a signed byte but becomes an unsigned byte here, so -1 reads
-				// as 255.
-				result = VariantHelper.op_Implicit((byte)ReadInteger());
+				// Int8 is stored as a signed byte and keeps its sign here, so -1 reads as -1.
+				result = VariantHelper.op_Implicit((short)ReadInteger());
 				break;
 			case TValueType.vaInt16:
 				result = VariantHelper.op_Implicit((short)ReadInteger());
