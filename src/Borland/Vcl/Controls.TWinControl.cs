@@ -131,7 +131,7 @@ public partial class TWinControl : TControl, IWinControl
     [Borland.Delphi.TMethodAttribute(4u)]
     public static TWinControl CreateParentedControl(TWinControl.WinControlClass Self, [THandle] nint ParentWindow)
     {
-        return TWinControl.CreateParented(TWinControl.WinControlClass.Instance, ParentWindow);
+        return TWinControl.CreateParented(Self, ParentWindow);
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ public partial class TWinControl : TControl, IWinControl
             {
                 if (AllLevels)
                     State.LControl = (FWinControls[I] as TWinControl).ControlAtPos(State.Pos, State.AllowDisabled, true, true);
-                if (State.LControl == null && GetControlAtPos(ref State, FWinControls[I] as TWinControl)) break;
+                if (State.LControl != null || GetControlAtPos(ref State, FWinControls[I] as TWinControl)) break;
             }
         }
         if (FControls != null && State.LControl == null)
@@ -948,7 +948,7 @@ public partial class TWinControl : TControl, IWinControl
                                 {
                                     X = ResizeMode.sReg;
                                     if (CtlMinWidth > 0) CtlMinWidth = Pos.Right - Pos.Left -
-                                                                       Control.Margins.ControlWidth - CtlMinWidth;
+                                                                       Control.Margins.ControlWidth + CtlMinWidth;
                                     if (CtlMaxWidth > 0) CtlMaxWidth = Pos.Right - Pos.Left +
                                                                        CtlMaxWidth - Control.Margins.ControlWidth;
                                 }
@@ -973,7 +973,7 @@ public partial class TWinControl : TControl, IWinControl
                                 {
                                     Y = ResizeMode.sReg;
                                     if (CtlMinHeight > 0) CtlMinHeight = Pos.Bottom - Pos.Top -
-                                                                         Control.Margins.ControlHeight - CtlMinHeight;
+                                                                         Control.Margins.ControlHeight + CtlMinHeight;
                                     if (CtlMaxHeight > 0) CtlMaxHeight = Pos.Bottom - Pos.Top +
                                                                          CtlMaxHeight - Control.Margins.ControlHeight;
                                 }
@@ -4053,7 +4053,7 @@ public partial class TWinControl : TControl, IWinControl
                 if (SysUtils.WideCompareText(FImeName, Forms.Screen.DefaultIme) != 0)
                     Windows.ActivateKeyboardLayout(Forms.Screen.DefaultKbLayout, 1);
             // Enable the default Windows IME
-            if (FImeMode == TImeMode.imDontCare) Controls.Win32NLSEnableIME(Handle, true);
+            if (FImeMode == TImeMode.imDisable) Controls.Win32NLSEnableIME(Handle, true);
         }
     }
     /// <summary>
