@@ -206,7 +206,7 @@ namespace Borland.Vcl
 				Buffer[Len]=59;
 				Len++;
 			}
-			Buffer=new byte[0];
+			Array.Resize(ref Buffer,Len);
 			return Buffer;
 		}
 
