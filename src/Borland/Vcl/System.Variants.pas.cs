@@ -646,13 +646,13 @@ namespace Borland.Vcl
 						RES = Null();
 				}
 				else if (LSimpleType == TSimpleType.stI32)
-					RES = VariantHelper.ToInt32(ALeft) / VariantHelper.ToInt32(ARight);
+					RES = (double)VariantHelper.ToInt32(ALeft) / (double)VariantHelper.ToInt32(ARight);
 				else if (LSimpleType == TSimpleType.stU32)
-					RES = VariantHelper.ToUInt32(ALeft) / VariantHelper.ToUInt32(ARight);
+					RES = (double)VariantHelper.ToUInt32(ALeft) / (double)VariantHelper.ToUInt32(ARight);
 				else if (LSimpleType == TSimpleType.stI64)
-					RES = VariantHelper.ToInt64(ALeft) / VariantHelper.ToInt64(ARight);
+					RES = (double)VariantHelper.ToInt64(ALeft) / (double)VariantHelper.ToInt64(ARight);
 				else if (LSimpleType == TSimpleType.stU64)
-					RES = VariantHelper.ToUInt64(ALeft) / VariantHelper.ToUInt64(ARight);
+					RES = (double)VariantHelper.ToUInt64(ALeft) / (double)VariantHelper.ToUInt64(ARight);
 				else if (LSimpleType == TSimpleType.stDec)
 					RES = VariantHelper.ToDecimal(ALeft) / VariantHelper.ToDecimal(ARight);
 				else if ((LSimpleType == TSimpleType.stBoo) || (LSimpleType == TSimpleType.stDtm) || (LSimpleType == TSimpleType.stDbl) || (LSimpleType == TSimpleType.stStr))
