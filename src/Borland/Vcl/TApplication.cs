@@ -62,7 +62,7 @@ namespace Borland.Vcl
         private const uint CM_BIDIMODECHANGED = CM_BASE + 61;
         private const uint CM_HINTSHOWPAUSE = CM_BASE + 65;
         private const uint CM_CREATEPOPUP = CM_BASE + 73;
-        private const uint CM_HINTSHOW = 0xB130;
+        private const uint CM_HINTSHOW = CM_BASE + 48;
         private const uint CN_BASE = 0xBC00;
 
         private const uint PM_REMOVE = 1;
