@@ -459,22 +459,22 @@ namespace Borland.Vcl
         /// </summary>
         private static bool CanUseShort(string A, string B, sbyte MaxDigits)
         {
-            sbyte digits = checked((sbyte)((A?.Length ?? 0) + (B?.Length ?? 0)));
+            int digits = (A?.Length ?? 0) + (B?.Length ?? 0);
             bool result = digits <= MaxDigits;
             if (!result)
             {
                 string separator = SysUtils.DecimalSeparator;
                 if (RtlSystem.Pos(separator, A) > 0)
-                    digits = checked((sbyte)(digits - unchecked((sbyte)(separator?.Length ?? 0))));
+                    digits = digits - (separator?.Length ?? 0);
                 if (RtlSystem.Pos(separator, B) > 0)
-                    digits = checked((sbyte)(digits - unchecked((sbyte)(separator?.Length ?? 0))));
+                    digits = digits - (separator?.Length ?? 0);
                 result = digits <= MaxDigits;
                 if (!result)
                 {
                     for (sbyte i = 1; digits > 0 && A[i - 1] == '0' && i <= (A?.Length ?? 0); i = checked((sbyte)(i + 1)))
-                        digits = checked((sbyte)(digits - 1));
+                        digits = digits - 1;
                     for (sbyte i = 1; digits > 0 && B[i - 1] == '0' && i <= (B?.Length ?? 0); i = checked((sbyte)(i + 1)))
-                        digits = checked((sbyte)(digits - 1));
+                        digits = digits - 1;
                     result = digits <= MaxDigits;
                 }
             }
@@ -572,7 +572,7 @@ namespace Borland.Vcl
                     while (true)
                     {
                         i++;
-                        if (i < (HoldFormat?.Length ?? 0))
+                        if (i <= (HoldFormat?.Length ?? 0))
                         {
                             char next = HoldFormat[i - 1];
                             if (next != '"' && next != '\'')
@@ -1083,11 +1083,11 @@ namespace Borland.Vcl
         private static void MoveNibblesToRight(ref TBcd BcdVal, TBcd BcdIn)
         {
             BcdIn.UnshareFraction();
-            byte[] nibbles = new byte[64];
+            byte[] nibbles = new byte[65];
             int precision = BcdIn.Precision;
             nibbles[0] = 0;
             int position = 1;
-            for (int i = 0; i <= precision / 2; i++)
+            for (int i = 0; i <= precision / 2 && i < 32; i++)
             {
                 byte current = BcdIn[i];
                 byte packed = checked((byte)(nibbles[position - 1] << 4));
@@ -2178,7 +2178,7 @@ namespace Borland.Vcl
         [System.Runtime.CompilerServices.SpecialName]
         public static int op_IntDivide(TBcd Left, TBcd Right)
         {
-            return checked((int)ToInt64(Left / Right, false));
+            return checked((int)ToInt64(Left / Right, true));
         }
 
         public static TBcd operator -(TBcd Value)
@@ -2226,9 +2226,37 @@ namespace Borland.Vcl
             return result;
         }
 
+        /// <summary>
+        /// This rewrites text in exponent notation, such as "1.5E-05", as plain digits.
+        /// </summary>
+        private static string ExpandExponent(string S)
+        {
+            int ePos = S.IndexOf('E');
+            if (ePos < 0)
+                return S;
+            int exponent = int.Parse(S.Substring(ePos + 1), System.Globalization.CultureInfo.InvariantCulture);
+            string mantissa = S.Substring(0, ePos);
+            string sign = "";
+            if (mantissa.StartsWith("-"))
+            {
+                sign = "-";
+                mantissa = mantissa.Substring(1);
+            }
+            string separator = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
+            int sepPos = mantissa.IndexOf(separator);
+            int intLength = sepPos < 0 ? mantissa.Length : sepPos;
+            string digitsOnly = sepPos < 0 ? mantissa : mantissa.Remove(sepPos, separator.Length);
+            int point = intLength + exponent;
+            if (point <= 0)
+                return sign + "0" + separator + new string('0', -point) + digitsOnly;
+            if (point >= digitsOnly.Length)
+                return sign + digitsOnly + new string('0', point - digitsOnly.Length);
+            return sign + digitsOnly.Substring(0, point) + separator + digitsOnly.Substring(point);
+        }
+
         public static implicit operator TBcd(double AValue)
         {
-            TBcd result = Parse(AValue.ToString());
+            TBcd result = Parse(ExpandExponent(AValue.ToString()));
             result.UnshareFraction();
             return result;
         }
