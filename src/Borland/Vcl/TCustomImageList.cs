@@ -249,7 +249,7 @@ namespace Borland.Vcl
         private static bool ImageListsEqual(TMemoryStream S1, TMemoryStream S2)
         {
             bool flag;
-            if ((S1.Size != S2.Size) || !S1.Memory.Equals(S2))
+            if ((S1.Size != S2.Size) || !StreamBytesEqual(S1, S2))
             {
                 flag = false;
             }
@@ -258,6 +258,22 @@ namespace Borland.Vcl
                 flag = true;
             }
             return flag;
+        }
+
+        private static bool StreamBytesEqual(TMemoryStream S1, TMemoryStream S2)
+        {
+            byte b1 = 0;
+            byte b2 = 0;
+            S1.Position = 0L;
+            S2.Position = 0L;
+            while (S1.Read(ref b1, 1) == 1)
+            {
+                if ((S2.Read(ref b2, 1) != 1) || (b1 != b2))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         /// <summary>
@@ -1515,7 +1531,10 @@ namespace Borland.Vcl
             finally
             {
                 this.EndUpdate();
-                icon.Free();
+                if (icon != null)
+                {
+                    icon.Free();
+                }
                 list.Free();
             }
         }
