@@ -1364,7 +1364,7 @@ namespace Borland.Vcl
 			{
 				Result?.Clear();
 			}
-			if (Result.Count == 0)
+			if ((Result != null) && (Result.Count == 0))
 			{
 				Result.Free();
 				Result = null;
