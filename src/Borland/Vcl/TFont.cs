@@ -338,10 +338,11 @@ namespace Borland.Vcl
 		// Destructors
 		public virtual void Dispose()
 		{
-			// Only a flag is set here. The shared resource is left to FontManager.
+			// The shared resource is handed back to FontManager, which frees it once no font holds it.
 			if (!Disposed_)
 			{
 				Disposed_ = true;
+				Borland.Vcl.Units.Graphics.FontManager.ReleaseResource(FResource);
 			}
 		}
 
