@@ -233,8 +233,8 @@ namespace Borland.Vcl
 				return;
 			}
 			// In unmanaged mode the value is written as a null-terminated byte buffer of size + 1
-			// bytes; longer text is truncated to that many bytes, so with Size 20 a 30-byte value
-			// keeps its first 21 bytes.
+			// bytes; longer text is truncated to size bytes, so with Size 20 a 30-byte value
+			// keeps its first 20 bytes.
 			byte[] array = Borland.Delphi.Units.System.BytesOf(Value2);
 			// Above 8192 bytes of DataSize the buffer follows the text length instead of Size, so
 			// large fields are not padded out to their full declared size.
@@ -258,7 +258,7 @@ namespace Borland.Vcl
 			byte[] array5 = array4;
 			if (num > 0 && array3 != null)
 			{
-				System.Array.Copy(array3, array5, Math.Min(array3.Length, num));
+				System.Array.Copy(array3, array5, Math.Min(array3.Length, num - 1));
 			}
 			array = array4;
 			// The unmanaged copy is freed in the finally block, whether or not SetData throws.
