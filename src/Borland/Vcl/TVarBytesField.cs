@@ -83,8 +83,8 @@ namespace Borland.Vcl
                         if (FActualSize == -1) {
                             FActualSize = DataSize;
                         }
-                        Result = new byte [(FActualSize < 0) ? 0 : FActualSize];
-                        Marshal.Copy(TempBuf, Result, 0, FActualSize);
+                        Result = new byte [(FActualSize < 0) ? 0 : Math.Min(FActualSize, DataSize)];
+                        Marshal.Copy(TempBuf, Result, 0, Result.Length);
                     }
                 }
                 finally {
