@@ -240,7 +240,7 @@ namespace Borland.Vcl
 				RuntimeHelpers.RunClassConstructor(typeof(TFieldList).TypeHandle);
 			}
 
-			public virtual Object CreateInstance(TDataSet ADataSet)
+			public override Object CreateInstance(TDataSet ADataSet)
 			{
 				return new TFieldList(ADataSet);
 			}
