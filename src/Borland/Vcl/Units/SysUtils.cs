@@ -1237,21 +1237,21 @@ namespace Borland.Vcl.Units
 				});
 				break;
 			case 12:
-				result = SysUtils.Format("%s %s", new object[]
+				result = SysUtils.Format("%s -%s", new object[]
 				{
 					CurrSymbol,
 					Value
 				});
 				break;
 			case 13:
-				result = SysUtils.Format("%s -%s", new object[]
+				result = SysUtils.Format("%s- %s", new object[]
 				{
 					Value,
 					CurrSymbol
 				});
 				break;
 			case 14:
-				result = SysUtils.Format("(%s- %s)", new object[]
+				result = SysUtils.Format("(%s %s)", new object[]
 				{
 					CurrSymbol,
 					Value
@@ -2627,7 +2627,7 @@ namespace Borland.Vcl.Units
 					{
 						i++;
 					}
-					while (i <= ((Format == null) ? 0 : Format.Length) && Format[i - 1] == c);
+					while (i <= ((Format == null) ? 0 : Format.Length) && Format[i - 1] != c);
 					break;
 				case 'E':
 				case 'e':
