@@ -1163,10 +1163,8 @@ namespace Borland.Vcl
 			if (IsManaged)
 			{
 				object l_;
-				GetData(out l_, true);
-				// In managed mode the GetData result is ignored, so a null value is cast to bool
-				// directly.
-				f = (bool)(l_);
+				// In managed mode a null value reads as false.
+				f = GetData(out l_, true) && (bool)(l_);
 			}
 			else
 			{
@@ -1198,8 +1196,7 @@ namespace Borland.Vcl
 			if (IsManaged)
 			{
 				object l_0;
-				GetData(out l_0, true);
-				_ = (string)(l_0);
+				_ = GetData(out l_0, true) ? FTextValues[((bool)(l_0)) ? 1 : 0] : "";
 			}
 			else
 			{
