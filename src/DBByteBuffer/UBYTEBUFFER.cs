@@ -30,8 +30,8 @@ namespace DBByteBuffer
             // A null buffer counts as zero capacity, so any non-empty append fails; an empty
             // append always passes.
             byte[] Buffer = FBuffer;
-            // The check measures against FUsed, which nothing shown ever increases, so each check
-            // only compares the new length with the buffer size.
+            // The check measures against FUsed, the bytes already appended, so each check
+            // compares the used count plus the new length with the buffer size.
             if ((int)((Buffer != null) ? Buffer.Length : 0) < (FUsed + SpaceNeeded)) {
                 throw new ERangeError("CheckSpace");
             }
@@ -102,7 +102,8 @@ namespace DBByteBuffer
             }
             FBuffer = NewBuffer;
             FOffset = 0;
-            // Append always writes at index 0, so after the resize it overwrites the whole buffer.
+            FUsed = 0;
+            // With the offset reset, Append writes from index 0 and fills the whole resized buffer.
             Append(Value);
         }
         
@@ -124,6 +125,7 @@ namespace DBByteBuffer
             }
             FBuffer = NewBuffer;
             FOffset = 0;
+            FUsed = 0;
             Append(Value);
         }
         
@@ -134,17 +136,21 @@ namespace DBByteBuffer
         public void Append(string Value)
         {
             CheckSpace(((Value != null) ? Value.Length : (int)0));
-            Array.Copy(Borland.Delphi.Units.System.BytesOf(Value), FBuffer, ((Value != null) ? Value.Length : (int)0));
+            Array.Copy(Borland.Delphi.Units.System.BytesOf(Value), 0, FBuffer, FOffset, ((Value != null) ? Value.Length : (int)0));
+            FOffset += ((Value != null) ? Value.Length : (int)0);
+            FUsed += ((Value != null) ? Value.Length : (int)0);
         }
         
         /// <summary>
-        /// Writes at index 0 regardless of earlier appends; a value longer than the buffer raises
+        /// Writes after earlier appends; a value longer than the remaining space raises
         /// ERangeError before any byte is copied.
         /// </summary>
         public void Append(byte[] Value)
         {
             CheckSpace(((Value != null) ? Value.Length : (int)0));
-            Array.Copy(Value, FBuffer, ((Value != null) ? Value.Length : (int)0));
+            Array.Copy(Value, 0, FBuffer, FOffset, ((Value != null) ? Value.Length : (int)0));
+            FOffset += ((Value != null) ? Value.Length : (int)0);
+            FUsed += ((Value != null) ? Value.Length : (int)0);
         }
         
         public void Free()

@@ -163,7 +163,7 @@ namespace TelraDor.Tests
             Buffer.Append("ab");
             Assert.Equal(new byte[] { (byte)'a', (byte)'b', 0, 0 }, Buffer.GetBytes());
             Buffer.Append(new byte[] { 7 });
-            Assert.Equal(new byte[] { 7, (byte)'b', 0, 0 }, Buffer.GetBytes());
+            Assert.Equal(new byte[] { (byte)'a', (byte)'b', 7, 0 }, Buffer.GetBytes());
             Assert.Throws<Borland.Delphi.ERangeError>(() => Buffer.Append("too long"));
 
             Buffer.SetString("xyz");
