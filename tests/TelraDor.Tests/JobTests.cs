@@ -49,7 +49,7 @@ namespace TelraDor.Tests
             List<Dictionary<string, string>> rows = ReadCsv(Path.Combine(work, "en.csv"), out string[] header);
 
             Assert.Equal(new[] { "Context", "RefValue", "TranValue", "TranID", "FilterType", "Translated", "Comment" }, header);
-            Assert.Equal(15, rows.Count);
+            Assert.Equal(16, rows.Count);
             Assert.Equal(rows.Count, rows.Select(r => r["TranID"]).Distinct().Count());
             // Config rows come first: the importer reads translated pattern words from them.
             int configRows = rows.TakeWhile(r => r["Context"].StartsWith("config_")).Count();
@@ -60,6 +60,8 @@ namespace TelraDor.Tests
             Assert.Contains(rows, r => r["Context"] == "tip" && r["RefValue"] == "Save your work often." && r["TranID"] == "tip_7F23FD4B");
             Assert.Contains(rows, r => r["Context"] == "buttonpress" && r["RefValue"] == "OK" && r["FilterType"] == "Button");
             Assert.Contains(rows, r => r["Context"] == "tab" && r["RefValue"] == "Options");
+            // A lower-case pattern word is a pattern word too: "Display tab" has the ID of "Display Tab".
+            Assert.Contains(rows, r => r["Context"] == "tab" && r["RefValue"] == "Display" && r["TranValue"] == "Display" && r["TranID"] == "tab_B04DC738");
             // "Settings Tab" is left out: the import recreates it from the "Settings" title.
             Assert.DoesNotContain(rows, r => r["Context"] == "tab" && r["RefValue"] == "Settings");
             Assert.Contains(rows, r => r["Context"] == "keyword" && r["RefValue"] == "getting started" && r["FilterType"] == "Keyword");
@@ -109,6 +111,9 @@ namespace TelraDor.Tests
             // The translated "Tab" word goes before the text ("Onglet_prefix"), and the row
             // left out of the CSV comes back from the translated title.
             Assert.Equal("Onglet Paramètres", Element(settings, "//text[@tnt-trx-ref-value='Settings Tab']").InnerText);
+            Assert.Equal("Onglet Affichage", Element(welcome, "//text[@tnt-trx-ref-value='Display Tab']").InnerText);
+            // A text equal to a title read from an earlier file takes the title's translation.
+            Assert.Equal("Paramètres", Element(welcome, "//text[@tnt-trx-ref-value='Settings']").InnerText);
             // A row not marked Translated is not applied.
             Assert.Equal("getting started", Element(welcome, "//keyword").InnerText);
             Assert.Equal("reviewed, ok", Element(welcome, "//text[@tnt-trx-ref-value='This help explains the sample program.']").GetAttribute("tnt-trx-comment"));

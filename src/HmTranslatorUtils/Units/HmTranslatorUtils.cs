@@ -408,7 +408,7 @@ namespace HmTranslatorUtils.Units
 	                    if (DelphiSystem.CompareStrings(Result.Context, Pattern.Context) == 0)
 	                    {
 	                        Drop_Start_PatternIfExists(ref Result.RefValue, (Pattern.Prefix + Pattern.Prefix_Div));
-	                        Drop_End_PatternIfExists(ref Result.RefValue, (Pattern.Suffix_Div + Pattern.Suffix));
+	                        Drop_End_PatternIfExists(ref Result.RefValue, (Pattern.Suffix_Div + Pattern.Suffix), true);
 	                        Result.RefValue = Pattern.Prefix + Pattern.Prefix_Div + SysUtils.Trim(Result.RefValue) + Pattern.Suffix_Div + Pattern.Suffix;
 	                        break;
 	                    }
@@ -625,7 +625,7 @@ namespace HmTranslatorUtils.Units
 	    }
 
 	    // 2018-10-11: Pull part of ApplyTransCSVToXml that updates xml into this.
-	    internal static void SaveHmTrxItems(string ProjectXml, List<THmTrxItem> Items, string ToXml, string TopicName, bool PureXml)
+	    internal static void SaveHmTrxItems(string ProjectXml, List<THmTrxItem> Items, string ToXml, string TopicName, bool PureXml, TStrings Titles)
 	    {
 	        XmlNode NodeItem = default;
 	        string Context = "";
@@ -634,18 +634,13 @@ namespace HmTranslatorUtils.Units
 	        XmlDocument XMLDoc = GetHelpManXmlDoc(ProjectXml, PureXml);
 	        XmlNodeList nodes = XMLDoc.SelectNodes("//*[@translate = \"true\"]");
 
-	        TTntStringList IDs = new TTntStringList();
-	        IDs.Sorted = true;
-	        IDs.CaseSensitive = true;
-
 	        foreach (XmlNode Node_ in nodes)
 	        {
 	            NodeItem = Node_;
 
 	            // The node's ID is recomputed with the same rules used when the CSV was produced;
-	            // the IDs list is passed as the titles list, so title matching here starts from an
-	            // empty list and grows while the file is processed.
-	            Context = CreateHmTrxItem(null, IDs, NodeItem, TopicName, null, PureXml).TranID;
+	            // the titles list runs on through the files in the order in which they were read.
+	            Context = CreateHmTrxItem(null, Titles, NodeItem, TopicName, null, PureXml).TranID;
 	            if (DelphiSystem.CompareStrings(Context, "") != 0)
 	            {
 	                Item = FindItemByTranID(Items, Context);
@@ -756,7 +751,7 @@ namespace HmTranslatorUtils.Units
 	                }
 
 	                Drop_Start_PatternIfExists(ref Item.TranValue, (Pattern.Prefix + Pattern.Prefix_Div));
-	                Drop_End_PatternIfExists(ref Item.TranValue, (Pattern.Suffix_Div + Pattern.Suffix));
+	                Drop_End_PatternIfExists(ref Item.TranValue, (Pattern.Suffix_Div + Pattern.Suffix), true);
 	                Drop_Start_PatternIfExists(ref Item.RefValue, (Pattern.Prefix + Pattern.Prefix_Div));
 	                Drop_End_PatternIfExists(ref Item.RefValue, (Pattern.Suffix_Div + Pattern.Suffix));
 	                // 2021-02-22 Titles stringlist can be passed to skip all replaced section and topic titles
@@ -962,7 +957,8 @@ namespace HmTranslatorUtils.Units
 	        }
 
 	        // Save output xml
-	        SaveHmTrxItems(ProjectXML, Items, ToXml, "", PureXml);
+	        TTntStringList Titles = new TTntStringList();
+	        SaveHmTrxItems(ProjectXML, Items, ToXml, "", PureXml, Titles);
 
 	        // Always copy table definition to out xml
 	        if (PureXml == false)
@@ -986,7 +982,7 @@ namespace HmTranslatorUtils.Units
 	                    // subfolders are recreated under the new root.
 	                    NewTopicName = NewRoot + DelphiSystem.CopyString(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
 	                    VeldeTec.Units.VeldeTec.TntForceDirectories(SysUtils.ExtractFilePath(NewTopicName));
-	                    SaveHmTrxItems(Item_, Items, NewTopicName, TopicName, PureXml);
+	                    SaveHmTrxItems(Item_, Items, NewTopicName, TopicName, PureXml, Titles);
 	                }
 	            }
 	        }
@@ -1004,7 +1000,7 @@ namespace HmTranslatorUtils.Units
 	                    TopicName = VeldeTec.Units.VeldeTec.ExtractFileRoot(Item_);
 	                    NewTopicName = NewRoot + DelphiSystem.CopyString(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
 	                    VeldeTec.Units.VeldeTec.TntForceDirectories(SysUtils.ExtractFilePath(NewTopicName));
-	                    SaveHmTrxItems(Item_, Items, NewTopicName, TopicName, PureXml);
+	                    SaveHmTrxItems(Item_, Items, NewTopicName, TopicName, PureXml, Titles);
 	                }
 	            }
 
@@ -1019,7 +1015,7 @@ namespace HmTranslatorUtils.Units
 	                    TopicName = VeldeTec.Units.VeldeTec.ExtractFileRoot(Item_);
 	                    NewTopicName = NewRoot + DelphiSystem.CopyString(Item_, (RootDir != null ? RootDir.Length : 0) + 1, int.MaxValue);
 	                    VeldeTec.Units.VeldeTec.TntForceDirectories(SysUtils.ExtractFilePath(NewTopicName));
-	                    SaveHmTrxItems(Item_, Items, NewTopicName, TopicName, PureXml);
+	                    SaveHmTrxItems(Item_, Items, NewTopicName, TopicName, PureXml, Titles);
 	                }
 	            }
 
