@@ -143,6 +143,11 @@ internal class TTntCSVParser {
 					f.ReadingQuotedValue = false;
 				}
 			}
+			// the last row may end without a line break
+			if (f.ReadingValue)
+				AddColAndClearBuffer(ref f, this);
+			if (f.col > 0)
+				DoRowDone(f.row);
 		} finally {
 			Borland.Delphi.TObjectHelper.Free(f.cell);
 		}

@@ -75,6 +75,11 @@ namespace TelraDor.Tests
             table.LoadFromClipboard('\t', false);
             Assert.Equal(2, table.RecordCount);
             Assert.Equal("b", table.Fields[1].AsString);
+            // Copied cells usually end without a line break after the last row.
+            Borland.Vcl.Units.Clipbrd.Clipboard().AsText = "a\tb\r\nc\td";
+            table.LoadFromClipboard('\t', false);
+            table.Last();
+            Assert.Equal("d", table.Fields[1].AsString);
         }
     }
 }
