@@ -53,7 +53,7 @@ namespace TntClasses
     }
 
     /// <summary>
-    /// Data always lands at index 0 of Buffer, whatever Offset is. Each read copies first from the
+    /// Data lands in Buffer starting at index Offset. Each read copies first from the
     /// cache, then reads whole blocks straight from the stream, and finally refills the cache for
     /// the leftover bytes.
     /// </summary>
@@ -62,8 +62,9 @@ namespace TntClasses
       int Result;
       if (FVirtualPosition >= 0L && Count >= 0)
       {
-        // Bytes left before the cached end of stream; this must fit in an int.
+        // Bytes left before the cached end of stream, limited to Count so it fits in an int.
         long Available = checked(FStreamSize - FVirtualPosition);
+        if (Available > Count) Available = Count;
         if ((int)Available != Available) throw (Exception)Borland.Delphi.Units.System.@__RaiseOverflowException();
         Result = (int)Available;
         if (Result > 0)
@@ -80,7 +81,7 @@ namespace TntClasses
           P = Math.Min(P, Result);
           if (P > 0)
           {
-            Array.Copy(FBuffer, checked(FVirtualPosition - FBufferStartPosition), Buffer, 0L, P);
+            Array.Copy(FBuffer, checked(FVirtualPosition - FBufferStartPosition), Buffer, (long)Offset, P);
             R = checked(R - P);
           }
 
@@ -90,14 +91,14 @@ namespace TntClasses
             // directly and 452 come through the cache.
             int PreBufferSize = checked(R / FBufferSize * FBufferSize);
             FStream.Position = checked(FVirtualPosition + P);
-            FStream.Read(ref Buffer, P, PreBufferSize);
+            FStream.Read(ref Buffer, checked(Offset + P), PreBufferSize);
             R = checked(R - PreBufferSize);
             if (R > 0)
             {
               // Refills from where the direct read stopped, so the cache then covers the next
               // block for sequential reads.
               UpdateBufferFromPosition(FStream.Position);
-              Array.Copy(FBuffer, 0, Buffer, checked(P + PreBufferSize), R);
+              Array.Copy(FBuffer, 0, Buffer, checked(Offset + P + PreBufferSize), R);
             }
           }
 
