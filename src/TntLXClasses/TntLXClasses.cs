@@ -243,7 +243,15 @@ namespace TntLXClasses
 			var idx = (int)0;
 			idx = IndexOf(Value);
 			if (idx != -1)
-				Put(idx, NewValue);
+			{
+				if (Sorted)
+				{
+					Delete(idx);
+					Add(NewValue);
+				}
+				else
+					Put(idx, NewValue);
+			}
 		}
 		
 		public void DeleteValue(T Value)
