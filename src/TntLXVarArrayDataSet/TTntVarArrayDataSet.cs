@@ -70,7 +70,16 @@ public class TTntVarArrayDataSet : TTntDataSet
             ARecord[i] = Borland.Vcl.Units.Variants.Unassigned();
         }
         FRecords.Delete(FRecords.IndexOf(ARecord));
-        FBookmark_Hash.Remove(Bookmark);
+        System.Object key = null;
+        foreach (System.Collections.DictionaryEntry entry in FBookmark_Hash)
+        {
+            if (ReferenceEquals(entry.Value, ARecord))
+            {
+                key = entry.Key;
+                break;
+            }
+        }
+        if (key != null) FBookmark_Hash.Remove(key);
     }
 
     /// <summary>
