@@ -1239,7 +1239,7 @@ namespace TntLXDataSet
     [System.Runtime.InteropServices.ComVisible(false), CLSCompliant(false)]
     public class TntDataSetFactory: TDataSet.DataSetClass
     {
-      static public TntDataSetFactory bcf;
+      static public TntDataSetFactory Instance;
 
       public TntDataSetFactory(): base()
       {
@@ -1249,7 +1249,7 @@ namespace TntLXDataSet
 
       static TntDataSetFactory()
       {
-        bcf = new TntLXDataSet.TTntDataSet.TntDataSetFactory();
+        Instance = new TntLXDataSet.TTntDataSet.TntDataSetFactory();
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor((typeof (TntLXDataSet.TTntDataSet)).TypeHandle);
       }
 

@@ -14,14 +14,14 @@ namespace TntLXDataSet
     /// Metaclass for TVarArrayList; Create builds an instance through the class reference.
     /// </summary>
     [ComVisible(false), CLSCompliant(false)]
-    public class MetaTVarArrayList : TList.gl
+    public class MetaTVarArrayList : TList.MetaTList
     {
       public static MetaTVarArrayList Instance;
 
       public MetaTVarArrayList()
       {
         FInstanceTypeHandle = typeof(TVarArrayList).TypeHandle;
-        FClassParent = TList.gl.aos;
+        FClassParent = TList.MetaTList.Instance;
       }
 
       /// <summary>

@@ -268,7 +268,7 @@ public class TTntVarArrayDataSet : TTntDataSet
             : base()
         {
             FInstanceTypeHandle = typeof(TTntVarArrayDataSet).TypeHandle;
-            FClassParent = TntLXDataSet.TTntDataSet.TntDataSetFactory.bcf;
+            FClassParent = TntLXDataSet.TTntDataSet.TntDataSetFactory.Instance;
         }
 
         static TntVarArrayDataSetFactory()

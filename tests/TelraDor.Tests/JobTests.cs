@@ -172,8 +172,8 @@ namespace TelraDor.Tests
                 StandardOutputEncoding = Encoding.UTF8,
             };
             start.ArgumentList.Add(program);
-            foreach (string arg in args)
-                start.ArgumentList.Add(arg);
+            foreach (string Instance in args)
+                start.ArgumentList.Add(Instance);
             using (Process process = Process.Start(start))
             {
                 System.Threading.Tasks.Task<string> error = process.StandardError.ReadToEndAsync();

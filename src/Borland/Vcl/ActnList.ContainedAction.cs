@@ -35,7 +35,7 @@ namespace Borland.Vcl
 		static TContainedAction()
 		{
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ActnList).TypeHandle);
-			Classes.GroupDescendentsWith(ContainedActionFactory.Instance, TControl.ControlClass.avm);
+			Classes.GroupDescendentsWith(ContainedActionFactory.Instance, TControl.ControlClass.Instance);
 		}
 		
 		internal string FCategory;

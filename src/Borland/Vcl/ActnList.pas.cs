@@ -52,7 +52,7 @@ namespace Borland.Vcl
 		static TCustomActionList()
 		{
 			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.ActnList).TypeHandle);
-			Borland.Vcl.Units.Classes.GroupDescendentsWith(ph.axi, TControl.ControlClass.avm);
+			Borland.Vcl.Units.Classes.GroupDescendentsWith(MetaTCustomActionList.Instance, TControl.ControlClass.Instance);
 		}
 
 		/// <summary>
@@ -809,44 +809,44 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(4u)]
-		public static string ClassName(ph Self)
+		public static string ClassName(MetaTCustomActionList Self)
 		{
 			return TObjectHelper.ClassName(Self);
 		}
 
 		[TMethod(4u)]
-		public static bool ClassNameIs(ph Self, [In] string Name)
+		public static bool ClassNameIs(MetaTCustomActionList Self, [In] string Name)
 		{
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		[TMethod(4u)]
 		[return: TAliasType(typeof(ClassReference))]
-		public static ClassReference ClassParent(ph Self)
+		public static ClassReference ClassParent(MetaTCustomActionList Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
 
 		[TMethod(4u)]
-		public static System.Type ClassInfo(ph Self)
+		public static System.Type ClassInfo(MetaTCustomActionList Self)
 		{
 			return TObjectHelper.ClassInfo(Self);
 		}
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(ph Self, ClassReference AClass)
+		public static bool InheritsFrom(MetaTCustomActionList Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		[TMethod(4u)]
-		public static System.Reflection.MemberInfo MethodAddress(ph Self, [In] string AName)
+		public static System.Reflection.MemberInfo MethodAddress(MetaTCustomActionList Self, [In] string AName)
 		{
 			return TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		[TMethod(4u)]
-		public static string MethodName(ph Self, System.Reflection.MemberInfo ACode)
+		public static string MethodName(MetaTCustomActionList Self, System.Reflection.MemberInfo ACode)
 		{
 			return TObjectHelper.MethodName(Self, ACode);
 		}
@@ -863,22 +863,22 @@ namespace Borland.Vcl
 
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class ph : ClassReference
+		public class MetaTCustomActionList : ClassReference
 		{
-			public static ph axi;
+			public static MetaTCustomActionList Instance;
 
-			public ph()
+			public MetaTCustomActionList()
 			{
 				FInstanceTypeHandle = typeof(TCustomActionList).TypeHandle;
 			}
 
-			static ph()
+			static MetaTCustomActionList()
 			{
-				axi = new ph();
+				Instance = new MetaTCustomActionList();
 				RuntimeHelpers.RunClassConstructor(typeof(TCustomActionList).TypeHandle);
 			}
 
-			public virtual object anv(System.ComponentModel.Component AOwner)
+			public virtual object Create(System.ComponentModel.Component AOwner)
 			{
 				return new TCustomActionList(AOwner);
 			}

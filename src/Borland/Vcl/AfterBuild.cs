@@ -300,7 +300,7 @@ namespace Borland.Vcl {
 				// With dupAccept every item is added. Otherwise the item is added only if it is
 				// absent, so under dupIgnore a duplicate is dropped without notice.
 				if(Duplicates == TDuplicates.dupAccept || FList.IndexOf(Item) == -1) FList.Add(Item);
-				else if(Duplicates == TDuplicates.dupError) TList.Error(Borland.Delphi.Units.System.GetMetaClassOf(FList) as TList.gl,Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SDuplicateItem"),(int)Item);
+				else if(Duplicates == TDuplicates.dupError) TList.Error(Borland.Delphi.Units.System.GetMetaClassOf(FList) as TList.MetaTList,Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts),"Borland.Vcl.RTLConsts:SDuplicateItem"),(int)Item);
 			} finally { UnlockList(); }
 		}
 

@@ -138,7 +138,7 @@ namespace Borland.Vcl {
         /// </summary>
         [DebuggerNonUserCodeAttribute()]
         public TFieldDefs(MarshalByRefObject AOwner) : 
-                base(FieldDefsDataSet(AOwner), AOwner, TFieldDef.jo.arr) {
+                base(FieldDefsDataSet(AOwner), AOwner, TFieldDef.MetaTFieldDef.Instance) {
             this.FParentDef = AOwner as TFieldDef;
             if ((this.FParentDef != null)) {
                 this.Updated = true;

@@ -621,12 +621,12 @@ namespace Borland.Vcl
         public Guid AsGuid { get => GetAsGuid(); [param: In] set => SetAsGuid(value); }
         static TGuidField() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Db).TypeHandle);
         [CLSCompliant(false), ComVisible(false)]
-        public class TGuidFieldClass : TStringField.jt
+        public class TGuidFieldClass : TStringField.MetaTStringField
         {
             public TGuidFieldClass()
             {
                 FInstanceTypeHandle = typeof(TGuidField).TypeHandle;
-                FClassParent = TStringField.jt.arw;
+                FClassParent = TStringField.MetaTStringField.Instance;
             }
             static TGuidFieldClass()
             {

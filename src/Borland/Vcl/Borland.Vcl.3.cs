@@ -1250,28 +1250,28 @@ public class TScrollBox : TScrollingWinControl
  /// </summary>
  [ComVisible(false)]
  [CLSCompliant(false)]
- public new class sf : TScrollingWinControl.ns
+ public new class MetaTScrollBox : TScrollingWinControl.MetaTScrollingWinControl
  {
-  public sf()
+  public MetaTScrollBox()
              : base()
   {
    // The type handle recorded here must be TScrollBox's own, or creation through this entry would
    // produce the wrong class.
    FInstanceTypeHandle = typeof(TScrollBox).TypeHandle;
-   FClassParent = TScrollingWinControl.ns.avv;
+   FClassParent = TScrollingWinControl.MetaTScrollingWinControl.Instance;
   }
 
   /// <summary>
   /// A single shared instance is created when the nested class is first used.
   /// </summary>
-  public static sf baf = new sf();
+  public static MetaTScrollBox Instance = new MetaTScrollBox();
   
   /// <summary>
   /// Touching the nested class forces TScrollBox's class constructor to run, which in turn runs the
   /// Forms unit setup.
   /// </summary>
-  static sf() { RuntimeHelpers.RunClassConstructor(typeof(TScrollBox).TypeHandle); }
-  public override object anv(Component AOwner)
+  static MetaTScrollBox() { RuntimeHelpers.RunClassConstructor(typeof(TScrollBox).TypeHandle); }
+  public override object Create(Component AOwner)
   {
    // Instances created this way go through the normal constructor, so they get the same defaults
    // as direct construction: auto-scroll on, 185 by 41, single border.

@@ -71,26 +71,26 @@ namespace Borland.Vcl
 		public ClassReference ClassType() => TObjectHelper.ClassType(this);
 		
 		[TMethod(4u)]
-		public static string ClassName(nt Self) => TObjectHelper.ClassName(Self);
+		public static string ClassName(MetaTHwndWrapper Self) => TObjectHelper.ClassName(Self);
 		
 		[TMethod(4u)]
-		public static bool ClassNameIs(nt Self, [In]string Name) => TObjectHelper.ClassNameIs(Self, Name);
+		public static bool ClassNameIs(MetaTHwndWrapper Self, [In]string Name) => TObjectHelper.ClassNameIs(Self, Name);
 		
 		[TMethod(4u)]
 		[return: TAliasType(typeof(ClassReference))]
-		public static ClassReference ClassParent(nt Self) => TObjectHelper.ClassParent(Self);
+		public static ClassReference ClassParent(MetaTHwndWrapper Self) => TObjectHelper.ClassParent(Self);
 		
 		[TMethod(4u)]
-		public static System.Type ClassInfo(nt Self) => TObjectHelper.ClassInfo(Self);
+		public static System.Type ClassInfo(MetaTHwndWrapper Self) => TObjectHelper.ClassInfo(Self);
 		
 		[TMethod(4u)]
-		public static bool InheritsFrom(nt Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+		public static bool InheritsFrom(MetaTHwndWrapper Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
 		
 		[TMethod(4u)]
-		public static System.Reflection.MemberInfo MethodAddress(nt Self, [In]string AName) => TObjectHelper.MethodAddress(Self, AName);
+		public static System.Reflection.MemberInfo MethodAddress(MetaTHwndWrapper Self, [In]string AName) => TObjectHelper.MethodAddress(Self, AName);
 		
 		[TMethod(4u)]
-		public static string MethodName(nt Self, System.Reflection.MemberInfo ACode) => TObjectHelper.MethodName(Self, ACode);
+		public static string MethodName(MetaTHwndWrapper Self, System.Reflection.MemberInfo ACode) => TObjectHelper.MethodName(Self, ACode);
 		public object FieldAddress([In]string AName) => TObjectHelper.FieldAddress(this, AName);
 		
 		public void Dispatch(ref object Message) => TObjectHelper.Dispatch(this, ref Message);
@@ -101,24 +101,24 @@ namespace Borland.Vcl
 		}
 		
 		/// <summary>
-		/// D#3 Methodclass THwndWrapper.nt declared in Borland.Vcl.Controls
+		/// D#3 Methodclass THwndWrapper.MetaTHwndWrapper declared in Borland.Vcl.Controls
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class nt : Borland.Delphi.ClassReference
+		public class MetaTHwndWrapper : Borland.Delphi.ClassReference
 		{
-			public static nt avw = new nt();
+			public static MetaTHwndWrapper Instance = new MetaTHwndWrapper();
 			
 			/// <summary>
-			/// D#3 Constructor THwndWrapper.nt.Create declared in Borland.Vcl.Controls
+			/// D#3 Constructor THwndWrapper.MetaTHwndWrapper.Create declared in Borland.Vcl.Controls
 			/// </summary>
-			public nt() => FInstanceTypeHandle = typeof(THwndWrapper).TypeHandle;
-			static nt()
+			public MetaTHwndWrapper() => FInstanceTypeHandle = typeof(THwndWrapper).TypeHandle;
+			static MetaTHwndWrapper()
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(THwndWrapper).TypeHandle);
 			}
 			
-			virtual public object anv() => new THwndWrapper();
+			virtual public object Create() => new THwndWrapper();
 		}
 	}
 	
@@ -243,28 +243,28 @@ namespace Borland.Vcl
 		}
 		
 		/// <summary>
-		/// D#3 Methodclass TControlCanvas.nu declared in Borland.Vcl.Controls
+		/// D#3 Methodclass TControlCanvas.MetaTControlCanvas declared in Borland.Vcl.Controls
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class nu : Borland.Vcl.TCanvas.MetaTCanvas
+		public class MetaTControlCanvas : Borland.Vcl.TCanvas.MetaTCanvas
 		{
-			public static TControlCanvas.nu avx = new nu();
+			public static TControlCanvas.MetaTControlCanvas Instance = new MetaTControlCanvas();
 			
 			/// <summary>
-			/// D#3 Constructor TControlCanvas.nu.Create declared in Borland.Vcl.Controls
+			/// D#3 Constructor TControlCanvas.MetaTControlCanvas.Create declared in Borland.Vcl.Controls
 			/// </summary>
-			public nu()
+			public MetaTControlCanvas()
 			{
 				FInstanceTypeHandle = typeof(TControlCanvas).TypeHandle;
 				FClassParent = Borland.Vcl.TCanvas.MetaTCanvas.Instance;
 			}
-			static nu()
+			static MetaTControlCanvas()
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TControlCanvas).TypeHandle);
 			}
 			
-			virtual public object anv()
+			virtual public object Create()
 			{
 				return new TControlCanvas();
 			}
@@ -315,26 +315,26 @@ namespace Borland.Vcl
 		public ClassReference ClassType() => TObjectHelper.ClassType(this);
 		
 		[TMethod(4u)]
-		public static string ClassName(nv Self) => TObjectHelper.ClassName(Self);
+		public static string ClassName(MetaTCanvasDC Self) => TObjectHelper.ClassName(Self);
 		
 		[TMethod(4u)]
-		public static bool ClassNameIs(nv Self, [In]string Name) => TObjectHelper.ClassNameIs(Self, Name);
+		public static bool ClassNameIs(MetaTCanvasDC Self, [In]string Name) => TObjectHelper.ClassNameIs(Self, Name);
 		
 		[TMethod(4u)]
 		[return: TAliasType(typeof(ClassReference))]
-		public static ClassReference ClassParent(nv Self) => TObjectHelper.ClassParent(Self);
+		public static ClassReference ClassParent(MetaTCanvasDC Self) => TObjectHelper.ClassParent(Self);
 		
 		[TMethod(4u)]
-		public static System.Type ClassInfo(nv Self) => TObjectHelper.ClassInfo(Self);
+		public static System.Type ClassInfo(MetaTCanvasDC Self) => TObjectHelper.ClassInfo(Self);
 		
 		[TMethod(4u)]
-		public static bool InheritsFrom(nv Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+		public static bool InheritsFrom(MetaTCanvasDC Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
 		
 		[TMethod(4u)]
-		public static System.Reflection.MemberInfo MethodAddress(nv Self, [In]string AName) => TObjectHelper.MethodAddress(Self, AName);
+		public static System.Reflection.MemberInfo MethodAddress(MetaTCanvasDC Self, [In]string AName) => TObjectHelper.MethodAddress(Self, AName);
 		
 		[TMethod(4u)]
-		public static string MethodName(nv Self, System.Reflection.MemberInfo ACode) => TObjectHelper.MethodName(Self, ACode);
+		public static string MethodName(MetaTCanvasDC Self, System.Reflection.MemberInfo ACode) => TObjectHelper.MethodName(Self, ACode);
 		public object FieldAddress([In]string AName) => TObjectHelper.FieldAddress(this, AName);
 		
 		public void Dispatch(ref object Message) => TObjectHelper.Dispatch(this, ref Message);
@@ -345,24 +345,24 @@ namespace Borland.Vcl
 		}
 		
 		/// <summary>
-		/// D#3 Methodclass TCanvasDC.nv declared in Borland.Vcl.Controls
+		/// D#3 Methodclass TCanvasDC.MetaTCanvasDC declared in Borland.Vcl.Controls
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class nv : Borland.Delphi.ClassReference
+		public class MetaTCanvasDC : Borland.Delphi.ClassReference
 		{
-			public static TCanvasDC.nv avy = new nv();
+			public static TCanvasDC.MetaTCanvasDC Instance = new MetaTCanvasDC();
 			
 			/// <summary>
-			/// D#3 Constructor TCanvasDC.nv.Create declared in Borland.Vcl.Controls
+			/// D#3 Constructor TCanvasDC.MetaTCanvasDC.Create declared in Borland.Vcl.Controls
 			/// </summary>
-			public nv() => FInstanceTypeHandle = typeof(TCanvasDC).TypeHandle;
-			static nv()
+			public MetaTCanvasDC() => FInstanceTypeHandle = typeof(TCanvasDC).TypeHandle;
+			static MetaTCanvasDC()
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCanvasDC).TypeHandle);
 			}
 			
-			virtual public object anv() => new TCanvasDC();
+			virtual public object Create() => new TCanvasDC();
 		}
 	}
 }

@@ -632,28 +632,28 @@ namespace Borland.Vcl
 		}
 		
 		/// <summary>
-		/// D#3 Methodclass TScrollingWinControl.ns declared in Borland.Vcl.Forms
+		/// D#3 Methodclass TScrollingWinControl.MetaTScrollingWinControl declared in Borland.Vcl.Forms
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class ns : Borland.Vcl.TWinControl.WinControlClass
+		public class MetaTScrollingWinControl : Borland.Vcl.TWinControl.WinControlClass
 		{
-			public static TScrollingWinControl.ns avv = new TScrollingWinControl.ns();
+			public static TScrollingWinControl.MetaTScrollingWinControl Instance = new TScrollingWinControl.MetaTScrollingWinControl();
 			
 			/// <summary>
-			/// D#3 Constructor TScrollingWinControl.ns.Create declared in Borland.Vcl.Forms
+			/// D#3 Constructor TScrollingWinControl.MetaTScrollingWinControl.Create declared in Borland.Vcl.Forms
 			/// </summary>
-			public ns()
+			public MetaTScrollingWinControl()
 			{
 				FInstanceTypeHandle = typeof(TScrollingWinControl).TypeHandle;
 				FClassParent = Borland.Vcl.TWinControl.WinControlClass.Instance;
 			}
-			static ns()
+			static MetaTScrollingWinControl()
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TScrollingWinControl).TypeHandle);
 			}
 			
-			override public object anv(Component AOwner)
+			override public object Create(Component AOwner)
 			{
 				return new TScrollingWinControl(AOwner);
 			}

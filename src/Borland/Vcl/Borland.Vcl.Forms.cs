@@ -1118,7 +1118,7 @@ namespace Borland.Vcl
 					{
 						if (object.Equals(Borland.Vcl.Units.Forms.Screen.get_Forms(num3).Menu, Value) && !object.Equals(Borland.Vcl.Units.Forms.Screen.get_Forms(num3), this))
 						{
-							throw EInvalidOperation.CreateFmt(EInvalidOperation.mo.auq, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SDuplicateMenus"), new object[]
+							throw EInvalidOperation.CreateFmt(EInvalidOperation.MetaEInvalidOperation.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SDuplicateMenus"), new object[]
 							{
 								TComponentHelper.get_Name(Value)
 							});
@@ -4884,7 +4884,7 @@ namespace Borland.Vcl
 		}
 
 		[TIdentifier("CreateNew")]
-		public TCustomForm(Component AOwner, int Dummy = 0, vk f = vk.NONE) : base(AOwner)
+		public TCustomForm(Component AOwner, int Dummy = 0, TCreateNewMarker f = TCreateNewMarker.NONE) : base(AOwner)
 		{
 			InitializeNewForm();
 		}
@@ -5690,7 +5690,7 @@ namespace Borland.Vcl
 			RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Forms).TypeHandle);
 		}
 
-		public enum vk : byte
+		public enum TCreateNewMarker : byte
 		{
 			NONE = 0
 		}

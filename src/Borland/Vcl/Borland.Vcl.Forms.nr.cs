@@ -11,14 +11,14 @@ public partial class TCustomForm
 {
 	[CLSCompliant(false)]
 	[ComVisible(false)]
-	public class nr : TScrollingWinControl.ns
+	public class MetaTCustomForm : TScrollingWinControl.MetaTScrollingWinControl
 	{
-		public static nr avu;
+		public static MetaTCustomForm Instance;
 
 		/// <summary>
 		/// Class reference factory that creates forms with the default constructor arguments.
 		/// </summary>
-		public override object anv(Component AOwner)
+		public override object Create(Component AOwner)
 		{
 			return new TCustomForm(AOwner);
 		}
@@ -26,23 +26,23 @@ public partial class TCustomForm
 		/// <summary>
 		/// Factory for the CreateNew-style constructor, passing its arguments through.
 		/// </summary>
-		public virtual object avt(Component AOwner, [Optional] [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue(vk.NONE)] vk f)
+		public virtual object CreateNew(Component AOwner, [Optional] [DefaultParameterValue(0)] int Dummy, [In] [DefaultParameterValue(TCreateNewMarker.NONE)] TCreateNewMarker f)
 		{
 			return new TCustomForm(AOwner, Dummy, f);
 		}
 
-		public nr()
+		public MetaTCustomForm()
 		{
 			FInstanceTypeHandle = typeof(TCustomForm).TypeHandle;
-			FClassParent = TScrollingWinControl.ns.avv;
+			FClassParent = TScrollingWinControl.MetaTScrollingWinControl.Instance;
 		}
 
 		/// <summary>
 		/// Single instance, built when the class is first used.
 		/// </summary>
-		static nr()
+		static MetaTCustomForm()
 		{
-			avu = new nr();
+			Instance = new MetaTCustomForm();
 			RuntimeHelpers.RunClassConstructor(typeof(TCustomForm).TypeHandle);
 		}
 	}

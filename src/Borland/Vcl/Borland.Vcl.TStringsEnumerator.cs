@@ -18,22 +18,22 @@ namespace Borland.Vcl
 		static TStringsEnumerator() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Classes).TypeHandle);
 
 		[CLSCompliant(false), ComVisible(false)]
-		public class jd : Borland.Delphi.ClassReference
+		public class MetaTStringsEnumerator : Borland.Delphi.ClassReference
 		{
-			public static jd arg;
-			static jd()
+			public static MetaTStringsEnumerator Instance;
+			static MetaTStringsEnumerator()
 			{
-				arg = new jd();
+				Instance = new MetaTStringsEnumerator();
 				// Runs the outer type's static constructor, which in turn runs the unit's, before
 				// the shared instance is used.
 				RuntimeHelpers.RunClassConstructor(typeof(TStringsEnumerator).TypeHandle);
 			}
-			public jd() : base() => FInstanceTypeHandle = typeof(TStringsEnumerator).TypeHandle;
+			public MetaTStringsEnumerator() : base() => FInstanceTypeHandle = typeof(TStringsEnumerator).TypeHandle;
 
 			/// <summary>
 			/// Creates a fresh enumerator per call; each starts at -1 independently.
 			/// </summary>
-			public virtual object anv(TStrings AStrings) => new TStringsEnumerator(AStrings);
+			public virtual object Create(TStrings AStrings) => new TStringsEnumerator(AStrings);
 		}
 
 		public TStringsEnumerator(TStrings AStrings)
@@ -76,26 +76,26 @@ namespace Borland.Vcl
 		public Borland.Delphi.ClassReference ClassType() => Borland.Delphi.TObjectHelper.ClassType(this);
 
 		[TMethod(4)]
-		public static string ClassName(jd Self) => Borland.Delphi.TObjectHelper.ClassName(Self);
+		public static string ClassName(MetaTStringsEnumerator Self) => Borland.Delphi.TObjectHelper.ClassName(Self);
 
 		[TMethod(4)]
-		public static bool ClassNameIs(jd Self, [In] string Name) => Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
+		public static bool ClassNameIs(MetaTStringsEnumerator Self, [In] string Name) => Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
 
 		[TMethod(4)]
 		[return: TAliasType(typeof(Borland.Delphi.ClassReference))]
-		public static Borland.Delphi.ClassReference ClassParent(jd Self) => Borland.Delphi.TObjectHelper.ClassParent(Self);
+		public static Borland.Delphi.ClassReference ClassParent(MetaTStringsEnumerator Self) => Borland.Delphi.TObjectHelper.ClassParent(Self);
 
 		[TMethod(4)]
-		public static Type ClassInfo(jd Self) => Borland.Delphi.TObjectHelper.ClassInfo(Self);
+		public static Type ClassInfo(MetaTStringsEnumerator Self) => Borland.Delphi.TObjectHelper.ClassInfo(Self);
 
 		[TMethod(4)]
-		public static bool InheritsFrom(jd Self, Borland.Delphi.ClassReference AClass) => Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
+		public static bool InheritsFrom(MetaTStringsEnumerator Self, Borland.Delphi.ClassReference AClass) => Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 
 		[TMethod(4)]
-		public static MemberInfo MethodAddress(jd Self, [In] string AName) => Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
+		public static MemberInfo MethodAddress(MetaTStringsEnumerator Self, [In] string AName) => Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
 
 		[TMethod(4)]
-		public static string MethodName(jd Self, MemberInfo ACode) => Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
+		public static string MethodName(MetaTStringsEnumerator Self, MemberInfo ACode) => Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
 
 		public object FieldAddress([In] string AName) => Borland.Delphi.TObjectHelper.FieldAddress(this, AName);
 

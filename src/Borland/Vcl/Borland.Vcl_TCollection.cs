@@ -98,7 +98,7 @@ namespace Borland.Vcl
 		{
 			// Items that are not of ItemClass are rejected before they are added to the list.
 			if (!this.FItemClass.InstanceType().IsInstanceOfType(Item))
-				TList.Error(TList.gl.aos,
+				TList.Error(TList.MetaTList.Instance,
 									Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SInvalidProperty"), 0);
 			this.FItems.Add(Item);
 			Item.FCollection = this;

@@ -17,7 +17,7 @@ using Windows = Borland.Vcl.Units.Windows;
 public partial class TWinControl : TControl, IWinControl
 {
     /// <summary>
-    /// Class object for TWinControl: Instance is its single copy, and anv builds a TWinControl for
+    /// Class object for TWinControl: Instance is its single copy, and Create builds a TWinControl for
     /// the given owner.
     /// </summary>
     [ComVisible(false)]
@@ -28,14 +28,14 @@ public partial class TWinControl : TControl, IWinControl
         public WinControlClass()
         {
             FInstanceTypeHandle = typeof(TWinControl).TypeHandle;
-            FClassParent = TControl.ControlClass.avm;
+            FClassParent = TControl.ControlClass.Instance;
         }
         static WinControlClass()
         {
             Instance = new TWinControl.WinControlClass();
             RuntimeHelpers.RunClassConstructor(typeof(TWinControl).TypeHandle);
         }
-        public override object anv(System.ComponentModel.Component AOwner)
+        public override object Create(System.ComponentModel.Component AOwner)
         {
             return new TWinControl(AOwner);
         }
@@ -123,7 +123,7 @@ public partial class TWinControl : TControl, IWinControl
         try
         {
             TWinControl.FPendingParentWindow = AParentWindow;
-            return Self.anv(null) as TWinControl;
+            return Self.Create(null) as TWinControl;
         }
         finally { TWinControl.FPendingParentWindow = OldCreateWindowParent; }
     }
@@ -3135,7 +3135,7 @@ public partial class TWinControl : TControl, IWinControl
     {
         IDockManager Result;
         if (FDockManager == null && DockSite && UseDockManager)
-            Result = Controls.DefaultDockTreeClass.anv(this) as TDockTree;
+            Result = Controls.DefaultDockTreeClass.Create(this) as TDockTree;
         else
             Result = FDockManager;
         if (!DoubleBuffered && Result == null)
@@ -3244,7 +3244,7 @@ public partial class TWinControl : TControl, IWinControl
                 TComponentHelper.get_Owner(this) is TWinControl)
                 Params.WndParent = (TComponentHelper.get_Owner(this) as TWinControl).Handle;
             else throw EInvalidOperation.CreateFmt(
-                EInvalidOperation.mo.auq,
+                EInvalidOperation.MetaEInvalidOperation.Instance,
                 DelphiSystem.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SParentRequired"),
                 new object[] { Name });
         }
@@ -3609,8 +3609,8 @@ public partial class TWinControl : TControl, IWinControl
         }
     }
 
-    [return: Borland.Delphi.TAliasType(typeof(TControlActionLink.pb))]
-    protected internal override TControlActionLink.pb GetActionLinkClass() => TWinControlActionLink.tx.bbx;
+    [return: Borland.Delphi.TAliasType(typeof(TControlActionLink.MetaTControlActionLink))]
+    protected internal override TControlActionLink.MetaTControlActionLink GetActionLinkClass() => TWinControlActionLink.MetaTWinControlActionLink.Instance;
     protected internal override TPoint GetClientOrigin()
     {
         TPoint Result;

@@ -167,13 +167,13 @@ namespace Borland.Vcl
     }
     [System.Runtime.InteropServices.ComVisible(false)]
     [System.CLSCompliant(false)]
-    public class _Class: Borland.Vcl.TStringField.jt
+    public class _Class: Borland.Vcl.TStringField.MetaTStringField
     {
       public static Borland.Vcl.TWideStringField._Class Create = new Borland.Vcl.TWideStringField._Class();
       public _Class() : base()
       {
         FInstanceTypeHandle = typeof(TWideStringField).TypeHandle;
-        FClassParent = TStringField.jt.arw;
+        FClassParent = TStringField.MetaTStringField.Instance;
       }
       static _Class()
       {

@@ -19,15 +19,15 @@ namespace Borland.Vcl
 		public EInvalidOperation(string message, Exception innerException) : base(message, innerException) { }
 
 		/// <summary>
-		/// Class object for EInvalidOperation; auq is its single copy.
+		/// Class object for EInvalidOperation; Instance is its single copy.
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class mo : ClassReference
+		public class MetaEInvalidOperation : ClassReference
 		{
-			public static mo auq;
+			public static MetaEInvalidOperation Instance;
 
-			public mo()
+			public MetaEInvalidOperation()
 			{
 				FInstanceTypeHandle = typeof(EInvalidOperation).TypeHandle;
 			}
@@ -38,9 +38,9 @@ namespace Borland.Vcl
 
 			public virtual object Create(string message, Exception innerException) => new EInvalidOperation(message, innerException);
 
-			static mo()
+			static MetaEInvalidOperation()
 			{
-				auq = new mo();
+				Instance = new MetaEInvalidOperation();
 				RuntimeHelpers.RunClassConstructor(typeof(EInvalidOperation).TypeHandle);
 			}
 		}
@@ -49,13 +49,13 @@ namespace Borland.Vcl
 		/// Builds an exception of the class Self with the message formatted from Msg and Args.
 		/// </summary>
 		[TMethod(4u)]
-		public static Exception CreateFmt(mo Self, [In] string Msg, [In] params object[] Args) => ExceptionHelper.CreateFmt(Self, Msg, Args);
+		public static Exception CreateFmt(MetaEInvalidOperation Self, [In] string Msg, [In] params object[] Args) => ExceptionHelper.CreateFmt(Self, Msg, Args);
 
 		/// <summary>
 		/// Builds an exception of the class Self with the resource string Msg as its message.
 		/// </summary>
 		[TMethod(4u)]
-		public static Exception CreateRes(mo Self, [In] string Msg) => ExceptionHelper.CreateRes(Self, Msg);
+		public static Exception CreateRes(MetaEInvalidOperation Self, [In] string Msg) => ExceptionHelper.CreateRes(Self, Msg);
 
 		static EInvalidOperation() => RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.Units.Controls).TypeHandle);
 	}

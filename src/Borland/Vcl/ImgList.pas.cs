@@ -81,44 +81,44 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(4u)]
-		public static string ClassName(pi Self)
+		public static string ClassName(MetaTChangeLink Self)
 		{
 			return TObjectHelper.ClassName(Self);
 		}
 
 		[TMethod(4u)]
-		public static bool ClassNameIs(pi Self, [In] string Name)
+		public static bool ClassNameIs(MetaTChangeLink Self, [In] string Name)
 		{
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		[TMethod(4u)]
 		[return: TAliasType(typeof(ClassReference))]
-		public static ClassReference ClassParent(pi Self)
+		public static ClassReference ClassParent(MetaTChangeLink Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
 
 		[TMethod(4u)]
-		public static System.Type ClassInfo(pi Self)
+		public static System.Type ClassInfo(MetaTChangeLink Self)
 		{
 			return TObjectHelper.ClassInfo(Self);
 		}
 
 		[TMethod(4u)]
-		public static bool InheritsFrom(pi Self, ClassReference AClass)
+		public static bool InheritsFrom(MetaTChangeLink Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		[TMethod(4u)]
-		public static System.Reflection.MemberInfo MethodAddress(pi Self, [In] string AName)
+		public static System.Reflection.MemberInfo MethodAddress(MetaTChangeLink Self, [In] string AName)
 		{
 			return TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		[TMethod(4u)]
-		public static string MethodName(pi Self, System.Reflection.MemberInfo ACode)
+		public static string MethodName(MetaTChangeLink Self, System.Reflection.MemberInfo ACode)
 		{
 			return TObjectHelper.MethodName(Self, ACode);
 		}
@@ -144,22 +144,22 @@ namespace Borland.Vcl
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class pi : ClassReference
+		public class MetaTChangeLink : ClassReference
 		{
-			public static pi axj;
+			public static MetaTChangeLink Instance;
 
-			public pi()
+			public MetaTChangeLink()
 			{
 				FInstanceTypeHandle = typeof(TChangeLink).TypeHandle;
 			}
 
-			static pi()
+			static MetaTChangeLink()
 			{
-				axj = new pi();
+				Instance = new MetaTChangeLink();
 				RuntimeHelpers.RunClassConstructor(typeof(TChangeLink).TypeHandle);
 			}
 
-			public virtual object anv()
+			public virtual object Create()
 			{
 				return new TChangeLink();
 			}

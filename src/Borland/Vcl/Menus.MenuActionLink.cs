@@ -11,14 +11,14 @@ namespace Borland.Vcl
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class MenuActionLinkFactory : rg
+		public class MenuActionLinkFactory : MetaTActionLink
 		{
 			public static MenuActionLinkFactory Instance = new MenuActionLinkFactory();
 			
 			public MenuActionLinkFactory(): base()
 			{
 				FInstanceTypeHandle = typeof(TMenuActionLink).TypeHandle;
-				FClassParent = TActionLink.rg.azg;
+				FClassParent = TActionLink.MetaTActionLink.Instance;
 			}
 			
 			static MenuActionLinkFactory()
@@ -28,7 +28,7 @@ namespace Borland.Vcl
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TMenuActionLink).TypeHandle);
 			}
 			
-			public override object anv(object AClient) => new TMenuActionLink(AClient);
+			public override object Create(object AClient) => new TMenuActionLink(AClient);
 		}
 		
 		static TMenuActionLink()

@@ -15,31 +15,29 @@ namespace Borland.Vcl
 	public class TActionLink : TBasicActionLink
 	{
 		/// <summary>
-		/// Class object for TActionLink: azg is its single copy, anv builds a link for a client.
+		/// Class object for TActionLink: Instance is its single copy, Create builds a link for a client.
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class rg : TBasicActionLink.MetaTBasicActionLink
+		public class MetaTActionLink : TBasicActionLink.MetaTBasicActionLink
 		{
-			public static rg azg = new rg();
+			public static MetaTActionLink Instance = new MetaTActionLink();
 
-			public rg() : base()
+			public MetaTActionLink() : base()
 			{
 				FInstanceTypeHandle = typeof(TActionLink).TypeHandle;
 				FClassParent = TBasicActionLink.MetaTBasicActionLink.Instance;
 			}
 
-			static rg()
+			static MetaTActionLink()
 			{
 				RuntimeHelpers.RunClassConstructor(typeof(TActionLink).TypeHandle);
 			}
 
-			public virtual object anv(object AClient) => new TActionLink(AClient);
-
 			/// <summary>
 			/// The class's virtual constructor: builds the link of the class this object stands for.
 			/// </summary>
-			public override object Create(object AClient) => anv(AClient);
+			public override object Create(object AClient) => new TActionLink(AClient);
 		}
 
 		static TActionLink()

@@ -831,7 +831,7 @@ namespace Borland.Vcl
                 {
                     if (Forms.HintWindowClass != null)
                     {
-                        FHintWindow = Forms.HintWindowClass.anv(this) as THintWindow;
+                        FHintWindow = Forms.HintWindowClass.Create(this) as THintWindow;
                         FHintWindow.Color = FHintColor;
                     }
                 }
@@ -3313,44 +3313,44 @@ namespace Borland.Vcl
         }
 
         [TMethod(4u)]
-        public static string ClassName(TApplication.nw Self)
+        public static string ClassName(TApplication.MetaTApplication Self)
         {
             return Borland.Delphi.TObjectHelper.ClassName(Self);
         }
 
         [TMethod(4u)]
-        public static bool ClassNameIs(TApplication.nw Self, [In()] string Name)
+        public static bool ClassNameIs(TApplication.MetaTApplication Self, [In()] string Name)
         {
             return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
         }
 
         [TMethod(4u)]
         [return: TAliasType(typeof(Borland.Delphi.ClassReference))]
-        public static Borland.Delphi.ClassReference ClassParent(TApplication.nw Self)
+        public static Borland.Delphi.ClassReference ClassParent(TApplication.MetaTApplication Self)
         {
             return Borland.Delphi.TObjectHelper.ClassParent(Self);
         }
 
         [TMethod(4u)]
-        public static System.Type ClassInfo(TApplication.nw Self)
+        public static System.Type ClassInfo(TApplication.MetaTApplication Self)
         {
             return Borland.Delphi.TObjectHelper.ClassInfo(Self);
         }
 
         [TMethod(4u)]
-        public static bool InheritsFrom(TApplication.nw Self, Borland.Delphi.ClassReference AClass)
+        public static bool InheritsFrom(TApplication.MetaTApplication Self, Borland.Delphi.ClassReference AClass)
         {
             return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
         }
 
         [TMethod(4u)]
-        public static MemberInfo MethodAddress(TApplication.nw Self, [In()] string AName)
+        public static MemberInfo MethodAddress(TApplication.MetaTApplication Self, [In()] string AName)
         {
             return Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
         }
 
         [TMethod(4u)]
-        public static string MethodName(TApplication.nw Self, MemberInfo ACode)
+        public static string MethodName(TApplication.MetaTApplication Self, MemberInfo ACode)
         {
             return Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
         }
@@ -3430,7 +3430,7 @@ namespace Borland.Vcl
             if ((Self.FHintWindow == null) || !object.Equals(Self.FHintWindow.ClassType(), HintClass))
             {
                 Self.FHintWindow.Free();
-                Self.FHintWindow = HintClass.anv(Self) as THintWindow;
+                Self.FHintWindow = HintClass.Create(Self) as THintWindow;
             }
         }
 
@@ -3576,22 +3576,22 @@ namespace Borland.Vcl
 
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class nw : Borland.Delphi.ClassReference
+        public class MetaTApplication : Borland.Delphi.ClassReference
         {
-            public static TApplication.nw avz;
+            public static TApplication.MetaTApplication Instance;
 
-            public nw()
+            public MetaTApplication()
             {
                 FInstanceTypeHandle = typeof(TApplication).TypeHandle;
             }
 
-            static nw()
+            static MetaTApplication()
             {
-                avz = new TApplication.nw();
+                Instance = new TApplication.MetaTApplication();
                 RuntimeHelpers.RunClassConstructor(typeof(TApplication).TypeHandle);
             }
 
-            public virtual object anv(System.ComponentModel.Component AOwner)
+            public virtual object Create(System.ComponentModel.Component AOwner)
             {
                 return new TApplication(AOwner);
             }

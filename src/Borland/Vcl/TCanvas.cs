@@ -256,7 +256,7 @@ namespace Borland.Vcl
                // set throws here on its first drawing call.
                CreateHandle();
                if (FHandle == (IntPtr) 0)
-                  throw EInvalidOperation.CreateRes(EInvalidOperation.mo.auq, 
+                  throw EInvalidOperation.CreateRes(EInvalidOperation.MetaEInvalidOperation.Instance, 
                      Borland.Delphi.Units.System.LoadTypeResString(typeof (Borland.Vcl.Units.Consts), "Borland.Vcl.Consts:SNoCanvasHandle"));
             }
             if ((NeededState & TCanvasState.csFontValid) != 0)

@@ -116,7 +116,7 @@ namespace Borland.Vcl
                 ushort I = (ushort)Windows.EnumClipboardFormats(0);
                 if (I != 0) do
                     {
-                        if (TPicture.SupportsClipboardFormat(TPicture.ub.bcb, I))
+                        if (TPicture.SupportsClipboardFormat(TPicture.MetaTPicture.Instance, I))
                         {
                             IntPtr Data = Windows.GetClipboardData(I);
                             // The palette handle may be zero when no palette is on the clipboard;
@@ -318,16 +318,16 @@ namespace Borland.Vcl
         #region Types
         [ComVisible(false)]
         [CLSCompliant(false)]
-        public class ua : Borland.Delphi.ClassReference
+        public class MetaTClipboard : Borland.Delphi.ClassReference
         {
-            public static ua bca;
-            public ua() => this.FInstanceTypeHandle = typeof(TClipboard).TypeHandle;
-            static ua()
+            public static MetaTClipboard Instance;
+            public MetaTClipboard() => this.FInstanceTypeHandle = typeof(TClipboard).TypeHandle;
+            static MetaTClipboard()
             {
-                bca = new ua();
+                Instance = new MetaTClipboard();
                 RuntimeHelpers.RunClassConstructor(typeof(TClipboard).TypeHandle);
             }
-            public virtual object anv() => new TClipboard();
+            public virtual object Create() => new TClipboard();
         }
         #endregion
         #region Protected Fields
@@ -547,20 +547,20 @@ namespace Borland.Vcl
         #endregion
         #region Static Methods
         [TMethod(4u)]
-        public static string ClassName(ua Self) => TObjectHelper.ClassName(Self);
+        public static string ClassName(MetaTClipboard Self) => TObjectHelper.ClassName(Self);
         [TMethod(4u)]
-        public static bool ClassNameIs(ua Self, [In] string Name) => TObjectHelper.ClassNameIs(Self, Name);
+        public static bool ClassNameIs(MetaTClipboard Self, [In] string Name) => TObjectHelper.ClassNameIs(Self, Name);
         [TMethod(4u)]
         [return: TAliasType(typeof(dc))]
-        public static dc ClassParent(ua Self) => TObjectHelper.ClassParent(Self);
+        public static dc ClassParent(MetaTClipboard Self) => TObjectHelper.ClassParent(Self);
         [TMethod(4u)]
-        public static Type ClassInfo(ua Self) => TObjectHelper.ClassInfo(Self);
+        public static Type ClassInfo(MetaTClipboard Self) => TObjectHelper.ClassInfo(Self);
         [TMethod(4u)]
-        public static bool InheritsFrom(ua Self, dc AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+        public static bool InheritsFrom(MetaTClipboard Self, dc AClass) => TObjectHelper.InheritsFrom(Self, AClass);
         [TMethod(4u)]
-        public static MemberInfo MethodAddress(ua Self, [In] string AName) => TObjectHelper.MethodAddress(Self, AName);
+        public static MemberInfo MethodAddress(MetaTClipboard Self, [In] string AName) => TObjectHelper.MethodAddress(Self, AName);
         [TMethod(4u)]
-        public static string MethodName(ua Self, MemberInfo ACode) => TObjectHelper.MethodName(Self, ACode);
+        public static string MethodName(MetaTClipboard Self, MemberInfo ACode) => TObjectHelper.MethodName(Self, ACode);
         /// <summary>
         /// This method does not open the clipboard or call Adding. Callers must already hold an
         /// open session that has been emptied, as SetAsText does.
@@ -600,7 +600,7 @@ namespace Borland.Vcl
                 I = (ushort)Windows.EnumClipboardFormats(0);
                 if (I != 0) do
                     {
-                        if (TPicture.SupportsClipboardFormat(TPicture.ub.bcb, I))
+                        if (TPicture.SupportsClipboardFormat(TPicture.MetaTPicture.Instance, I))
                         {
                             Result = true;
                             break;

@@ -27,7 +27,7 @@ namespace Borland.Vcl {
 			LSite = GetSiteObject(Self);
 			// An empty child list is kept as null, so any index is out of range here and raises
 			// the list index error instead of a null dereference.
-			if (LSite.FComponents == null) TList.Error(TList.gl.aos, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), Index);
+			if (LSite.FComponents == null) TList.Error(TList.MetaTList.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), Index);
 			return LSite.FComponents[Index] as Component;
 		}
 		

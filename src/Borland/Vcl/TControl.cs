@@ -19,14 +19,14 @@ namespace Borland.Vcl
 	public class TControl : global::System.ComponentModel.Component, IDisposable, IComponentHost, IPersistentNamed
 	{
 		/// <summary>
-		/// Class object for TControl: avm is its single copy, and anv builds a control of the class
+		/// Class object for TControl: Instance is its single copy, and Create builds a control of the class
 		/// for the given owner.
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
 		public class ControlClass : ClassReference
 		{
-			public static TControl.ControlClass avm;
+			public static TControl.ControlClass Instance;
 
 			public ControlClass()
 			{
@@ -35,11 +35,11 @@ namespace Borland.Vcl
 
 			static ControlClass()
 			{
-				avm = new TControl.ControlClass();
+				Instance = new TControl.ControlClass();
 				RuntimeHelpers.RunClassConstructor(typeof(TControl).TypeHandle);
 			}
 
-			public virtual object anv(global::System.ComponentModel.Component AOwner)
+			public virtual object Create(global::System.ComponentModel.Component AOwner)
 			{
 				return new TControl(AOwner);
 			}
@@ -744,7 +744,7 @@ namespace Borland.Vcl
 		protected internal virtual TPoint GetClientOrigin()
 		{
 			if (FParent == null)
-				throw EInvalidOperation.CreateFmt(EInvalidOperation.mo.auq,
+				throw EInvalidOperation.CreateFmt(EInvalidOperation.MetaEInvalidOperation.Instance,
 					Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SParentRequired"), new object[] { Name });
 			TPoint Result = FParent.ClientOrigin;
 			Result.X += FLeft;
@@ -1387,7 +1387,7 @@ namespace Borland.Vcl
 		protected internal virtual IntPtr GetDeviceContext(ref IntPtr WindowHandle)
 		{
 			if (FParent == null)
-				throw EInvalidOperation.CreateFmt(EInvalidOperation.mo.auq,
+				throw EInvalidOperation.CreateFmt(EInvalidOperation.MetaEInvalidOperation.Instance,
 					Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SParentRequired"), new object[] { Name });
 			IntPtr Result = FParent.GetDeviceContext(ref WindowHandle);
 			Windows.SetViewportOrgEx(Result, FLeft, FTop, IntPtr.Zero);
@@ -1510,7 +1510,7 @@ namespace Borland.Vcl
 				else
 				{
 					FControlStyle |= TControlStyle.csActionClient;
-					if (FActionLink == null) FActionLink = (TControlActionLink)GetActionLinkClass().anv(this);
+					if (FActionLink == null) FActionLink = (TControlActionLink)GetActionLinkClass().Create(this);
 					FActionLink.Action = value;
 					FActionLink.set_OnChange(new TNotifyEvent(DoActionChange));
 					ActionChange(value, (TComponentHelper.get_ComponentState(value) & TComponentState.csLoading) != 0);
@@ -1521,7 +1521,7 @@ namespace Borland.Vcl
 
 		protected internal TControlActionLink ActionLink => FActionLink;
 
-		protected internal virtual TControlActionLink.pb GetActionLinkClass() => TControlActionLink.pb.bbw;
+		protected internal virtual TControlActionLink.MetaTControlActionLink GetActionLinkClass() => TControlActionLink.MetaTControlActionLink.Instance;
 
 		internal void DoActionChange(object Sender)
 		{

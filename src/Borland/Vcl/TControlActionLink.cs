@@ -14,27 +14,27 @@ namespace Borland.Vcl
 	public class TControlActionLink : TActionLink
 	{
 		/// <summary>
-		/// Class object for TControlActionLink; bbw is its single copy, anv builds a link for a
+		/// Class object for TControlActionLink; Instance is its single copy, Create builds a link for a
 		/// client control.
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class pb : TActionLink.rg
+		public class MetaTControlActionLink : TActionLink.MetaTActionLink
 		{
-			public static pb bbw = new pb();
+			public static MetaTControlActionLink Instance = new MetaTControlActionLink();
 
-			public pb() : base()
+			public MetaTControlActionLink() : base()
 			{
 				FInstanceTypeHandle = typeof(TControlActionLink).TypeHandle;
-				FClassParent = TActionLink.rg.azg;
+				FClassParent = TActionLink.MetaTActionLink.Instance;
 			}
 
-			static pb()
+			static MetaTControlActionLink()
 			{
 				RuntimeHelpers.RunClassConstructor(typeof(TControlActionLink).TypeHandle);
 			}
 
-			public override object anv(object AClient) => new TControlActionLink(AClient);
+			public override object Create(object AClient) => new TControlActionLink(AClient);
 		}
 
 		static TControlActionLink()
@@ -112,26 +112,26 @@ namespace Borland.Vcl
 	public class TWinControlActionLink : TControlActionLink
 	{
 		/// <summary>
-		/// Class object for TWinControlActionLink; bbx is its single copy.
+		/// Class object for TWinControlActionLink; Instance is its single copy.
 		/// </summary>
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class tx : TControlActionLink.pb
+		public class MetaTWinControlActionLink : TControlActionLink.MetaTControlActionLink
 		{
-			public static tx bbx = new tx();
+			public static MetaTWinControlActionLink Instance = new MetaTWinControlActionLink();
 
-			public tx() : base()
+			public MetaTWinControlActionLink() : base()
 			{
 				FInstanceTypeHandle = typeof(TWinControlActionLink).TypeHandle;
-				FClassParent = TControlActionLink.pb.bbw;
+				FClassParent = TControlActionLink.MetaTControlActionLink.Instance;
 			}
 
-			static tx()
+			static MetaTWinControlActionLink()
 			{
 				RuntimeHelpers.RunClassConstructor(typeof(TWinControlActionLink).TypeHandle);
 			}
 
-			public override object anv(object AClient) => new TWinControlActionLink(AClient);
+			public override object Create(object AClient) => new TWinControlActionLink(AClient);
 		}
 
 		static TWinControlActionLink()

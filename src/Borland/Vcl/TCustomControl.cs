@@ -16,7 +16,7 @@ namespace Borland.Vcl
 		internal TCanvas FCanvas;
 
 		/// <summary>
-		/// Class object for TCustomControl: Instance is its single copy, and anv builds a
+		/// Class object for TCustomControl: Instance is its single copy, and Create builds a
 		/// TCustomControl for the given owner.
 		/// </summary>
 		[ComVisible(false)]
@@ -37,7 +37,7 @@ namespace Borland.Vcl
 				RuntimeHelpers.RunClassConstructor(typeof(TCustomControl).TypeHandle);
 			}
 
-			public override object anv(Component AOwner)
+			public override object Create(Component AOwner)
 			{
 				return new TCustomControl(AOwner);
 			}

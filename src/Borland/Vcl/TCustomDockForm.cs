@@ -170,7 +170,7 @@ namespace Borland.Vcl
 			}
 		}
 
-		public TCustomDockForm(System.ComponentModel.Component AOwner) : this(AOwner, 0, TCustomForm.vk.NONE)
+		public TCustomDockForm(System.ComponentModel.Component AOwner) : this(AOwner, 0, TCustomForm.TCreateNewMarker.NONE)
 		{
 			AutoScroll = false;
 			BorderStyle = TFormBorderStyle.bsSizeToolWin;
@@ -252,17 +252,17 @@ namespace Borland.Vcl
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(global::Borland.Vcl.Units.Forms).TypeHandle);
 		}
 		[Borland.Delphi.TIdentifier("CreateNew")]
-		public TCustomDockForm(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.DefaultParameterValue(TCustomForm.vk.NONE)] TCustomForm.vk f) : base(AOwner, Dummy, f)
+		public TCustomDockForm(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.DefaultParameterValue(TCustomForm.TCreateNewMarker.NONE)] TCustomForm.TCreateNewMarker f) : base(AOwner, Dummy, f)
 		{
 		}
 		[System.CLSCompliant(false), System.Runtime.InteropServices.ComVisible(false)]
-		public class DockFormClass : TCustomForm.nr
+		public class DockFormClass : TCustomForm.MetaTCustomForm
 		{
 			public static Borland.Vcl.TCustomDockForm.DockFormClass Instance;
 			public DockFormClass() : base()
 			{
 				FInstanceTypeHandle = typeof(Borland.Vcl.TCustomDockForm).TypeHandle;
-				FClassParent = TCustomForm.nr.avu;
+				FClassParent = TCustomForm.MetaTCustomForm.Instance;
 			}
 
 			static DockFormClass()
@@ -273,12 +273,12 @@ namespace Borland.Vcl
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Borland.Vcl.TCustomDockForm).TypeHandle);
 			}
 
-			public override object anv(System.ComponentModel.Component AOwner)
+			public override object Create(System.ComponentModel.Component AOwner)
 			{
 				return new Borland.Vcl.TCustomDockForm(AOwner);
 			}
 
-			public override object avt(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.DefaultParameterValue(TCustomForm.vk.NONE)] TCustomForm.vk f)
+			public override object CreateNew(System.ComponentModel.Component AOwner, [System.Runtime.InteropServices.DefaultParameterValue(0)] int Dummy, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.DefaultParameterValue(TCustomForm.TCreateNewMarker.NONE)] TCustomForm.TCreateNewMarker f)
 			{
 				return new Borland.Vcl.TCustomDockForm(AOwner, Dummy, f);
 			}

@@ -31,7 +31,7 @@ namespace Borland.Vcl
             /// <summary>
             /// Creates a new, empty buffer list from the metaclass.
             /// </summary>
-            public virtual object anv() => new TDBBufferList();
+            public virtual object Create() => new TDBBufferList();
         }
 
         internal TList FList = null;

@@ -20,7 +20,7 @@ namespace Borland.Vcl
 		protected internal bool Disposed_;
 
 		/// <summary>
-		/// Class object for TDockTree: Instance is its single copy, and anv builds a dock tree
+		/// Class object for TDockTree: Instance is its single copy, and Create builds a dock tree
 		/// for the given dock site.
 		/// </summary>
 		[ComVisible(false)]
@@ -40,7 +40,7 @@ namespace Borland.Vcl
 				RuntimeHelpers.RunClassConstructor(typeof(TDockTree).TypeHandle);
 			}
 
-			public virtual object anv(TWinControl DockSite)
+			public virtual object Create(TWinControl DockSite)
 			{
 				return new TDockTree(DockSite);
 			}

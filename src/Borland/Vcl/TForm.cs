@@ -20,14 +20,14 @@ namespace Borland.Vcl
         public TForm(System.ComponentModel.Component AOwner): base(AOwner) { }
         /// <summary>
         /// Exposed under the identifier CreateNew, as distinct from the one-argument constructor.
-        /// Dummy and f are passed through unchanged, and their defaults, 0 and vk.NONE, match the
+        /// Dummy and f are passed through unchanged, and their defaults, 0 and TCreateNewMarker.NONE, match the
         /// MetaClass factory below.
         /// </summary>
         [TIdentifier("CreateNew")]
         public TForm(
         System.ComponentModel.Component AOwner,
             [DefaultParameterValue(0)] int Dummy,
-        [In, DefaultParameterValue(vk.NONE)] vk f
+        [In, DefaultParameterValue(TCreateNewMarker.NONE)] TCreateNewMarker f
         ): base(AOwner, Dummy, f) { }
         /// <summary>
         /// The MDI commands below do nothing unless this form is an MDI parent and its client
@@ -1054,7 +1054,7 @@ namespace Borland.Vcl
         /// reference without knowing the concrete class at compile time.
         /// </summary>
         [ComVisible(false), CLSCompliant(false)]
-        public class MetaClass : TCustomForm.nr
+        public class MetaClass : TCustomForm.MetaTCustomForm
         {
             /// <summary>
             /// The single shared instance, set by the static constructor below.
@@ -1065,24 +1065,24 @@ namespace Borland.Vcl
                 // Records TForm as the type this class reference creates, and chains it to the
                 // base class reference.
                 FInstanceTypeHandle = typeof(TForm).TypeHandle;
-                FClassParent = TCustomForm.nr.avu;
+                FClassParent = TCustomForm.MetaTCustomForm.Instance;
             }
             /// <summary>
             /// Factory for the one-argument constructor.
             /// </summary>
-            public override object anv(System.ComponentModel.Component AOwner)
+            public override object Create(System.ComponentModel.Component AOwner)
             {
                 return new TForm(AOwner);
             }
             /// <summary>
             /// Factory for the CreateNew constructor. Its defaults must match that constructor's.
             /// </summary>
-            public override object avt(
+            public override object CreateNew(
                 System.ComponentModel.Component AOwner,
                 [DefaultParameterValue(0)]
                 int Dummy,
-                [In, DefaultParameterValue(vk.NONE)]
-                vk f
+                [In, DefaultParameterValue(TCreateNewMarker.NONE)]
+                TCreateNewMarker f
             ) { return new TForm(AOwner, Dummy, f); }
             /// <summary>
             /// Instance is assigned first, then TForm's class constructor is forced to run. Because

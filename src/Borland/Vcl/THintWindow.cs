@@ -30,7 +30,7 @@ namespace Borland.Vcl
 		internal int FLastActive;
 
 		/// <summary>
-		/// Class object for THintWindow: Instance is its single copy, and anv builds a hint
+		/// Class object for THintWindow: Instance is its single copy, and Create builds a hint
 		/// window of the class for the given owner.
 		/// </summary>
 		[ComVisible(false)]
@@ -42,7 +42,7 @@ namespace Borland.Vcl
 			public THintWindowClass()
 			{
 				FInstanceTypeHandle = typeof(THintWindow).TypeHandle;
-				FClassParent = TControl.ControlClass.avm;
+				FClassParent = TControl.ControlClass.Instance;
 			}
 
 			static THintWindowClass()
@@ -51,7 +51,7 @@ namespace Borland.Vcl
 				RuntimeHelpers.RunClassConstructor(typeof(THintWindow).TypeHandle);
 			}
 
-			public override object anv(Component AOwner)
+			public override object Create(Component AOwner)
 			{
 				return new THintWindow(AOwner);
 			}

@@ -51,19 +51,19 @@ namespace Borland.Vcl
 		}
 
 		[CLSCompliant(false), ComVisible(false)]
-		public class gl : ClassReference
+		public class MetaTList : ClassReference
 		{
-			public static gl aos;
+			public static MetaTList Instance;
 
-			static gl()
+			static MetaTList()
 			{
-				aos = new gl();
+				Instance = new MetaTList();
 				RuntimeHelpers.RunClassConstructor(typeof(TList).TypeHandle);
 			}
 
-			public gl() : base() => FInstanceTypeHandle = typeof(TList).TypeHandle;
+			public MetaTList() : base() => FInstanceTypeHandle = typeof(TList).TypeHandle;
 
-			public virtual object anv() => new TList();
+			public virtual object Create() => new TList();
 		}
 
 		public TList()
@@ -75,14 +75,14 @@ namespace Borland.Vcl
 		/// Raises EListError with Msg formatted with Data (Msg holds a %d, e.g. the bad index).
 		/// </summary>
 		[TMethod(4)]
-		public static void Error(gl Self, [In] string Msg, int Data)
+		public static void Error(MetaTList Self, [In] string Msg, int Data)
 		{
 			throw EListError.CreateFmt(EListError.EListErrorClass.EListErrorPrototype, Msg, new object[] { Data });
 		}
 
 		private static void IndexError(int Index)
 		{
-			Error(gl.aos, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), Index);
+			Error(MetaTList.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListIndexError"), Index);
 		}
 
 		public int Add(object Item)
@@ -205,7 +205,7 @@ namespace Borland.Vcl
 		protected internal void SetCapacity(int NewCapacity)
 		{
 			if (NewCapacity < FCount)
-				Error(gl.aos, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListCapacityError"), NewCapacity);
+				Error(MetaTList.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListCapacityError"), NewCapacity);
 			if (NewCapacity != FCapacity)
 			{
 				Array.Resize(ref FList, NewCapacity);
@@ -220,7 +220,7 @@ namespace Borland.Vcl
 		protected internal void SetCount(int NewCount)
 		{
 			if (NewCount < 0)
-				Error(gl.aos, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListCountError"), NewCount);
+				Error(MetaTList.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Borland.Vcl.Units.RTLConsts), "Borland.Vcl.RTLConsts:SListCountError"), NewCount);
 			if (NewCount > FCapacity)
 				SetCapacity(NewCount);
 			if (NewCount > FCount)

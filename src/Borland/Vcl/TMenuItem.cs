@@ -431,7 +431,7 @@ namespace Borland.Vcl
 			}
 			if (FActionLink == null)
 			{
-				FActionLink = GetActionLinkClass().anv(this) as TMenuActionLink;
+				FActionLink = GetActionLinkClass().Create(this) as TMenuActionLink;
 			}
 			FActionLink.Action = Value;
 			FActionLink.set_OnChange(new TNotifyEvent(DoActionChange));

@@ -20,25 +20,25 @@ namespace Borland.Vcl
 		}
 
 		[CLSCompliant(false), ComVisible(false)]
-		public class ji : gl
+		public class MetaTObjectList : MetaTList
 		{
-			public static ji arl;
+			public static MetaTObjectList Instance;
 
-			static ji()
+			static MetaTObjectList()
 			{
-				arl = new ji();
+				Instance = new MetaTObjectList();
 				RuntimeHelpers.RunClassConstructor(typeof(TObjectList).TypeHandle);
 			}
 
-			public ji() : base()
+			public MetaTObjectList() : base()
 			{
 				FInstanceTypeHandle = typeof(TObjectList).TypeHandle;
-				FClassParent = gl.aos;
+				FClassParent = MetaTList.Instance;
 			}
 
-			public override object anv() => new TObjectList();
+			public override object Create() => new TObjectList();
 
-			public virtual object anv(bool AOwnsObjects) => new TObjectList(AOwnsObjects);
+			public virtual object Create(bool AOwnsObjects) => new TObjectList(AOwnsObjects);
 		}
 
 		public TObjectList() : this(true)

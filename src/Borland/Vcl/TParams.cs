@@ -461,15 +461,15 @@ namespace Borland.Vcl
             {
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TParams).TypeHandle);
             }
-            public virtual object anv(MarshalByRefObject Owner)
+            public virtual object Create(MarshalByRefObject Owner)
             {
                 return new TParams(Owner);
             }
-            public virtual object anv()
+            public virtual object Create()
             {
                 return new TParams();
             }
-            public virtual object anv([Borland.Delphi.TAliasType(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory ItemClass)
+            public virtual object Create([Borland.Delphi.TAliasType(typeof(TCollectionItem.ItemFactory))] TCollectionItem.ItemFactory ItemClass)
             {
                 return new TParams(ItemClass);
             }

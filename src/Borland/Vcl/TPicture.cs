@@ -20,11 +20,11 @@ namespace Borland.Vcl
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class ub : ClassReference
+		public class MetaTPicture : ClassReference
 		{
-			public static ub bcb;
+			public static MetaTPicture Instance;
 
-			public ub()
+			public MetaTPicture()
 			{
 				FInstanceTypeHandle = typeof(TPicture).TypeHandle;
 			}
@@ -33,13 +33,13 @@ namespace Borland.Vcl
 			/// Creates the shared metaclass instance and then forces TPicture's static constructor
 			/// to run.
 			/// </summary>
-			static ub()
+			static MetaTPicture()
 			{
-				bcb = new ub();
+				Instance = new MetaTPicture();
 				RuntimeHelpers.RunClassConstructor(typeof(TPicture).TypeHandle);
 			}
 
-			public virtual object anv()
+			public virtual object Create()
 			{
 				return new TPicture();
 			}
@@ -411,7 +411,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static bool SupportsClipboardFormat(ub Self, ushort AFormat)
+		public static bool SupportsClipboardFormat(MetaTPicture Self, ushort AFormat)
 		{
 			return Borland.Vcl.Units.Graphics.GetClipboardFormats().FindFormat(AFormat) != null;
 		}
@@ -441,19 +441,19 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static void RegisterFileFormat(ub Self, [In] string AExtension, [In] string ADescription, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AGraphicClass)
+		public static void RegisterFileFormat(MetaTPicture Self, [In] string AExtension, [In] string ADescription, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AGraphicClass)
 		{
 			Borland.Vcl.Units.Graphics.GetFileFormats().Add(AExtension, ADescription, "", AGraphicClass);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static void RegisterClipboardFormat(ub Self, ushort AFormat, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AGraphicClass)
+		public static void RegisterClipboardFormat(MetaTPicture Self, ushort AFormat, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AGraphicClass)
 		{
 			Borland.Vcl.Units.Graphics.GetClipboardFormats().Add(AFormat, AGraphicClass);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static void UnregisterGraphicClass(ub Self, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AClass)
+		public static void UnregisterGraphicClass(MetaTPicture Self, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AClass)
 		{
 			if (Borland.Vcl.Units.Graphics.FileFormats != null)
 			{
@@ -466,7 +466,7 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static void RegisterFileFormatRes(ub Self, [In] string AExtension, string ADescriptionResID, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AGraphicClass)
+		public static void RegisterFileFormatRes(MetaTPicture Self, [In] string AExtension, string ADescriptionResID, [TAliasType(typeof(TGraphic.GraphicClass))] TGraphic.GraphicClass AGraphicClass)
 		{
 			Borland.Vcl.Units.Graphics.GetFileFormats().Add(AExtension, "", ADescriptionResID, AGraphicClass);
 		}
@@ -653,44 +653,44 @@ namespace Borland.Vcl
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static string ClassName(ub Self)
+		public static string ClassName(MetaTPicture Self)
 		{
 			return TObjectHelper.ClassName(Self);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static bool ClassNameIs(ub Self, [In] string Name)
+		public static bool ClassNameIs(MetaTPicture Self, [In] string Name)
 		{
 			return TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
 		[return: TAliasType(typeof(ClassReference))]
-		public static ClassReference ClassParent(ub Self)
+		public static ClassReference ClassParent(MetaTPicture Self)
 		{
 			return TObjectHelper.ClassParent(Self);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static Type ClassInfo(ub Self)
+		public static Type ClassInfo(MetaTPicture Self)
 		{
 			return TObjectHelper.ClassInfo(Self);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static bool InheritsFrom(ub Self, ClassReference AClass)
+		public static bool InheritsFrom(MetaTPicture Self, ClassReference AClass)
 		{
 			return TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static System.Reflection.MemberInfo MethodAddress(ub Self, [In] string AName)
+		public static System.Reflection.MemberInfo MethodAddress(MetaTPicture Self, [In] string AName)
 		{
 			return TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		[TMethod(MethodKind.mkClassProcedure)]
-		public static string MethodName(ub Self, System.Reflection.MemberInfo ACode)
+		public static string MethodName(MetaTPicture Self, System.Reflection.MemberInfo ACode)
 		{
 			return TObjectHelper.MethodName(Self, ACode);
 		}

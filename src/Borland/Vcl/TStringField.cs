@@ -14,16 +14,16 @@ namespace Borland.Vcl
 	{
 		[ComVisible(false)]
 		[CLSCompliant(false)]
-		public class jt : TField.TFieldClass
+		public class MetaTStringField : TField.TFieldClass
 		{
-			public static TStringField.jt arw;
+			public static TStringField.MetaTStringField Instance;
 
-			static jt()
+			static MetaTStringField()
 			{
-				arw = new TStringField.jt();
+				Instance = new TStringField.MetaTStringField();
 				RuntimeHelpers.RunClassConstructor(typeof(TStringField).TypeHandle);
 			}
-			public jt()
+			public MetaTStringField()
 			{
 				base.FInstanceTypeHandle = typeof(TStringField).TypeHandle;
 				base.FClassParent = TField.TFieldClass.ClassRef;

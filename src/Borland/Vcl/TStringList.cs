@@ -30,19 +30,19 @@ namespace Borland.Vcl
 		}
 
 		[CLSCompliant(false), ComVisible(false)]
-		public class ja : ClassReference
+		public class MetaTStringList : ClassReference
 		{
-			public static ja ard;
+			public static MetaTStringList Instance;
 
-			static ja()
+			static MetaTStringList()
 			{
-				ard = new ja();
+				Instance = new MetaTStringList();
 				RuntimeHelpers.RunClassConstructor(typeof(TStringList).TypeHandle);
 			}
 
-			public ja() : base() => FInstanceTypeHandle = typeof(TStringList).TypeHandle;
+			public MetaTStringList() : base() => FInstanceTypeHandle = typeof(TStringList).TypeHandle;
 
-			public virtual object anv() => new TStringList();
+			public virtual object Create() => new TStringList();
 		}
 
 		public TStringList()

@@ -16,19 +16,19 @@ namespace Borland.Vcl
 		/// </summary>
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class ow : TMessageCracker.TMessageCrackerClass
+		public class MetaTWMNoParams : TMessageCracker.TMessageCrackerClass
 		{
-			public static ow awx;
+			public static MetaTWMNoParams Instance;
 
-			public ow() : base()
+			public MetaTWMNoParams() : base()
 			{
 				FInstanceTypeHandle = typeof(TWMNoParams).TypeHandle;
 				FClassParent = TMessageCracker.TMessageCrackerClass.Instance;
 			}
 
-			static ow()
+			static MetaTWMNoParams()
 			{
-				awx = new ow();
+				Instance = new MetaTWMNoParams();
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TWMNoParams).TypeHandle);
 			}
 

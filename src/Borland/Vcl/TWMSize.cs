@@ -19,22 +19,22 @@ namespace Borland.Vcl
 	{
 		[System.CLSCompliant(false)]
 		[System.Runtime.InteropServices.ComVisible(false)]
-		public class se : TWMNoParams.ow
+		public class MetaTWMSize : TWMNoParams.MetaTWMNoParams
 		{
-			public static se bae;
+			public static MetaTWMSize Instance;
 
-			public se() : base()
+			public MetaTWMSize() : base()
 			{
 				FInstanceTypeHandle = typeof(TWMSize).TypeHandle;
 				// Links this class information to the parent's, matching TWMSize deriving from
 				// TWMNoParams.
-				FClassParent = TWMNoParams.ow.awx;
+				FClassParent = TWMNoParams.MetaTWMNoParams.Instance;
 			}
 
-			static se()
+			static MetaTWMSize()
 			{
-				bae = new se();
-				// Runs TWMSize's own static constructor after bae is set, so the unit
+				Instance = new MetaTWMSize();
+				// Runs TWMSize's own static constructor after Instance is set, so the unit
 				// initialization has run once the class information exists.
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TWMSize).TypeHandle);
 			}
@@ -49,7 +49,7 @@ namespace Borland.Vcl
 				return new TWMSize(Message);
 			}
 
-		}  //class se
+		}  //class MetaTWMSize
 
 		[System.ComponentModel.Browsable(false)]
 		[THandle()]

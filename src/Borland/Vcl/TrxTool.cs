@@ -127,14 +127,14 @@ namespace Borland.Vcl
 
 		[CLSCompliant(false)]
 		[ComVisible(false)]
-		public class MetaTFlatList : TStringList.ja
+		public class MetaTFlatList : TStringList.MetaTStringList
 		{
 			public static MetaTFlatList FlatListClass;
 
 			public MetaTFlatList()
 			{
 				FInstanceTypeHandle = typeof(TFlatList).TypeHandle;
-				FClassParent = ard;
+				FClassParent = Instance;
 			}
 
 			static MetaTFlatList()

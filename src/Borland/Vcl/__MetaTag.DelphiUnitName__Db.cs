@@ -555,23 +555,23 @@ namespace Borland.Vcl
 
 		[System.CLSCompliant(false)]
 		[ComVisible(false)]
-		public class jo : TNamedItem.NamedItemMetaclass
+		public class MetaTFieldDef : TNamedItem.NamedItemMetaclass
 		{
-			public static TFieldDef.jo arr;
+			public static TFieldDef.MetaTFieldDef Instance;
 
-			public jo()
+			public MetaTFieldDef()
 			{
 				this.FInstanceTypeHandle = typeof(TFieldDef).TypeHandle;
 				this.FClassParent = TNamedItem.NamedItemMetaclass.Prototype;
 			}
 
-			static jo()
+			static MetaTFieldDef()
 			{
-				TFieldDef.jo.arr = new TFieldDef.jo();
+				TFieldDef.MetaTFieldDef.Instance = new TFieldDef.MetaTFieldDef();
 				RuntimeHelpers.RunClassConstructor(typeof(TFieldDef).TypeHandle);
 			}
 
-			public virtual object anv(TFieldDefs Owner, [In] string Name, TFieldType DataType, int Size, bool Required, int FieldNo)
+			public virtual object Create(TFieldDefs Owner, [In] string Name, TFieldType DataType, int Size, bool Required, int FieldNo)
 			{
 				return new TFieldDef(Owner, Name, DataType, Size, Required, FieldNo);
 			}
@@ -675,44 +675,44 @@ namespace Borland.Vcl
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static string ClassName(TDataSetDesigner.jq Self)
+		public static string ClassName(TDataSetDesigner.MetaTDataSetDesigner Self)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassName(Self);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static bool ClassNameIs(TDataSetDesigner.jq Self, [In] string Name)
+		public static bool ClassNameIs(TDataSetDesigner.MetaTDataSetDesigner Self, [In] string Name)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
 		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
-		public static Borland.Delphi.ClassReference ClassParent(TDataSetDesigner.jq Self)
+		public static Borland.Delphi.ClassReference ClassParent(TDataSetDesigner.MetaTDataSetDesigner Self)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassParent(Self);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static System.Type ClassInfo(TDataSetDesigner.jq Self)
+		public static System.Type ClassInfo(TDataSetDesigner.MetaTDataSetDesigner Self)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassInfo(Self);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static bool InheritsFrom(TDataSetDesigner.jq Self, Borland.Delphi.ClassReference AClass)
+		public static bool InheritsFrom(TDataSetDesigner.MetaTDataSetDesigner Self, Borland.Delphi.ClassReference AClass)
 		{
 			return global::Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static System.Reflection.MemberInfo MethodAddress(TDataSetDesigner.jq Self, [In] string AName)
+		public static System.Reflection.MemberInfo MethodAddress(TDataSetDesigner.MetaTDataSetDesigner Self, [In] string AName)
 		{
 			return global::Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static string MethodName(TDataSetDesigner.jq Self, System.Reflection.MemberInfo ACode)
+		public static string MethodName(TDataSetDesigner.MetaTDataSetDesigner Self, System.Reflection.MemberInfo ACode)
 		{
 			return global::Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
 		}
@@ -734,22 +734,22 @@ namespace Borland.Vcl
 
 		[System.CLSCompliant(false)]
 		[ComVisible(false)]
-		public class jq : global::Borland.Delphi.ClassReference
+		public class MetaTDataSetDesigner : global::Borland.Delphi.ClassReference
 		{
-			public static TDataSetDesigner.jq art;
+			public static TDataSetDesigner.MetaTDataSetDesigner Instance;
 
-			public jq() : base()
+			public MetaTDataSetDesigner() : base()
 			{
 				this.FInstanceTypeHandle = typeof(TDataSetDesigner).TypeHandle;
 			}
 
-			static jq()
+			static MetaTDataSetDesigner()
 			{
-				TDataSetDesigner.jq.art = new TDataSetDesigner.jq();
+				TDataSetDesigner.MetaTDataSetDesigner.Instance = new TDataSetDesigner.MetaTDataSetDesigner();
 				RuntimeHelpers.RunClassConstructor(typeof(TDataSetDesigner).TypeHandle);
 			}
 
-			public virtual object anv(TDataSet DataSet)
+			public virtual object Create(TDataSet DataSet)
 			{
 				return new TDataSetDesigner(DataSet);
 			}
@@ -808,28 +808,28 @@ namespace Borland.Vcl
 
 		[System.CLSCompliant(false)]
 		[ComVisible(false)]
-		public class jr : TObjectList.ji
+		public class MetaTLookupList : TObjectList.MetaTObjectList
 		{
-			public static TLookupList.jr aru;
+			public static TLookupList.MetaTLookupList Instance;
 
-			public jr()
+			public MetaTLookupList()
 			{
 				this.FInstanceTypeHandle = typeof(TLookupList).TypeHandle;
-				this.FClassParent = TObjectList.ji.arl;
+				this.FClassParent = TObjectList.MetaTObjectList.Instance;
 			}
 
-			static jr()
+			static MetaTLookupList()
 			{
-				TLookupList.jr.aru = new TLookupList.jr();
+				TLookupList.MetaTLookupList.Instance = new TLookupList.MetaTLookupList();
 				RuntimeHelpers.RunClassConstructor(typeof(TLookupList).TypeHandle);
 			}
 
-			public virtual object anv()
+			public virtual object Create()
 			{
 				return new TLookupList();
 			}
 
-			public virtual object anv(bool AOwnsObjects)
+			public virtual object Create(bool AOwnsObjects)
 			{
 				return new TLookupList(AOwnsObjects);
 			}
@@ -893,44 +893,44 @@ namespace Borland.Vcl
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static string ClassName(TLookupListEntry.js Self)
+		public static string ClassName(TLookupListEntry.MetaTLookupListEntry Self)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassName(Self);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static bool ClassNameIs(TLookupListEntry.js Self, [In] string Name)
+		public static bool ClassNameIs(TLookupListEntry.MetaTLookupListEntry Self, [In] string Name)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
 		[return: Borland.Delphi.TAliasType(typeof(Borland.Delphi.ClassReference))]
-		public static Borland.Delphi.ClassReference ClassParent(TLookupListEntry.js Self)
+		public static Borland.Delphi.ClassReference ClassParent(TLookupListEntry.MetaTLookupListEntry Self)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassParent(Self);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static System.Type ClassInfo(TLookupListEntry.js Self)
+		public static System.Type ClassInfo(TLookupListEntry.MetaTLookupListEntry Self)
 		{
 			return global::Borland.Delphi.TObjectHelper.ClassInfo(Self);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static bool InheritsFrom(TLookupListEntry.js Self, Borland.Delphi.ClassReference AClass)
+		public static bool InheritsFrom(TLookupListEntry.MetaTLookupListEntry Self, Borland.Delphi.ClassReference AClass)
 		{
 			return global::Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static System.Reflection.MemberInfo MethodAddress(TLookupListEntry.js Self, [In] string AName)
+		public static System.Reflection.MemberInfo MethodAddress(TLookupListEntry.MetaTLookupListEntry Self, [In] string AName)
 		{
 			return global::Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		[Borland.Delphi.TMethod(0x4)]
-		public static string MethodName(TLookupListEntry.js Self, System.Reflection.MemberInfo ACode)
+		public static string MethodName(TLookupListEntry.MetaTLookupListEntry Self, System.Reflection.MemberInfo ACode)
 		{
 			return global::Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
 		}
@@ -952,22 +952,22 @@ namespace Borland.Vcl
 
 		[ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class js : global::Borland.Delphi.ClassReference
+		public class MetaTLookupListEntry : global::Borland.Delphi.ClassReference
 		{
-			public static TLookupListEntry.js arv;
+			public static TLookupListEntry.MetaTLookupListEntry Instance;
 
-			public js() : base()
+			public MetaTLookupListEntry() : base()
 			{
 				this.FInstanceTypeHandle = typeof(TLookupListEntry).TypeHandle;
 			}
 
-			static js()
+			static MetaTLookupListEntry()
 			{
-				TLookupListEntry.js.arv = new TLookupListEntry.js();
+				TLookupListEntry.MetaTLookupListEntry.Instance = new TLookupListEntry.MetaTLookupListEntry();
 				RuntimeHelpers.RunClassConstructor(typeof(TLookupListEntry).TypeHandle);
 			}
 
-			public virtual object anv([In] [Variant] object AKey, [In] [Variant] object AValue)
+			public virtual object Create([In] [Variant] object AKey, [In] [Variant] object AValue)
 			{
 				return new TLookupListEntry(AKey, AValue);
 			}

@@ -185,13 +185,13 @@ namespace Borland.Vcl.Units
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(MultiMon).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(HelpIntfs).TypeHandle);
             // Runs last, after every table above is filled and every dependency has started.
-            bkd();
+            Initialize();
         }
         
         /// <summary>
         /// Has an empty body. It is still called at the end of the class constructor.
         /// </summary>
-        public static void bkd()
+        public static void Initialize()
         {
         }
         

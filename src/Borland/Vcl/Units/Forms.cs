@@ -404,7 +404,7 @@ Forms.Initialize();
     {
         TCustomForm Result;
         Result = Forms.GetParentForm(Control, TopForm);
-        if (Result == null) throw EInvalidOperation.CreateFmt(EInvalidOperation.mo.auq, Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SParentRequired"), new object[] { Control.Name });
+        if (Result == null) throw EInvalidOperation.CreateFmt(EInvalidOperation.MetaEInvalidOperation.Instance, Borland.Delphi.Units.System.LoadTypeResString(typeof(Consts), "Borland.Vcl.Consts:SParentRequired"), new object[] { Control.Name });
 
         return Result;
     }

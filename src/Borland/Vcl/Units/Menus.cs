@@ -125,7 +125,7 @@ namespace Borland.Vcl.Units
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(UxTheme).TypeHandle);
             // The command pool, popup list and shortcut stack are created only after the
             // dependency units are initialised.
-            bkj();
+            Initialize();
         }
         
         /// <summary>
@@ -906,7 +906,7 @@ namespace Borland.Vcl.Units
             return Result;
         }
         
-        public static void bkj()
+        public static void Initialize()
         {
             // Registers the menu-item class so it can be looked up by name, before the shared
             // pools are created.

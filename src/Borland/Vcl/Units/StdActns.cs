@@ -39,10 +39,10 @@ namespace Borland.Vcl.Units
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Controls).TypeHandle);
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Types).TypeHandle);
             // Runs only after every dependency listed above has been initialised.
-            bkf();
+            Initialize();
         }
         
-        public static void bkf()
+        public static void Initialize()
         {
         }
         
