@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Reflection;
 using System.Security.Permissions;
-using dc = Borland.Delphi.ClassReference;
 using SystemUnit = Borland.Delphi.Units.System;
 using TAliasTypeAttribute = Borland.Delphi.TAliasTypeAttribute;
 using TMethodAttribute = Borland.Delphi.TMethodAttribute;
@@ -533,8 +532,8 @@ namespace Borland.Vcl
         public virtual string GetNamePath() => TPersistentHelper.GetNamePath(this);
         public virtual IDesignerNotify GetRootDesigner() => TPersistentHelper.GetRootDesigner(this);
         public void Free() => TObjectHelper.Free(this);
-        [return: TAliasType(typeof(dc))]
-        public dc ClassType() => TObjectHelper.ClassType(this);
+        [return: TAliasType(typeof(ClassReference))]
+        public ClassReference ClassType() => TObjectHelper.ClassType(this);
         public object FieldAddress([In] string AName) => TObjectHelper.FieldAddress(this, AName);
         public void Dispatch(ref object Message) => TObjectHelper.Dispatch(this, ref Message);
         #endregion
@@ -551,12 +550,12 @@ namespace Borland.Vcl
         [TMethod(4u)]
         public static bool ClassNameIs(MetaTClipboard Self, [In] string Name) => TObjectHelper.ClassNameIs(Self, Name);
         [TMethod(4u)]
-        [return: TAliasType(typeof(dc))]
-        public static dc ClassParent(MetaTClipboard Self) => TObjectHelper.ClassParent(Self);
+        [return: TAliasType(typeof(ClassReference))]
+        public static ClassReference ClassParent(MetaTClipboard Self) => TObjectHelper.ClassParent(Self);
         [TMethod(4u)]
         public static Type ClassInfo(MetaTClipboard Self) => TObjectHelper.ClassInfo(Self);
         [TMethod(4u)]
-        public static bool InheritsFrom(MetaTClipboard Self, dc AClass) => TObjectHelper.InheritsFrom(Self, AClass);
+        public static bool InheritsFrom(MetaTClipboard Self, ClassReference AClass) => TObjectHelper.InheritsFrom(Self, AClass);
         [TMethod(4u)]
         public static MemberInfo MethodAddress(MetaTClipboard Self, [In] string AName) => TObjectHelper.MethodAddress(Self, AName);
         [TMethod(4u)]

@@ -1,6 +1,5 @@
 using Borland.Delphi;
 using Borland.Vcl;
-using d = Borland.Delphi.ClassReference;
 using NativeInt = System.IntPtr;
 
 namespace Borland.Vcl
