@@ -721,7 +721,7 @@ namespace Borland.Vcl
                     {
                         // Fixed 34-byte BCD image, the same count GetDataSize gives and
                         // SetData(IntPtr) reads back.
-                        System.Runtime.InteropServices.Marshal.Copy(TBcd.ToBytes((TBcd)AsBCD), 0, Buffer, 2 + 32);
+                        System.Runtime.InteropServices.Marshal.Copy(TBcd.ToBytes(AsBCD), 0, Buffer, 2 + 32);
                         break;
                     }
 

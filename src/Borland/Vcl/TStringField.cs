@@ -246,21 +246,13 @@ namespace Borland.Vcl
 			{
 				size = this.Size;
 			}
-			byte[] array2 = array;
 			int num = size + 1;
-			byte[] array3 = array2;
-			int num2 = num;
-			if (num < 0)
+			byte[] buffer = new byte[(num < 0) ? 0 : num];
+			if (num > 0 && array != null)
 			{
-				num2 = 0;
+				System.Array.Copy(array, buffer, Math.Min(array.Length, num - 1));
 			}
-			byte[] array4 = new byte[num2];
-			byte[] array5 = array4;
-			if (num > 0 && array3 != null)
-			{
-				System.Array.Copy(array3, array5, Math.Min(array3.Length, num - 1));
-			}
-			array = array4;
+			array = buffer;
 			// The unmanaged copy is freed in the finally block, whether or not SetData throws.
 			hGlobal = Marshal.AllocHGlobal(size + 1);
 			Marshal.Copy(array, 0, hGlobal, size + 1);
