@@ -336,10 +336,10 @@ namespace Borland.Delphi
                 LValue = (Currency) AValue;
             else
                 LValue = Currency.FromOACurrency(Decimal.ToOACurrency(Convert.ToDecimal(AValue)));
-            if(LValue < this)
+            if(LValue > this)
                 return -1;
             else
-            if(LValue > this)
+            if(LValue < this)
                 return 1;
             else
                 return 0;
