@@ -57,11 +57,13 @@ namespace Borland.Vcl {
         AValue.Month = (ushort) (AValue.Month + ((ushort) SqlTimSt.IncrementAmount[Reverse ? 1 : 0]));
         if (Reverse)
         {
-          AValue.Day = (ushort) (AValue.Day - ((ushort) num));
+          // Borrowing adds the length of the month stepped back to, not of the one left.
+          AdjustMonths(ref AValue, Reverse);
+          AValue.Day = (ushort) (AValue.Day + ((ushort) NDaysInMonth(AValue)));
         }
         else
         {
-          AValue.Day = (ushort) (AValue.Day + ((ushort) num));
+          AValue.Day = (ushort) (AValue.Day - ((ushort) num));
         }
         // Moving Month can push it past 12 or to 0, so Month is normalized again before the next
         // month length is read.
@@ -104,15 +106,20 @@ namespace Borland.Vcl {
     }
 
     /// <summary>
-    /// In reverse, normalizing starts at Seconds and cascades upward through the chained Adjust
-    /// calls. Going forward, the larger units are settled first so that day counts use the correct
-    /// month.
+    /// In reverse, Month is settled first so that day counts use the correct month, then
+    /// normalizing starts at Seconds and cascades upward, each unit in turn, as a borrow can wrap
+    /// any field. Going forward, the larger units are settled first so that day counts use the
+    /// correct month.
     /// </summary>
     private static void AdjustDate(ref TSQLTimeStamp AValue, bool Reverse)
     {
       if (Reverse)
       {
+        AdjustMonths(ref AValue, Reverse);
         AdjustSeconds(ref AValue, Reverse);
+        AdjustMinutes(ref AValue, Reverse);
+        AdjustHours(ref AValue, Reverse);
+        AdjustDays(ref AValue, Reverse);
       }
       else
       {
@@ -395,10 +402,9 @@ namespace Borland.Vcl {
     }
 
     /// <summary>
-    /// Subtracts field by field first and only then normalizes with reverse carry. Convert.ToUInt16
-    /// throws OverflowException for a negative difference before the equality test is reached, so a
-    /// per-field negative result fails. For example, Minute 5 - 10 fails even when the higher units
-    /// could have absorbed the borrow.
+    /// Subtracts field by field first and only then normalizes with reverse carry. A negative
+    /// difference wraps in its unsigned field and is borrowed from the higher units: Minute 5 - 10
+    /// gives Minute 55 and one hour less.
     /// </summary>
     public static TSQLTimeStamp operator -([In] TSQLTimeStamp Left, [In] TSQLTimeStamp Right)
     {
@@ -407,19 +413,19 @@ namespace Borland.Vcl {
       if (year != System.Convert.ToInt16(year)) throw new ERangeError();
       stamp.Year = ((short) year);
       int month = Left.Month - Right.Month;
-      if (month != System.Convert.ToUInt16(month)) throw new ERangeError();
+      if (month != (short) month) throw new ERangeError();
       stamp.Month = (ushort) month;
       int day = Left.Day - Right.Day;
-      if (day != System.Convert.ToUInt16(day)) throw new ERangeError();
+      if (day != (short) day) throw new ERangeError();
       stamp.Day = (ushort) day;
       int num4 = Left.Hour - Right.Hour;
-      if (num4 != System.Convert.ToUInt16(num4)) throw new ERangeError();
+      if (num4 != (short) num4) throw new ERangeError();
       stamp.Hour = (ushort) num4;
       int num5 = Left.Minute - Right.Minute;
-      if (num5 != System.Convert.ToUInt16(num5)) throw new ERangeError();
+      if (num5 != (short) num5) throw new ERangeError();
       stamp.Minute = (ushort) num5;
       int num6 = Left.Second - Right.Second;
-      if (num6 != System.Convert.ToUInt16(num6)) throw new ERangeError();
+      if (num6 != (short) num6) throw new ERangeError();
       stamp.Second = (ushort) num6;
       stamp.Fractions = Left.Fractions - Right.Fractions;
       AdjustDate(ref stamp, true);
