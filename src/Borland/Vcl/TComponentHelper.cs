@@ -286,8 +286,8 @@ namespace Borland.Vcl {
 			if (LAncestor != null) LAncestorDesignInfo = GetSiteObject(LAncestor).FDesignInfo;
 			// The last argument is the "has data" flag: the property is written only when the
 			// compared 16-bit half differs from the ancestor's.
-			Filer.DefineProperty("Left", new TReaderProc(((TComponentHelper)Borland.Delphi.Units.System.CreateClassHelper(Self, typeof(TComponentHelper))).ReadLeft), new TWriterProc(((TComponentHelper)Borland.Delphi.Units.System.CreateClassHelper(Self, typeof(TComponentHelper))).WriteLeft), !((LDesignInfo & 65535) == (LAncestorDesignInfo & 65535)));
-			Filer.DefineProperty("Top", new TReaderProc(((TComponentHelper)Borland.Delphi.Units.System.CreateClassHelper(Self, typeof(TComponentHelper))).ReadTop), new TWriterProc(((TComponentHelper)Borland.Delphi.Units.System.CreateClassHelper(Self, typeof(TComponentHelper))).WriteTop), !((uint)LDesignInfo >> 16 == (uint)LAncestorDesignInfo >> 16));
+			Filer.DefineProperty("Left", new TReaderProc(((TComponentHelper)Borland.Delphi.Units.System.CreateClassHelper(Self, typeof(TComponentHelper))).ReadLeft), new TWriterProc(((TComponentHelper)Borland.Delphi.Units.System.CreateClassHelper(Self, typeof(TComponentHelper))).WriteLeft), !((uint)LDesignInfo >> 16 == (uint)LAncestorDesignInfo >> 16));
+			Filer.DefineProperty("Top", new TReaderProc(((TComponentHelper)Borland.Delphi.Units.System.CreateClassHelper(Self, typeof(TComponentHelper))).ReadTop), new TWriterProc(((TComponentHelper)Borland.Delphi.Units.System.CreateClassHelper(Self, typeof(TComponentHelper))).WriteTop), !((LDesignInfo & 65535) == (LAncestorDesignInfo & 65535)));
 		}
 		
 		[TMethod(33u)]
