@@ -177,7 +177,7 @@ namespace Borland.Vcl
       return result;
     }
 
-    public void DrawEdge([THandle()] IntPtr DC, TThemedElementDetails Details, [In()] TRect R, uint Edge, uint Flags, TRect ContentRect)
+    public void DrawEdge([THandle()] IntPtr DC, TThemedElementDetails Details, [In()] TRect R, uint Edge, uint Flags, out TRect ContentRect)
     {
       UxTheme.DrawThemeEdge(this[Details.Element], DC, Details.Part, Details.State, R, Edge, Flags, out ContentRect);
     }
