@@ -384,7 +384,7 @@ namespace Borland.Vcl.Units
                     // When the literal is absent from the input it is appended, so the rest of the
                     // value becomes the current field.
                     if(Field > (result?.Length ?? 0))
-                        result += Borland.Delphi.Units.System.CharToString(EditMask[I - 1]);
+                        result += Borland.Delphi.Units.System.CharToString(MaskIntlLiteralToChar(EditMask[I - 1]));
                     result = PadSubField(EditMask, result, StartFld + 1, Field, NextField - (StartFld + 1), Blank);
                     StartFld = NextField;
                 }
