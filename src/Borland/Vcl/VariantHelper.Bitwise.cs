@@ -35,9 +35,9 @@ namespace Borland.Vcl
                     default:
                         if (AValueVarType == 16)
                         {
-                            // The cast is needed for the same reason: ~(byte)5 is 250 after the
-                            // cast, while the uncast int would be -6.
-                            Result = op_Implicit((byte)~ToByte(AValue));
+                            // The cast is needed for the same reason: ~(sbyte)5 stays an 8-bit -6
+                            // after the cast, while the uncast int would widen the type.
+                            Result = op_Implicit((sbyte)~ToSByte(AValue));
                             return Result;
                         }
                         
@@ -120,7 +120,8 @@ namespace Borland.Vcl
                 switch (AValueVarType)
                 {
                     case 17:
-                        Result = op_Implicit((sbyte)~ToSByte(AValue));
+                        // ~(byte)5 is 250 after the cast, while the uncast int would be -6.
+                        Result = op_Implicit((byte)~ToByte(AValue));
                         return Result;
 
                     case 18:
