@@ -154,12 +154,12 @@ namespace TntLXDataSet
     }
 
     /// <summary>
-    /// Accept starts false, so a handler that leaves it unchanged rejects the record. A text filter
+    /// Accept starts true, so a handler that leaves it unchanged keeps the record. A text filter
     /// with no handler is not evaluated and raises instead.
     /// </summary>
     internal bool RecordPassesFilter()
     {
-      bool Accept = false;
+      bool Accept = true;
       if (get_OnFilterRecord() != null)
         get_OnFilterRecord()(this, ref Accept);
       else if (!string.IsNullOrEmpty(Filter))
