@@ -607,8 +607,8 @@ namespace Borland.Vcl
         protected internal void SetAsGuid([In] Guid Value)
         {
             Guid f = Value;
-            // Guid.ToString() gives the 36-character hyphenated form without braces.
-            string l = f.ToString();
+            // Guid.ToString("B") gives the 38-character hyphenated form in braces.
+            string l = f.ToString("B");
             this.SetAsString(l);
         }
         public TGuidField(System.ComponentModel.Component AOwner) : base(AOwner)
