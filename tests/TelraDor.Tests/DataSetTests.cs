@@ -176,6 +176,18 @@ namespace TelraDor.Tests
             ds.Filtered = false;
             Assert.Equal(3, ds.RecordCount);
             Assert.Equal("a,b,c", Names(ds));
+
+            // A handler that only rejects some records keeps the others.
+            ds.OnFilterRecord -= AcceptDone;
+            ds.OnFilterRecord += RejectB;
+            ds.Filtered = true;
+            Assert.Equal("a,c", Names(ds));
+        }
+
+        private static void RejectB(TDataSet DataSet, ref bool Accept)
+        {
+            if (DataSet.FieldByName("Name").AsString == "b")
+                Accept = false;
         }
 
         [Fact]
